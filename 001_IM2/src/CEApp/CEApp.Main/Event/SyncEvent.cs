@@ -1,0 +1,9 @@
+namespace Evvinia.CEApp
+{
+    public class SyncEvent : EventBase<SyncEvent>
+    {
+        public SyncEvent(string name)
+            : base(name, false, false, "I")
+        { }
+    }
+}

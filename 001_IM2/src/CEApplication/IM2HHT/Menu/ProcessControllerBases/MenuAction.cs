@@ -1,0 +1,15 @@
+namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {
+	using Info;
+	using Menu;
+	using Process;
+	using Evvinia.Utils;
+
+	public class MenuAction {
+		public readonly int WorkFlowBranch;
+		public readonly bool SaveJobRequired;
+		public MenuAction(int workFlowBranch, bool saveJobRequired) {
+			WorkFlowBranch = workFlowBranch;
+			SaveJobRequired = saveJobRequired;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+using System.Collections.Generic;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using EntitySpaces.Core;
+
+
+namespace BraneRio
+{
+	public partial class SCategoriesCollection : esSCategoriesCollection, IEnumerable<SCategories>
+	{
+	}
+}

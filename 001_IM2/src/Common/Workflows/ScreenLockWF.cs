@@ -1,0 +1,13 @@
+using Evvinia.CEApp.Process;
+using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Processes;
+using Evvinia.CEApp.Forms.ConcreteForms.Configuration;
+
+namespace Evvinia.CEApp.Process
+{
+    public class ScreenLockWF : WF
+    {
+        public const int BranchLogin = 1;
+        public const int BranchReboot = 2;
+    }
+}

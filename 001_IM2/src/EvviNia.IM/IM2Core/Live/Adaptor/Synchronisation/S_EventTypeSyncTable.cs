@@ -1,0 +1,21 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_EventTypeSyncTable : IM2SyncTable
+	{
+		public S_EventTypeSyncTable(SyncGroup group): base(group,"S_EventType") 
+		{
+
+            SyncDirection = SyncDirection.DownloadOnly;
+            ResetOnFilterChange = false;
+        }
+	}
+}

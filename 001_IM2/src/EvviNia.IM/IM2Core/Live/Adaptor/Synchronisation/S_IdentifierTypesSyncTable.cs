@@ -1,0 +1,22 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_IdentifierTypesSyncTable : IM2SyncTable
+	{
+		public S_IdentifierTypesSyncTable(SyncGroup group): base(group,"S_IdentifierTypes") 
+		{
+            
+            SyncDirection = SyncDirection.DownloadOnly;
+            ResetOnFilterChange = false;
+
+        }
+	}
+}

@@ -1,0 +1,20 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_LanguageSyncTable : IM2SyncTable
+	{
+		public S_LanguageSyncTable(SyncGroup group): base(group,"S_Language") 
+		{
+			SyncDirection = SyncDirection.DownloadOnly ;
+            ResetOnFilterChange = false;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_ScheduledProcessesSyncTable : IM2SyncTable
+	{
+		public S_ScheduledProcessesSyncTable(SyncGroup group): base(group,"S_ScheduledProcesses") 
+		{
+
+            SyncDirection = SyncDirection.DownloadOnly;
+            ResetOnFilterChange = false;
+            				
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_SoftwarePackagesSyncTable : IM2SyncTable
+	{
+		public S_SoftwarePackagesSyncTable(SyncGroup group): base(group,"S_SoftwarePackages") 
+		{
+			SyncDirection = SyncDirection.DownloadOnly ;
+            ResetOnFilterChange = false;
+        }
+	}
+}

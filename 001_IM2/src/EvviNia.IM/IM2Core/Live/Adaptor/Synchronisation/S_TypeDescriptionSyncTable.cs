@@ -1,0 +1,22 @@
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
+using Microsoft.Synchronization.Data;
+using Microsoft.Synchronization.Data.SqlServerCe;
+using System.Web.Services.Protocols;
+
+using System.Data.SqlClient;
+
+namespace Evvinia.Synchronization.Client
+{
+	class S_TypeDescriptionSyncTable : IM2SyncTable
+	{
+		public S_TypeDescriptionSyncTable(SyncGroup group): base(group,"S_TypeDescription") 
+		{
+
+            SyncDirection = SyncDirection.DownloadOnly;
+            ResetOnFilterChange = false;
+            
+        }
+	}
+}

@@ -1,0 +1,9 @@
+using Evvinia.CEApp.Processes;
+
+namespace Evvinia.CEApp
+{
+    public interface ISpanEventContext : IEventContext
+    {
+        StartAndEndOfInfo GetSpanInfo(SpanEvent spanEvent);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evvinia.EPOD.Processes.ScreenLock
+{
+    public enum SynchronisationBucketStatus
+    {
+        NA,
+        SynchronisationWaitingForDownload,
+        SynchronisationNotNeeded,
+        SynchronisationNeeded,
+        SynchronisationLate,
+        Unspecified
+    }
+}

@@ -1,0 +1,4 @@
+namespace Evvinia.GlobalPositioning
+{
+    public delegate void GPSCallback(Position pos, SignalStrength str);
+}

@@ -1,0 +1,10 @@
+using System.Xml;
+
+
+namespace Evvinia.CEApp.Menu
+{
+    public interface IMenuLoader
+    {
+        void LoadMenuItems(XmlReader configSettings, MenuItemBoundList menuItems);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evvinia.CEApp.Processes
+{
+    public interface IProgressReporter
+    {
+        void BeginProgress(int maxValue);
+        void SetProgress(int currentValue);
+        void EndProgress();
+    }
+}

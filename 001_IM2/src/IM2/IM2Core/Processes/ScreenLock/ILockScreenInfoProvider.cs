@@ -1,0 +1,9 @@
+using System;
+
+namespace Evvinia.CEApp.Processes.ScreenLock
+{
+    public interface ILockScreenInfoProvider : IDisposable
+    {
+        LockScreenInfo GetLockScreenInfo();
+    }
+}

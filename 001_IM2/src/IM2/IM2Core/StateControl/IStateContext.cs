@@ -1,0 +1,7 @@
+namespace Evvinia.CEApp.StateControl
+{
+    public interface IStateContext<T>
+    {
+        T CurrentStateID { get; set; }
+    }
+}

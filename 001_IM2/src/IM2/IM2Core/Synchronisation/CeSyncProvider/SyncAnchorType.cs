@@ -1,0 +1,8 @@
+namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
+{
+    public enum SyncAnchorType
+    {
+        Sent, 
+        Received
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evvinia.CEApp
+{
+    public interface IContext
+    {
+        Context GetContext();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Evvinia.CEApp.Forms.Questionnaire
+{
+    public interface IQuestionOptions
+    {
+        List<QuestionnaireOption> Options { get;}
+    }
+}

@@ -1,0 +1,13 @@
+using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Process;
+
+namespace Evvinia.CEApp.Processes
+{
+    public class AppStopping : SimpleProcessControlLogic
+    {
+        public override void Run()
+        {
+            WorkflowResult = ProcessResults.AbortTask;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+using System; 
+using Evvinia.CEApp;
+using log4net;
+
+namespace Evvinia.CEApp.FormatProviders
+{
+    internal class DefaultMenuItemFmtProv : IFormatProvider, ICustomFormatter
+    {
+        public object GetFormat(Type formatType)
+        {
+            return this;
+        }
+
+        public string Format(string format, object arg, IFormatProvider formatProvider)
+        {
+            string stringFormat = string.Empty;
+            string fmt = arg as string;
+
+            if (fmt != null)
+            {
+                string[] parts = fmt.Split(',');
+
+                switch (format)
+                {
+                    case "FunctionHelp":
+                        stringFormat = string.Format(parts[0], parts[1]);
+                        break;
+                }
+            }
+
+            return stringFormat;
+        }        
+    }
+}

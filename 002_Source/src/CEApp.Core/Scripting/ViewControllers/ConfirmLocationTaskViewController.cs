@@ -1,0 +1,6 @@
+using Evvinia.CEApp.Processes.Resources;
+
+namespace Evvinia.CEApp.TaskViewControllers {
+  public class ConfirmLocationTaskViewController : SimpleTaskViewController {
+  } // End of ConfirmLocationTaskViewController
+} // End of Evvinia.CEApp.TaskViewControllers

@@ -1,0 +1,13 @@
+namespace Evvinia.CEApp.Processes.RunActivities
+{
+    public class CheckAvailableJobSet : ProcessControl.SimpleProcessControlLogic
+    {
+        public override void Run()
+        {
+            if (RunActivity.JobSetSelectionStrategy.RequiresAvailableJobSet)
+                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.Done, 0);
+            else
+                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.Done, 1);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Evvinia.EPOD.Processes.SignatureCapture;
+using Evvinia.CEApp.Controls;
+using Evvinia.CEApp.Processes.Scanning;
+using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Processes.Scanning.ItemStates;
+using Evvinia.Logging;
+using Evvinia.CEApp.Forms.ImageCapture;
+
+namespace Evvinia.CEApp.Processes.ItemIdentification
+{
+    public class IH_CommitEndSignatureCapture : ItemScanningProcessBase
+    {
+        public override void Run()
+        {
+            EndSignatureDataCapture pendingData = ItemScanningObserver.EndSignatureList.Find(esdc => esdc.DataPending);
+            if (ItemSignatureObserver.SignatureImage != null)
+            {
+                pendingData.EnteredName = ItemSignatureObserver.EnteredName;
+                pendingData.Images = new List<CapturedImage>(1) { ItemSignatureObserver.SignatureImage };
+                pendingData.Disputed = ItemSignatureObserver.Disputed;
+                pendingData.DisputedStatus = ItemSignatureObserver.DisputedStatus;
+            }
+
+            ItemScanningObserver.StateMachine.DeferredResult = 0;
+            WorkflowResult = new WorkflowResults((int)ProcessResults.Completed, (int)SUB_PROCESS_RESULTS.DATA_CAPTURED);
+        }
+    }
+}

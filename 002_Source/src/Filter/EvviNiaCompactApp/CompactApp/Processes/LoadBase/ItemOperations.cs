@@ -1,0 +1,13 @@
+using BraneRio;
+
+using Evvinia.CEApp.Visuals;
+using Evvinia.CEApp.Processes.Events; //RecordedEvent
+
+namespace Evvinia.CEApp.Processes.LoadBase
+{
+    interface IDisplayOrderGenerator
+    {
+        decimal DisplayOrder(string itemid);
+    }
+
+}

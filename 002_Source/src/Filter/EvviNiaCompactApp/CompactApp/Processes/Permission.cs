@@ -1,0 +1,11 @@
+namespace Evvinia.EPOD.Processes
+{
+    public enum Permission
+    {
+        YesAllowed,
+        NotAllowed,
+        Warn,
+        CommentRequired,
+        ZFailed
+    }
+}

@@ -1,0 +1,5 @@
+namespace Evvinia.CEApp.Processes {
+    internal interface IJobSearchController {
+        BraneRio.UJobData JobSelected { get; }
+    }
+}

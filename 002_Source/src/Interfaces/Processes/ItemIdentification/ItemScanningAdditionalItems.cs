@@ -1,0 +1,3 @@
+namespace Evvinia.CEApp.Processes.ItemIdentification {
+	public enum AdditionalItemPromptType { Never, Always, IfNoItems }
+}

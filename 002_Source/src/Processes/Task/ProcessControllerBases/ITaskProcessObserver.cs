@@ -1,0 +1,11 @@
+using Evvinia.CEApp.Processes;
+using BraneRio;
+
+namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {
+	public interface ITaskProcessObserver {
+		JobProcessControllerBase JobController { get; }
+		MTaskData SelectedTask { get; }
+		CTaskData CapturedTaskRecord { get; }
+		void SetDefaultDoneStatus();
+	}
+}

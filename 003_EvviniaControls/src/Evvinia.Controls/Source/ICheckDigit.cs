@@ -1,0 +1,7 @@
+using System;
+
+namespace Evvinia.Controls {
+  public interface ICheckDigit {
+    bool Validate(String validationElement);
+  }
+}

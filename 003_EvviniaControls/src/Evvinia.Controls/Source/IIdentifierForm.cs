@@ -1,0 +1,5 @@
+namespace Evvinia.Controls {
+  public interface IIdentifierForm {
+    System.Collections.Generic.IEnumerable<IIdentifierControl> GetIdentifierControls();
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Windows.Forms;
+using Evvinia.Utils;
+
+namespace Evvinia.Controls {
+  public interface IIdentifierSource {
+    IdentifierType GetIdentifier(String IdentifierType);
+  }
+}

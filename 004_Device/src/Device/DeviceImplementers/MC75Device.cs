@@ -1,0 +1,7 @@
+namespace Evvinia.Device.DeviceImplementers
+{
+    class MC75Device: MC75ADevice
+    {
+     
+    }
+}

@@ -1,0 +1,25 @@
+using System.Reflection;
+using System.IO;
+
+namespace Evvinia.Utils
+{
+    public static class File
+    {
+        public static void ClearFileAttribute(DirectoryInfo rootDirectory, FileAttributes attribute)
+        {
+            foreach (FileInfo file in rootDirectory.GetFiles())
+            {
+                file.Attributes = Enum<FileAttributes>.ClearFlag(file.Attributes, attribute);
+            }
+            foreach (DirectoryInfo directory in rootDirectory.GetDirectories())
+            {
+                ClearFileAttribute(directory, attribute);
+            }
+        }
+
+        public static string AppPath
+        {
+            get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase); }
+        }
+    }
+}
