@@ -98,7 +98,7 @@ namespace Evvinia.CEApp
 			try
 			{
 				StartupArgs = args;
-				log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(Evvinia.Utils.File.AppPath, "Logging\\\\Log4Net.Config")));
+				log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(Evvinia.Utils.File.AppPath, "Logging", "Log4Net.Config")));
 				Log.InfoFormat("Starting up IM2 v{0}", AppGlobals.IM2Version);
 				Log.Info(NativeMethods.Environment.GetGlobalMemoryStatus());
 				SetStartupProfile("Default");
@@ -383,7 +383,7 @@ namespace Evvinia.CEApp
 			Evvinia.Synchronization.Client.SyncSchema.Initialise(DatabaseStrategy.ConnectionString);
 
 			var sync = new XmlDocument();
-			sync.Load(BaseConfig.ActiveSettings.SyncConfiguration);
+			sync.Load(Path.Combine(Evvinia.Utils.File.AppPath, BaseConfig.ActiveSettings.SyncConfiguration));
 
 			var node = sync.SelectSingleNode("//endpoints/internal");
 			node.Attributes["url"].Value = BaseConfig.ActiveSettings.InternalSyncURL;

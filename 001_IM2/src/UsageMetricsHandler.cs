@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BraneRio;
-using Evvinia.Communications;
 using System.Threading;
 using log4net;
 using System.Data.SqlServerCe;
@@ -10,7 +9,7 @@ using Evvinia.Synchronization.Client;
 using Evvinia.CEApp.Communications;
 using Evvinia.CEApp.HHT;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Microsoft.Synchronization.Data;
 
 namespace Evvinia.CEApp.AppWide

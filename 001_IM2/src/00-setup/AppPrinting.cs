@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Evvinia.Controls.SelectionList;
+using static Evvinia.Controls.SelectionList;
 using Resources.Translators;
 using Evvinia.Controls;
 using Renvaren.Controls.CommonControls;

@@ -11,10 +11,4 @@ namespace Evvinia.CEApp.AppWide
 		/// </summary>
 		void Run(DateTime runAt);
 	}
-
-	/// <summary>
-	/// Represents a method that is triggered as a result of a scheduled process.
-	/// </summary>
-	/// <param name="args">The process arguments.</param>
-	public delegate void TimerHandlerDelegate(TimerHandlerEventArgs args);
 }

@@ -1,5 +1,5 @@
 using Evvinia.CEApp.Menu;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

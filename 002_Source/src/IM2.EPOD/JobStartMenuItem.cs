@@ -1,7 +1,7 @@
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Processes;
 
 namespace Evvinia.CEApp.ConcreteMenuItems

@@ -4,8 +4,8 @@ using System.Runtime.CompilerServices;
 using BraneRio;
 using Evvinia.Synchronization.Client;
 using Evvinia.CEApp;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Processes;
 
 namespace Evvinia.CEApp.AppWide

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Evvinia.CEApp;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Controls;
 using Evvinia.Utils;
 

@@ -2,7 +2,7 @@ using System;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 
 
 namespace Evvinia.CEApp.Processes.UserActivities

@@ -4,9 +4,8 @@ using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.RunActivities;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.RunActivity.Validation;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.CEApp.ProcessControl.Controllers;
 using Evvinia.EPOD.Events;
 

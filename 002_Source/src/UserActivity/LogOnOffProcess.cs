@@ -4,7 +4,7 @@ using Evvinia.CEApp.Forms.UserActivities;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.CEApp.Processes.Services;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.EPOD.Events;
@@ -14,9 +14,8 @@ using Evvinia.CEApp.Forms.Dialog;
 using Evvinia.Controls;
 using Evvinia.CEApp.Processes.RunActivities;
 using System.Windows.Forms;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.RunActivity.Validation;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.ProcessControl.Controllers;
 
 

@@ -1,5 +1,5 @@
 using System;
-using Evvinia.CEApp.ConfigurationLoader;
+using static Evvinia.CEApp.ConfigurationLoader;
 using BraneRio;
 
 namespace Evvinia.CEApp.Processes.VehicleActivities

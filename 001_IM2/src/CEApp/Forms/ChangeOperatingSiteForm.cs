@@ -11,7 +11,7 @@ using EntitySpaces.Core;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 
 using Evvinia.Controls;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.Processes;
 using System.Text;
 using Evvinia.Controls;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Evvinia.Resources;
 
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.CEApp.ProcessControl;
 
 using Evvinia.CEApp.AppWide;

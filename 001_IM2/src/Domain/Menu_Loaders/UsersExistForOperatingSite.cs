@@ -1,5 +1,5 @@
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.FactoryRegistryKeys;
 using Evvinia.CEApp.Printing.ZD400;
 using BraneRio;

@@ -1,4 +1,4 @@
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using System.Xml;
 
 namespace Evvinia.CEApp.DataSources

@@ -7,7 +7,7 @@ using log4net;
 using log4net.Repository.Hierarchy;
 using Evvinia.CEApp.DataSources;
 using Evvinia.CEApp.Processes.Loads;
-using Evvinia.Controls.SelectionList;
+using static Evvinia.Controls.SelectionList;
 using Evvinia.CEApp.Images;
 using Evvinia.CEApp.Processes.JobListScanning;
 using Evvinia.CEApp.Processes.Jobs;

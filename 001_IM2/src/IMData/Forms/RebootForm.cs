@@ -5,7 +5,7 @@ using System.ComponentModel;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
 using Evvinia.Utils;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using LayoutBaseForm = Evvinia.CEApp.ProcessControl.LayoutBaseForm;
 
 namespace Evvinia.CEApp.Forms

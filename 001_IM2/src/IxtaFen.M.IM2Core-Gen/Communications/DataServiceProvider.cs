@@ -3,7 +3,7 @@ using System.Net;
 using System.Threading;
 using Evvinia.CEApp.HHT;
 using Evvinia.Synchronization.Client;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.CEApp.Synchronisation;
 

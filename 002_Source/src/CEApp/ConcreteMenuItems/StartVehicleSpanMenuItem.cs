@@ -1,4 +1,4 @@
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.EPOD.Events;
 using Evvinia.Resources;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.EPOD.Forms.PhoneDialler;
 using Evvinia.NativeMethods;
 using System.Data.SqlServerCe;

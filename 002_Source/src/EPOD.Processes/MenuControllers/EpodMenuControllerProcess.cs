@@ -5,6 +5,7 @@ using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.EPOD;
 using Evvinia.EPOD.MenuScreens;
+using Menu = Evvinia.CEApp.Menu;
 
 namespace Evvinia.EPOD.Processes
 {

@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using Evvinia.Controls;
 using Evvinia.CEApp;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.Processes.VehicleActivities;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.DeviceFactory.Interfaces;
 namespace Evvinia.CEApp.Forms.VehicleActivities
 {

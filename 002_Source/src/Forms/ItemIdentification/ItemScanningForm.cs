@@ -9,7 +9,7 @@ using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Processes.ItemIdentification;
 using Renvaren.Controls.AdvancedList;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Controls;
 
 namespace Evvinia.CEApp.Forms.ItemIdentification

@@ -6,9 +6,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Controls;
-using Evvinia.Utils.Scale;
+using static Evvinia.Utils.Scale;
 using Renvaren.Controls.AdvancedList;
 using System.Collections.Generic;
 

@@ -14,7 +14,7 @@ using Evvinia.Controls;
 using Evvinia.Utils;
 using Renvaren.Controls.AdvancedComboBox;
 using Renvaren.Controls.AdvancedList;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Resources;
 using Evvinia.Business.Common;
 using BraneRio;

@@ -13,19 +13,20 @@ using Evvinia.CEApp.Forms.ItemIdentification;
 using Evvinia.CEApp.Forms.Sync;
 using Evvinia.CEApp.Maintenance;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.SynchronisationControl;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.SynchronisationControl;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Processes.VehicleActivities;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBaseForm;
-using Evvinia.CEApp.Synchronization;
-using Evvinia.CEApp.ValueInterchanges;
+using static Evvinia.CEApp.ProcessControl.LayoutBaseForm;
 using Evvinia.EPOD.Events;
 using Evvinia.EPOD.FormatProviders;
 using Evvinia.Resources;
 using Evvinia.Synchronization.Client;
 using BraneRio;
+using Menu = Evvinia.CEApp.Menu;
+using Vehicle = Evvinia.CEApp.DataSources.Vehicle;
 
 namespace Evvinia.EPOD
 {

@@ -4,7 +4,6 @@ using System.Data.SqlServerCe;
 using System.Linq;
 using Microsoft.Synchronization.Data;
 using BraneRio;
-using ErrorManager = Evvinia.CEApp.AppErrorManagement.ErrorManager;
 using Evvinia.CEApp.Synchronisation.CeSyncProvider;
 
 namespace Evvinia.CEApp.Synchronisation.CeSyncProvider

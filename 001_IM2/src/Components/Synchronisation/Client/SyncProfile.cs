@@ -6,7 +6,7 @@ using Evvinia.CEApp;
 using System.Data.SqlServerCe;
 using System.Data.Common;
 using log4net;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Synchronisation;

@@ -1,12 +1,8 @@
 using log4net;
 using Microsoft.Synchronization.Data;
 using Microsoft.Synchronization.Services;
-using Evvinia.CEApp.Exceptions;
-using Evvinia.CEApp.Processes.System.SystemStatuses;
 using Evvinia.CEApp.Processes.UserActivities;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Processes.UserActivity.Messages;
-using Evvinia.CEApp.Config;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Synchronisation;
 using System;
 using System.Collections.Generic;
@@ -15,7 +11,6 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Timers;
 using Evvinia.CEApp;
-using Evvinia.CEApp.Screens;
 
 namespace Evvinia.Synchronization.Client
 {

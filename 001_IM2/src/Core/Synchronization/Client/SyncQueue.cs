@@ -2,7 +2,6 @@ using System.Threading;
 using log4net;
 using Evvinia.WindowsCE.RadioManager;
 using IM2.MAIN.Events;
-using NETFramework.Primitive.Collections.Extensions;
 using Evvinia.Utils;
 
 namespace Evvinia.CEApp.Synchronisation

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using IM2.MAIN.Events.Instant;
+using static IM2.MAIN.Events.Instant;
 using Evvinia;
 using Evvinia.CEApp;
 using Evvinia.CEApp.AppWide;

@@ -1,5 +1,4 @@
 using System;
-using Evvinia.CEApp.BOText;
 using System.Xml.Serialization;
 
 

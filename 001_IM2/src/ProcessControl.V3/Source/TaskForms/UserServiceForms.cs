@@ -5,10 +5,10 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBaseForm;
+using static Evvinia.CEApp.ProcessControl.LayoutBaseForm;
 using Evvinia.CEApp.Processes.UserActivities;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Controls;
 
 namespace Evvinia.CEApp.Forms.UserActivities

@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 using Evvinia.GlobalPositioning;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.Controls.FooterPanel;
+using static Evvinia.Controls.FooterPanel;
 using Evvinia.Utils;
 using Evvinia.Resources;
 using Evvinia.Synchronization.Client;

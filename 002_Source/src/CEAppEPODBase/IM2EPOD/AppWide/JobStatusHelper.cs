@@ -5,7 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using log4net;
 using BraneRio;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.Synchronization.Client;
 using Evvinia.CEApp.Logging;
 using Evvinia.EPOD;

@@ -4,7 +4,7 @@ using System.Globalization;
 using log4net;
 
 using Evvinia.CEApp.Communications;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.Synchronization.Client;
 using Evvinia.Utils;
 
@@ -87,7 +87,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
                 string enteredRunId = EnteredRunId;
                 String operatingSiteId = BaseConfig.ActiveSettings.OperatingSite;
 
-                internalJobSetID = DataService.GetInternalJobSetID(
+                internalJobSetID = Program.DataService.GetInternalJobSetID(
                     operatingSiteId,
                     scheduledUserId,
                     enteredRunId,
@@ -97,7 +97,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
 
                 if (String.IsNullOrEmpty(internalJobSetID) && subsidiaryMatchType != null)
                 {
-                    internalJobSetID = DataService.GetInternalJobSetID(
+                    internalJobSetID = Program.DataService.GetInternalJobSetID(
                         operatingSiteId,
                         scheduledUserId,
                         enteredRunId,

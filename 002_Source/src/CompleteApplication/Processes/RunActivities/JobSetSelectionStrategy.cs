@@ -8,7 +8,7 @@ using log4net;
 
 using Evvinia.CEApp.Communications;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.Synchronization.Client;
 using Evvinia.Utils;
 

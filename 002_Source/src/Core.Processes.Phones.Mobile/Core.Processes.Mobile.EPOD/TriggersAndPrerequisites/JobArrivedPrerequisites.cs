@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Evvinia.CEApp.DataProcessHandling;
 using Evvinia.CEApp.MenuScreens.Sentries;
-using Evvinia.CEApp.Processes.RunActivity.EventMessages;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.CEApp.ProcessControl.CEETControls;
 using BraneRio;

@@ -4,7 +4,7 @@ using ValueBag = System.Collections.Generic.SortedDictionary<string, string>;
 
 using BraneRio; 
 
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 
 namespace Evvinia.CEApp.DataSources
 {

@@ -1,6 +1,6 @@
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.Utility;
 
 namespace Evvinia.CEApp.DataSources

@@ -1,6 +1,6 @@
 using BraneRio;
 
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 
 namespace Evvinia.CEApp.DataSources
 {

@@ -1,5 +1,5 @@
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 
 using System.Text.RegularExpressions;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using Renvaren.Controls.AdvancedList;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using System.Windows.Forms;
 
 namespace Evvinia.CEApp.Forms.ItemIdentification

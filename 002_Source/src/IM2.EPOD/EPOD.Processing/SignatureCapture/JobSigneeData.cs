@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Utils;
 
 namespace Evvinia.CEApp.Processes.SignatureCapture

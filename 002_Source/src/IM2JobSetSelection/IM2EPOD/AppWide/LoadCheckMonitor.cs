@@ -1,5 +1,5 @@
 using System;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.Synchronization.Client;
 using BraneRio;
 using Evvinia.EPOD;

@@ -4,12 +4,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using Evvinia.CEApp.HHT;
 using Evvinia.CEApp.Processes.VehicleActivities;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.Controls;
 using Evvinia.DeviceFactory.Interfaces;
 using Evvinia.IdentifierValidation;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.Forms.Utils;
 using Evvinia.CEApp.Utils;
 

@@ -2,9 +2,9 @@ using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.AppWide.LoadCheck;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.EPOD.EntryPoint;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.EPOD.EntryPoint;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {
@@ -33,7 +33,7 @@ namespace Evvinia.CEApp.ConcreteMenuItems
                 UserAPI.PrimaryUser != null &&
                 JobStatusHelper.Loaded)
             {
-                var latestLoadCheckTime = LoadCheckMonitor.LatestLoadCheckTime;
+                var latestLoadCheckTime = Evvinia.EPOD.EntryPoint.LoadCheckMonitor.LatestLoadCheckTime;
                 if (latestLoadCheckTime != null)
                 {
                     var loadCheckTimeStr = DateFormatting.SimpleDateTimeFormatter(
@@ -58,13 +58,13 @@ namespace Evvinia.CEApp.ConcreteMenuItems
 
         public override void Activate()
         {
-            LoadCheckMonitor.StatusChanged += LoadCheckStatusChanged;
+            Evvinia.EPOD.EntryPoint.LoadCheckMonitor.StatusChanged += LoadCheckStatusChanged;
             UpdateStatus();
         }
 
         public override void DeActivate()
         {
-            LoadCheckMonitor.StatusChanged -= LoadCheckStatusChanged;
+            Evvinia.EPOD.EntryPoint.LoadCheckMonitor.StatusChanged -= LoadCheckStatusChanged;
         }
 
         private void LoadCheckStatusChanged(object sender, LoadCheckStatusChangedEventArgs loadCheckStatusChangedEventArgs)

@@ -2,8 +2,8 @@ using System;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

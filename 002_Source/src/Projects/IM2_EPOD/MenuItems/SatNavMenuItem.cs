@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.FormatProviders;
 using Evvinia.CEApp.Menu;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.GlobalPositioning;
 using Evvinia.Resources;
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -1,7 +1,7 @@
 using Evvinia.CEApp;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.Processes.VehicleActivities;
 
 namespace Evvinia.CEApp.ConcreteMenuItems

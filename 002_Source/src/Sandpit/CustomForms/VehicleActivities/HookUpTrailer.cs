@@ -8,11 +8,11 @@ using Evvinia.Data;
 using Evvinia.Controls;
 
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.Processes.VehicleActivities;
 
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase; 
+using static Evvinia.CEApp.ProcessControl.LayoutBase; 
 
 #endregion 
 

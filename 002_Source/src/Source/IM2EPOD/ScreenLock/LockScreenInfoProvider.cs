@@ -1,7 +1,7 @@
 using System;
 using Evvinia.CEApp.Configuration;
 using Evvinia.CEApp.Configuration.Entities;
-using Evvinia.CEApp.ConfigurationLoader;
+using static Evvinia.CEApp.ConfigurationLoader;
 
 namespace Evvinia.CEApp.Processes.ScreenLock
 {

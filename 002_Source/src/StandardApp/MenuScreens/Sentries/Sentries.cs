@@ -3,15 +3,15 @@ using System.Data.SqlServerCe;
 using Evvinia.CEApp;
 using Evvinia.CEApp.Data;
 using Evvinia.CEApp.Language;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.EPOD;
 using Evvinia.EPOD.Events;
 using Evvinia.Synchronization.Client;
 using BraneRio;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Net;
 
 namespace Evvinia.CEApp.MenuScreens.Sentries

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.Controls.AdvancedList;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.FormatProviders;
 using Evvinia.Controls;
 using Evvinia.WindowsCE.DeviceManager;

@@ -8,33 +8,6 @@ using Evvinia.Synchronization.Client;
 
 namespace Evvinia.CEApp.MenuScreens.Sentries
 {
-    /// <summary>
-    /// Ensures that the depot can be built as a selectable item.
-    /// </summary>
-    class ChangeDepotSentry : Evvinia.CEApp.Process.SimpleSentryProcessController
-    {
-        public override string Name
-        {
-            get { return "ChangeDepotSentry"; }
-        }
-
-        public ChangeDepotSentry()
-            : base()
-        {
-            this.flowControl =
-                new Evvinia.CEApp.Process.WorkBranches {
-              Evvinia.CEApp.Process.WorkBranch.Inst<ReferenceSchemaExists>().When(0).Go<NotificationsSchemaExists>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<NotificationsSchemaExists>().When(0).Go<OperatingSiteDataExists>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<OperatingSiteDataExists>().When(0).Go<UsersMustBeLoggedOff>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<UsersMustBeLoggedOff>().When(0).Go<SentryOK>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<DisplayMessageBoxEx>().Next<SentryFailed>()
-,    Evvinia.CEApp.Process.WorkBranch.Inst<SentryOK>()
-,    Evvinia.CEApp.Process.WorkBranch.Inst<SentryFailed>()
-             }; //end of flow control
-        }
-    }
-
-
     public class SentryWF : Evvinia.CEApp.Process.WF
     {
         public const int True = 0;
@@ -206,31 +179,6 @@ namespace Evvinia.CEApp.MenuScreens.Sentries
                 MessageObserver.UserErrorMessage = UserErrorMessages.InitialSynchronisationRequired;
                 WorkflowResult = new WorkflowResults(ProcessResults.Next, (int)SentryWF.False);
             }
-        }
-    }
-
-    public class UserActivitiesSentry : Evvinia.CEApp.Process.SimpleSentryProcessController
-    {
-        public UserActivitiesSentry()
-            : base()
-        {
-            this.flowControl =
-     new Evvinia.CEApp.Process.WorkBranches {
-              Evvinia.CEApp.Process.WorkBranch.Inst<LocalSchemaExists>().When(0).Go<ReferenceSchemaExists>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<ReferenceSchemaExists>().When(0).Go<OperatingSiteSelected>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<OperatingSiteSelected>().When(0).Go<UsersSchemaExists>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<UsersSchemaExists>().When(0).Go<UsersExistForOperatingSite>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<UsersExistForOperatingSite>().When(0).Go<SentryOK>().When(1).Go<DisplayMessageBoxEx>()
-,Evvinia.CEApp.Process.WorkBranch.Inst<DisplayMessageBoxEx>().Next<SentryFailed>()
-,    Evvinia.CEApp.Process.WorkBranch.Inst<SentryOK>()
-,    Evvinia.CEApp.Process.WorkBranch.Inst<SentryFailed>()
-             }; //end of flow control
-        }
-
-
-        public override string Name
-        {
-            get { return "UserActivitiesSentry"; }
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Web.Services;
 using System.Web.Services.Protocols;
+using System.Web.Services.Description;
 using System.Xml.Serialization;
 using Microsoft.Synchronization.Services;
 using Microsoft.Synchronization.Data;
@@ -20,7 +21,7 @@ using Evvinia.CEApp;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.HHT;
 using Evvinia.CEApp.Processes.UserActivities;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.Synchronisation;
 
 namespace Evvinia.Synchronization.Client

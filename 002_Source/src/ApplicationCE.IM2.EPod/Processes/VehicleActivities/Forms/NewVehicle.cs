@@ -4,9 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.Processes.VehicleActivities;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.Controls;
 
 namespace Evvinia.CEApp.Forms.VehicleActivities

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using Evvinia.CEApp;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
-using Evvinia.CEApp.Processes.VehicleActivity;
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Utils.Extensions;
 using System.Globalization;
 

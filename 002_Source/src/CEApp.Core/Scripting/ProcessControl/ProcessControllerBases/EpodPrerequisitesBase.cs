@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Evvinia.CEApp.MenuScreens.Sentries;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using BraneRio;
 using System;

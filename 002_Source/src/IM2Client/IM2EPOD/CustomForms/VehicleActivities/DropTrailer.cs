@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Evvinia.CEApp.ProcessControl.LayoutBase;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 
 using Evvinia.Controls;
 using Evvinia.CEApp.ProcessControl;

@@ -7,7 +7,7 @@ using System.Data.SqlServerCe;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.Utils;
 using Evvinia.CEApp.Processes.LoadBase;
-using Evvinia.CEApp.ConfigurationLoader;
+using static Evvinia.CEApp.ConfigurationLoader;
 using Evvinia.EPOD.Processes;
 using BraneRio;
 using Quanolor.IM2.Core;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.CEApp.ProcessControl;
 using Renvaren.Controls.AdvancedList;
 

@@ -2,9 +2,9 @@ using System;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
-using Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Processes.VehicleActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.VehicleActivity;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -1,4 +1,3 @@
-using IM2.MAIN.GPS;
 using Microsoft.Synchronization.Data;
 using Evvinia.CEApp;
 using Evvinia.Synchronization;

@@ -1,7 +1,7 @@
 using System.Xml;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.Processes.UserActivities;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Resources;
 
 namespace Evvinia.CEApp.ConcreteMenuItems

@@ -7,7 +7,7 @@ using Renvaren.Controls.AdvancedList;
 using Evvinia.CEApp.Menu;
 using Evvinia.Resources;
 using BraneRio;
-using Evvinia.CEApp.Menu.InfoBar;
+using static Evvinia.CEApp.Menu.InfoBar;
 using EntitySpaces.DynamicQuery;
 using Evvinia.CEApp;
 using Evvinia.Controls;

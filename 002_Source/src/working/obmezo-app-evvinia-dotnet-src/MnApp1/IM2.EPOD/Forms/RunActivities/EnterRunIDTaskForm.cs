@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
 using Evvinia.CEApp.Processes.RunActivities;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 
 namespace Evvinia.CEApp.Forms.RunActivities
 {
@@ -214,10 +214,10 @@ namespace Evvinia.CEApp.Forms.RunActivities
 		
 		private void LocalNext()
 		{
-			if (JobSetEnforcementStrategy.EnforceClearJobData &&
+			if (Evvinia.CEApp.Processes.RunActivity.JobSetEnforcementStrategy.EnforceClearJobData &&
 			    !String.IsNullOrEmpty(JobSetStrategy.CurrentInternalJobSetID))
 			{
-				if (JobSetEnforcementStrategy.EnforceEndOfJourney &&
+				if (Evvinia.CEApp.Processes.RunActivity.JobSetEnforcementStrategy.EnforceEndOfJourney &&
 				    JobSetStrategy.OnJourney)
 					MessagePanel.ShowOK(MustCompleteEndOfJourney);
 				else

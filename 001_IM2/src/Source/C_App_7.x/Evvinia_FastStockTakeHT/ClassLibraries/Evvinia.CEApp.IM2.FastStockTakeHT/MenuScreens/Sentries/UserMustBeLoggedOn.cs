@@ -1,6 +1,6 @@
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Language;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 
 namespace Evvinia.CEApp.MenuScreens.Sentries
 {

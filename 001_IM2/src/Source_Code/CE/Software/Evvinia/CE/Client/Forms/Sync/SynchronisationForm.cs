@@ -18,7 +18,7 @@ using Evvinia.CEApp.Processes;
 
 using Evvinia.CEApp.FormatProviders;
 
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Program;
 using Evvinia.CEApp.AppWide;
 
 namespace Evvinia.CEApp.Forms.Sync
