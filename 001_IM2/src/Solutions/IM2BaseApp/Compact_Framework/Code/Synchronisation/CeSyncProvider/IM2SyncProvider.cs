@@ -139,7 +139,7 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
                 // no id found => generate and store in registry
                 machineId = Guid.NewGuid();
                 // REG_BINARY = RegistryValueKind.Binary doesnt seem to work in CF 3.5
-                registry.SetValue(MachineIDRegistryValue, machineId, RegistryValueKind.String);
+                registry.SetValue(MachineIDRegistryValue, machineId.ToString(), RegistryValueKind.String);
             }
             else
             {
