@@ -11,6 +11,7 @@ using Evvinia.CEApp.HHT;
 using Evvinia.CEApp.ProcessControl;
 using static Evvinia.CEApp.Processes.UserActivity;
 using Microsoft.Synchronization.Data;
+using SyncSchema = Evvinia.Synchronization.Client.SyncSchema;
 
 namespace Evvinia.CEApp.AppWide
 {

@@ -111,7 +111,7 @@ namespace BraneRio
 
 		IEnumerator<VSites> IEnumerable<VSites>.GetEnumerator()
 		{
-			foreach (VSites obj in this)
+			foreach (VSites obj in (System.Collections.IEnumerable)this)
 			{
 				yield return obj;
 			}

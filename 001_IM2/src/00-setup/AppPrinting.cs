@@ -1,11 +1,9 @@
 using System.ComponentModel;
 using static Evvinia.Controls.SelectionList;
-using Resources.Translators;
 using Evvinia.Controls;
 using Renvaren.Controls.CommonControls;
 using Renvaren.Controls.AdvancedComboBox;
 using System.Windows.Forms;
-using Evvinia.Drawing.Controls.Keyboard;
 using System.Drawing.Text;
 
 namespace Evvinia.CEApp

@@ -1,20 +1,11 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Evvinia.CEApp.Application;
 using Evvinia.CEApp.AppWide;
-using Evvinia.CEApp.Localisation;
-using Evvinia.CEApp.Resources;
-using Evvinia.CEApp.ResourceManagers;
 using Evvinia.CEApp.ScheduledProcesses;
 using Evvinia.CEApp.Synchronisation;
 using Evvinia.Controls;
-using Evvinia.Controls.Logon;
-using Evvinia.Controls.Menu;
-using Evvinia.CEApp.Devices.Reader;
-using Evvinia.CEApp.Algorithms;
 using Evvinia.NativeMethods;
-using Evvinia.Properties;
 using Evvinia.CEApp;
 using Evvinia;
 using Evvinia.CEApp.ScheduledProcesses;
@@ -22,7 +13,6 @@ using BraneRio;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Maintenance;
 using Evvinia.CEApp.AppWide;
-using Evvinia.BarcodeParsing;
 using System.Xml.Serialization;
 
 

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.FormatProviders;
-using Evvinia.CEApp.ManagedConnectivity;
 using Evvinia.CEApp.Menu;
 using Evvinia.Resources;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

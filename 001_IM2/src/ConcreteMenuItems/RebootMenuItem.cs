@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
 using Evvinia.Resources;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.Processes;
 using Evvinia.Resources;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -105,7 +105,7 @@ namespace BraneRio
 
 		System.Collections.Generic.IEnumerator<SIdentifierTypes> System.Collections.Generic.IEnumerable<SIdentifierTypes>.GetEnumerator()
 		{
-			foreach(SIdentifierTypes entity in this)
+			foreach(SIdentifierTypes entity in (System.Collections.IEnumerable)this)
 				yield return entity;
 		}
 
@@ -886,7 +886,7 @@ namespace BraneRio
 
 		System.Collections.Generic.IEnumerator<SSoftwarePackages> System.Collections.Generic.IEnumerable<SSoftwarePackages>.GetEnumerator()
 		{
-			foreach(SSoftwarePackages entity in this)
+			foreach(SSoftwarePackages entity in (System.Collections.IEnumerable)this)
 				yield return entity;
 		}
 

@@ -12,13 +12,13 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
 using Evvinia.Utils;
-using Evvinia.WindowsCE.Diagnostics;
 using log4net;
 using System.Drawing.Imaging;
 using Evvinia.WindowsCE.RadioManager;
 using Evvinia.CEApp.Communications;
 using BraneRio;
 using CEvents = IM2.MAIN.Events;
+using File = System.IO.File;
 
 namespace Evvinia.CEApp
 {

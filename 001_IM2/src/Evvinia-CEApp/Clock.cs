@@ -1,6 +1,7 @@
 using System;
 using Evvinia.NativeMethods;
 using BraneRio;
+using Environment = System.Environment;
 
 namespace Evvinia.CEApp
 {

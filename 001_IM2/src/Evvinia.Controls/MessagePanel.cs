@@ -74,7 +74,9 @@ namespace Evvinia.Controls
         {
             Default,
             WarnAlert,
-            SeriousAlert
+            SeriousAlert,
+            BarcodeError = SeriousAlert,
+            Modal = Default
         }
 
         private static MessagePanelTheme defaultTheme;
@@ -290,7 +292,7 @@ namespace Evvinia.Controls
             ConfigurationLoader configLoader = new ConfigurationLoader(ConfigurationLoader.GroupName.MessageBox);
             bool enableKeys = configLoader.BoolConfigValue("EnableKeys", true);
 
-            AppWide.AutoLockProcess.Enabled = false;
+            CEApp.AppWide.AutoLockProcess.Enabled = false;
             MessageBoxShown = true;
             Cursor originalCursor = Cursor.Current;
             Cursor.Current = Cursors.Default;
@@ -318,7 +320,7 @@ namespace Evvinia.Controls
                                 iconType, true, header, message, messageFont, defaultbutton, menuItems, enableKeys, silent, lifespanMsec);
 
                 MessageBoxShown = false;
-                AppWide.AutoLockProcess.Enabled = true;
+                CEApp.AppWide.AutoLockProcess.Enabled = true;
             }
             finally
             {

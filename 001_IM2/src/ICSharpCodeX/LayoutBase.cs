@@ -645,6 +645,14 @@ namespace Evvinia.CEApp.ProcessControl
 
         public abstract void PositionInfoBar(LayoutBaseForm form, String title, String subtitle, bool defaultTitles);
 
+        /// <summary>
+        /// Shows the info bar with the given title and subtitle (not the default ones).
+        /// </summary>
+        public void PositionInfoBar(LayoutBaseForm form, String title, String subtitle)
+        {
+            PositionInfoBar(form, title, subtitle, false);
+        }
+
         public abstract void PositionShortcuts(LayoutBaseForm form);
 
         public abstract void PositionSoftKeys(LayoutBaseForm form);

@@ -223,7 +223,8 @@ namespace Evvinia.CEApp.Synchronisation
         {
             NoProfileSyncing,
             MonitoredProfileSyncing,
-            OtherProfileSyncing
+            OtherProfileSyncing,
+            Idle = NoProfileSyncing
         }
 
         public enum SyncTime

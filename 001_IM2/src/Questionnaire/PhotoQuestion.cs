@@ -69,7 +69,7 @@ namespace Evvinia.CEApp.Forms.Questionnaire
             get { return "Questionnaire.Standard"; }
         }
 
-        public override Evvinia.CEApp.IKeyboardTemplate Keyboard
+        public override Evvinia.CEApp.Forms.Questionnaire.IKeyboardTemplate Keyboard
         {
             get
             {

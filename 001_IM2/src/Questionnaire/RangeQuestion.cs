@@ -22,7 +22,7 @@ namespace Evvinia.CEApp.Forms.Questionnaire
             get { return "Questionnaire.Standard"; }
         }
 
-        public override Evvinia.CEApp.IKeyboardTemplate Keyboard
+        public override Evvinia.CEApp.Forms.Questionnaire.IKeyboardTemplate Keyboard
         {
             get
             {

@@ -65,7 +65,7 @@ namespace Evvinia.CEApp.Forms.Questionnaire
             get { return StyleTemplates[this.Style]; }
         }
 
-        public override Evvinia.CEApp.IKeyboardTemplate Keyboard
+        public override Evvinia.CEApp.Forms.Questionnaire.IKeyboardTemplate Keyboard
         {
             get
             {

@@ -10,7 +10,7 @@ namespace Evvinia.CEApp.Processes
     /// A base class for process controllers that wish to use Menus
     /// </summary>
     /// <typeparam name="TMenuTypeEnum">The menu type access enum</typeparam>
-    public abstract class MenuControllerProcessBase<TMenuTypeEnum> : Evvinia.CEApp.ProcessControl.StandardProcessControllerBaseX, IMenuStackController<TMenuTypeEnum>        where TMenuTypeEnum : struct, IConvertible, IComparable, IFormattable
+    public abstract class MenuControllerProcessBase<TMenuTypeEnum> : Evvinia.CEApp.ProcessControl.StandardProcessControllerBaseX, IMenuStackController<TMenuTypeEnum>, IMenuController        where TMenuTypeEnum : struct, IConvertible, IComparable, IFormattable
     {
         /// <summary>
         /// A element describing the state of a menu with which to support the 

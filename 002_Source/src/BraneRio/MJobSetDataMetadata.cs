@@ -9,6 +9,7 @@ namespace BraneRio
 	
 		using EntitySpaces.Interfaces;
 		using EntitySpaces.Core;
+		using EntitySpaces.DynamicQuery;
 		
 	
 	public class MJobSetDataMetadata : esMetadata, IMetadata

@@ -10,7 +10,6 @@ namespace BraneRio
 	using System.Data;
 	using System.Data.Common;
 	
-		using BraneRio.Interfaces;
 		using EntitySpaces.Interfaces;
 		using EntitySpaces.Core;
 		using EntitySpaces.DynamicQuery;

@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.Data;
 
-using BraneRio.Interfaces;
 using EntitySpaces.Core;
 using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
 
 namespace BraneRio
 {

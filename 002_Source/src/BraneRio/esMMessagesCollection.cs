@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 
-using BraneRio.Interfaces;
 using EntitySpaces.Core;
 using EntitySpaces.Interfaces;
 

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Data.SqlTypes;
 using EntitySpaces.Core;
 using BraneRio;
-using Evvinia.CEApp.ConfigurationExtensions;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Processes.VehicleActivities;
-using Evvinia.CEApp.Progress.CFCommon;
 using System.Linq;
 using EntitySpaces.LoaderMT;
 using System.Xml;
 using System.Xml.XPath;
-using Evvinia.CEApp.Validating.CFCommon;
-using Evvinia.CEApp.Forms.Common;
-using Evvinia.CEApp.Processes.JobSetRefreshActivities;
-using Evvinia.CEApp.Serializer;
 using EntitySpaces.Core.Linq;
 
 namespace Evvinia.CEApp.Processes

@@ -1,5 +1,4 @@
 using System.Linq;
-using Evvinia.CEApp.IdentifierDisplay;
 using Evvinia.CEApp.Language;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ProcessControl;
@@ -155,6 +154,20 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
         protected abstract AdditionalItemOptions CreateAdditionalItemOptions();
 
         protected abstract string TaskDirectionType { get; }
+
+        /// <summary>
+        /// Job and task type whose categories and statuses apply when the scanning runs outside a task (ad hoc);
+        /// none by default.
+        /// </summary>
+        protected virtual string AdHocJobType
+        {
+            get { return null; }
+        }
+
+        protected virtual string AdHocTaskType
+        {
+            get { return null; }
+        }
 
         protected abstract ApplicableFunctions ApplicableStatusFunction { get; }
 

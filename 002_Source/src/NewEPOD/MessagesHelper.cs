@@ -63,7 +63,7 @@ namespace Evvinia.CEApp.AppWide
         {
             switch (@event.EventText)
             {
-                case SyncProfiles.Reference.Name:
+                case string profileName when profileName == SyncProfiles.Reference.Name:
                     LoadAudioConfiguration();
                     break;
             }

@@ -37,7 +37,7 @@ namespace Evvinia.CEApp.Processes
         {
             SummaryBindingList ls = new SummaryBindingList();
             
-            IList<Pair<string, string>> task = Xml.ExtractSubnodeData(td.TaskAttributes, "AdditionalInformation");
+            IList<Pair<string, string>> task = Evvinia.Utils.Xml.ExtractSubnodeData(td.TaskAttributes, "AdditionalInformation");
 
             foreach (Pair<string, string> info in task)
             {

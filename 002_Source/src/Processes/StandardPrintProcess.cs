@@ -3,8 +3,6 @@ using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Processes.Bluetooth;
-using Evvinia.CEApp.ProcessControl.Controllers;
-using Evvinia.CEApp.Processes.DataCapture;
 using BraneRio;
 
 namespace Evvinia.CEApp.Processes

@@ -157,7 +157,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
         public string EnteredName { get; set; }
         public List<CapturedImage> Images { get; set; }
         public bool Disputed { get; set; }
-        public Evvinia.CEApp.Status DisputedStatus { get; set; }
+        public Evvinia.CEApp.Processes.Status DisputedStatus { get; set; }
         
         public bool DataObtained { get; set; }
         public bool DataPending { get; set; }

@@ -17,7 +17,7 @@ namespace Evvinia.CEApp.Processes.UserActivities
                 case 1:
                 case 2:
                     if (JobSetStrategy.OnJourney)
-                        JobSetStrategy.EndJourney(Clock.UtcNow);
+                        JobSetStrategy.EndJourney(Clock.UtcNow, null);
                     
                     break;
                 case 0:

@@ -6,7 +6,6 @@ using Evvinia.CEApp.Processes.RunActivities;
 using Evvinia.CEApp.Forms;
 using static Evvinia.CEApp.Processes.UserActivity;
 using static Evvinia.CEApp.Processes.RunActivity;
-using Evvinia.CEApp.ProcessControl.Controllers;
 using Evvinia.EPOD.Events;
 
 

@@ -3,20 +3,17 @@ using Evvinia.CEApp.Forms.Sync;
 using Evvinia.CEApp.Forms.UserActivities;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ConcreteMenuItems;
-using Evvinia.CEApp.Processes.Services;
 using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.EPOD.Events;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
-using Evvinia.CEApp.Forms.Dialog;
 using Evvinia.Controls;
 using Evvinia.CEApp.Processes.RunActivities;
 using System.Windows.Forms;
 using static Evvinia.CEApp.Processes.RunActivity;
 using static Evvinia.CEApp.Processes.VehicleActivity;
-using Evvinia.CEApp.ProcessControl.Controllers;
 
 
 namespace Evvinia.CEApp.Processes.UserActivities

@@ -7,6 +7,7 @@ using Evvinia.CEApp;
 using Evvinia.NativeMethods;
 using Evvinia.Utils;
 using Renvaren.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.Reflection;
 using System.IO;
 
@@ -18,7 +19,7 @@ namespace Evvinia.Controls
     /// </summary>
     public class MessageBoxOverlay : Form
     {
-        public enum MessageFont {Default, Large, XLarge };
+        public enum MessageFont {Default, Large, XLarge, Normal = Default, H3 = Large };
         public enum Box { Rounded, Square };
 
         public const int LifespanMsecInfinite = -1;
@@ -247,7 +248,7 @@ namespace Evvinia.Controls
                     {
                         int height = buttonHeight + ((this.buttons < menuItems.Length - 1) ? intermediate : 0);
                         this.buttons++;
-                        CustomButton bu = new CustomButton(this, buttonPoint, item.Text, item.Result,
+                        CustomButton bu = new CustomButton(this, buttonPoint, item.Text, (DialogResult)item.Result,
                             new Size(buttonWidth, buttonHeight), buttonDefault, buttonTextDefault, buttonFocus, buttonTextFocus,
                             buttonSelect, buttonTextSelect, this.buttons, enableKeys);
                         bu.Height = buttonHeight;

@@ -2,10 +2,6 @@ using System;
 
 namespace Evvinia.Controls
 {
-    public interface ICheckDigit
-    {
-       bool Validate(String validationElement);
-    }
     public static class CheckDigitValidatorFactory
     {
         public enum CheckDigitValidators

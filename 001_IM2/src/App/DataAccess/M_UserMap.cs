@@ -148,7 +148,7 @@ namespace BraneRio
 
 		IEnumerator<MUser> IEnumerable<MUser>.GetEnumerator()
 		{
-		    foreach (MUser obj in this)
+		    foreach (MUser obj in (System.Collections.IEnumerable)this)
 			{
                 yield return obj as MUser;
 			}

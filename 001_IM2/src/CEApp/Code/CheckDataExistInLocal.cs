@@ -1,5 +1,4 @@
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.Synchronize;
 
 namespace Evvinia.CEApp.Processes
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Evvinia.CEApp.Processes;
 using Renvaren.Controls.AdvancedList;
-using Evvinia.Resources.Interfaces;
 using Evvinia.CEApp;
 using Evvinia.CEApp.ProcessControl;
 

@@ -9,6 +9,11 @@ namespace Evvinia.CEApp.Menu
 {
     public class MenuForm : LayoutBaseForm
     {
+        /// <summary>Result index when a menu item is chosen (Next(0)).</summary>
+        public const int ActionSelected = 0;
+        /// <summary>Result index when the menu is left (Next(1)).</summary>
+        public new const int Back = 1;
+
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Panel panel1;
         private MenuBarList menuBarList1;

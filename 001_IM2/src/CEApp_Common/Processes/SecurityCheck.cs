@@ -6,6 +6,9 @@ namespace Evvinia.CEApp.Processes
 {
     public class SecurityCheck : SimpleProcessControlLogic
     {
+        public const int Authorised = 0;
+        public const int Denied = 1;
+
         public override void Run()
         {
             //set default

@@ -6,6 +6,9 @@ namespace Evvinia.CEApp.Processes
 {
     public class SentryCheck : SimpleProcessControlLogic
     {
+        public const int SecurityCheckRequired = 0;
+        public const int NoSecurityCheckRequired = 1;
+
         public override void Run()
         {
             //set default

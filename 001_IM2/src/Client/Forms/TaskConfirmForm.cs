@@ -192,7 +192,9 @@ namespace Evvinia.CEApp.Forms
 		public enum ConfirmTypeEnum
 		{
 			ConfirmOnly = 0,
-			ConfirmCancel = 1
+			ConfirmCancel = 1,
+			// the task-complete confirmation: OK only
+			TaskCompleteConfirmOnly = ConfirmOnly
 		}
 
 		public enum ConfirmMessageTypeEnum

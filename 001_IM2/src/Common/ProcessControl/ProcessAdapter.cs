@@ -18,6 +18,20 @@ namespace Evvinia.CEApp.ProcessControl
         {
         }
 
+        public WorkflowResults(ProcessResults processResult, ProcessResults processResultIndex) : base(processResult, (int)processResultIndex)
+        {
+        }
+
+        public WorkflowResults(int processResult, int processResultIndex) : base((ProcessResults)processResult, processResultIndex)
+        {
+        }
+
+        /// <summary>
+        /// Result indexes of a yes/no (confirm) step.
+        /// </summary>
+        public const int CF_YES = 0;
+        public const int CF_NO = 1;
+
         public static implicit operator WorkflowResults(ProcessResults processResult) {
             return new WorkflowResults(processResult);
         }

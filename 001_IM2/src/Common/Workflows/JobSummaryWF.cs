@@ -1,9 +1,7 @@
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Events;
-using Evvinia.CEApp.Processes.Synchronisation;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.GPS;
 
 namespace Evvinia.CEApp.Process
 {

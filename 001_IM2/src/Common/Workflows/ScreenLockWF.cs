@@ -1,7 +1,6 @@
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Forms.ConcreteForms.Configuration;
 
 namespace Evvinia.CEApp.Process
 {

@@ -1,7 +1,5 @@
 using Evvinia.CEApp.ProcessControl;
 using static Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.FactoryRegistryKeys;
-using Evvinia.CEApp.Printing.ZD400;
 using BraneRio;
 
 namespace Evvinia.CEApp.MenuScreens.Sentries

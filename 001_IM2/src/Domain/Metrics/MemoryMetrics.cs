@@ -42,8 +42,8 @@ namespace Evvinia.CEApp.Metrics
       if (ms != null)
       {
         BraneRio.ZHHTMetrics.SaveBatch(BraneRio.ZHHTMetrics.MetricGroups.Memory, String.Empty,
-            new KeyValuePair<string, int>("AvailableVirtualKb", (int)(ms.ullAvailVirtual / 1024)),
-            new KeyValuePair<string, int>("AllocatedManagedKb", (int)(GC.GetTotalMemory(true) / 1024)));
+            new[] { new KeyValuePair<string, int>("AvailableVirtualKb", (int)(ms.ullAvailVirtual / 1024)),
+            new KeyValuePair<string, int>("AllocatedManagedKb", (int)(GC.GetTotalMemory(true) / 1024)) });
         Log.InfoFormat("MemoryTick\tAvailableVirtual(kb)\t{0:n0}\tAllocatedManaged(kb):\t{1:n0}",
                         ms.ullAvailVirtual / 1024, GC.GetTotalMemory(true) / 1024);
       }

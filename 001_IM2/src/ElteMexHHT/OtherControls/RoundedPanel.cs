@@ -58,18 +58,18 @@ namespace Evvinia.WindowsCE.Controls
                     e.Graphics.FillRectangle(brush, bounds);
 
                     Color bdrClr = BorderColor;
-                    for (int i = 0; i < Scale.Width(BorderWidth); i++)
+                    for (int i = 0; i < Utils.Scale.Width(BorderWidth); i++)
                     {
                         using (Pen pen = new Pen(BorderColor, 1))
                         {
-                            Evvinia.NativeMethods.Graphics.FillRoundedRectangle(e.Graphics, pen, bdrClr, bounds, new Size(Scale.Width(16), Scale.Height(16)));
+                            Evvinia.NativeMethods.Graphics.FillRoundedRectangle(e.Graphics, pen, bdrClr, bounds, new Size(Utils.Scale.Width(16), Utils.Scale.Height(16)));
                             bounds.X++;
                             bounds.Y++;
                             bounds.Height -= 2;
                             bounds.Width -= 2;
                         }
 
-                        if (i == Scale.Width(BorderWidth) - 2)
+                        if (i == Utils.Scale.Width(BorderWidth) - 2)
                         {
                             bdrClr = InsideColor;
                         }

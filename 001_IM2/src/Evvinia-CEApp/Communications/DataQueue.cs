@@ -48,12 +48,6 @@ namespace Evvinia.CEApp.Communications
 		}
 	}
 
-	public struct D
-	{
-		public string T;  // "Type"
-		public string P;  // "Payload"
-	}
-
 	public static class DataQueue
 	{
 		private const int MaxDataQueue = 400;

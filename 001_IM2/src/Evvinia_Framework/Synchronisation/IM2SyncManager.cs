@@ -144,7 +144,7 @@ namespace Evvinia.Synchronization.Client
             queue.IdleSyncTime = idleSyncTime;
             if (idleSyncTime > 0)
             {
-                Inactivity.RegisterFunction(new IdleSyncFunction(idleSyncTime));
+                Program.Inactivity.RegisterFunction(new IdleSyncFunction(idleSyncTime));
             }
         }
 

@@ -514,7 +514,7 @@ namespace Evvinia.CEApp.Forms.SignatureCapture
             this.rowSelected = new Renvaren.Controls.AdvancedList.RowTemplate();
             this.cellSelected = new Renvaren.Controls.AdvancedList.TextCell();
             this.lblName = new System.Windows.Forms.Label();
-            this.listDetails = new Evvinia.CEApp.Forms.SignatureCapture.UpsideDownList();
+            this.listDetails = new Evvinia.CEApp.Forms.UpsideDownList();
             this.RowData = new Renvaren.Controls.AdvancedList.RowTemplate();
             this.cellData = new Renvaren.Controls.AdvancedList.TextCell();
             this.RowHeader = new Renvaren.Controls.AdvancedList.RowTemplate();

@@ -7,7 +7,6 @@ using SDK;
 using System.ComponentModel;
 using System.Threading;
 
-using Evvinia.Logging;
 
 namespace Evvinia.CEApp.SatNavHAL
 {

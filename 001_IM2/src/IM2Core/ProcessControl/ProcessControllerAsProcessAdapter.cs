@@ -5,6 +5,9 @@ namespace Evvinia.CEApp.ProcessControl {
 	public class ProcessControllerAsProcessAdapter<TProcess> : SimpleProcessControlLogic
 		where TProcess : StandardProcessControllerBaseX, IWorkFlow {
 
+		/// <summary>The index that means the step after this adapter has been reached (NeedNewDate: date is plausible).</summary>
+		public const int Complete = 1;
+
 		public override void Run() {
 			var t = Activator.CreateInstance<TProcess>();
 			t.ProcessFlow();

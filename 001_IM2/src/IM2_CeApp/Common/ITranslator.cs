@@ -238,6 +238,16 @@ namespace Evvinia.CEApp
 		/// <summary>
 		/// The service is fully installed.
 		/// </summary>
-		Complete
+		Complete,
+
+		/// <summary>
+		/// Started and not yet ended.
+		/// </summary>
+		Recording = Incomplete,
+
+		/// <summary>
+		/// Not started (an ended span whose context deletes it on end reads as not started again).
+		/// </summary>
+		NotRunning = Unstarted
 	}
 }

@@ -41,6 +41,24 @@ namespace Evvinia.CEApp.Process
     /// </summary>
     public class WorkBranches : List<WorkBranch>, IDisposable
     {
+        public WorkBranches()
+        {
+        }
+
+        public WorkBranches(params WorkBranch[] branches)
+            : base(branches)
+        {
+        }
+
+        /// <summary>
+        /// Adds a branch and returns this list (so that adds can be chained).
+        /// </summary>
+        public new WorkBranches Add(WorkBranch branch)
+        {
+            base.Add(branch);
+            return this;
+        }
+
 		/// <summary>
         /// Track whether Dispose has been called.
         /// </summary>

@@ -72,7 +72,7 @@ namespace Evvinia.WindowsCE.Controls
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(buffer))
                 {
 
-                    Rectangle chargeBounds = new Rectangle(Scale.Width(5), Scale.Height(1), Width - Scale.Width(12), Height - Scale.Height(2));
+                    Rectangle chargeBounds = new Rectangle(Utils.Scale.Width(5), Utils.Scale.Height(1), Width - Utils.Scale.Width(12), Height - Utils.Scale.Height(2));
                     float pixelsToEdge = ((float)chargeBounds.Width) / 100;
 
                     g.Clear(BackColor);

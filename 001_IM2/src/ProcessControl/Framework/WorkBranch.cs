@@ -195,6 +195,14 @@ namespace Evvinia.CEApp.Process
         }
 
         /// <summary>
+        /// As When(int), with the value of an enum member as the result.
+        /// </summary>
+        public WorkBranch When(Enum result)
+        {
+            return When(Convert.ToInt32(result));
+        }
+
+        /// <summary>
         /// Create a processcontrol object of the branch's process type
         /// </summary>
         /// <returns></returns>

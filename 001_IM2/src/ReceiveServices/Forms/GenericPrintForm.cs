@@ -8,7 +8,6 @@ using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
-using Evvinia.Controls.AdvancedList;
 using Renvaren.Controls.AdvancedList;
 using System;
 using System.Linq;
@@ -19,6 +18,7 @@ using log4net;
 using Timer = System.Windows.Forms.Timer;
 using Evvinia.CEApp;
 using Evvinia.CEApp.HHT;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.Forms
 {
@@ -31,7 +31,12 @@ namespace Evvinia.CEApp.Forms
             PrintingComplete,
             PrintingFailed,
             SwitchToBluetoothScreen,
-            BackPressed
+            BackPressed,
+            // names the print process reads
+            PrintedOk = PrintingComplete,
+            ReportOk = PrintingFailed,
+            CancelPrint = SwitchToBluetoothScreen,
+            ReportGoBack = BackPressed
         }
 
         private static string printPauseMessage = "";

@@ -7,7 +7,6 @@ using Evvinia.CEApp.AppWide;
 using EntitySpaces.Interfaces;
 using EntitySpaces.Core;
 using EntitySpaces.DynamicQuery;
-using DAL;
 
 namespace BraneRio
 {

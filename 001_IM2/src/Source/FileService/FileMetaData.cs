@@ -27,7 +27,7 @@ namespace Evvinia.CEApp.FileService
         public string FileName;
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        [System.Xml.Serialization.XmlElementAttribute()]
         public System.DateTime FileLastWriteTime;
     }
 }

@@ -101,7 +101,7 @@ namespace BraneRio
 
 		IEnumerator<SIdentifierSubTypes> IEnumerable<SIdentifierSubTypes>.GetEnumerator()
 		{
-			foreach (SIdentifierSubTypes entity in this)
+			foreach (SIdentifierSubTypes entity in (System.Collections.IEnumerable)this)
 				yield return entity;
 		}
 

@@ -2,7 +2,6 @@ using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.StandardForms;
 using Evvinia.EPOD.Processes;
 using Evvinia.EPOD.Processes.RunActivities;
 using Evvinia.CEApp.Forms.Sync;

@@ -1,16 +1,11 @@
 using Evvinia.CEApp;
 using Evvinia.CEApp.AppWide;
-using Evvinia.CEApp.Events;
 using Evvinia.CEApp.Forms.RunActivities;
 using Evvinia.CEApp.Processes.Events;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Surveys;
-using Evvinia.CEApp.Template;
 using Evvinia.EPOD;
 using Evvinia.EPOD.Processes;
-using Evvinia.EPOD.Scheduled;
 using System.Collections.Generic;
-using NeutronNET.CF.Questionnaires;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Forms;
 

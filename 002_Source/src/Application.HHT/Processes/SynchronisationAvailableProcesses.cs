@@ -3,8 +3,6 @@ using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Synchronisation;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.StandardForms;
-using Evvinia.CEApp.Template.Runtime;
 using Evvinia.EPOD.Processes;
 using Evvinia.EPOD.Processes.RunActivities;
 using Evvinia.CEApp.Language;
@@ -14,7 +12,6 @@ using Evvinia.CEApp;
 using Evvinia.EPOD;
 using Evvinia.Synchronization.Client;
 using System.Data.SqlServerCe;
-using Evvinia.EPOD.Forms.RunActivities;
 
 namespace Evvinia.CEApp.Processes.RunActivities
 {

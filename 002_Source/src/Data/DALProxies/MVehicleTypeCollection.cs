@@ -87,7 +87,7 @@ namespace BraneRio
 		#region IEnumerable<MVehicleType> Members
 		IEnumerator<MVehicleType> IEnumerable<MVehicleType>.GetEnumerator()
 		{
-			foreach (MVehicleType obj in this)
+			foreach (MVehicleType obj in (System.Collections.IEnumerable)this)
 			{
 				yield return obj;
 			}

@@ -87,7 +87,7 @@ namespace BraneRio
 		#region IEnumerable<SItemType> Members
 		IEnumerator<SItemType> IEnumerable<SItemType>.GetEnumerator()
 		{
-			foreach (SItemType obj in this)
+			foreach (SItemType obj in (System.Collections.IEnumerable)this)
 			{
 				yield return obj;
 			}

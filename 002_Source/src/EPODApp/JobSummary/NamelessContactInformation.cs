@@ -5,7 +5,6 @@ using EntitySpaces.DynamicQuery;
 
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.SatNavHAL;
-using Evvinia.CommsHAL;
 using Evvinia.Controls;
 
 namespace Evvinia.CEApp.Templates.JobSummary

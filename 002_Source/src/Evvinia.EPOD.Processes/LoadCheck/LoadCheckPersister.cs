@@ -74,7 +74,7 @@ namespace Evvinia.CEApp.Processes.LoadBase
                 DisplayedItemID = identifiableItem.DisplayedItemID,
                 ItemType = identifiableItem.ItemType,
                 ItemIDMatchMode = identifiableItem.MatchMode,
-                ExpectedQuantity = identifiableItem.ExpectedQty,
+                ExpectedQuantity = (decimal)identifiableItem.ExpectedQty,
                 InternalItemID = identifiableItem.InternalItemID
             };
 
@@ -133,7 +133,7 @@ namespace Evvinia.CEApp.Processes.LoadBase
                 InternalJobSetID = RunActivity.JobSetStrategy.CurrentInternalJobSetID,
                 RecordedAt = item.ItemStatusLines[itemStatusLineIndex].ScannedItems.Min(scan => scan.ScannedAt),
                 ItemStatus = isl.ItemCode.StatusCodeID,
-                StatusQuantity = isl.ItemQty,
+                StatusQuantity = (int)isl.ItemQty,
                 PhotoImageGroupID = isl.Status.ImageGroupID,
                 SignatureImageGroupID = isl.Status.SignatureImageGroupID,
                 EnteredLineID = itemStatusLineIndex,

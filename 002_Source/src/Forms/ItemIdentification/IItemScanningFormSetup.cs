@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Evvinia.Entity.Data.Interfaces;
-using Evvinia.UICore.MVC.Interfaces;
 using Evvinia.Controls;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification {

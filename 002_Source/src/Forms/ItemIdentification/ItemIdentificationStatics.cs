@@ -1,4 +1,3 @@
-using Evvinia.CEApp.Processes.Forms;
 using Evvinia.CEApp.Processes;
 
 namespace Evvinia.CEApp.Forms.ItemIdentification {

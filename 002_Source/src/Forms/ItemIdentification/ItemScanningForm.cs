@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Evvinia.CEApp.Controls;
-using Evvinia.CEApp.Controls.SimpleLists;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Processes.ItemIdentification;
 using Renvaren.Controls.AdvancedList;

@@ -16,7 +16,6 @@ using Renvaren.Controls.AdvancedComboBox;
 using Renvaren.Controls.AdvancedList;
 using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.Resources;
-using Evvinia.Business.Common;
 using BraneRio;
 
 #endregion

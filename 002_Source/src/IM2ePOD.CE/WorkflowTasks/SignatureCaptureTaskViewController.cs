@@ -1,4 +1,3 @@
-using Evvinia.CEApp.UserControls.Forms;
 using Evvinia.Utils;
 using Microsoft.WindowsMobile.Status;
 using Evvinia.CEApp.TaskViewControllers;

@@ -1,4 +1,3 @@
-using Evvinia.CEApp.Processes.Forms;
 using Evvinia.CEApp.Processes;
 using Evvinia.Utils;
 using Evvinia.CEApp.Processes.Search;

@@ -373,7 +373,7 @@ namespace Evvinia.CEApp.Forms
         {
             TopMost = false;
 
-            Phone phone = new Phone();
+            Microsoft.WindowsMobile.Telephony.Phone phone = new Microsoft.WindowsMobile.Telephony.Phone();
             EventRecording.Instant(
                                 IM2.MAIN.Events.Instant.PhoneCall,
                                 new EventData(number),

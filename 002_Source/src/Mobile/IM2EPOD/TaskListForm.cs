@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Evvinia.Utils;
 using System.Windows.Forms;
 using BraneRio;
-using Evvinia.CEApp.UILogic;
 
 namespace Evvinia.CEApp.Forms
 {

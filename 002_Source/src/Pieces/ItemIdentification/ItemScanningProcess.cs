@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using log4net;
 using Evvinia.CEApp.DataSources;
-using Evvinia.CEApp.Extensions;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Forms.ItemIdentification;
 using Evvinia.CEApp.Forms.Questionnaire;
@@ -12,7 +11,6 @@ using Evvinia.CEApp.Language;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Utils;
 using BraneRio;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification

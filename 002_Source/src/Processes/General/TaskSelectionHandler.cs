@@ -16,6 +16,7 @@ using Evvinia.CEApp.TaskViewControllers;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Language;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
+using BraneRio;
 
 namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases
 {

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Evvinia.CEApp;
 
-using Evvinia.CEApp.Classes;
-using Evvinia.CEApp.Forms.Comments;
 using Evvinia.CEApp.Forms.ImageCapture;
-using Evvinia.CEApp.Forms.Logging;
 using Evvinia.CEApp.Forms.Questionnaire;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.StateControl;
 using Evvinia.Controls;
 using Evvinia.EPOD.Processes;
+using Evvinia.CEApp.Processes.SignatureCapture;
 
 using BraneRio;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Processes.Forms;
 
 namespace Evvinia.CEApp.Processes {
 	public interface IStatusSelectionProcessObserver : IProcessObserverX, IProcessObserver {

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using BraneRio;
-using Evvinia.CEApp.Processes.DataCapture;
 using Evvinia.CEApp.Processes.ItemHandling;
 using Evvinia.CEApp.Processes.ItemIdentification;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
-using Evvinia.CEApp.ProcessControl.Controllers;
 using Evvinia.Utils;
 
 namespace Evvinia.CEApp.Processes.Unload

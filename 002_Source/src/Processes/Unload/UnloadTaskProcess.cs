@@ -2,7 +2,6 @@ using Evvinia.CEApp.Processes.ItemHandling;
 using Evvinia.CEApp.Processes.ItemIdentification;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using BraneRio;
-using Evvinia.CEApp.ProcessControl.Controllers;
 using Evvinia.Utils;
 
 namespace Evvinia.CEApp.Processes.Unload

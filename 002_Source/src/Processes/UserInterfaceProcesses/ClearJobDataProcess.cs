@@ -1,18 +1,13 @@
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.SafeDB;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp;
 using Evvinia.Controls;
-using Evvinia.CEApp.Utils;
 using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Language;
-using Evvinia.CEApp.SafeDBOLD;
 using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.EPOD.Events;
-using Evvinia.System.Model;
-using Evvinia.CEApp.Hotspotting;
 
 namespace Evvinia.CEApp.Processes
 {

@@ -7,7 +7,6 @@ using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.Processes.Events;
 using System.Collections.Generic;
 using Evvinia.EPOD.Events;
-using Evvinia.CEApp.Processes.VehicleActivities.Events;
 using Evvinia.CEApp.ConcreteMenuItems;
 
 namespace Evvinia.CEApp.Processes.VehicleActivities

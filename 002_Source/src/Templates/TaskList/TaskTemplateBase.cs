@@ -4,21 +4,13 @@ using System.Drawing;
 
 using Renvaren.Controls.AdvancedList;
 
-using Evvinia.Host.Common;
-using Evvinia.Components.AdvancedList.CF2;
 using Evvinia.Utils;
-using Evvinia.CeUtils;
-using Evvinia.PocketCE;
-using Evvinia.Portable;
-using Evvinia.Entity.Data.Interfaces;
-using Evvinia.UICore.Interfaces;
 
 using BraneRio;
-using Evvinia.UICoreCE.StateControl;
 using Evvinia.Controls;
 using Renvaren.Controls.AdvancedComboBox;
-using Evvinia.Components.AdvancedComboBox.CF2;
-using Evvinia.Data.CF2;
+using TextCell = Renvaren.Controls.AdvancedList.TextCell;
+using Alignment = Renvaren.Controls.AdvancedList.Alignment;
 using EntitySpaces.Interfaces;
 
 namespace Evvinia.CEApp.Templates.TaskList {

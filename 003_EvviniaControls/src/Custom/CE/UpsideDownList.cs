@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Evvinia.NativeMethods;
 using Evvinia.Utils;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 
 namespace Evvinia.CEApp.Forms
 {

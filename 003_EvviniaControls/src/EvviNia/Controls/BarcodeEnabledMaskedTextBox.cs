@@ -10,6 +10,8 @@ using Evvinia.NativeMethods;
 using Evvinia.Utils;
 using Evvinia.WindowsCE.ScanningCF2;
 using Renvaren.Controls.MaskedTextBox;
+using MaskedTextBox = Renvaren.Controls.MaskedTextBox.MaskedTextBox;
+using MaskedTextProvider = Renvaren.Controls.MaskedTextBox.MaskedTextProvider;
 
 namespace Evvinia.Controls
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using Renvaren.Controls.MaskedTextBox;
+using MaskedTextProvider = Renvaren.Controls.MaskedTextBox.MaskedTextProvider;
 
 namespace Evvinia.Controls
 {

@@ -2,7 +2,7 @@ namespace Evvinia.DeviceFactory.Feedback
 {
     using System;
     using System.Windows.Forms;
-    using DeviceFactory.Interfaces;
+    using Evvinia.DeviceFactory.Interfaces;
     using HSM.Embedded.Hardware;
 
     public class HoneywellFeedback : IFeedback

@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using log4net;
 
@@ -85,7 +85,9 @@ namespace Evvinia.Utils
                 {
                     using (Graphics g = Graphics.FromImage(b))
                     {
-                        NativeMethods.Graphics.BitBlt(g.GetHdc(), 0, 0, HorzRes, VertRes, dtop, 0, 0, (int)NativeMethods.Graphics.Rop3.SRCCOPY);
+                        IntPtr hdc = g.GetHdc();
+                        NativeMethods.Graphics.BitBlt(hdc, 0, 0, HorzRes, VertRes, dtop, 0, 0, (int)NativeMethods.Graphics.Rop3.SRCCOPY);
+                        g.ReleaseHdc(hdc);
 
                         b.Save(destinationFile, System.Drawing.Imaging.ImageFormat.Png);
                     }

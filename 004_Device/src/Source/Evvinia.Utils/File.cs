@@ -19,7 +19,7 @@ namespace Evvinia.Utils
 
         public static string AppPath
         {
-            get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase); }
+            get { return Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath); }
         }
     }
 }

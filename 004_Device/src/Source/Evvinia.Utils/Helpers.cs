@@ -38,7 +38,12 @@ namespace Evvinia.Utils
 
         public enum InputMethod
         {
-            None, Scanned, Keyed
+            None, Scanned, Keyed,
+            Dictated,
+            // other names of the same ways in
+            NONE = None, NotDefined = None, Unknown = None,
+            SCANNED = Scanned, SCANNING = Scanned, Scanner = Scanned, Barcode = Scanned,
+            KEYED = Keyed, KEYPRESS = Keyed, Keyboard = Keyed, Manual = Keyed
         }
 
         //This is a simplified version that just removes the first open brace and last ending brace

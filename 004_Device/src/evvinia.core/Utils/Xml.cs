@@ -22,7 +22,7 @@ namespace Evvinia.Utils
             return result.Value;
         }
 
-        public static string ReadAttribute(XmlNode node, string attribute, string defaultValue)
+        public static string ReadAttribute(this XmlNode node, string attribute, string defaultValue)
         {
             var result = node.Attributes[attribute];
             if (result == null)
@@ -30,7 +30,7 @@ namespace Evvinia.Utils
             return result.Value;
         }
 
-        public static bool ReadBoolAttribute(XmlNode node, string attribute, bool defaultValue)
+        public static bool ReadBoolAttribute(this XmlNode node, string attribute, bool defaultValue)
         {
             var result = node.Attributes[attribute];
             if (result == null)
@@ -38,7 +38,7 @@ namespace Evvinia.Utils
             return bool.Parse(result.Value);
         }
 
-        public static TimeSpan ReadTimeSpan(XmlNode node)
+        public static TimeSpan ReadTimeSpan(this XmlNode node)
         {
             int hour = int.Parse(node.Attributes["hours"].Value);
             int minute = int.Parse(node.Attributes["minutes"].Value);
@@ -57,7 +57,7 @@ namespace Evvinia.Utils
             return defaultValue;
         }
 
-        public static string ReadXmlNode(XmlDocument xmlDoc, string nodeName, string defaultReturn)
+        public static string ReadXmlNode(this XmlDocument xmlDoc, string nodeName, string defaultReturn)
         {
             if (xmlDoc != null)
             {
@@ -138,7 +138,7 @@ namespace Evvinia.Utils
 
         public const string AttributeRoot = "AttributeData";
 
-        public static void UpdateXMLNode(XmlDocument xmlDoc, string nodeName, string value, params Pair<string, string>[] attributes)
+        public static void UpdateXMLNode(this XmlDocument xmlDoc, string nodeName, string value, params Pair<string, string>[] attributes)
         {
             bool isNew = true;
             var attrRoot = xmlDoc.SelectSingleNode(AttributeRoot);
@@ -177,7 +177,7 @@ namespace Evvinia.Utils
             }
         }
 
-        public static string ConvertToString(XmlDocument xmlDoc)
+        public static string ConvertToString(this XmlDocument xmlDoc)
         {
             var stream = new StringWriter();
             var xmlTextWriter = new XmlTextWriter(stream);

@@ -5,7 +5,6 @@ using System.IO;
 using Microsoft.Win32;
 
 using Evvinia.CEApp.HHT;
-using Evvinia.Logging;
 using Evvinia.Synchronization.Client;
 
 namespace Evvinia.CEApp.SatNavHAL
@@ -59,8 +58,8 @@ namespace Evvinia.CEApp.SatNavHAL
 
                 WriteSecurityKey(System.IO.Path.Combine(Path, "_mapInfo1.dat"), key);
 
-                Evvinia.CEApp.IM2.MAIN.Events.Span.Logon.Start.AddHandler(SatNavSecurityEvent, "SatNavLogon");
-                Evvinia.CEApp.IM2.MAIN.Events.Span.Logon.End.AddHandler(SatNavSecurityEvent, "SatNavLogoff");
+                global::IM2.MAIN.Events.Span.Logon.Start.AddHandler(SatNavSecurityEvent, "SatNavLogon");
+                global::IM2.MAIN.Events.Span.Logon.End.AddHandler(SatNavSecurityEvent, "SatNavLogoff");
             }
 
             Instance = instance;

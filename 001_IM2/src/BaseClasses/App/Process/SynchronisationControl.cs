@@ -613,7 +613,9 @@ namespace Evvinia.CEApp.Processes
     {
       NoRetry,
       ImmediateRetry,
-      TimedRetry
+      TimedRetry,
+      Retry = TimedRetry,
+      RetryWithUI = ImmediateRetry
     };
 
     protected enum SyncStateData
@@ -627,7 +629,9 @@ namespace Evvinia.CEApp.Processes
       FinishedNoRoute,
       FinishedCompleted,
       FinishedNoFilter,
-      FinishedNoAction
+      FinishedNoAction,
+      JustSelected = InProgress,
+      NoJobSetSelected = FinishedNoFilter
     }
   }
 }

@@ -6,8 +6,6 @@ using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Processes.Events;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Processes.Registration;
-using ObjectRouter = Evvinia.CEApp.Forms.ObjectRouter;
 
 namespace Evvinia.CEApp.Processes
 {

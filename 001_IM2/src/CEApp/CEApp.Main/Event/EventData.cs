@@ -60,6 +60,14 @@ namespace Evvinia.CEApp
         
         
         /// <summary>
+        /// Initialises an instance of EventData with the EventText and Additional1/2 properties
+        /// initialised to the specified values.
+        /// </summary>
+        public EventData(string eventText, string additional1, string additional2)
+            : this(eventText, additional1, additional2, null)
+        { }
+
+        /// <summary>
         /// Initialises an instance of EventData with the specified property values.
         /// </summary>
         public EventData(string eventText, string additional1, string additional2, Guid? questionnaireId)

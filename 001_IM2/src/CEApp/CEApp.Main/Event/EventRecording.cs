@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 using log4net;
 
@@ -17,6 +17,7 @@ using Evvinia.CEApp.Processes.Events;
 using Evvinia.Utils;
 using Evvinia.GlobalPositioning;
 using Evvinia.Synchronization.Client;
+using SyncSchema = Evvinia.Synchronization.Client.SyncSchema;
 
 namespace Evvinia.CEApp
 {

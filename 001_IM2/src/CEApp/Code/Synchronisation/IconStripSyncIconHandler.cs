@@ -1,5 +1,4 @@
 using System.Drawing;
-using Evvinia.CEApp.Events;
 using Evvinia.CEApp.HHT;
 using Evvinia.Controls;
 using Evvinia.Resources;

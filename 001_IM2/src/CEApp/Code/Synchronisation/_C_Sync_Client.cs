@@ -23,12 +23,12 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
 
         public static IEnumerable<IM2SyncQueueTable> GetQueues(this IEnumerable<SyncTable> syncTables)
         {
-            return syncTables.OfType<IM2SyncQueueTable>().Where(t => t.IsQueue && t.SyncDirection == SyncDirection.DownloadOnly).ToList();
+            return syncTables.OfType<IM2SyncQueueTable>().Where(t => t.IsQueue && t.SyncDirection == SyncDirection.UploadOnly).ToList();
         }
 
         public static int? GetMaxPageSize(this IEnumerable<SyncTable> syncTables)
         {
-            return syncTables.OfType<IM2SyncQueueTable>().Where(t => t.IsQueue && t.SyncDirection == SyncDirection.DownloadOnly).Min(t => t.PageSize);
+            return syncTables.OfType<IM2SyncQueueTable>().Where(t => t.IsQueue && t.SyncDirection == SyncDirection.UploadOnly).Min(t => t.PageSize);
         }
 
     }

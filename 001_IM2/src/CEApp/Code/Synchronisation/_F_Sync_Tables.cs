@@ -20,7 +20,7 @@ namespace Evvinia.CEApp.Synchronisation
 
         public IM2SyncQueueTable(SyncGroup group, string tableName) : base(group, tableName)
         {
-            this.SyncDirection = SyncDirection.DownloadOnly;
+            this.SyncDirection = SyncDirection.UploadOnly;
             this.TrackingOptions = TrackingOptions.Insert;
         }
     }

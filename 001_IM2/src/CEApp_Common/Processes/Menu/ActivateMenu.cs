@@ -7,6 +7,8 @@ namespace Evvinia.CEApp.Processes
     public class ActivateMenu<TMenuTypeEnum>: SimpleProcessControlLogic
         where TMenuTypeEnum : struct, IConvertible, IComparable, IFormattable // ugh! another generic...
     {
+        public const int Complete = 0;
+
         public override void Run()
         {
             var menuObserver = Observer as IMenuController;

@@ -10,6 +10,8 @@ namespace Evvinia.CEApp.Processes
     public class PreviousMenu<TMenuTypeEnum>: SimpleProcessControlLogic
         where TMenuTypeEnum : struct, IConvertible, IComparable, IFormattable // ugh! another generic...
     {
+        public const int Complete = 0;
+
         public override void Run()
         {
             this.WorkflowResult = new WorkflowResults(ProcessResults.Next, 0);

@@ -9,6 +9,7 @@ namespace Evvinia.CEApp.ProcessControl {
 	using Evvinia.Controls;
     using Evvinia.CEApp.HHT;
     using Evvinia.DeviceFactory.Interfaces;
+    using MainMenu = System.Windows.Forms.MainMenu;
 
 	public sealed class WindowsMobileLayout : LayoutBase {
 		public WindowsMobileLayout() {

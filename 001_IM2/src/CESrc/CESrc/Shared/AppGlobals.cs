@@ -4,7 +4,6 @@ using System.Reflection;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using Evvinia.CEApp.Communications;
-using Evvinia.CEApp.UserInterface;
 using Evvinia.Resources;
 using IM2.MAIN.Events;
 using Evvinia.CEApp.DataSources;

@@ -28,7 +28,7 @@ namespace BraneRio
 
         IEnumerator<CImageGroupNonUrgent> IEnumerable<CImageGroupNonUrgent>.GetEnumerator()
         {
-            foreach (CImageGroupNonUrgent entity in this)
+            foreach (CImageGroupNonUrgent entity in (System.Collections.IEnumerable)this)
                 yield return entity;
         }
 

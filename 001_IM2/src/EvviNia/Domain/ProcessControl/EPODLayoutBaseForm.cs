@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 
-using Evvinia.CEApp.UserControls;
 using Evvinia.NativeMethods;
 using Evvinia.Utils;
 using Evvinia.Controls;

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Renvaren.Controls.AdvancedList;
 using Renvaren.Controls.AdvancedComboBox;
-using DBMergeModule;
-using Evvinia.CEApp.BusinessLogic;
 using Evvinia.CEApp.DataSources;
 using Evvinia.CEApp.HHT;
-using Evvinia.CEApp.Info;
 using Evvinia.CEApp.Language;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.ProcessControl;
@@ -19,6 +16,9 @@ using static Evvinia.CEApp.ProcessControl.LayoutBaseForm;
 using Evvinia.Controls;
 using Evvinia.DeviceFactory.Interfaces;
 using Evvinia.Utils;
+using TextCell = Renvaren.Controls.AdvancedList.TextCell;
+using Alignment = Renvaren.Controls.AdvancedList.Alignment;
+using Cell = Renvaren.Controls.AdvancedList.Cell;
 
 namespace Evvinia.CEApp.Forms.Questionnaire
 {

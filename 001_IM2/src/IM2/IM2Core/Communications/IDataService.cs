@@ -44,14 +44,20 @@ namespace Evvinia.CEApp.Communications
         None = 0,
         DateWithinJobSetDuration = 1,
         EarliestAfterDate = 2,
-        ClosestToDate = 3
+        ClosestToDate = 3,
+        NotSet = None,
+        OnDate = ClosestToDate,
+        WithinCurrentDuration = DateWithinJobSetDuration,
+        WithinSpecifiedDuration = DateWithinJobSetDuration
     };
 
     public enum SetJobInProgressResult
     {
         Continue = 0,
         InProgressOnOtherDevice = 1,
-        NeedsSync = 2
+        NeedsSync = 2,
+        Success = Continue,
+        Fail = NeedsSync
     }
 
     /// <summary>

@@ -26,7 +26,12 @@ namespace Evvinia.CEApp.DataSources
         /// <summary>
         /// The response needs to be confirmed with the user
         /// </summary>
-        RequireUserVerification
+        RequireUserVerification,
+
+        /// <summary>
+        /// A warning the user must confirm (another name of RequireUserVerification)
+        /// </summary>
+        Warn = RequireUserVerification
     }
     /// <summary>
     /// Interface for the answer handlers.

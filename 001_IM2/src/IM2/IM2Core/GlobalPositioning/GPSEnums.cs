@@ -31,6 +31,10 @@ namespace Evvinia.GlobalPositioning
         Additional			=	0x2,
         Precision			=	0x4,
         Fix					=   0x8,
-        Valid				=   0x7
+        Valid				=   0x7,
+        // other names: the position (key data), the dilution of precision, the fix solution
+        Position			=	Key,
+        PDOP				=	Precision,
+        Solution			=	Fix
     }
 }

@@ -125,7 +125,57 @@ namespace Evvinia.CEApp.ProcessControl
         AbortStep = 3,
         AbortTask = 4,
         Done = 5,
-        Previous = 6
+        Previous = 6,
+
+        // Other names of Next: the step carries on to the branch of its result index
+        // (StandardProcessControllerBaseX acts only on the values above).
+        Success = Next,
+        Successful = Next,
+        SuccessFinished = Next,
+        Ok = Next,
+        OK = Next,
+        GO = Next,
+        Forward = Next,
+        CONTINUE = Next,
+        ContinueWithWorkflow = Next,
+        DoNextStep = Next,
+        Progress = Next,
+        Active = Next,
+        More = Next,
+        SAVE = Next,
+        SaveAndMore = Next,
+        Custom = Next,
+        CF_IGNORE = Next,
+        UserInteraction = Next,
+        APPROVE = Next,
+        Navigate = Next,
+        Exit = Next,
+        Fail = Next,
+        // A flow that ends by Next with no branch left has completed
+        StandardFlowComplete = Next,
+        Complete = Next,
+        Completed = Next,
+        CompletedSuccessfully = Next,
+        ProcessComplete = Next,
+
+        // Other names of Back and AbortTask
+        Cancel = Back,
+        EvCancel = Back,
+        Abort = AbortTask,
+        EvAbort = AbortTask,
+
+        // Result indexes of the job list screen (JobList calls Next(10..13))
+        JobSelected = 10,
+        ProcessMessages = 11,
+        ProcessSearching = 12,
+        ProcessFunctions = 13,
+        ScreenLock = 14,
+        RefreshData = 15,
+
+        // Deferred results of the item scanning state machine (index into the deferred state's next states)
+        FINISHED = 0,
+        CAPTUREPHOTOS = 0,
+        NEW_2ND_STATUS_RECOMMENDED = 1
     }
     #endregion
 }

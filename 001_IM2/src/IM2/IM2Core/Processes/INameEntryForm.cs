@@ -19,7 +19,15 @@ namespace Evvinia.CEApp.Processes
     {
         Y = 0,
         O = 1,
-        S = 2
+        S = 2,
+
+        MandatoryName = Y,
+        Mandatory = Y,
+        True = Y,
+        OptionalName = O,
+        Optional = O,
+        StaffId = S,
+        Prompt = S
     }
 
 }

@@ -18,6 +18,13 @@ namespace Evvinia.CEApp.Synchronisation
         /// <summary>
         /// Idle time sync
         /// </summary>
-        Background
+        Background,
+
+        // Names the callers use for the classes above
+        Blocking = UserBlocking,
+        Critical = UserBlocking,
+        HIGH = UserBlocking,
+        Express = Normal,
+        LOW = Background
     }
 }

@@ -87,7 +87,7 @@ namespace BraneRio
 		#region IEnumerable<SScheduledProcesses> Members
         IEnumerator<SScheduledProcesses> IEnumerable<SScheduledProcesses>.GetEnumerator()
         {
-            foreach (SScheduledProcesses item in this)
+            foreach (SScheduledProcesses item in (System.Collections.IEnumerable)this)
                 yield return item;
         }
 		#endregion

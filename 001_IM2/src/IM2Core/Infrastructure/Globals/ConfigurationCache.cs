@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evvinia.CEApp.Dal;
 using Evvinia.Synchronization.Client;
 using System.Data.SqlServerCe;
 using Evvinia.CEApp.HHT;

@@ -1,5 +1,4 @@
 using System;
-using Evvinia.CEApp.Dal;
 using log4net;
 
 namespace Evvinia.CEApp

@@ -22,7 +22,8 @@ namespace Evvinia.CEApp
             About, Config, Constraints, Debrief, Emergency, EndOfJourney, ImageCapture, ItemScanning, JobList, JobListFilter,
             JobModification, JobSetSelection, JobSummary, LoadCheck, Logon, MainMenu, Maintenance, MessageBox, Metrics, RunActivity,
             RunActivities, ScreenLock, SoftwareUpgrade, Tasks, ItemIdentification, TrailerChecks, TransferRequest, VehicleChecks, FuelTaken,
-            Unload, UserActivities, UIConfig
+            Unload, UserActivities, UIConfig,
+            Refuel, Jobs, SelectedQuestionnaires, Client, ItemScanningProcess, HhtDeviceValues, Instructions, Add_Comment
         }
         readonly IDictionary<string, List<ConfigurationData>> deviceAppConfig;
         /// <summary>

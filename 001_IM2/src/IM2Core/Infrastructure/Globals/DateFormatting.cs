@@ -1,5 +1,4 @@
 using System;
-using Evvinia.CEApp.CustomTypes;
 using Evvinia.CEApp.HHT;
 using System.Runtime.Serialization;
 
@@ -11,7 +10,7 @@ namespace Evvinia.CEApp
     public static class DateFormatting
     {
         [Flags]
-        public enum Options {None = 0, Verbose};
+        public enum Options {None = 0, Verbose, ShortDate};
 
         /// <summary>
         /// Format used for entering a date
@@ -139,6 +138,11 @@ namespace Evvinia.CEApp
         /// <param name="endTime">Time period end, or null of open ended.</param>
         /// <param name="options">Verbose: show dates/times in full for tomorrow and yesterday</param>
         /// <returns></returns>
+        public static string DateFormatter(DateTime? startTime, DateTime? endTime)
+        {
+            return DateFormatter(startTime, endTime, Options.None);
+        }
+
         public static string DateFormatter(DateTime? startTime, DateTime? endTime, Options options)
         {
             string value = string.Empty;
@@ -370,7 +374,7 @@ namespace Evvinia.CEApp
             return string.Empty;
         }
 
-        public enum TodayFormat {LeaveBlank, UseAt, UseToday };
+        public enum TodayFormat {LeaveBlank, UseAt, UseToday, Ago };
 
         public static string SimpleDateTimeFormatter(DateTime? dateTime, TodayFormat formatForToday)
         {

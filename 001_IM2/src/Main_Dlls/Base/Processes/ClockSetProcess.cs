@@ -1,5 +1,4 @@
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Forms.Configuration;
 using Evvinia.CEApp.Forms;
 using Evvinia.Resources;
 using Evvinia.CEApp.Processes.UserActivities;

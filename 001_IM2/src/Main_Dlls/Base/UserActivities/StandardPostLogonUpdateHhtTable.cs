@@ -4,7 +4,6 @@ namespace Evvinia.CEApp.Processes.UserActivities
     using IM2.MAIN;
     using BraneRio;
     using Evvinia.CEApp.ProcessControl;
-    using Evvinia.CEApp.Procedures;
     using Evvinia.CEApp;
 using EntitySpaces.DynamicQuery;
 
@@ -58,7 +57,7 @@ using EntitySpaces.DynamicQuery;
             else
             {
                 // make a note if not logged out the standard way
-                EventRecording.Instant(Events.Instant.PreviousUserLoggingOn, new EventData(UserActivity.UserAPI.ScheduledUser.UserID), Context.Inferred);
+                EventRecording.Instant(IM2.MAIN.Events.Instant.PreviousUserLoggingOn, new EventData(UserActivity.UserAPI.ScheduledUser.UserID), Context.Inferred);
             }
 
             WorkflowResult = new WorkflowResults(ProcessResults.Next, 0);

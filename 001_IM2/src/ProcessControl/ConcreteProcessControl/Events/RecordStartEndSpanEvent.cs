@@ -1,7 +1,6 @@
 using System;
 using Evvinia.CEApp.DataSources;
 using Evvinia.CEApp.Forms.Questionnaire;
-using Evvinia.CEApp.Processes.Synchronisation;
 using Evvinia.CEApp.ProcessControl;
 
 namespace Evvinia.CEApp.Processes.Events

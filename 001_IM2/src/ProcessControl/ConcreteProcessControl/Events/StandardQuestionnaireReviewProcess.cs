@@ -1,7 +1,6 @@
 using Evvinia.CEApp.DataSources;
 using Evvinia.CEApp.Forms.ImageCapture;
 using Evvinia.CEApp.Forms.Questionnaire;
-using Evvinia.CEApp.Processes.Synchronisation;
 using Evvinia.CEApp.ProcessControl;
 using BraneRio;
 using EntitySpaces.Interfaces;

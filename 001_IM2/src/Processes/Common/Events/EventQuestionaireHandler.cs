@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Evvinia.CEApp.DataSources;
-using Evvinia.CEApp.Processes.Synchronisation;
 using BraneRio;
 
 namespace Evvinia.CEApp.Processes.Events

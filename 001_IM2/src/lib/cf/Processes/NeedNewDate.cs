@@ -9,6 +9,9 @@ namespace Evvinia.CEApp.Processes
     /// </summary>
     public class NeedNewDate : SimpleProcessControlLogic
     {
+        /// <summary>Result index when the clock is before any conceivable date and must be set.</summary>
+        public const int ContinueWithNewDate = 0;
+
         public override void Run()
         {
             DateTime currtime = Clock.UtcNow;

@@ -1,4 +1,3 @@
-using Evvinia.EPOD.Processes.SatNav;
 using Evvinia.CEApp.ProcessControl;
 using System.Windows.Forms;
 using Evvinia.Controls;

@@ -2,7 +2,6 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 {
 	using Evvinia.CEApp.ProcessControl;
 	using Evvinia.CEApp.Processes.Events;
-	using Evvinia.CEApp.Processing;
 
 	/// <summary>
 	/// Save the latest VehicleCheck

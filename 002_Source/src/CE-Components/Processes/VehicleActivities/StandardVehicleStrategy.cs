@@ -14,8 +14,6 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 	using Evvinia.CEApp.Forms.Questionnaire;
 	using Evvinia.CEApp.Menu;
 	using Evvinia.CEApp.Processes.UserActivities;
-	using Evvinia.CEApp.Processing;
-	using Evvinia.CEApp.Processing.Tasks;
 	using Evvinia.Synchronization.Client;
 
 	//Concrete VehicleStrategy

@@ -2,8 +2,6 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 {
 	using Evvinia.CEApp.ConcreteMenuItems;
 	using Evvinia.CEApp.Forms.VehicleActivities;
-	using Evvinia.CEApp.Processing;
-	using Evvinia.CEApp.Processing.Tasks;
 
 	internal class StartEndMaintenanceTaskProcess : StartEndSpanTaskProcessBase<StartMaintenance, EndMaintenance>
 	{

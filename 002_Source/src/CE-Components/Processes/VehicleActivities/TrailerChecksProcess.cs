@@ -5,9 +5,9 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 
 	using Evvinia.CEApp.ProcessControl;
 	using Evvinia.CEApp.Processes.Events;
-	using Evvinia.CEApp.Processing;
 	using Evvinia.CEApp.DataSources;
 	using Evvinia.CEApp.Processes.UserActivities;
+	using User = Evvinia.CEApp.DataSources.User;
 
 
 	public class TrailerChecksProcess : QuestionnaireEmbedderTaskProcessBase, IEventCollector
@@ -47,7 +47,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 			get
 			{
 				yield return new User();
-				yield return new Vehicle();
+				yield return new Evvinia.CEApp.DataSources.Vehicle();
 				yield return new SystemInformation();
 			}
 		}

@@ -7,7 +7,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 	using Evvinia.CEApp.ProcessControl;
 	using Evvinia.CEApp.Processes.Events;
 	using Evvinia.CEApp.Processes.UserActivities;
-	using Evvinia.CEApp.Processing;
+	using User = Evvinia.CEApp.DataSources.User;
 
 
 	public class VehicleChecksProcess : QuestionnaireEmbedderTaskProcessBase, IEventCollector
@@ -61,7 +61,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 			get
 			{
 				yield return new User();
-				yield return new Vehicle();
+				yield return new Evvinia.CEApp.DataSources.Vehicle();
 				yield return new SystemInformation();
 			}
 		}

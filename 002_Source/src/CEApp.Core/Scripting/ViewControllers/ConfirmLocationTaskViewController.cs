@@ -1,4 +1,3 @@
-using Evvinia.CEApp.Processes.Resources;
 
 namespace Evvinia.CEApp.TaskViewControllers {
   public class ConfirmLocationTaskViewController : SimpleTaskViewController {

@@ -150,12 +150,12 @@ namespace Evvinia.CEApp.AppWide
         {
             switch (@event.EventText)
             {
-                case ApplicationSyncProfiles.JobSet.Name:
+                case string profileName when profileName == ApplicationSyncProfiles.JobSet.Name:
                     int jobsLoaded = Int32.Parse(@event.Additional1);
                     if (jobsLoaded > 0)
                         Reload(false);
                     break;
-                case SyncProfiles.Reference.Name:
+                case string profileName when profileName == SyncProfiles.Reference.Name:
                     LoadAudioConfiguration();
                     break;
             }

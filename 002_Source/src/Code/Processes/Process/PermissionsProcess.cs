@@ -1,5 +1,4 @@
 using System;
-using Evvinia.Update.Data;
 
 namespace Evvinia.EPOD.Processes
 {

@@ -7,9 +7,7 @@ using Evvinia.CEApp;
 using Evvinia.Synchronization.Client;
 using Evvinia.Utils;
 
-using UserActivity;
 
-using UserApi = UserActivity.UserAPI;
 
 namespace Evvinia.CEApp.Processes.RunActivities
 {
@@ -37,7 +35,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
 
         protected string ScheduledUserId 
         { 
-            get { return RequiresScheduledUserID ? UserApi.ScheduledUser.UserID : String.Empty; }
+            get { return RequiresScheduledUserID ? UserActivity.UserAPI.ScheduledUser.UserID : String.Empty; }
         }
 
         protected string ConfiguredLookupMethod

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evvinia.CEApp.DataProcessHandling;
 using Evvinia.CEApp.MenuScreens.Sentries;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
-using Evvinia.CEApp.ProcessControl.CEETControls;
 using BraneRio;
 
 namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases

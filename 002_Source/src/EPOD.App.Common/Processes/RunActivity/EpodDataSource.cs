@@ -1,7 +1,6 @@
 using static Evvinia.CEApp.Processes.UserActivity;
 using static Evvinia.CEApp.Processes.RunActivity;
 using static Evvinia.CEApp.Processes.VehicleActivity;
-using Evvinia.CEApp.Utility;
 
 namespace Evvinia.CEApp.DataSources
 {

@@ -40,17 +40,17 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
             get { return null; }
         }
 
-        public bool ValidateVehicleID(Forms.VehicleActivities.INewVehicleSource source)
+        public bool ValidateVehicleID(INewVehicleSource source)
         {
             return true;
         }
 
-        public bool VehicleAlreadyChecked(EPOD.Model.VehicleManagement.Vehicle vehicle)
+        public bool VehicleAlreadyChecked(Vehicle vehicle)
         {
             return true;
         }
 
-        public bool TrailerAlreadyChecked(EPOD.Model.VehicleManagement.Trailer trailer)
+        public bool TrailerAlreadyChecked(Trailer trailer)
         {
             return true;
         }
@@ -68,15 +68,15 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
 
         public DateTime? LatestTrailerCheck { get; set; }
 
-        public void RecordFuelTaken(Evvinia.CEApp.IQuestionnaireSummary questionnaireSummary)
+        public void RecordFuelTaken(Evvinia.CEApp.Processes.IQuestionnaireSummary questionnaireSummary)
         {
         }
 
-        public void RecordVehicleCheck(Evvinia.CEApp.IQuestionnaireSummary questionnaireSummary)
+        public void RecordVehicleCheck(Evvinia.CEApp.Processes.IQuestionnaireSummary questionnaireSummary)
         {
         }
 
-        public void RecordTrailerCheck(Evvinia.CEApp.IQuestionnaireSummary questionnaireSummary)
+        public void RecordTrailerCheck(Evvinia.CEApp.Processes.IQuestionnaireSummary questionnaireSummary)
         {
         }
 
@@ -95,32 +95,32 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
             get { return false; }
         }
 
-        public EPOD.Model.VehicleManagement.Vehicle CurrentVehicle
+        public Vehicle CurrentVehicle
         {
             get { return null;  }
         }
 
-        public EPOD.Model.VehicleManagement.Vehicle ScheduledVehicle
+        public Vehicle ScheduledVehicle
         {
             get { return null; }
         }
 
-        public EPOD.Model.VehicleManagement.Trailer CurrentTrailer
+        public Trailer CurrentTrailer
         {
             get { return null; }
         }
 
-        public EPOD.Model.VehicleManagement.Trailer ScheduledTrailer
+        public Trailer ScheduledTrailer
         {
             get { return null; }
         }
 
-        public EPOD.Model.VehicleManagement.Vehicle LastCheckedVehicle
+        public Vehicle LastCheckedVehicle
         {
             get { return null; }
         }
 
-        public EPOD.Model.VehicleManagement.Trailer LastCheckedTrailer
+        public Trailer LastCheckedTrailer
         {
             get { return null; }
         }

@@ -6,12 +6,9 @@ using Evvinia.CEApp.Process;
 using Evvinia.CEApp.Menu;
 using EntitySpaces.Interfaces;
 using Evvinia.CEApp.Processes.Events;
-using Evvinia.CEApp.Processes.VehicleActivities.Events;
 using Evvinia.CEApp.DataSources;
 using Evvinia.CEApp.Processes.RunActivities;
 using Evvinia.CEApp.ConcreteMenuItems;
-using Evvinia.CEApp.Processes.Collection;
-using Evvinia.CEApp.Processes.DataInterchange;
 using Evvinia.EPOD.Events;
 
 namespace Evvinia.CEApp.Processes.VehicleActivities
@@ -63,7 +60,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
             get
             {
                 yield return new User();
-                yield return new Vehicle();
+                yield return new Evvinia.CEApp.DataSources.Vehicle();
                 yield return new SystemInformation();
             }
         }

@@ -8,7 +8,6 @@ using Evvinia.EPOD.Processes.SignatureCapture;
 using Evvinia.Utils;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
-using Status = BraneRio.MStatus;
 
 
 namespace Evvinia.CEApp.Processes

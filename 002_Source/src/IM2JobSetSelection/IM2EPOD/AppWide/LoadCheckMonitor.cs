@@ -15,6 +15,16 @@ namespace Evvinia.CEApp.AppWide.LoadCheck
         private DateTime? newLoadCheckTime;
         private DateTime? latestLoadCheckTime;
 
+        /// <summary>
+        /// Watches load checks being recorded, the run changing and synchronisation bringing new data.
+        /// </summary>
+        public LoadCheckMonitor()
+            : base(new[] { IM2.MAIN.Events.Sync.Completed },
+                   new SpanEvent[0],
+                   new[] { Evvinia.EPOD.Events.Instant.LoadChecked, Evvinia.EPOD.Events.Instant.JobSetSelected, Evvinia.EPOD.Events.Instant.JobSetCleared })
+        {
+        }
+
         public DateTime? LatestLoadCheckTime
         {
             get { return latestLoadCheckTime; }

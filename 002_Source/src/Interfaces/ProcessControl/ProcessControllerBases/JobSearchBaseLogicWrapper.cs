@@ -1,7 +1,6 @@
 using BraneRio;
 using Evvinia.CEApp.ProcessControl;
 using Renvaren.Controls.AdvancedComboBox;
-using Evvinia.CEApp.Processes.Forms;
 using Evvinia.CEApp.Processes;
 
 namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {

@@ -1,3 +1,3 @@
 namespace Evvinia.CEApp.Processes.ItemIdentification {
-	public enum AdditionalItemPromptType { Never, Always, IfNoItems }
+	public enum AdditionalItemPromptType { Never, Always, IfNoItems, Optionally = IfNoItems }
 }

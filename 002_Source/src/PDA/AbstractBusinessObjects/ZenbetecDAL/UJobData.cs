@@ -12,12 +12,13 @@ using Evvinia.EPOD;
 using Evvinia.EPOD.Processes;
 using Evvinia.CEApp;
 using Evvinia.CEApp.Communications;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Synchronization.Client;
-using Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.Processes.RunActivity;
 using System.Windows.Forms;
 using Evvinia.CEApp.Processes;
 using log4net;
+using EventData = Evvinia.CEApp.EventData;
 
 namespace BraneRio
 {
@@ -1012,6 +1013,7 @@ namespace BraneRio
             Alert = 10,
             Overdue = 11,
             HasStatus = 12,
+            NoStatus = None,
         }
 
         public JobState CalculateJobState()

@@ -7,11 +7,8 @@ using Evvinia.CEApp.Processes.VehicleActivities;
 using static Evvinia.CEApp.Processes.VehicleActivity;
 using Evvinia.Controls;
 using Evvinia.DeviceFactory.Interfaces;
-using Evvinia.IdentifierValidation;
 using Evvinia.CEApp.ProcessControl;
 using static Evvinia.CEApp.ProcessControl.LayoutBase;
-using Evvinia.CEApp.Forms.Utils;
-using Evvinia.CEApp.Utils;
 
 namespace Evvinia.CEApp.Forms.VehicleActivities
 {

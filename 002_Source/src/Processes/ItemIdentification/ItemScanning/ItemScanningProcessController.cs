@@ -1,23 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Forms.ImageCapture;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Processes.Forms;
-using Evvinia.CeUtils;
 using Evvinia.Controls;
-using Evvinia.Data.Collections;
-using Evvinia.Entity.Data.CF2;
 using Evvinia.Resources;
-using Evvinia.UICoreCE.StateControl;
 using Evvinia.Utils;
-using Evvinia.EPOD.Logic.EvviNiaClasses;
-using Evvinia.EPOD.Logic.EvviNiaOperationObjects;
 using Evvinia.EPOD.Processes.SignatureCapture;
-using Evvinia.UICore.MVC.Interfaces;
 using Evvinia.CEApp.Forms.Questionnaire;
-using Evvinia.Host.Aspects.Framing;
-using Evvinia.Data.Interfaces;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification {
 	/// <summary>

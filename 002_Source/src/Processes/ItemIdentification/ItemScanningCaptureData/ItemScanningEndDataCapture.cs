@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BraneRio;
-using Evvinia.CEApp.Processes.Controls;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification {
 	public interface IEndDataCapture {

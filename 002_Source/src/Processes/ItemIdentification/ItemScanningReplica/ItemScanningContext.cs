@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Evvinia.CeUtils;
 using Evvinia.Controls;
 using Evvinia.Resources;
-using Evvinia.UICoreCE.StateControl;
 using Evvinia.Utils;
 using BraneRio;
 using Evvinia.CEApp.Forms.ImageCapture;

@@ -4,6 +4,7 @@ using Evvinia.CEApp.AppWide;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
 using static Evvinia.CEApp.Processes.RunActivity;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
 using IM2.EPOD.Resources;
 using static Evvinia.CEApp.Processes.RunActivity;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {

@@ -5,6 +5,7 @@ using Evvinia.CEApp.Menu;
 using static Evvinia.CEApp.Program;
 using Evvinia.GlobalPositioning;
 using Evvinia.Resources;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {
@@ -22,7 +23,7 @@ namespace Evvinia.CEApp.ConcreteMenuItems
 
         private void UpdateStatus()
         {
-            var gps = GPSManager.Latest;
+            var gps = Program.GPSManager.Latest;
             if (gps != null)
             {
                 if (gps.FixType != "N")

@@ -5,7 +5,6 @@ using Evvinia.EPOD.Processes;
 using Evvinia.CEApp.Process;
 using System.Windows.Forms;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Math;
 using Evvinia.CEApp.Language;
 using BraneRio;
 using Evvinia.CEApp.MenuScreens;

@@ -3,7 +3,6 @@ using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using BraneRio;
-using Evvinia.Utils.Comparison;
 using Evvinia.Controls;
 using Evvinia.CEApp.AppWide;
 

@@ -5,7 +5,6 @@ using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.Controls;
 using Evvinia.EPOD;
 using Evvinia.Utils;
-using Evvinia.Utils.Ext;
 using BraneRio;
 using System.Xml;
 
@@ -44,7 +43,7 @@ namespace Evvinia.CEApp.Processes
 					controller.JobAPI.UpdateCapturedJobData(attributesString);
 					controller.JobAPI.SaveJob();
 					// Record the transfer request event.
-					EventRecording.Instant(Events.Instant.JobTransferRequest, EventData.Empty, controller.JobAPI.GetContext());
+					EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobTransferRequest, EventData.Empty, controller.JobAPI.GetContext());
 					wr = WorkResult.TaskCompleted;
 				}
 				else if (pr == ProcessResults.Back)

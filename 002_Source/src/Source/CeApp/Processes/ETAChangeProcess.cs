@@ -24,7 +24,7 @@ namespace Evvinia.CEApp.Processes
 				controller.JobAPI.UpdateJobDriverETA(dateTime);
 				controller.JobAPI.SaveJob();
 				// Record the Job ETA Change event.
-				EventRecording.Instant(Events.Instant.JobETARequest, EventData.Empty, controller.JobAPI.GetContext());
+				EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobETARequest, EventData.Empty, controller.JobAPI.GetContext());
 				WorkResult wr = WorkResult.Back; // Go back to the job summary screen.
 				WorkflowResult = new WorkflowResults(ProcessResults.Ok, wr);
 			}
@@ -55,7 +55,7 @@ namespace Evvinia.CEApp.Processes
 				controller.JobAPI.UpdateJobDriverETA(dateTime, statusCodeID);
 				controller.JobAPI.SaveJob();
 				// Record the Job ETA Change event.
-				EventRecording.Instant(Events.Instant.JobETARequest, EventData.Empty, Context.Inferred);
+				EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobETARequest, EventData.Empty, Context.Inferred);
 				wr = WorkResult.Back; // Go back to the job summary screen.
 			}
 			else

@@ -37,9 +37,9 @@ namespace Evvinia.CEApp.Processes
         controller.JobAPI.FailWholeJob(selectedStatus);
         // Record the Job Failed event.
         Context eventContext = new Context { { "InternalJobID", controller.JobInfo.InternalJobID } };
-        EventRecording.Instant(Events.Instant.JobFailed, EventData.Empty, eventContext);
+        EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobFailed, EventData.Empty, eventContext);
 				// Record the Job Data Changed event.
-				EventRecording.Instant(Events.Instant.JobDataChanged, EventData.Empty, eventContext);
+				EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobDataChanged, EventData.Empty, eventContext);
         // Send through to the submit job form.
         controller.FinalizeJob();
         wr = WorkResult.JobFailed;

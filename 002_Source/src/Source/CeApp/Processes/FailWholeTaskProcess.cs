@@ -4,7 +4,6 @@ using Evvinia.CEApp.Forms;
 using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
 using Evvinia.Controls;
-using Evvinia.CEApp.Messaging;
 using Evvinia.CEApp.Language;
 using Evvinia.CEApp.ProcessControl;
 

@@ -1,7 +1,6 @@
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.CEApp.Process;
-using Evvinia.Utils.Ext;
 using System.Xml;
 using Evvinia.Utils;
 using Evvinia.CEApp;

@@ -1,6 +1,4 @@
 using System;
-using Evvinia.CEApp.Configuration;
-using Evvinia.CEApp.Configuration.Entities;
 using static Evvinia.CEApp.ConfigurationLoader;
 
 namespace Evvinia.CEApp.Processes.ScreenLock

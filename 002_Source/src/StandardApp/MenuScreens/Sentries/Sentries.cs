@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlServerCe;
 using Evvinia.CEApp;
-using Evvinia.CEApp.Data;
 using Evvinia.CEApp.Language;
 using static Evvinia.CEApp.Processes.RunActivity;
 using Evvinia.CEApp.Process;
@@ -12,7 +11,6 @@ using Evvinia.EPOD.Events;
 using Evvinia.Synchronization.Client;
 using BraneRio;
 using static Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Net;
 
 namespace Evvinia.CEApp.MenuScreens.Sentries
 {	

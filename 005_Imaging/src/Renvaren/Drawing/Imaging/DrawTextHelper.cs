@@ -100,6 +100,7 @@ namespace Renvaren.Drawing.Imaging
 					} else { // single line of text
 						maxHeight = size.Height;
 						lst.Add(new DrawLineData(0, len, size.Width));
+						startIndex = len; // the whole text is that line
 					}
 					if (startIndex < len) {
 						textLength = len - startIndex;

@@ -10,7 +10,6 @@ using Evvinia.CEApp.ProcessControl;
 using static Evvinia.CEApp.ProcessControl.LayoutBase;
 using Evvinia.CEApp.FormatProviders;
 using Evvinia.Controls;
-using Evvinia.WindowsCE.DeviceManager;
 using Evvinia.WindowsCE.RadioManager;
 
 

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
-using Evvinia.CEApp.Processes.Registration;
 
 using System;
 using Evvinia.Controls;
@@ -52,7 +51,7 @@ namespace Evvinia.CEApp.Processes
 
         var processStartInfo = new ProcessStartInfo(telnetExe, string.Empty);
 
-        Process.Start(processStartInfo);
+        System.Diagnostics.Process.Start(processStartInfo);
       }
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evvinia.CEApp.AppServices;
 using Evvinia.Synchronization.Client;
 
 namespace Evvinia.CEApp.Processes.UserActivities

@@ -47,7 +47,7 @@ namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {
 
 	public abstract class PrerequisitesBase<TPrerequisiteData> : IFluentScriptable
 		where TPrerequisiteData : PrerequisiteDataBase {
-		protected delegate FunctionCommand<bool?, TPrerequisiteData>[] PrequesiteMethodGenerator(
+		protected delegate FunctionCommand<bool?, TPrerequisiteData> PrequesiteMethodGenerator(
 			FluentParseParameter[] parameters);
 
 		private readonly string unParsedPrerequisites;

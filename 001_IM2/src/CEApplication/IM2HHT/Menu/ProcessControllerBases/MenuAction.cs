@@ -1,5 +1,4 @@
 namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {
-	using Info;
 	using Menu;
 	using Process;
 	using Evvinia.Utils;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.CEApp.Forms.UserActivities;
-using Evvinia.CEApp.Forms.UserActivity.UserActivities;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Events;

@@ -156,8 +156,8 @@ namespace Evvinia.Controls
 						ShowFooter = true;
 						FooterRow = new HeaderRow {TemplateIndex = 4}; // Footer row.
 						filterControl.Visible = true;
-						filterControl.Top = Height - FooterHeight + Scale.Height(5);
-						filterControl.Height  = FooterHeight - Scale.Height(9);
+						filterControl.Top = Height - FooterHeight + Utils.Scale.Height(5);
+						filterControl.Height  = FooterHeight - Utils.Scale.Height(9);
 						filterControl.KeyDown += FilterControl_KeyDown;
 						filterControl.TextChanged += FilterControl_TextChanged;
 						filterControl.KeyPress += FilterControl_KeyPress;
@@ -176,7 +176,7 @@ namespace Evvinia.Controls
 			KeyNavigation = true; 
 			GridLines = false; 
 			TouchScrolling = true;
-			SelectionMode = SelectionMode.CompleteRow;
+			SelectionMode = Renvaren.Controls.AdvancedList.SelectionMode.CompleteRow;
 			if (!NativeMethods.Environment.DesignTime) TouchSensitivity = Program.BaseConfig.TouchSensitivity;
 			Disposed += SelectionList_Disposed;
 
@@ -462,8 +462,8 @@ namespace Evvinia.Controls
             filterControl.BackColor = bgFilter;
             filterControl.ForeColor = fgColor;
             filterControl.Bounds = Templates["Footer"].CellTemplates["EntryCell"].Bounds;
-            filterControl.Top = Height - FooterHeight + Scale.Height(5);
-            filterControl.Height = FooterHeight - Scale.Height(9);
+            filterControl.Top = Height - FooterHeight + Utils.Scale.Height(5);
+            filterControl.Height = FooterHeight - Utils.Scale.Height(9);
             filterControl.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Bottom;
 
         }
@@ -718,6 +718,14 @@ namespace Evvinia.Controls
 			/// </summary>
 			public Item.SelectionType SelectionType { get; private set; }
 		}
+		/// <summary>
+		/// Whether the list is busy loading (its filter being applied).
+		/// </summary>
+		public static class LoadStatus
+		{
+			public const FilterStatusEventArgs.FilterStatus Busy = FilterStatusEventArgs.FilterStatus.FilterApplying;
+		}
+
 		public class FilterStatusEventArgs : EventArgs
 		{
 			/// <summary>

@@ -597,6 +597,28 @@ namespace SDK
 		// Function called by the CoPilot when its restarted
 		public delegate void delConnectionCallbackFunc(uint procID, uint procMsg);
 
+		// Window mode message, trip type, geocode query flag and parser event that CoPilotHAL passes to the SDK
+		public enum AppMessage
+		{
+			APP_SETWNDMODE = 1
+		}
+
+		public enum GO_TripTypes
+		{
+			GO_TRIPTYPE_MULTISTOP = 1
+		}
+
+		[Flags]
+		public enum GO_QueryArrayFlags : uint
+		{
+			GO_QUERYARRAYFLAG_GEOCODE = 0x00000001
+		}
+
+		public enum GoParserEvents : uint
+		{
+			GO_QUADRANTEVENT_LOAD_FINISHED = 1
+		}
+
 		//Use this function to specify the convention of the callback function.
 		public enum callingConvention 
 		{

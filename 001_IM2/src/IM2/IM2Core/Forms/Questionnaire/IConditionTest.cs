@@ -1,4 +1,3 @@
-using Evvinia.Expressions;
 
 namespace Evvinia.CEApp.Forms.Questionnaire
 {

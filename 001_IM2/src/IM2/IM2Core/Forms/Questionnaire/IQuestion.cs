@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using Evvinia.CEApp.DAL;
 using Evvinia.CEApp.EventHandlers;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.SatNavHAL;

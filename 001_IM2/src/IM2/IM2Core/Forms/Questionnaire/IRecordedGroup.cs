@@ -1,4 +1,3 @@
-using Evvinia.CEApp.Expressions;
 
 namespace Evvinia.CEApp.Forms.Questionnaire
 {

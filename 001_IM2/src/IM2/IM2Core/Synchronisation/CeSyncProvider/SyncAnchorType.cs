@@ -3,6 +3,7 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
     public enum SyncAnchorType
     {
         Sent, 
-        Received
+        Received,
+        SentAnchor = Sent
     }
 }

@@ -9,8 +9,8 @@ using BraneRio;
 using log4net;
 using Evvinia.CEApp;
 using Evvinia.CEApp.HHT;
-using Evvinia.CEApp.Processes.UserActivity;
-using Evvinia.CEApp.Program;
+using static Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Program;
 using Evvinia.Synchronization.Client;
 using System.Data.SqlServerCe;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evvinia.CEApp.DAL;
 using Evvinia.CEApp.EventHandlers;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.SatNavHAL;

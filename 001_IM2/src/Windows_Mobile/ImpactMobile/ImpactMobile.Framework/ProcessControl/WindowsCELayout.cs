@@ -12,6 +12,7 @@ using Evvinia.Controls;
 using Evvinia.Utils;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ProcessControl.Layouts;
+using MenuItem = System.Windows.Forms.MenuItem;
 
 namespace Evvinia.CEApp.ProcessControl
 {

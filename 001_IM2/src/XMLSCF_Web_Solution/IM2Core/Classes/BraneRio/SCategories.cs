@@ -9,7 +9,7 @@ namespace BraneRio
 {
 	#region SCategoriesCollection
 
-	public class SCategoriesCollection : esSCategoriesCollection, System.Collections.Generic.IEnumerable<SCategories>
+	public partial class SCategoriesCollection : esSCategoriesCollection, System.Collections.Generic.IEnumerable<SCategories>
 	{
 		private SCategoriesQuery query;
 

@@ -9,7 +9,7 @@ using Evvinia.CEApp.HHT;
 using Evvinia.Phone;
 using Evvinia.CEApp.SMS;
 using Evvinia.Synchronization.Client;
-using Evvinia.CEApp.Processes.UserActivity;
+using static Evvinia.CEApp.Processes.UserActivity;
 
 namespace BraneRio
 {

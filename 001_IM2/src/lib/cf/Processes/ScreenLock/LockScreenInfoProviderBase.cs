@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Evvinia.CEApp.Synchronisation.SyncMonitor;
+using static Evvinia.CEApp.Synchronisation.SyncMonitor;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.EPOD.Processes.ScreenLock;
 using Evvinia.Synchronization.Client;

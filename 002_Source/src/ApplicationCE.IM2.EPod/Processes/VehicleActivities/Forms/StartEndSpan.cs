@@ -8,7 +8,6 @@ using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
 using static Evvinia.CEApp.Processes.VehicleActivity;
 using static Evvinia.CEApp.ProcessControl.LayoutBase;
-using Evvinia.Utils.Extensions;
 using System.Globalization;
 
 namespace Evvinia.CEApp.Forms.VehicleActivities

@@ -106,7 +106,7 @@ namespace Evvinia.EPOD.Forms.PhoneDialler
     {
       if (!string.IsNullOrEmpty(JobSetID))
         EventRecording.UrgentInstant(
-            Events.Instant.Emergency,
+            IM2.MAIN.Events.Instant.Emergency,
             new EventData("EmergencyButton", string.Empty),
             Context.Inferred
             );

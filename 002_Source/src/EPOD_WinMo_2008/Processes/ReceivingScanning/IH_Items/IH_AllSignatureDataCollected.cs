@@ -1,6 +1,4 @@
-using Evvinia.Logging;
 
-using Evvinia.CEApp.Controls;
 using Evvinia.CEApp.Processes.Scanning;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Scanning.ItemStates;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Evvinia.EPOD.Processes.SignatureCapture;
-using Evvinia.CEApp.Controls;
 using Evvinia.CEApp.Processes.Scanning;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Scanning.ItemStates;
-using Evvinia.Logging;
 using Evvinia.CEApp.Forms.ImageCapture;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Evvinia.Logging;
 
-using Evvinia.CEApp.Controls;
 using Evvinia.CEApp.Processes.Scanning;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Scanning.ItemStates;

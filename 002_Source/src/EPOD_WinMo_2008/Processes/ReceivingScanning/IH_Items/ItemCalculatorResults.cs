@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Evvinia.CEApp.Controls;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification
 {

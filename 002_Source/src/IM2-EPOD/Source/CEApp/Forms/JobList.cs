@@ -15,6 +15,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Image = System.Drawing.Image;
 using Renvaren.Controls.AdvancedList;
 using Renvaren.Controls.OutlookControls;
 

@@ -1,6 +1,5 @@
 using System.Linq;
 
-using Evvinia.CEApp.Processes.ItemCheckout;
 using Evvinia.CEApp.Processes.SignatureCapture;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 

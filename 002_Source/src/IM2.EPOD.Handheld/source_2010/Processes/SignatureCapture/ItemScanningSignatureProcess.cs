@@ -9,6 +9,7 @@ using Evvinia.CEApp.Forms.SignatureCapture;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.EPOD.Processes.SignatureCapture;
+using Evvinia.CEApp.Processes.ItemIdentification;
 
 using BraneRio;
 

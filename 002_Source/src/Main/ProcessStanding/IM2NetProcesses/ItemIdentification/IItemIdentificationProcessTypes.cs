@@ -3,7 +3,6 @@ using Evvinia.EPOD.Processes.SignatureCapture;
 using System;
 using System.Linq;
 using Evvinia.Utils;
-using Evvinia.EPOD.Processes.ItemCapture;
 using Evvinia.CEApp.ProcessControl;
 using System.Text.RegularExpressions;
 using System.ComponentModel;

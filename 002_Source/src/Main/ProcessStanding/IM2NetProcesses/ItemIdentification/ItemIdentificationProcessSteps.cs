@@ -1,13 +1,7 @@
-using ServicesAPI;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.EPOD.Processes.ItemCapture;
 using Evvinia.EPOD.Processes.SignatureCapture;
-using Evvinia.EPOD.PrimaryObjects;
-using Evvinia.DataServiceLocator;
-using Evvinia.EPOD.Processes.Questionnaire;
 using System;
 using Evvinia.EPOD.Processes;
-using Evvinia.CEApp.Processes.Questionnaire;
 using System.Collections.Generic;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification

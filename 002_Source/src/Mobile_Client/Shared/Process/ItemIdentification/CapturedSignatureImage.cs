@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Quanolor.IM2.Core;
-using Quanolor.IM2.Core.Shared.CoreConstants;
 using Evvinia.CEApp.Forms.ImageCapture;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification

@@ -1,8 +1,6 @@
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.Synchronization.Client;
 using BraneRio;
-using Quanolor.IM2.Core;
-using Quanolor.IM2.Core.Shared.CoreConstants;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification
 {

@@ -10,8 +10,6 @@ using Evvinia.CEApp.Processes.LoadBase;
 using static Evvinia.CEApp.ConfigurationLoader;
 using Evvinia.EPOD.Processes;
 using BraneRio;
-using Quanolor.IM2.Core;
-using Quanolor.IM2.Core.Shared.CoreConstants;
 
 namespace Evvinia.CEApp.Processes.ItemIdentification
 {

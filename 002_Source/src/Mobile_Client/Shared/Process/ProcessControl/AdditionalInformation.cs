@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Evvinia.Utils;
-using Quanolor.IM2.Core;
-using Quanolor.IM2.Core.Shared.CoreConstants;
 
 namespace Evvinia.CEApp.ProcessControl
 {
@@ -30,7 +28,7 @@ namespace Evvinia.CEApp.ProcessControl
             {
                 if (element != null)
                 {
-                    var subnodeData = Xml.ExtractSubnodeData(element);
+                    var subnodeData = Evvinia.Utils.Xml.ExtractSubnodeData(element);
 
                     foreach (var nodeData in subnodeData)
                     {

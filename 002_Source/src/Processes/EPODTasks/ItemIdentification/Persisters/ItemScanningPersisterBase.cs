@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.CEApp.Forms.Questionnaire;
-using Evvinia.Forms.ImageCapture;
 using Evvinia.Utils;
 using System.Xml;
 using BraneRio;
@@ -160,16 +159,16 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
                 string statusComment = item.ItemStatusLines[lineIndex].Status.StatusComment.Text;
                 if (!string.IsNullOrEmpty(statusComment))
                 {
-                    Xml.UpdateXMLNode(doc, "StatusComment", statusComment);
+                    Evvinia.Utils.Xml.UpdateXMLNode(doc, "StatusComment", statusComment);
                 }
             }
             if (item.IsAdditional && item.AdditionalItemComment != null && item.AdditionalItemComment.Text.Length > 0)
             {
-                Xml.UpdateXMLNode(doc, "AdditionalItemComment", item.AdditionalItemComment.Text);
+                Evvinia.Utils.Xml.UpdateXMLNode(doc, "AdditionalItemComment", item.AdditionalItemComment.Text);
             }
             if (item.QtyExceededComment != null && item.QtyExceededComment.Text.Length > 0)
             {
-                Xml.UpdateXMLNode(doc, "QtyExceededComment", item.QtyExceededComment.Text);
+                Evvinia.Utils.Xml.UpdateXMLNode(doc, "QtyExceededComment", item.QtyExceededComment.Text);
             }
             if (item.ItemStatusLines[lineIndex].Status.SignatureImageGroupID != null)
             {
@@ -177,9 +176,9 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
                 string signee;
                 GetSigneeInfo(item.ItemStatusLines[lineIndex].Status.SignatureImageGroupID.Value,
                               out signatureTime, out signee);
-                Xml.UpdateXMLNode(doc, "Signee", signee, new Pair<string, string>("SignatureTimeUTC", signatureTime.ToString("O")));
+                Evvinia.Utils.Xml.UpdateXMLNode(doc, "Signee", signee, new Pair<string, string>("SignatureTimeUTC", signatureTime.ToString("O")));
             }
-            string result = Xml.ConvertToString(doc);
+            string result = Evvinia.Utils.Xml.ConvertToString(doc);
             return result.Length > 0 ? result : null;
         }
 

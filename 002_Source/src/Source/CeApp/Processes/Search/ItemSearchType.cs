@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evvinia.Utils.Linq;
 using BraneRio;
 using EntitySpaces.Core;
 using Evvinia.CEApp.Language;

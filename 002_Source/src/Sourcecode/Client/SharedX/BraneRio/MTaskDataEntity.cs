@@ -6,6 +6,7 @@ namespace BraneRio
 	using System.Data;
 	using EntitySpaces.Core;
 	using EntitySpaces.Interfaces;
+	using EntitySpaces.DynamicQuery;
 	using Evvinia;
 	using Evvinia.CEApp;
 	using Evvinia.Resources;

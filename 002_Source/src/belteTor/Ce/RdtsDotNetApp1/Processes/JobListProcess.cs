@@ -5,6 +5,7 @@ using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Process;
 using BraneRio;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.Processes
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using log4net;
-using Evvinia.CEApp.AppDB;
 using System.Collections.Generic;
 using System.Drawing;
 using Evvinia.DeviceFactory.Interfaces;
@@ -19,6 +18,14 @@ namespace Evvinia.CEApp.Forms.ImageCapture
 {
     public partial class ImageCaptureForm : LayoutBaseForm
     {
+        /// <summary>
+        /// Result indexes of the form (as the NavigationType it closes with).
+        /// </summary>
+        public static class CaptureExitActions
+        {
+            public const int Finished = CEApp.Xml.Control.NavigationLink.NavigationType.NEXT;
+        }
+
         private static readonly ILog Log = LogManager.GetLogger(typeof(ImageCaptureForm));
 
         private bool optional;

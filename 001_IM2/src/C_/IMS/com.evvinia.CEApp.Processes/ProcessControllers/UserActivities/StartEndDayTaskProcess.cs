@@ -1,7 +1,6 @@
 using System.Drawing;
 using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.CEApp.Forms.UserActivities;
-using Evvinia.CEApp.Processes.ProcessControllers.UserActivities;
 
 namespace Evvinia.CEApp.Processes.UserActivities
 {

@@ -1,4 +1,3 @@
-using Evvinia.CEApp.Processes.ProcessControllers.UserActivities;
 using Evvinia.CEApp.ProcessControl;
 
 namespace Evvinia.CEApp.Processes.UserActivities

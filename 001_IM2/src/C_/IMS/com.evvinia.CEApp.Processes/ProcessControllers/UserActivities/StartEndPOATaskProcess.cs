@@ -3,13 +3,10 @@ using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Evvinia.CEApp.ConcreteMenuItems;
 using Evvinia.CEApp.Forms.UserActivities;
-using Evvinia.CEApp.Forms.UserActivity.UserActivities;
-using Evvinia.CEApp.Locations;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes.Events;
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.ProcessControllers.UserActivities;
 using BraneRio;
 
 namespace Evvinia.CEApp.Processes.UserActivities

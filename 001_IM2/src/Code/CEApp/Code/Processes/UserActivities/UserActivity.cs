@@ -1,16 +1,11 @@
 using System;
-using Evvinia.CEApp.Events;
 using Evvinia.CEApp.HHT;
-using Evvinia.CEApp.MMobile.Controller;
 using Evvinia.Controls;
 using Evvinia.CEApp.Processes.UserActivities;
-using Evvinia.CEApp.Reception;
-using Evvinia.Interfaces;
 using Evvinia.Resources;
 using Evvinia.Synchronization.Client;
 using Evvinia.CEApp.Synchronisation;
 using System.Diagnostics;
-using Evvinia.CEApp.AppServices;
 
 
 namespace Evvinia.CEApp.Processes

@@ -6,7 +6,10 @@ namespace BraneRio
     public enum ImageGroupType
     {
         Photo = 0,
-        Signature = 1
+        Signature = 1,
+        Primary = Photo,
+        None = 2,
+        ScreenshotPhoto = 3
     }
 
     public interface IImageGroup

@@ -7,6 +7,11 @@ namespace Evvinia.EPOD.Processes.ScreenLock
         SynchronisationNotNeeded,
         SynchronisationNeeded,
         SynchronisationLate,
-        Unspecified
+        Unspecified,
+
+        // names the EPOD screen lock configuration uses
+        NoUnSyncData = SynchronisationNotNeeded,
+        UnsyncData = SynchronisationNeeded,
+        Retry = SynchronisationLate
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using log4net;
 using Evvinia.CEApp;
-using Evvinia.EventManagment;
 using Evvinia.GlobalPositioning;
 
 namespace Evvinia.CEApp

@@ -17,6 +17,7 @@ namespace BraneRio
 		{
 			public const string ItemTypeID = "ItemTypeID";
 			public const string Uom = "UOM";
+			public const string UOM = "UOM";
 			public const string ItemTypeAttributes = "ItemTypeAttributes";
 		}
 		

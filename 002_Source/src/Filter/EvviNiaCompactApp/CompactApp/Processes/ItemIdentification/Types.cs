@@ -211,7 +211,13 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
         ST_END_SET_QUESTION,
         ST_END_GET_SIGNATURE,
         ST_END_SET_SIGNATURE,
-        ST_END_DATA_BACK_PRESSED
+        ST_END_DATA_BACK_PRESSED,
+        ST_LST_ND_DEFAULT_QTY_ENTRY,
+
+        // names the state machine gives to states above
+        ST_START = ST_START_INITIAL_STATE,
+        ST_LST_ND_ABORT_QTY = ST_LST_ND_ABORT_QTY_BOX,
+        ST_DONE_BUTTON = ST_DONE_PRESSED
     }
 
     /// <summary>
@@ -221,7 +227,12 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
     public enum StatusMode
     {
         SelectBeforeUse = 0,
-        UseOnSelect = 1
+        UseOnSelect = 1,
+
+        // names used by the item scanning process and state machine
+        Normal = SelectBeforeUse,
+        Default = SelectBeforeUse,
+        UseStatusOnSelect = UseOnSelect
     }
     #endregion Enumerations
 }

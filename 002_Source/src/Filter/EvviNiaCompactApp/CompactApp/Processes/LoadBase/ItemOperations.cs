@@ -1,6 +1,5 @@
 using BraneRio;
 
-using Evvinia.CEApp.Visuals;
 using Evvinia.CEApp.Processes.Events; //RecordedEvent
 
 namespace Evvinia.CEApp.Processes.LoadBase

@@ -2,11 +2,9 @@ using System;
 
 using Evvinia.CEApp;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.Media;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Processes.Events;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Visuals;
 
 using IM2.EPOD.Resources;
 

@@ -6,7 +6,6 @@ using Evvinia.CEApp.Processes.Events;
 using Evvinia.CEApp.ProcessControl;
 
 using IM2.EPOD.Resources;
-using Evvinia.EPOD.Processes.Activities;
 using BraneRio;
 
 using DAL = BraneRio;

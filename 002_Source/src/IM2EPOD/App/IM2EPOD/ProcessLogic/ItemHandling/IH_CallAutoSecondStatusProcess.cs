@@ -1,5 +1,5 @@
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEScanner;
+using Evvinia.CEApp.Processes.ItemIdentification;
 
 namespace Evvinia.CEApp.Processes
 {
@@ -26,7 +26,7 @@ namespace Evvinia.CEApp.Processes
             statusController.ApplicableTaskType = parentProcess.ApplicableTaskType;
             statusController.ApplicableItemType = parentProcess.ApplicableItemType;
 
-            statusController.SelectStatusOnly = true;
+            statusController.SelectStatusOnly = 1;
 
             scsp.ProcessFlow();
 

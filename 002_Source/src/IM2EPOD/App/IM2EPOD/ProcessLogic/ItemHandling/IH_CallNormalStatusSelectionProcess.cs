@@ -1,5 +1,5 @@
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEScanner;
+using Evvinia.CEApp.Processes.ItemIdentification;
 
 namespace Evvinia.CEApp.Processes
 {
@@ -22,7 +22,7 @@ namespace Evvinia.CEApp.Processes
             statusController.StatusTitle = parentProcess.StatusTitle;
             statusController.CategoryHelpText = parentProcess.CategoryHelpText;
             statusController.StatusHelpText = parentProcess.StatusHelpText;
-            statusController.SelectStatusOnly = true;
+            statusController.SelectStatusOnly = 1;
 
             scsp.ProcessFlow();
 

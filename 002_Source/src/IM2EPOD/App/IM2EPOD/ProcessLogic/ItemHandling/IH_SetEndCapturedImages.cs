@@ -1,6 +1,6 @@
 using Evvinia.CEApp.Forms.ImageCapture;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEScanner;
+using Evvinia.CEApp.Processes.ItemIdentification;
 using System.Collections.Generic;
 
 namespace Evvinia.CEApp.Processes

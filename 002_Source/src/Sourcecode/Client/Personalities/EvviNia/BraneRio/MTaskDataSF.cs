@@ -15,9 +15,7 @@ namespace BraneRio
 	using Evvinia;
 	using Evvinia.CEApp;
 	using Evvinia.Controls;
-	using Evvinia.Logging;
 	using Evvinia.Resources;
-	using T = Evvinia.CEApp.DataGridViewSt.CellOption;
 	using Renvaren.Controls.DetailView;
 
     /// <summary>
@@ -122,7 +120,7 @@ namespace BraneRio
 					doc.LoadXml(summary as string);
 					var readable = doc.SelectSingleNode("result");
 					if (readable != null)
-						return Utils.Xml.ReadAttribute(readable, "readable", string.Empty);
+						return Evvinia.Utils.Xml.ReadAttribute(readable, "readable", string.Empty);
 				}
 				return string.Empty;
 			}
@@ -183,13 +181,13 @@ namespace BraneRio
 		/// The message displayed for the prompt when user indicates "done" while capturing additional items
 		/// </summary>
 		public string AdditionalItemDonePromptMessage =>
-			Utils.Xml.AttributeValue(Attributes.Element(Attribute.AdditionalItemDonePrompt), "Message");
+			Evvinia.Utils.Xml.AttributeValue(Attributes.Element(Attribute.AdditionalItemDonePrompt), "Message");
 		/// <summary>
 		/// Flags that the prompt is intended only to be shown when the user has captured no items; this flag is
         /// combined with the prompt flag to determine whether or not to prompt
 		/// </summary>
 		public bool AdditionalItemDonePromptIfNone =>
-			ConvertBool(Utils.Xml.AttributeValue(Attributes.Element(Attribute.AdditionalItemDonePrompt), "IfNone") ?? string.Empty);
+			ConvertBool(Evvinia.Utils.Xml.AttributeValue(Attributes.Element(Attribute.AdditionalItemDonePrompt), "IfNone") ?? string.Empty);
         /// <summary>
         /// The allow additional items from other tasks.
         /// </summary>
@@ -322,13 +320,13 @@ namespace BraneRio
 		/// Gets the type of the questionnaire
 		/// </summary>
 		public string QuestionnaireType => Questionnaire?.GetElementsByTagName("Type")
-					.Cast<XmlElement>().Select(e => Utils.Xml.Text(e)).FirstOrDefault();
+					.Cast<XmlElement>().Select(e => Evvinia.Utils.Xml.Text(e)).FirstOrDefault();
 
 		/// <summary>
 		/// Gets the qustionnaire version
 		/// </summary>
 		public string QuestionnaireVersion => Questionnaire?.GetElementsByTagName("Version")
-					.Cast<XmlElement>().Select(e => Utils.Xml.Text(e)).FirstOrDefault();
+					.Cast<XmlElement>().Select(e => Evvinia.Utils.Xml.Text(e)).FirstOrDefault();
 
 		// Attribute values for other elements
 		/// <summary>

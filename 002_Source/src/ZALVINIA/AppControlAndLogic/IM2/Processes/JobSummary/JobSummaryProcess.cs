@@ -1264,12 +1264,12 @@ namespace Evvinia.CEApp.Processes {
         public void FinalizeJob() {
             AppWide.JobStatusHelper.Refresh(true);
 
-            StartAndEndOfInfo journeyInfo = this.RunActivity.JobSetStrategy.JourneyInfo;
+            StartAndEndOfInfo journeyInfo = RunActivity.JobSetStrategy.JourneyInfo;
             if (AppWide.JobStatusHelper.CurrentStats.RequiredJobs == 0 && journeyInfo != null && !journeyInfo.HasEnded) {
                 var jobsetStatusCode = CodesLoader.Categories(ApplicableFunctions.JSetStatus).Code(DefaultCodes.JobSetInProgressDone);
 
                 if (jobsetStatusCode != null) {
-                    this.RunActivity.JobSetStrategy.CreateCapturedJobsetRecord(jobsetStatusCode, CreationType.DifferPrevious);
+                    RunActivity.JobSetStrategy.CreateCapturedJobsetRecord(jobsetStatusCode, CreationType.DifferPrevious);
                 }
             }
         }

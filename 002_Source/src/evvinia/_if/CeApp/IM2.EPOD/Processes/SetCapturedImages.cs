@@ -25,7 +25,7 @@ namespace Evvinia.CEApp.Processes
             else
                 group = new CImageGroupNonUrgent(imageGroupID);
 
-            group.SaveImages(ImageParams.Images, Urgent, ImageGroupType.ScreenshotPhoto, fileFormat);
+            group.SaveImages(ImageParams.Images, Urgent, ImageGroupType.ScreenshotPhoto, fileFormat, "", "");
 
             WorkflowResult = new CEApp.ProcessControl.WorkflowResults(
                 CEApp.ProcessControl.ProcessResults.DoNextStep, 0);

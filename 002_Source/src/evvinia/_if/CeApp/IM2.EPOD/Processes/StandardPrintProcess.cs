@@ -5,7 +5,6 @@ using Evvinia.Bluetooth.Printing.Labels;
 using Evvinia.CEApp.Process;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Forms;
-using Evvinia.CEApp.Resources;
 using System.Windows.Forms;
 using Evvinia.CEApp;
 using System.Xml;

@@ -11,7 +11,7 @@ namespace Evvinia.CEApp.Processes
 {
     public class StatusCodeSelectionProcess : StandardProcessControllerBaseX,
         IWorkFlow, IStatusSelectionProcessObserver, CEApp.Forms.ImageCapture.IImageCaptureParams,
-        CEApp.Forms.IEnterCommentParams
+        CEApp.Forms.IEnterCommentParams, CEApp.Forms.IStatusSelectionParams
     {
         private class CategoryStatusSelectionForm : Evvinia.CEApp.Forms.StatusSelectionForm { };
         private class OneCategoryCodeStatusSelectionForm:Evvinia.CEApp.Forms.StatusSelectionForm { };

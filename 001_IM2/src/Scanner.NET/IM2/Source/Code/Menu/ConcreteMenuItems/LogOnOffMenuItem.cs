@@ -1,5 +1,5 @@
 using Evvinia.CEApp.Menu;
-using Evvinia.CEApp.Processes.UserActivity.UserStrategy;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Resources;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
@@ -21,10 +21,10 @@ namespace Evvinia.CEApp.ConcreteMenuItems
 
         public void UpdateStatus()
         {
-            if (CurrentUserContext.CurrentUser != null)
+            if (UserStrategy.CurrentUserContext.CurrentUser != null)
             {
                 Title = LogOff; 
-                SubTitle = string.Format(CurrentlyLoggedOn, CurrentUserContext.CurrentUser.ToString());
+                SubTitle = string.Format(CurrentlyLoggedOn, UserStrategy.CurrentUserContext.CurrentUser.ToString());
                 Icon = MenuIcons.Logoff;
             }
             else

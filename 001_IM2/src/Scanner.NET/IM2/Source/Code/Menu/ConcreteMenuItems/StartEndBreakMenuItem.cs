@@ -1,5 +1,5 @@
 using Evvinia.CEApp.Processes;
-using Evvinia.CEApp.Processes.UserActivity.UserStrategy;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Resources;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
@@ -8,7 +8,7 @@ namespace Evvinia.CEApp.ConcreteMenuItems
     {
         protected override StartAndEndOfInfo EventInfo
         {
-            get { return CurrentUserContext.GetSpanInfo(IM2.MAIN.Events.Span.Break); }
+            get { return UserStrategy.CurrentUserContext.GetSpanInfo(IM2.MAIN.Events.Span.Break); }
         }
 
         public StartEndBreakMenuItem()

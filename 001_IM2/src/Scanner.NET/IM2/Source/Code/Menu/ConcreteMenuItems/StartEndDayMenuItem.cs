@@ -1,8 +1,9 @@
 using System;
 using System.Windows.Forms;
 using Evvinia.CEApp.Menu;
-using Evvinia.CEApp.Processes.UserActivity.UserStrategy;
+using static Evvinia.CEApp.Processes.UserActivity;
 using Evvinia.Resources;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ConcreteMenuItems
 {
@@ -25,7 +26,7 @@ namespace Evvinia.CEApp.ConcreteMenuItems
 
         public void UpdateStatus()
         {
-            var info= CurrentUserContext.StartOfDayInfo;
+            var info= UserStrategy.CurrentUserContext.StartOfDayInfo;
             //if we are on shift
             if (info!=null)
             {

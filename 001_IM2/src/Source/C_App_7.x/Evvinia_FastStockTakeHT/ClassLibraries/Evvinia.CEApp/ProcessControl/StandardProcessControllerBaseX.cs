@@ -7,12 +7,14 @@ using Evvinia.CEApp.Menu;
 using System.Diagnostics.CodeAnalysis;
 using Evvinia.CEApp.Language;
 using Evvinia.CEApp.AppWide;
+using MenuItem = Evvinia.CEApp.Menu.MenuItem;
 
 namespace Evvinia.CEApp.ProcessControl
 {
     public abstract class StandardProcessControllerBaseX 
         : IWorkFlow
         , IProcessObserverX
+        , IDisposable
     {
     	#region Protected Methods
 

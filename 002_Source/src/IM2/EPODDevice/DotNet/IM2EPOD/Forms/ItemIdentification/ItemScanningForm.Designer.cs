@@ -6,8 +6,6 @@ namespace Evvinia.CEApp.Forms.ItemIdentification
 	using Evvinia.CEApp.Processes;
 	using Evvinia.CEApp.ProcessControl;
 	using System.Linq;
-	using Evvinia.CEApp.Controls.Keyboards;
-    using Evvinia.CEApp.Processes.Stock;
 
     public partial class ItemScanningForm
     {

@@ -1,5 +1,4 @@
 using System;
-using Evvinia.Core.AppIntegration.LaunchableApplications;
 using Evvinia.CEApp.ProcessControl;
 
 namespace Evvinia.CEApp.Forms
@@ -94,6 +93,7 @@ namespace Evvinia.CEApp.Forms
 		{
 			Job = 0,
 			Other = 1,
+			Site = 2,
 			Emergency = 99,
 			ManDown = 100,
 		}

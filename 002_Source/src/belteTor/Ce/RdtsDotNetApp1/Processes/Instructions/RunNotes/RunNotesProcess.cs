@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Process;
 using Evvinia.Utils;
 
 namespace Evvinia.CEApp.Processes

@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
-using IM2.Core.Events;
 using Evvinia;
 using Evvinia.CEApp;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.ProcessControl.ProcessControllerBases;
 using Evvinia.EPOD.Processes;
-using Evvinia.System;
-using Evvinia.System.DktLib;
 using BraneRio;
 using MatchMode=Evvinia.CEApp.Processes.ItemIdentification.MatchMode;
 

@@ -11,19 +11,13 @@ using Microsoft.WindowsMobile.Status;
 using Renvaren.Controls.OutlookControls;
 using Renvaren.Controls.AdvancedList;
 using Renvaren.Controls.AdvancedComboBox;
+using TextCell = Renvaren.Controls.AdvancedList.TextCell;
 
 using Evvinia;
 using Evvinia.CEApp;
-using Evvinia.CEApp.Data;
-using Evvinia.CEApp.Site;
-using Evvinia.CEApp.Site.UI;
-using Evvinia.CEApp.Controls;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.GlobalPositioning;
-using Evvinia.CEApp.GlobalPositioning.Coordinates;
 using Evvinia.CEApp.ProcessControl;
-using Evvinia.CEApp.Roadnet.Logging;
-using Evvinia.CEApp.Resources;
 using Evvinia.CEApp.SatNavHAL;
 
 using Evvinia.GlobalPositioning;

@@ -4,6 +4,7 @@ using Evvinia.CEApp.ProcessControl;
 using Evvinia.Controls;
 using Evvinia.CEApp.Processes.RunActivities;
 using static Evvinia.CEApp.Processes.RunActivity;
+using static Evvinia.CEApp.ProcessControl.LayoutBase;
 
 namespace Evvinia.CEApp.Forms.RunActivities
 {

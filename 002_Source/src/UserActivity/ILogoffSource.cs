@@ -1,0 +1,9 @@
+namespace Evvinia.CEApp.Processes.UserActivities
+{
+    /// <summary>
+    /// Marks the screen on which the user confirms the log off.
+    /// </summary>
+    public interface ILogoffSource
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evvinia.DeviceFactory.Interfaces
+{
+    public interface IBattery
+    {
+        int BatteryLevel { get; }
+
+        string BatteryStatus { get; }
+    }
+}

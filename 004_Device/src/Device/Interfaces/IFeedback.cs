@@ -1,0 +1,13 @@
+namespace Evvinia.DeviceFactory.Interfaces
+{
+    public interface IFeedback
+    {
+        void VibrateStart();
+
+        void VibrateStop();
+
+        void Vibrate(int buzzes, int buzzDurationMs);
+
+        void FlashLed(int flashes, int flashDurationMs);
+    }
+}

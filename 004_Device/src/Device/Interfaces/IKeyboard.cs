@@ -1,0 +1,7 @@
+namespace Evvinia.DeviceFactory.Interfaces
+{
+    public interface IKeyboard
+    {
+        void SetPreferredKeyboardMode(PreferredKeyboardMode mode);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evvinia.DeviceFactory.Interfaces
+{
+    public interface IManufacturer
+    {
+        IDevice Device(string device);
+    }
+}

@@ -1,0 +1,3 @@
+namespace Evvinia.NativeMethods.FileSystem
+{
+}
