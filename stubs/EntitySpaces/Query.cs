@@ -91,18 +91,23 @@ namespace EntitySpaces.DynamicQuery
 			SystemType = datatype;
 		}
 
-		private esQueryItem Wrap(string function, object argument)
+		private esQueryItem Copy()
 		{
 			esQueryItem item = (esQueryItem)MemberwiseClone();
 			item.Functions = new List<KeyValuePair<string, object>>(Functions);
+			return item;
+		}
+
+		private esQueryItem Wrap(string function, object argument)
+		{
+			esQueryItem item = Copy();
 			item.Functions.Add(new KeyValuePair<string, object>(function, argument));
 			return item;
 		}
 
 		public esQueryItem As(string alias)
 		{
-			esQueryItem item = Wrap(null, null);
-			item.Functions.RemoveAt(item.Functions.Count - 1);
+			esQueryItem item = Copy();
 			item.Alias = alias;
 			return item;
 		}

@@ -181,7 +181,11 @@ namespace System.Data.SqlServerCe
 				}
 				else if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(sql[i + 1])))
 				{
-					while (i < n && (char.IsLetterOrDigit(sql[i]) || sql[i] == '.'))
+					// SQL CE ends a number at the first letter ("0AND" is 0 AND), but for a 0x... literal
+					bool hex = c == '0' && i + 1 < n && (sql[i + 1] == 'x' || sql[i + 1] == 'X');
+					if (hex)
+						i += 2;
+					while (i < n && (char.IsDigit(sql[i]) || sql[i] == '.' || (hex && Uri.IsHexDigit(sql[i]))))
 						i++;
 					toks.Add(new Tok(TokKind.Num, sql.Substring(start, i - start)));
 				}

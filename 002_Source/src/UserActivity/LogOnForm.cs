@@ -21,7 +21,18 @@ namespace Evvinia.CEApp.Forms.UserActivities
             components = new System.ComponentModel.Container();
 
             this.BackKey += new EventHandler(menuBack_Click);
-            this.EnterKey += new EventHandler(menuLogOn_Click);
+            this.EnterKey += new EventHandler(EnterPressed);
+        }
+
+        private void EnterPressed(object sender, EventArgs e)
+        {
+            // From the user id, enter moves on to the password when one is asked for
+            if (txtUserID.Focused && txtPassword.Visible && txtPassword.Text.Length == 0)
+            {
+                txtPassword.Focus();
+                return;
+            }
+            menuLogOn_Click(sender, e);
         }
 
         #region ILogonSource

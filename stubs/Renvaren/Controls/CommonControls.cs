@@ -56,8 +56,17 @@ namespace Renvaren.Controls.CommonControls
 		protected override void ClearItems() { base.ClearItems(); owner.PagesChanged(); }
 	}
 
-	public class TabControl : Control
+	public class TabControl : Control, ISupportInitialize
 	{
+		/// <summary>Designer code brackets its settings with BeginInit/EndInit.</summary>
+		public void BeginInit() { SuspendLayout(); }
+
+		public void EndInit()
+		{
+			ResumeLayout(false);
+			Invalidate();
+		}
+
 		readonly TabPageCollection pages;
 		int selectedIndex = -1;
 		int scroll;

@@ -6,8 +6,13 @@ using System.Drawing.Drawing2D;
 
 namespace Renvaren.Controls
 {
-	public class ImageListEx : Component
+	public class ImageListEx : Component, ISupportInitialize
 	{
+		/// <summary>Designer code brackets its settings with BeginInit/EndInit; nothing waits for the end.</summary>
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		readonly ImageCollection images;
 
 		public ImageListEx()

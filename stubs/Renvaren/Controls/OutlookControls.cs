@@ -6,11 +6,12 @@ using System.Windows.Forms;
 
 namespace Renvaren.Controls.OutlookControls
 {
+	/// <summary>Where the image sits in the button (numbered from 1: the designer code's 5 is the centre).</summary>
 	public enum Alignment
 	{
-		TopLeft = 0, TopCenter = 1, TopRight = 2,
-		MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
-		BottomLeft = 6, BottomCenter = 7, BottomRight = 8
+		TopLeft = 1, TopCenter = 2, TopRight = 3,
+		MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6,
+		BottomLeft = 7, BottomCenter = 8, BottomRight = 9
 	}
 
 	/// <summary>A background of up to four colours (start, two middle, end).</summary>
@@ -27,9 +28,19 @@ namespace Renvaren.Controls.OutlookControls
 		public Color EndColor { get; set; }
 	}
 
-	public class ImageButton : Control
+	public class ImageButton : Control, System.ComponentModel.ISupportInitialize
 	{
 		bool pressed;
+		bool initializing;
+
+		/// <summary>Designer code brackets its settings with BeginInit/EndInit; the button is drawn once at the end.</summary>
+		public void BeginInit() { initializing = true; }
+
+		public void EndInit()
+		{
+			initializing = false;
+			Invalidate();
+		}
 
 		public ImageButton()
 		{
@@ -105,6 +116,7 @@ namespace Renvaren.Controls.OutlookControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if (initializing) return;
 			Graphics g = e.Graphics;
 			Rectangle r = ClientRectangle;
 			Color back = Down && !PressedBackColor.IsEmpty ? PressedBackColor : BackColor;
@@ -123,7 +135,8 @@ namespace Renvaren.Controls.OutlookControls
 					w = Math.Max(1, (int)(w * f));
 					h = Math.Max(1, (int)(h * f));
 				}
-				int col = (int)ImageAlignment % 3, row = (int)ImageAlignment / 3;
+				int a = Math.Max(0, Math.Min(8, (int)ImageAlignment - 1));
+				int col = a % 3, row = a / 3;
 				int x = col == 0 ? 0 : col == 1 ? (r.Width - w) / 2 : r.Width - w;
 				int y = row == 0 ? 0 : row == 1 ? (r.Height - h) / 2 : r.Height - h;
 				try

@@ -36,16 +36,9 @@ namespace Evvinia.CEApp.Forms
                 lstAdditionalDataItems.GradientBackColor = Program.ThemeColours.JSScreensBGGradient;
                 lstAdditionalDataItems.DataSource = FormatAdditionalInformation();
 
-                EnterKey += EnterHandler;
-
                 RegisterSimpleBack();
                 Cursor.Current = Cursors.Default;
             }
-        }
-
-        private void EnterHandler(object sender, EventArgs e)
-        {
-            HandleKey(Keys.Enter);
         }
 
         private void OnValidateData(object sender, ValidateDataArgs e)

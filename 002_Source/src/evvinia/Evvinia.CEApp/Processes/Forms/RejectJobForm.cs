@@ -44,16 +44,9 @@ namespace Evvinia.CEApp.Forms
                     lstRejectJobItems.DataSource = DataCollection;
                 }
 
-                EnterKey += EnterHandler;
-
                 RegisterSimpleBack();
                 Cursor.Current = Cursors.Default;
             }
-        }
-
-        private void EnterHandler(object sender, EventArgs e)
-        {
-            HandleKey(Keys.Enter);
         }
 
         private void OnValidateData(object sender, ValidateDataArgs e)
