@@ -132,7 +132,7 @@ namespace Renvaren.Controls.AdvancedList
 			if (row is HeaderRow) ti = row.TemplateIndex;
 			else
 			{
-				if (index >= 0 && index == activeRow && SelectionMode != SelectionMode.None)
+				if (index >= 0 && index == activeRow)
 					ti = row.ActiveTemplateIndex >= 0 ? row.ActiveTemplateIndex : row.SelectedTemplateIndex;
 				if (ti < 0 || ti >= templates.Count)
 					ti = (index % 2 == 1 && row.AlternateTemplateIndex >= 0 && row.AlternateTemplateIndex < templates.Count) ? row.AlternateTemplateIndex : row.TemplateIndex;
@@ -715,7 +715,7 @@ namespace Renvaren.Controls.AdvancedList
 		{
 			base.OnKeyUp(e);
 			if (e.Handled) return;
-			if (e.KeyCode == Keys.Enter && activeRow >= 0 && activeRow < rows.Count && SelectionMode != SelectionMode.None)
+			if (e.KeyCode == Keys.Enter && activeRow >= 0 && activeRow < rows.Count)
 			{
 				OnRowEntered(new RowEnteredEventArgs(rows[activeRow]));
 			}
@@ -768,7 +768,7 @@ namespace Renvaren.Controls.AdvancedList
 
 		/// <summary>
 		/// A tap: on the scrollbar it pages; on the header it raises HeaderClick; on a row it makes the row active
-		/// (RowSelect), raises CellClick for the cell hit and enters the row.
+		/// (RowSelect), raises CellClick for the cell hit (CellSelect mode: and marks it) and enters the row.
 		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
@@ -799,16 +799,13 @@ namespace Renvaren.Controls.AdvancedList
 			int index = RowAt(p, out top);
 			if (index < 0) return;
 			Row row = rows[index];
-			if (SelectionMode != SelectionMode.None)
-			{
-				ActiveRowIndex = index;
-				if (RowSelect != null) RowSelect(this, new RowEventArgs(row));
-				// a RowSelect handler may move the active row elsewhere
-				index = activeRow;
-				if (index < 0) return;
-				row = rows[index];
-				top = DataTop - scrollY + RowTop(index);
-			}
+			ActiveRowIndex = index;
+			if (RowSelect != null) RowSelect(this, new RowEventArgs(row));
+			// a RowSelect handler may move the active row elsewhere
+			index = activeRow;
+			if (index < 0) return;
+			row = rows[index];
+			top = DataTop - scrollY + RowTop(index);
 			RowTemplate t = TemplateFor(row, index);
 			int ci = CellAt(t, row, p, 0, top, RowWidth, RowHeight(row, index));
 			if (ci >= 0)
@@ -818,7 +815,7 @@ namespace Renvaren.Controls.AdvancedList
 				c.SetContext(this, t, row, c.CellSource.GetValue(row, ci));
 				if (CellClick != null) CellClick(this, new CellEventArgs(row, c, index, ci));
 			}
-			if (SelectionMode != SelectionMode.None && index < rows.Count) OnRowEntered(new RowEnteredEventArgs(row));
+			OnRowEntered(new RowEnteredEventArgs(row));
 		}
 
 		#endregion
