@@ -111,6 +111,7 @@ namespace Renvaren.Controls.AdvancedList
 		void OnRowsChanged()
 		{
 			if (activeRow >= rows.Count) SetActiveRow(rows.Count - 1, false);
+			else if (activeRow < 0 && AutoSelectRow && rows.Count > 0) SetActiveRow(0, false);
 			Relayout();
 		}
 
@@ -242,6 +243,7 @@ namespace Renvaren.Controls.AdvancedList
 
 		public SelectionMode SelectionMode { get; set; }
 		public bool KeyNavigation { get; set; }
+		/// <summary>When set, the first row becomes the active row as soon as there are rows and none is active.</summary>
 		public bool AutoSelectRow { get; set; }
 		public bool AutoBinding { get; set; }
 		public bool DelayLoad { get; set; }

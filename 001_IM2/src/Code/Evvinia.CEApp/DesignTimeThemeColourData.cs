@@ -3758,12 +3758,12 @@ namespace Evvinia.CEApp
         #endregion
 
 
-        private GradientColor ListGradientLookup(string listGradient)
+        protected virtual GradientColor ListGradientLookup(string listGradient)
         {
             throw new NotImplementedException("DesignTimeThemeColourData.ListGradientLookup:" + listGradient);
         }
 
-        private Renvaren.Controls.AdvancedComboBox.GradientColor ComboBoxGradientLookup(string comboBoxGradient)
+        protected virtual Renvaren.Controls.AdvancedComboBox.GradientColor ComboBoxGradientLookup(string comboBoxGradient)
         {
             throw new NotImplementedException("DesignTimeThemeColourData.ComboBoxGradientLookup:" + comboBoxGradient);
         }

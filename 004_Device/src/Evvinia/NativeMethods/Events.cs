@@ -9,8 +9,9 @@ using Microsoft.Win32;
 namespace Evvinia.NativeMethods
 {
     /// <summary>
-    /// Named kernel events. A name created here is also claimed for this machine (a locked file in the temporary
-    /// folder), so that a second process creating it learns that it exists already (ERROR_ALREADY_EXISTS).
+    /// Named kernel events. A name created here is also claimed for the device, that is the installation of the
+    /// program (a locked file in a folder of the temporary folder named after the program's folder), so that a second
+    /// process of the same installation creating it learns that it exists already (ERROR_ALREADY_EXISTS).
     /// The power manager's user activity events are set from the program's own input.
     /// </summary>
     public static class Events
@@ -62,7 +63,8 @@ namespace Evvinia.NativeMethods
             claimedElsewhere = false;
             try
             {
-                string folder = Path.Combine(Path.GetTempPath(), "im2-events");
+                string device = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '_');
+                string folder = Path.Combine(Path.Combine(Path.GetTempPath(), "im2-events"), device);
                 Directory.CreateDirectory(folder);
                 foreach (char c in Path.GetInvalidFileNameChars())
                 {
