@@ -72,17 +72,21 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (23, 'ImageCapture', 'MaxImages', NULL, NULL, '0.0', '', '', '', '', '', '3'),
  (24, 'TimeLog', 'MostRecentFirst', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (25, 'Config', 'SMSGatewayNumber', NULL, NULL, '0.0', '', '', '', '', '', '07700900123'),
- (26, 'SyncStatus', 'Profile', NULL, NULL, '0.0', '', '', '', '', '', 'JobSet');
+ (26, 'SyncStatus', 'Profile', NULL, NULL, '0.0', '', '', '', '', '', 'JobSet'),
+ (27, 'Security', 'UnlockPasswordEntryRequired', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0');
 
 -- ---- identifiers (item barcodes)
 
 INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
  ('BARCODE', 'X(20)', ''),
- ('VEHICLE', 'X(20)', '');
+ ('VehicleID', 'X(20)', ''),
+ ('RunID', 'X(20)', '');
 
 INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES
  ('BARCODE', 'PARCEL', '^[A-Z0-9]{4,20}$', 'CODE128.CODE39.KEYED', '', ''),
- ('VEHICLE', 'REG', '^[A-Z0-9 ]{2,20}$', 'CODE128.CODE39.KEYED', '', '');
+ ('VehicleID', 'REG', '^(?<VehicleID>[A-Z0-9 ]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
+ ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', '');
 
 -- ---- job classes, job, task and item types
 

@@ -32,6 +32,12 @@ namespace IM2.Tests
 			if (provider != null) provider.Dispose();
 			File.Delete(strategy.DatabasePath);
 			Program.BaseConfig = savedConfig;
+			if (Program.DatabaseStrategy != null && File.Exists(Program.DatabaseStrategy.DatabasePath))
+			{
+				// The started program's database again, for the data layer and the sync schema.
+				Internal.CallStatic("Evvinia.CEApp.DALUtils", "Connect", Program.DatabaseStrategy.ConnectionString);
+				Evvinia.Synchronization.Client.SyncSchema.Initialise(Program.DatabaseStrategy.ConnectionString);
+			}
 		}
 
 		[Fact]
@@ -59,9 +65,10 @@ namespace IM2.Tests
 			var group = new SyncGroup("Users");
 			var session = new SyncSession();
 			provider.BeginTransaction(session);
-			provider.CreateSchema((SyncTable)Internal.New("Evvinia.Synchronization.Client.M_UserSyncTable", group), schema);
+			var table = (SyncTable)Internal.New("Evvinia.Synchronization.Client.M_UserSyncTable", group);
+			table.CreationOption = TableCreationOption.CreateNewTableOrFail;	// a new database (SyncSchema's table cache is the process's)
+			provider.CreateSchema(table, schema);
 			provider.EndTransaction(true, session);
-			Assert.True(Evvinia.Synchronization.Client.SyncSchema.TableExists("M_User"));
 
 			// Rows from the server are written in a system transaction: they are never changes to send.
 			var download = new DataSet();

@@ -47,6 +47,7 @@ namespace IM2.Tests
 			output.WriteLine("init " + Program.IM2Initialise(null));
 			output.WriteLine("mc " + Program.MenuController);
 			var failures = new List<string>();
+			Application.ThreadException += (a, b) => failures.Add("load: " + b.Exception.ToString().Split('\n').Take(8).Aggregate((x,y)=>x+"\n"+y));
 			foreach (var name in DesignerForms)
 			{
 				var type = typeof(Program).Assembly.GetType(name);
@@ -55,7 +56,7 @@ namespace IM2.Tests
 				{
 					var c = (Control)Activator.CreateInstance(type);
 					var f = c as Form;
-					if (f != null) { output.WriteLine(name + " menu=" + (f.Menu != null) + " handle=" + f.IsHandleCreated); f.HandleCreated += (a,b) => output.WriteLine("hc menu=" + (f.Menu != null)); f.BindingContextChanged += (a,b) => output.WriteLine("bc menu=" + (f.Menu != null));  f.Load += (a,b) => output.WriteLine("load" + Environment.StackTrace); var t = new Timer { Interval = 300 }; t.Tick += (a,b) => { t.Stop(); output.WriteLine("closing " + f.Visible); f.Close(); }; t.Start(); f.ShowDialog(); output.WriteLine("closed"); }
+					if (f != null) { output.WriteLine(name + " menu=" + (f.Menu != null) + " handle=" + f.IsHandleCreated); f.HandleCreated += (a,b) => output.WriteLine("hc menu=" + (f.Menu != null));   f.Load += (a,b) => output.WriteLine("load" + Environment.StackTrace); var t = new Timer { Interval = 300 }; t.Tick += (a,b) => { t.Stop(); output.WriteLine("closing " + f.Visible); f.Close(); }; t.Start(); f.ShowDialog(); output.WriteLine("closed"); }
 					c.Dispose();
 				}
 				catch (Exception ex) { failures.Add(name + ": " + (ex.InnerException ?? ex).ToString().Split('\n').Take(30).Aggregate((a,b)=>a+"\n"+b)); }

@@ -311,7 +311,8 @@ namespace Renvaren.Controls.AdvancedList
 			if (index >= 0) rows[index].LaidOutHeight = -1;
 			if (ensureVisible && index >= 0) EnsureVisible(index, false);
 			Invalidate();
-			if (ActiveRowChanged != null) ActiveRowChanged(this, EventArgs.Empty);
+			// raised when a row becomes active; leaving no row active (-1) is not a change of row for the forms' handlers
+			if (index >= 0 && ActiveRowChanged != null) ActiveRowChanged(this, EventArgs.Empty);
 		}
 
 		public int TopRowIndex

@@ -107,7 +107,23 @@ namespace Renvaren.Controls.MaskedTextBox
 				}
 				return sb.ToString();
 			}
-			set { base.Text = value; }
+			set { base.Text = Fit(value); }
+		}
+
+		/// <summary>A text set in code goes into the mask's input positions, with the literals between them, as if typed.</summary>
+		string Fit(string value)
+		{
+			string mask = provider == null ? null : Mask;
+			if (string.IsNullOrEmpty(mask) || string.IsNullOrEmpty(value) || provider.VerifyString(value)) return value;
+			StringBuilder sb = new StringBuilder();
+			foreach (char c in value)
+			{
+				while (sb.Length < mask.Length && MaskedTextProvider.IsLiteral(mask[sb.Length]) && c != mask[sb.Length])
+					sb.Append(mask[sb.Length]);
+				if (sb.Length >= mask.Length || !MaskedTextProvider.Fits(mask[sb.Length], c)) break;
+				sb.Append(c);
+			}
+			return sb.ToString();
 		}
 
 		protected override void OnTextChanged(EventArgs e)

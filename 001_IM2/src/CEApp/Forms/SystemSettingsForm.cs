@@ -247,7 +247,7 @@ namespace Evvinia.CEApp.Forms
                     if (selectedRowData_ != null)
                     {
                         lblSettingName.Text = selectedRowData_.SettingName;
-                        if (selectedRowData_.SettingType == SettingKeyValue.SettingTypeEnum.Integer)
+                        if (selectedRowData_.SettingType != SettingKeyValue.SettingTypeEnum.List)
                         {
                             cmbList.Visible = false;
                             txtSetting.Visible = true;
@@ -288,8 +288,9 @@ namespace Evvinia.CEApp.Forms
                     this.imgButtonRight.Enabled = true;
                     this.BackKeyIsEnabled = true;
 
-                    foreach (MenuItem m in this.Menu.MenuItems)
-                        m.Enabled = true;
+                    if (this.Menu != null) // the CE layout has soft keys, no MainMenu
+                        foreach (MenuItem m in this.Menu.MenuItems)
+                            m.Enabled = true;
 
                     footer.UpDown     = true;
                     footer.UpDownText = this.ftrUpDownText;
@@ -335,7 +336,7 @@ namespace Evvinia.CEApp.Forms
             if (selectedRowData_ != null)
             {
                 selectedRowData_.ValueChanged = true;
-                if (selectedRowData_.SettingType == SettingKeyValue.SettingTypeEnum.Integer)
+                if (selectedRowData_.SettingType != SettingKeyValue.SettingTypeEnum.List)
                     selectedRowData_.SettingValue = this.txtSetting.Text;
                 else
                     selectedRowData_.SettingValue = cmbList.SelectedValue.ToString();

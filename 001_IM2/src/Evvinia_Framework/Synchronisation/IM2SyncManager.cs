@@ -134,9 +134,12 @@ namespace Evvinia.Synchronization.Client
         public static void InitialiseStage2(int idleSyncTime)
         {
             // Start the background Sync Processes (Uploading Messages)
+            TimeSpan startIn = DelayPeriod;
             foreach (SyncProfiles profile in startup)
             {
-                ActivateProfileWithDelay(profile, DelayPeriod);
+                // Timers due at the same time fire in any order on Mono's thread pool: 100 ms apart keeps the listed order
+                ActivateProfileWithDelay(profile, startIn);
+                startIn += TimeSpan.FromMilliseconds(100);
             }
 
             AppEntryPoint.InitialiseSynchronisationControl();

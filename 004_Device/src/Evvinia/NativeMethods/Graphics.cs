@@ -187,7 +187,10 @@ namespace Evvinia.NativeMethods
                         Host.OnThreadOf(window, delegate { screenOrigin = window.PointToScreen(Point.Empty); });
                         origin = screenOrigin;
                     }
-                    g.CopyFromScreen(origin.X + x, origin.Y + y, 0, 0, new Size(width, height));
+                    // Only the part on the screen can be read (X refuses a region that leaves the screen).
+                    Rectangle source = Rectangle.Intersect(new Rectangle(origin.X + x, origin.Y + y, width, height), Screen.PrimaryScreen.Bounds);
+                    if (!source.IsEmpty)
+                        g.CopyFromScreen(source.X, source.Y, source.X - origin.X - x, source.Y - origin.Y - y, source.Size);
                 }
                 else
                 {

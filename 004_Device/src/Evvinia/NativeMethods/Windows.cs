@@ -102,7 +102,8 @@ namespace Evvinia.NativeMethods
                 if (form != null && hWndInsertAfter == HWND_NOTOPMOST) form.TopMost = false;
                 if ((flags & SWP_NOMOVE) == 0) control.Location = new System.Drawing.Point(x, y);
                 if ((flags & SWP_NOSIZE) == 0) control.Size = new System.Drawing.Size(cx, cy);
-                if ((flags & SWP_SHOWWINDOW) != 0) control.Visible = true;
+                // a form not shown yet is shown by its own Show/ShowDialog, as on the device
+                if ((flags & SWP_SHOWWINDOW) != 0 && (form == null || form.Created)) control.Visible = true;
                 if ((flags & SWP_HIDEWINDOW) != 0) control.Visible = false;
                 if (hWndInsertAfter == HWND_TOPMOST || hWndInsertAfter == IntPtr.Zero) control.BringToFront();
             });

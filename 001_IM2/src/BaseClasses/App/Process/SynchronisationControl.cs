@@ -465,12 +465,12 @@ namespace Evvinia.CEApp.Processes
       if (!string.IsNullOrEmpty(syncEvent.Additional1)
        && syncEvent.Additional1 != "An error message cannot be displayed because an optional resource assembly containing it cannot be found")
       {
-        AddLogEntry(syncEvent.Additional1);
+        AddLogEntry("{0}", syncEvent.Additional1);
       }
 
       if (!string.IsNullOrEmpty(syncEvent.Additional2))
       {
-        AddLogEntry(syncEvent.Additional2);
+        AddLogEntry("{0}", syncEvent.Additional2);
       }
     }
 

@@ -5,9 +5,9 @@ namespace Evvinia.CEApp.Processes.RunActivities
         public override void Run()
         {
             if (RunActivity.JobSetSelectionStrategy.RequiresAvailableJobSet)
-                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.Done, 0);
+                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.GO, 0);
             else
-                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.Done, 1);
+                WorkflowResult = new ProcessControl.WorkflowResults(ProcessControl.ProcessResults.GO, 1);
         }
     }
 }

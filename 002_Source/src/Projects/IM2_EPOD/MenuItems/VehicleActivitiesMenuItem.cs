@@ -192,7 +192,7 @@ namespace Evvinia.CEApp.ConcreteMenuItems
         {
             Title = Translator.Text("Title");
             Icon = MenuIcons.VehicleChecks;
-            SubTitle = string.Format(Translator.Text("SubTitle"), VehicleAPI.CurrentVehicle.VehicleName);
+            SubTitle = string.Format(Translator.Text("SubTitle"), VehicleAPI.CurrentVehicle?.VehicleName);
         }
     }
     

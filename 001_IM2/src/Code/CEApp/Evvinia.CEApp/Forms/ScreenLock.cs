@@ -383,7 +383,7 @@ namespace Evvinia.CEApp.Forms.ScreenLock {
 
         private void SyncIcons_Changed()
         {
-            this.Invoke(new Action(pnlSyncStatus.Invalidate));
+            if (IsHandleCreated) this.Invoke(new Action(pnlSyncStatus.Invalidate));
         }
 
         private void PnlSyncStatus_Paint(object sender, PaintEventArgs e)
