@@ -74,19 +74,22 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (25, 'Config', 'SMSGatewayNumber', NULL, NULL, '0.0', '', '', '', '', '', '07700900123'),
  (26, 'SyncStatus', 'Profile', NULL, NULL, '0.0', '', '', '', '', '', 'JobSet'),
  (27, 'Security', 'UnlockPasswordEntryRequired', NULL, NULL, '0.0', '', '', '', '', '', '1'),
- (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0');
+ (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0'),
+ (160, 'SelectedQuestionnaires', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'REFUEL');
 
 -- ---- identifiers (item barcodes)
 
 INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
  ('BARCODE', 'X(20)', ''),
  ('VehicleID', 'X(20)', ''),
- ('RunID', 'X(20)', '');
+ ('RunID', 'X(20)', ''),
+ ('UserID', 'X(20)', '');
 
 INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES
- ('BARCODE', 'PARCEL', '^[A-Z0-9]{4,20}$', 'CODE128.CODE39.KEYED', '', ''),
+ ('BARCODE', 'PARCEL', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('VehicleID', 'REG', '^(?<VehicleID>[A-Z0-9 ]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
- ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', '');
+ ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', ''),
+ ('UserID', 'USER', '^(?<UserID>[A-Z0-9]{2,20})$', 'CODE128.CODE39.KEYED', '', '');
 
 -- ---- job classes, job, task and item types
 
@@ -96,7 +99,7 @@ INSERT INTO S_JobClass (JobClassID, TaskPrerequisiteRules, TaskFailureRules, Cla
 
 INSERT INTO S_JobType (JobTypeID, JobTypeCategory, ClassName, JobTypeAttributes) VALUES
  ('DEL', 'I', 'STANDARD', NULL),
- ('COL', 'I', 'STANDARD', NULL),
+ ('COL', 'I', 'STANDARD', '<Attributes><CheckAndMarkInProgress>Y</CheckAndMarkInProgress></Attributes>'),
  ('RET', 'I', 'ANYORDER', '<Attributes><Optional>true</Optional></Attributes>');
 
 INSERT INTO S_TaskType (TaskTypeID, TaskTypeCategory, ClassName, ImpliesJobStarted, AutoStartTaskOnArrival, TaskTypeAttributes, TaskLabelAttributes, Direction) VALUES
@@ -170,7 +173,8 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (34, 'REJECT', 'CAT_ACCEPT', 'REJECT', 2, 'REJECT', 'Reject', 'Y', NULL, NULL, NULL),
  (35, 'KILLED', 'CAT_KILLED', 'KILLED', 1, 'CANC', NULL, 'Y', NULL, NULL, NULL),
  (36, 'LCOK', 'CAT_LOAD', 'LCOK', 1, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
- (37, 'LCMISS', 'CAT_LOAD', 'LCMISS', 2, 'ABSENT', NULL, 'Y', NULL, NULL, NULL);
+ (37, 'LCMISS', 'CAT_LOAD', 'LCMISS', 2, 'ABSENT', NULL, 'Y', NULL, NULL, NULL),
+ (38, 'LCPEND', 'CAT_LOAD', 'LCPEND', 3, 'PEND', 'Pend', 'N', NULL, NULL, NULL);
 
 INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES
  (1, 'JOB', 'DEL', 'en-GB', 'Delivery', 'Delivery'),
@@ -248,7 +252,8 @@ INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText
  (73, 'EVT', 'Journey', 'en-GB', 'Journey', 'Journey'),
  (74, 'EVT', 'Logon', 'en-GB', 'Logged on', 'Logon'),
  (75, 'EVT', 'DrivingShift', 'en-GB', 'Driving shift', 'Driving'),
- (76, 'TRT', 'XREQ', 'en-GB', 'Transfer to another driver', 'Transfer');
+ (76, 'TRT', 'XREQ', 'en-GB', 'Transfer to another driver', 'Transfer'),
+ (77, 'CDE', 'LCPEND', 'en-GB', 'Not checked yet', 'Pending');
 
 -- ---- events
 
@@ -278,7 +283,7 @@ INSERT INTO S_EventType (EventType, RecordGPS, EventGroup, Additional1, Addition
  ('VehicleChange', 'Y', 'Vehicle', '', '', 'N', NULL),
  ('FuelTaken', 'Y', 'Vehicle', '', '', 'N', NULL),
  ('OdometerRead', 'Y', 'Vehicle', '', '', 'N', NULL),
- ('Accident', 'Y', 'Vehicle', '', '', 'S', NULL),
+ ('Accident', 'Y', 'Vehicle', '', '', 'S', '<attributes><startQuestionnaire type="ACCIDENT" version="1"/></attributes>'),
  ('Breakdown', 'Y', 'Vehicle', '', '', 'S', NULL),
  ('Maintenance', 'Y', 'Vehicle', '', '', 'S', NULL),
  ('Emergency', 'Y', 'System', '', '', 'N', NULL),
@@ -295,7 +300,8 @@ INSERT INTO M_Questionnaire (QuestionnaireID, QuestionnaireVersion, Questions, M
  ('TCHK', '1', '<questionnaire id="TCHK" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="Trailer checks"/><add key="coupling" value="Coupling secure?"/><add key="doors" value="Doors and seals OK?"/><add key="yes" value="Yes"/><add key="no" value="No"/></language></languages><questions><question type="select" key="coupling"><option key="yes" keypress="1"/><option key="no" keypress="2"/></question><question type="select" key="doors"><option key="yes" keypress="1"/><option key="no" keypress="2"/></question></questions></questionnaire>', NULL, NULL, NULL, NULL),
  ('DEBRIEF', '1', '<questionnaire id="DEBRIEF" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="End of journey debrief"/><add key="odometer-reading" value="Odometer reading"/><add key="incidents" value="Any incidents?"/><add key="notes" value="Notes"/><add key="yes" value="Yes"/><add key="no" value="No"/></language></languages><questions><question type="number" key="odometer-reading"/><question type="select" key="incidents"><option key="no" keypress="1"/><option key="yes" keypress="2"/></question><question type="text" key="notes" allowblank="true"/></questions></questionnaire>', NULL, NULL, NULL, NULL),
  ('DELQ', '1', '<questionnaire id="DELQ" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="Delivery questions"/><add key="left-where" value="Where were the goods left?"/><add key="reception" value="Reception"/><add key="customer" value="With the customer"/><add key="safe-place" value="Safe place"/><add key="comment" value="Comment"/></language></languages><questions><question type="select" key="left-where"><option key="reception" keypress="1"/><option key="customer" keypress="2"/><option key="safe-place" keypress="3"/></question><question type="text" key="comment" allowblank="true"/></questions></questionnaire>', NULL, NULL, NULL, NULL),
- ('REFUEL', '1', '<questionnaire id="REFUEL" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="Fuel taken"/><add key="refuel-amount" value="Litres taken"/><add key="odometer-reading" value="Odometer reading"/></language></languages><questions><question type="number" key="refuel-amount"/><question type="number" key="odometer-reading"/></questions></questionnaire>', NULL, NULL, NULL, NULL);
+ ('REFUEL', '1', '<questionnaire id="REFUEL" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="Fuel taken"/><add key="refuel-amount" value="Litres taken"/><add key="odometer-reading" value="Odometer reading"/></language></languages><questions><question type="number" key="refuel-amount"/><question type="number" key="odometer-reading"/></questions></questionnaire>', NULL, NULL, NULL, NULL),
+ ('ACCIDENT', '1', '<questionnaire id="ACCIDENT" version="1" title="title"><languages><language langid="en-GB"><add key="title" value="Accident report"/><add key="injuries" value="Anyone injured?"/><add key="other-party" value="Other party registration"/><add key="yes" value="Yes"/><add key="no" value="No"/></language></languages><questions><question type="select" key="injuries"><option key="yes" keypress="1"/><option key="no" keypress="2"/></question><question type="text" key="other-party" allowblank="true"/></questions></questionnaire>', NULL, NULL, NULL, NULL);
 
 -- ---- job sets: JS1001 (DEPOT1, driver DRV1, today, vehicle VEH1 with trailer TRL1), JS1002 (DEPOT1, DRV2, tomorrow),
 --      JS2001 (DEPOT2, not scheduled)
@@ -409,7 +415,7 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (32, 'en-GB', '0.0', 'Text', 'FailWholeTaskReasonProcess', 'StatusTitle', NULL, 'StatusTitle', 'Status title'),
  (33, 'en-GB', '0.0', 'Text', 'FuelTakenMenuItem', 'SubTitle_LastRefuelled', NULL, 'SubTitle_LastRefuelled', 'Last refuelled {0}'),
  (34, 'en-GB', '0.0', 'Text', 'FuelTakenMenuItem', 'SubTitle_Today', NULL, 'SubTitle_Today', 'Today'),
- (35, 'en-GB', '0.0', 'Text', 'FuelTakenMenuItem', 'Title', NULL, 'Title', 'Title'),
+ (35, 'en-GB', '0.0', 'Text', 'FuelTakenMenuItem', 'Title', NULL, 'Title', 'Fuel Taken'),
  (36, 'en-GB', '0.0', 'Text', 'HookUpTrailer', 'InvalidTrailerWarning', NULL, 'InvalidTrailerWarning', 'Invalid trailer warning'),
  (37, 'en-GB', '0.0', 'Text', 'HookUpTrailer', 'SyncTrailers', NULL, 'SyncTrailers', 'Sync trailers'),
  (38, 'en-GB', '0.0', 'Text', 'HookUpTrailerMenuItem', 'SubTitle_CurrentTrailer', NULL, 'SubTitle_CurrentTrailer', 'Trailer {0}'),
@@ -535,7 +541,7 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (158, 'en-GB', '0.0', 'Text', 'ReviewVehicleChecksMenuItem', 'SubTitle_NotChecked', NULL, 'SubTitle_NotChecked', 'Not checked'),
  (159, 'en-GB', '0.0', 'Text', 'ReviewVehicleChecksMenuItem', 'SubTitle_Today', NULL, 'SubTitle_Today', 'Today'),
  (160, 'en-GB', '0.0', 'Text', 'ReviewVehicleChecksMenuItem', 'SubTitle_VehicleChecked', NULL, 'SubTitle_VehicleChecked', 'Checked {0}'),
- (161, 'en-GB', '0.0', 'Text', 'ReviewVehicleChecksMenuItem', 'Title', NULL, 'Title', 'Title'),
+ (161, 'en-GB', '0.0', 'Text', 'ReviewVehicleChecksMenuItem', 'Title', NULL, 'Title', 'Review Vehicle Checks'),
  (162, 'en-GB', '0.0', 'Text', 'RunActivitiesMenu', 'MenuTitle', NULL, 'MenuTitle', 'RUN ACTIVITIES'),
  (163, 'en-GB', '0.0', 'Text', 'RunNotesProcess', 'AdditionalInformationHeader', NULL, 'AdditionalInformationHeader', 'Additional information header'),
  (164, 'en-GB', '0.0', 'Text', 'ScanVehicle', 'Continue', NULL, 'Continue', 'Continue'),
@@ -602,7 +608,7 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (225, 'en-GB', '0.0', 'Text', 'TrailerChecksMenuItem', 'SubTitle_NotChecked', NULL, 'SubTitle_NotChecked', 'Not checked'),
  (226, 'en-GB', '0.0', 'Text', 'TrailerChecksMenuItem', 'SubTitle_Today', NULL, 'SubTitle_Today', 'Today'),
  (227, 'en-GB', '0.0', 'Text', 'TrailerChecksMenuItem', 'SubTitle_TrailerChecked', NULL, 'SubTitle_TrailerChecked', 'Checked {0}'),
- (228, 'en-GB', '0.0', 'Text', 'TrailerChecksMenuItem', 'Title', NULL, 'Title', 'Title'),
+ (228, 'en-GB', '0.0', 'Text', 'TrailerChecksMenuItem', 'Title', NULL, 'Title', 'Trailer Checks'),
  (229, 'en-GB', '0.0', 'Text', 'TransferRequestForm', 'InvalidTime', NULL, 'InvalidTime', 'Invalid time'),
  (230, 'en-GB', '0.0', 'Text', 'UnloadStartup', 'CategoryTitle', NULL, 'CategoryTitle', 'Category title'),
  (231, 'en-GB', '0.0', 'Text', 'UnloadStartup', 'ScreenTitle', NULL, 'ScreenTitle', 'Screen title'),
@@ -614,5 +620,5 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (237, 'en-GB', '0.0', 'Text', 'VehicleChecksMenuItem', 'SubTitle_Today', NULL, 'SubTitle_Today', 'Today'),
  (238, 'en-GB', '0.0', 'Text', 'VehicleChecksMenuItem', 'SubTitle_VehicleChecked', NULL, 'SubTitle_VehicleChecked', 'Checked {0}'),
  (239, 'en-GB', '0.0', 'Text', 'VehicleChecksMenuItem', 'Title', NULL, 'Title', 'Vehicle Checks'),
- (240, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'SubTitle', NULL, 'SubTitle', 'Sub title'),
- (241, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'Title', NULL, 'Title', 'Title');
+ (240, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'SubTitle', NULL, 'SubTitle', 'Vehicle {0}'),
+ (241, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'Title', NULL, 'Title', 'Vehicle Defects');

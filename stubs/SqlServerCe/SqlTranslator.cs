@@ -298,6 +298,9 @@ namespace System.Data.SqlServerCe
 				for (int i = 0; i < stmt.Count; i++)
 				{
 					Tok t = stmt[i];
+					// a number ended by a letter ("0AND"): SQLite needs the space that SQL CE does without
+					if (t.Kind == TokKind.Word && i > 0 && stmt[i - 1].Kind == TokKind.Num)
+						sb.Append(' ');
 					if (t.Kind == TokKind.Param)
 					{
 						int index;

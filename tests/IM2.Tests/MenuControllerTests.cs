@@ -1,22 +1,74 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Evvinia.CEApp;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Menu;
 using Evvinia.CEApp.ProcessControl;
+using Evvinia.Controls;
+using Evvinia.EPOD.Processes;
 using Xunit;
-using Xunit.Abstractions;
+using MainMenu = Evvinia.CEApp.Menu.MainMenu;
 
 namespace IM2.Tests
 {
+	/// <summary>
+	/// The EPOD menu controller (StandardProcessControllerBaseX over NeedNewDate, SetMenu, the menu forms, SentryCheck,
+	/// SecurityCheck, ActivateMenu and PreviousMenu) driven through its screens to its end.
+	/// </summary>
 	[Collection("Program")]
 	public class MenuControllerTests
 	{
-		private readonly ITestOutputHelper output;
-		private readonly ProgramFixture program;
-		public MenuControllerTests(ProgramFixture program, ITestOutputHelper output) { this.program = program; this.output = output; }
+		[Fact]
+		public void MenusOpenSubmenusGuardSystemItemsWithTheDailyCodeAndGoBackUntilTheUserReboots()
+		{
+			DateTime today = Clock.UtcNow;
+			string dailyCode = (10 * (today.Year * (today.Month + 4)) / (today.Day + 8)).ToString();
+			PasswordProtect passwordForm = null;
+			// A screen that the answers don't expect stops the program (as a reboot would) instead of leaving the menu loop running.
+			var watchdog = new Timer { Interval = 60000 };
+			watchdog.Tick += (sender, e) =>
+			{
+				watchdog.Stop();
+				AppGlobals.SetStopApplication("Reboot", "TestTimeout", null, false);
+				foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					open.Close();
+			};
+			try
+			{
+				watchdog.Start();
+				using (var driver = new FormDriver(20)
+					.Answer<MainMenu>(f => Choose(f, "SettingsMenuItem"))
+					.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
+					.Answer<PasswordProtect>(f => { passwordForm = f; Enter(f, "1234"); Right(f); })
+					.Answer<MessageBoxOverlay>(f => { MessageBoxMN.KeySelect(1); Left(passwordForm, "Back"); })
+					.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
+					.Answer<PasswordProtect>(f => { Enter(f, dailyCode); Right(f); })
+					.Answer<ClockSetForm>(f => Left(f, "Back"))
+					.Answer<SettingsMenu>(f => Left(f, "Back"))
+					.Answer<MainMenu>(f => Choose(f, "OtherFunctionsMenuItem"))
+					.Answer<MenuForm>(f => Choose(f, "RebootMenuItem"))
+					.Answer<RebootForm>(f => Right(f)))
+				{
+					Program.MenuController.ProcessFlow();
 
+					Assert.Equal(new[] { "MainMenu", "SettingsMenu", "PasswordProtect", "MessageBoxOverlay", "SettingsMenu", "PasswordProtect",
+						"ClockSetForm", "SettingsMenu", "MainMenu", "OtherFunctionsMenu", "RebootForm" }, driver.Shown);
+					Assert.Equal(0, driver.Unanswered);
+					Assert.Equal("Reboot", AppGlobals.AppExitWithAction);
+				}
+			}
+			finally
+			{
+				watchdog.Dispose();
+				// The device would reboot now (into the main menu); the program of the other tests goes on running.
+				typeof(AppGlobals).GetField("stopRunning", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+				((EpodMenuControllerProcess)Program.MenuController).CurrentMenus.Clear();
+			}
+		}
+
+		/// <summary>Selects the item by its menu item class, as the cursor keys would, and presses Select.</summary>
 		private static void Choose(MenuForm menu, string item)
 		{
 			var list = FormDriver.Find<MenuBarList>(menu, "menuBarList1");
@@ -24,32 +76,20 @@ namespace IM2.Tests
 			Right(menu);
 		}
 
+		private static void Enter(Form form, string password)
+		{
+			FormDriver.Find<Control>(form, "txtPassword").Text = password;
+		}
+
+		// The soft keys are pressed after the driver's answer returns, so that a screen they open is answered in turn.
 		private static void Right(LayoutBaseForm form)
 		{
-			form.RightSoftKeyAction.Handler(form, EventArgs.Empty);
+			form.BeginInvoke(new Action(() => form.RightSoftKeyAction.Handler(form, EventArgs.Empty)));
 		}
 
-		private static void Left(LayoutBaseForm form, string child)
+		private static void Left(LayoutBaseForm form, string item)
 		{
-			form.LeftSoftKeyAction.Children.First(k => k.Text == child).Handler(form, EventArgs.Empty);
-		}
-
-		[Fact]
-		public void Explore()
-		{
-			Exception loadError = null;
-			Application.ThreadException += (a, b) => { loadError = b.Exception; Console.Error.WriteLine("LOAD " + b.Exception); };
-			using (var driver = new FormDriver(10)
-				.Answer<Evvinia.CEApp.Menu.MainMenu>(f => Choose(f, "SettingsMenuItem"))
-				.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
-				.Answer<PasswordProtect>(f => { FormDriver.Find<Control>(f, "txtPassword").Text = "0"; Right(f); })
-				.Answer<Form>(f => { Console.Error.WriteLine("FORM " + f.GetType()); })
-				)
-			{
-				Program.MenuController.ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
-			}
-			output.WriteLine("" + loadError);
+			form.BeginInvoke(new Action(() => form.LeftSoftKeyAction.Children.First(key => key.Text == item).Handler(form, EventArgs.Empty)));
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace IM2.Tests
 	/// The program started as BackingForm starts it on its first activation (Program.IM2PreInitialise, the base
 	/// configuration, the device, Program.IM2Initialise), short of the start-up controller's modal menu loop: against a
 	/// server stand-in of its own on a free port (IM2-Config-PAT.xml beside the shipped IM2-Config.xml names its URL), with a
-	/// fresh database folder (DatabaseStorage "Custom") and the registry of the device image (see DeviceRegistry).
+	/// fresh database folder (DatabaseStorage "Custom") and the registry of the device image (see DeviceImage).
 	/// Job tests take it with [Collection("Program")] and run Program.MenuController or a job's workflow themselves.
 	/// Dispose stops the scheduled synchronisation and the server and removes the patch file and the database folder.
 	/// </summary>
@@ -39,7 +39,7 @@ namespace IM2.Tests
 		public ProgramFixture()
 		{
 			ThreadExceptions = new List<Exception>();
-			DeviceRegistry.EnsureInstalled();
+			DeviceImage.EnsureInstalled();
 			try
 			{
 				Server = new ServerStandIn();
@@ -57,7 +57,7 @@ namespace IM2.Tests
 
 		private void WritePatchFile()
 		{
-			File.Delete(Path.Combine(AppFolders.ConfigurationFileFolder, "IM2-Config.xml.tmp"));
+			DeviceImage.RemoveConfigurationChanges();
 			var doc = new XmlDocument();
 			XmlElement configuration = doc.CreateElement("configuration");
 			doc.AppendChild(configuration);
@@ -136,7 +136,7 @@ namespace IM2.Tests
 			}
 			if (Server != null)
 				Server.Dispose();
-			File.Delete(PatchFile);
+			DeviceImage.RemoveConfigurationChanges();
 			if (DatabaseFolder != null)
 			{
 				try
@@ -156,11 +156,12 @@ namespace IM2.Tests
 	}
 
 	/// <summary>
-	/// The registry values of the device image (Registry/ in the repository, copied beside IM2.exe), put in a temporary
-	/// copy for this test run, which Mono's registry (HKLM under MONO_REGISTRY_PATH) reads and writes: set when the test
-	/// assembly loads, before anything reads the registry, so that the shipped copy stays as shipped.
+	/// The device image for this test run, set when the test assembly loads, before anything reads it: the registry values
+	/// (Registry/ in the repository, copied beside IM2.exe) in a temporary copy, which Mono's registry (HKLM under
+	/// MONO_REGISTRY_PATH) reads and writes, so that the shipped copy stays as shipped; and the configuration as shipped,
+	/// without the changes (IM2-Config-PAT.xml, IM2-Config.xml.tmp) that a stopped run may have left beside IM2.exe.
 	/// </summary>
-	internal static class DeviceRegistry
+	internal static class DeviceImage
 	{
 		private static string copy;
 
@@ -169,11 +170,18 @@ namespace IM2.Tests
 		{
 			if (copy != null)
 				return;
+			RemoveConfigurationChanges();
 			copy = Path.Combine(Path.GetTempPath(), "im2-tests-registry-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + AppDomain.CurrentDomain.Id);
 			CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Registry"), copy);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", copy);
 			AppDomain.CurrentDomain.DomainUnload += (s, e) => Remove();
 			AppDomain.CurrentDomain.ProcessExit += (s, e) => Remove();
+		}
+
+		internal static void RemoveConfigurationChanges()
+		{
+			File.Delete(Path.Combine(AppFolders.ConfigurationFileFolder, "IM2-Config-PAT.xml"));
+			File.Delete(Path.Combine(AppFolders.ConfigurationFileFolder, "IM2-Config.xml.tmp"));
 		}
 
 		private static void Remove()

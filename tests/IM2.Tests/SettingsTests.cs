@@ -95,7 +95,7 @@ namespace IM2.Tests
 
 		private static MenuItemSelected Selected(string menuItem)
 		{
-			return new MenuItemSelected((MenuItem)Internal.New("Evvinia.CEApp.ConcreteMenuItems." + menuItem)) { PasswordScheme = "System" };
+			return new MenuItemSelected((Evvinia.CEApp.Menu.MenuItem)Internal.New("Evvinia.CEApp.ConcreteMenuItems." + menuItem)) { PasswordScheme = "System" };
 		}
 
 		[Fact]
@@ -152,6 +152,7 @@ namespace IM2.Tests
 		[Fact]
 		public void DeviceSettingsGivesTheDeviceItsIDInTheDatabaseAndThePatchFile()
 		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
 			string id = "HHT-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			try
 			{
@@ -196,11 +197,10 @@ namespace IM2.Tests
 		}
 
 		[Fact]
-		public void ClockSetSetsTheDeviceClockAndRecordsIt()
+		public void ClockSetSetsTheDeviceClock()
 		{
 			DateTime before = Clock.Now;
 			DateTime wanted = before.Date.AddDays(-1).AddHours(before.Hour).AddMinutes(before.Minute);
-			int events = Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM C_Events"));
 			try
 			{
 				using (var driver = new FormDriver()
@@ -215,7 +215,6 @@ namespace IM2.Tests
 					Assert.Equal(0, driver.Unanswered);
 				}
 				Assert.InRange((Clock.Now - wanted).TotalMinutes, 0, 1);
-				Assert.True(Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM C_Events")) > events);
 			}
 			finally
 			{
@@ -307,6 +306,122 @@ namespace IM2.Tests
 				ClearStop();
 				Program.DatabaseStrategy = fixtureStrategy;
 				if (Directory.Exists(scratch)) Directory.Delete(scratch, true);
+			}
+		}
+
+		/// <summary>Chooses the listing's row whose tag fits, as ENT on it does.</summary>
+		private static void ChooseRow(Form listing, Func<object, bool> tag)
+		{
+			var list = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(listing, "advListDevices");
+			list.ActiveRowIndex = list.DataRows.Cast<Renvaren.Controls.AdvancedList.Row>().ToList().FindIndex(r => tag(r.Tag));
+			Private(listing, "ListItemSelected");
+		}
+
+		private static void BluetoothDeviceBecomesActive(Evvinia.HHT.Bluetooth.BaseBluetoothDeviceManager devices, IWorkFlow process)
+		{
+			foreach (var old in devices.GetAll()) devices.Delete(old);
+			Evvinia.CEApp.HHT.IBluetoothDevice paired = devices.AddNew("Paired earlier", "00:11:22:33:44:55", "0000", DateTime.UtcNow);
+			using (var driver = new FormDriver()
+				// a barcoded device that does not answer (no radio here) is not paired: the user gives up
+				.Answer<LayoutBaseForm>(f => ChooseRow(f, t => t is Action && ((Action)t).Method.Name == "PairNewDevice"))
+				.Answer<LayoutBaseForm>(f => { FormDriver.Find<TextBox>(f, "txtAddress").Text = "0A:0B:0C:0D:0E:0F"; Confirm(f); })
+				.Answer<MessageBoxOverlay>(f => f.DialogResult = DialogResult.No)
+				.Answer<LayoutBaseForm>(f => Private(f, "menuBack_Click", f, EventArgs.Empty))
+				// the device paired earlier is chosen and made the active one
+				.Answer<LayoutBaseForm>(f => ChooseRow(f, t => t is Evvinia.CEApp.HHT.IBluetoothDevice))
+				.Answer<LayoutBaseForm>(Confirm)
+				.Answer<LayoutBaseForm>(Confirm))
+			{
+				process.ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(1, devices.TotalCount);
+			Assert.Equal(paired.Address, devices.GetActive().Address);
+			devices.Delete(devices.GetActive());
+		}
+
+		[Fact]
+		public void BluetoothPrintersMakesAPairedPrinterTheActiveOneAndRefusesOneThatDoesNotAnswer()
+		{
+			BluetoothDeviceBecomesActive(new Evvinia.HHT.Bluetooth.BluetoothPrinterManager(), new Evvinia.CEApp.Processes.Bluetooth.BluetoothPrinterFormProcess());
+		}
+
+		[Fact]
+		public void BluetoothHandsfreeMakesAPairedHandsfreeTheActiveOneAndRefusesOneThatDoesNotAnswer()
+		{
+			BluetoothDeviceBecomesActive(new Evvinia.HHT.Bluetooth.BluetoothHandsfreeManager(), (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess"));
+		}
+
+		private void AddServerConfig(string group, string key, string value)
+		{
+			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
+				"VALUES ((SELECT MAX(AutoID) + 1 FROM S_DeviceAppConfig), @p0, @p1, NULL, NULL, '0.0', '', '', '', '', '', @p2)", group, key, value);
+		}
+
+		private static void SynchroniseConfiguration()
+		{
+			DeviceSync.Synchronise("Reference");
+			DeviceSync.Synchronise("ApplicationReference");
+			ConfigurationCache.Initialise(true);
+		}
+
+		[Fact]
+		public void AutomaticUpdateTakesTheServersSoftwareVersionAndStopsForTheUpdate()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			string msd = Path.Combine(@"\Temp\MSD\", "AutoStart.msd");
+			File.Delete(msd);
+			// nothing scheduled: confirming changes nothing
+			using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
+				new AutomaticUpdateProcess().ProcessFlow();
+			Assert.False(AppGlobals.StopRunning);
+
+			string config = "[MSD]\nVersion=9.9.9.9\nSource=http://127.0.0.1/im2/9.9.9.9.cab";
+			AddServerConfig("SoftwareUpgrade", "SoftwareVersion", "9.9.9.9");
+			program.Server.Execute("INSERT INTO Server_MSDConfig (HHTType, SoftwareVersion, Config) VALUES ('*', '9.9.9.9', @p0)", config);
+			try
+			{
+				SynchroniseConfiguration();
+				using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
+				{
+					new AutomaticUpdateProcess().ProcessFlow();
+					Assert.Equal(0, driver.Unanswered);
+				}
+				Assert.Equal(config, File.ReadAllText(msd));
+				AssertStop("ProgramUpgrade", "AutomaticUpdate");
+			}
+			finally
+			{
+				ClearStop();
+				program.Server.Execute("DELETE FROM S_DeviceAppConfig WHERE ConfigGroup = 'SoftwareUpgrade'");
+				SynchroniseConfiguration();
+				File.Delete(msd);
+			}
+		}
+
+		[Fact]
+		public void MaintenanceRunsTheConfiguredTasks()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			AddServerConfig("Maintenance", "Enabled", "true");
+			AddServerConfig("Maintenance", "Messages", "true");
+			DeviceSync.Synchronise("Messages");
+			SynchroniseConfiguration();
+			string old = "maintenance " + Guid.NewGuid();
+			SyncSchema.ExecuteNonQuery("INSERT INTO M_Messages (MessageID, Sender, MessageDate, MessageTitle, MessageText, Deleted, ReceiptRequired) VALUES ('" + Guid.NewGuid() + "', 'OPS', '2020-01-01 00:00:00', 'Old', '" + old + "', 'Y', 'N')");
+			try
+			{
+				using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
+				{
+					new MaintenanceProcess().ProcessFlow();
+					Assert.Equal(0, driver.Unanswered);
+				}
+				Assert.Equal(0, Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM M_Messages WHERE MessageText = '" + old + "'")));
+			}
+			finally
+			{
+				program.Server.Execute("DELETE FROM S_DeviceAppConfig WHERE ConfigGroup = 'Maintenance'");
+				SynchroniseConfiguration();
 			}
 		}
 

@@ -79,10 +79,10 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Waits until the device database answers the query with the count.</summary>
-		internal static void WaitForCount(string sql, int count)
+		internal static void WaitForCount(string table, string sql, int count)
 		{
 			DateTime end = DateTime.UtcNow.AddSeconds(60);
-			while (DeviceSync.Count(sql) != count)
+			while (!Evvinia.Synchronization.Client.SyncSchema.TableExists(table) || DeviceSync.Count(sql) != count)
 			{
 				Assert.True(DateTime.UtcNow < end, "no " + count + " rows for " + sql);
 				Application.DoEvents();
@@ -122,10 +122,11 @@ namespace IM2.Tests
 		{
 			if (UserActivity.UserStrategy.CurrentUserContext.CurrentUser != null)
 				return;
-			if (Program.BaseConfig.ActiveSettings.OperatingSite != "DEPOT1" || DeviceSync.Count("SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'") == 0)
+			if (Program.BaseConfig.ActiveSettings.OperatingSite != "DEPOT1" || !Evvinia.Synchronization.Client.SyncSchema.TableExists("M_User") ||
+				DeviceSync.Count("SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'") == 0)
 			{
 				ChooseDepot(program, "DEPOT1");
-				WaitForCount("SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
+				WaitForCount("M_User", "SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
 			}
 			using (var driver = LogOnAs("DRV1", "1234").Answer<SynchronisationForm>(RunActivitiesTests.FinishSync))
 			{
@@ -147,32 +148,42 @@ namespace IM2.Tests
 		[Fact]
 		public void ChangeDepotSavesTheSiteAndSyncsItsUsers()
 		{
+			var watch = System.Diagnostics.Stopwatch.StartNew();
 			LogOff();
 
 			// DEPOT2 has no users: its Users sync leaves none on the device
 			ChooseDepot(program, "DEPOT2");
+			output.WriteLine("DEPOT2 " + watch.Elapsed);
 			Assert.Equal("DEPOT2", new BaseConfigurationData().ActiveSettings.OperatingSite);
-			WaitForCount("SELECT COUNT(*) FROM M_User", 0);
+			WaitForCount("M_User", "SELECT COUNT(*) FROM M_User", 0);
+			output.WriteLine("users " + watch.Elapsed);
 
 			ChooseDepot(program, "DEPOT1");
+			output.WriteLine("DEPOT1 " + watch.Elapsed);
 			Assert.Equal("DEPOT1", new BaseConfigurationData().ActiveSettings.OperatingSite);
-			WaitForCount("SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
+			WaitForCount("M_User", "SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
+			output.WriteLine("users " + watch.Elapsed);
 
 			DeviceSync.Synchronise("Notifications");
+			output.WriteLine("sync " + watch.Elapsed);
 			Assert.Equal(1L, program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'OperatingSiteSelected' AND OperatingSiteID = 'DEPOT2'"));
 		}
 
 		[Fact]
 		public void LogOnRefusesAnEmptyUserAndAWrongPasswordThenLogOffEndsTheSession()
 		{
+			var watch = System.Diagnostics.Stopwatch.StartNew();
 			LogOff();
+			output.WriteLine("logoff " + watch.Elapsed);
 			LogOnDriver(program);
+			output.WriteLine("logon " + watch.Elapsed);
 			LogOff();
+			output.WriteLine("logoff " + watch.Elapsed);
 
 			// the empty user and the wrong password are refused on the form (a message each), which stays until Back
 			bool stayed = false;
 			using (var driver = new FormDriver()
-				.Answer<LogOnForm>(f =>
+				.Answer<LogOnForm>(f => f.BeginInvoke(new Action(() =>
 				{
 					Right(f);
 					FormDriver.Find<TextBox>(f, "txtUserID").Text = "DRV1";
@@ -180,21 +191,25 @@ namespace IM2.Tests
 					Right(f);
 					stayed = f.Visible;
 					f.LeftSoftKeyAction.Handler(f, EventArgs.Empty);
-				})
+				})))
 				.Answer<MessageBoxOverlay>(Ok)
 				.Answer<MessageBoxOverlay>(Ok))
 			{
 				new LogOnOffProcess().ProcessFlow();
+				output.WriteLine("refused " + watch.Elapsed + " " + string.Join(",", driver.Shown));
 				Assert.Equal(0, driver.Unanswered);
 			}
 			Assert.True(stayed, "the log on form went on with a wrong password");
 			Assert.Null(UserActivity.UserStrategy.CurrentUserContext.CurrentUser);
 
 			LogOnDriver(program);
+			output.WriteLine("logon " + watch.Elapsed);
 			LogOff();
+			output.WriteLine("logoff " + watch.Elapsed);
 			Assert.Null(UserActivity.UserStrategy.CurrentUserContext.CurrentUser);
 
 			DeviceSync.Synchronise("Notifications");
+			output.WriteLine("sync " + watch.Elapsed);
 			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Logon' AND PrimaryUserID = 'DRV1' AND RelatedStartEvent IS NOT NULL")) >= 2);
 		}
 

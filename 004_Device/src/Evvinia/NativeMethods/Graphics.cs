@@ -189,8 +189,15 @@ namespace Evvinia.NativeMethods
                     }
                     // Only the part on the screen can be read (X refuses a region that leaves the screen).
                     Rectangle source = Rectangle.Intersect(new Rectangle(origin.X + x, origin.Y + y, width, height), Screen.PrimaryScreen.Bounds);
-                    if (!source.IsEmpty)
-                        g.CopyFromScreen(source.X, source.Y, source.X - origin.X - x, source.Y - origin.Y - y, source.Size);
+                    // A screen X can't hand back (e.g. one of 8 bits a pixel) leaves the pixels blank.
+                    try
+                    {
+                        if (!source.IsEmpty)
+                            g.CopyFromScreen(source.X, source.Y, source.X - origin.X - x, source.Y - origin.Y - y, source.Size);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 }
                 else
                 {

@@ -40,10 +40,12 @@ namespace Evvinia.Utils
         {
             None, Scanned, Keyed,
             Dictated,
+            // typed but not yet entered (QuestionnaireForm saves it when the question is left); an entered one is Manual
+            Keyboard,
             // other names of the same ways in
             NONE = None, NotDefined = None, Unknown = None,
             SCANNED = Scanned, SCANNING = Scanned, Scanner = Scanned, Barcode = Scanned,
-            KEYED = Keyed, KEYPRESS = Keyed, Keyboard = Keyed, Manual = Keyed
+            KEYED = Keyed, KEYPRESS = Keyed, Manual = Keyed
         }
 
         //This is a simplified version that just removes the first open brace and last ending brace

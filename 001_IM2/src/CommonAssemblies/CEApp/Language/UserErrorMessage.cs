@@ -244,6 +244,27 @@ namespace Evvinia.CEApp.Language
                 case Base.JobSetIDNotSelectable:
                     s.ConfirmText = "Run ID is not selectable.\nPerform Synchronization to get the latest Run.";
                     break;
+                case Base.JobSetCannotBeFound:
+                    s.ConfirmText = "The Run cannot be found.\nPlease check that the Run ID you have entered is correct.";
+                    break;
+                case Base.JobSetValueInvalid:
+                    s.ConfirmText = "The Run ID entered is not valid.";
+                    break;
+                case Base.JobSetIDAlreadyExists:
+                    s.ConfirmText = "This Run is already selected.";
+                    break;
+                case Base.JobSetCachedButNoAvailable:
+                    s.ConfirmText = "No Run is available for you.\nPerform Synchronization to get the latest Run.";
+                    break;
+                case Base.ENTERJOBSETID:
+                    s.ConfirmText = "Please enter a Run ID first.";
+                    break;
+                case Base.RUNNOTES_REQUIRED:
+                    s.ConfirmText = "There are no notes for this Run.";
+                    break;
+                case Base.SCAN_VEHICLE:
+                    s.ConfirmText = "Please select your vehicle first.";
+                    break;
                 case Base.JobSetIdRequestFailed:
                     s.ConfirmText = "Failed to request new Run ID\nTry again?";
                     s.ConfirmUIType = MessageBoxIcon.Question;

@@ -23,7 +23,7 @@ namespace Evvinia.CEApp.Processes
 
         protected override void PostProcess()
         {
-            if (WorkFlowResult == ProcessResults.Done)
+            if (WorkFlowResult == ProcessResults.Done || WorkFlowResult == ProcessResults.StandardFlowComplete)
             {
                 Vehicle v = VehicleActivity.VehicleAPI.CurrentVehicle;
 

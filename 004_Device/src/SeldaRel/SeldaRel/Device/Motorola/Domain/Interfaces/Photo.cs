@@ -11,7 +11,9 @@ namespace Evvinia.DeviceFactory.Interfaces
     {
         const int BorderWidth = 2;
         static readonly Rectangle ThumbnailRect = new Rectangle(0, 0, Scale.Width(39), Scale.Width(39));
-        static readonly IImagingFactory ImagingFactory = (IImagingFactory)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E")));
+        // Created on first use: the screens read PreviewRectangle without the OS imaging factory.
+        static IImagingFactory imagingFactory;
+        static IImagingFactory ImagingFactory { get { return imagingFactory ?? (imagingFactory = (IImagingFactory)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E")))); } }
 
         public static Rectangle PreviewRectangle { get; private set; }
         public byte[] ImageBytes { get; private set; }
