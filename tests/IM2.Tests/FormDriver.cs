@@ -48,7 +48,9 @@ namespace IM2.Tests
 				answered.Add(form);
 				shown.Add(form.GetType().Name);
 				deadline = DateTime.Now + limit;
-				answers.Dequeue().Value(form);
+				// Posted, so that the tick ends first: a form the answer opens (ShowDialog) is answered by the next ticks.
+				Action<Form> answer = answers.Dequeue().Value;
+				form.BeginInvoke((Action)(() => answer(form)));
 			}
 			else if (DateTime.Now > deadline)
 			{

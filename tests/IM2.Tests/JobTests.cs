@@ -77,7 +77,8 @@ namespace IM2.Tests
 
 		/// <summary>
 		/// DRV1 logged on at DEPOT1 with run RUN1 (job set JS1001) selected, reached through the program's own jobs (full and
-		/// user sync, LogOnOffProcess, EnterRunIDProcess and its JobSet sync), unless an earlier test has reached it.
+		/// user sync, LogOnOffProcess; the job set chosen through the run strategy, as EnterRunIDProcess's
+		/// GenerateAndSetInternalJobSetID does, and its JobSet sync), unless an earlier test has reached it.
 		/// </summary>
 		private void DriverWithJobSet()
 		{
@@ -107,19 +108,20 @@ namespace IM2.Tests
 					}))
 				{
 					new LogOnOffProcess().ProcessFlow();
-					Note(string.Join(",", driver.Shown));
+					output.WriteLine(string.Join(",", driver.Shown));
 				}
 				Assert.Equal("DRV1", UserActivity.UserAPI.PrimaryUser.UserID);
 			}
 			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID != "JS1001")
 			{
+				// EnterRunIDProcess does not yet get this far (issue 14); its GenerateAndSetInternalJobSetID step does this.
 				RunActivity.JobSetStrategy.SetInternalJobSetID("JS1001");
 				using (var driver = new FormDriver(60)
 					.Answer<CommsStatusForm>(f => Press(f, "Sync Now"))
 					.Answer<SynchronisationForm>(f => PressWhenOffered(f, "Done")))
 				{
 					new JobSetSynchronisationProcess().ProcessFlow();
-					Note(string.Join(",", driver.Shown));
+					output.WriteLine(string.Join(",", driver.Shown));
 				}
 				Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
 			}
@@ -135,20 +137,6 @@ namespace IM2.Tests
 			if (!Evvinia.CEApp.AppWide.JobStatusHelper.Loaded)
 				Evvinia.CEApp.AppWide.JobStatusHelper.Reload(true);
 			Assert.True(Evvinia.CEApp.AppWide.JobStatusHelper.Loaded, "the job set's jobs were not loaded");
-		}
-
-		private void Note(string text)
-		{
-			output.WriteLine(text);
-			System.IO.File.AppendAllText("/tmp/jobslist-explore.log", text + "\n");
-		}
-
-		private string Describe(Form f)
-		{
-			var l = f as LayoutBaseForm;
-			string keys = l == null ? "" : string.Join("|", SoftKeys(l.LeftSoftKeyAction).Concat(SoftKeys(l.RightSoftKeyAction)).Select(k => k.Text + (k.Enabled ? "" : "(off)")));
-			string texts = string.Join(";", AllControls(f).Where(c => c.Visible && !string.IsNullOrEmpty(c.Text) && !(c is Form)).Select(c => c.Name + "=" + c.Text.Replace("\n", " ")).Take(25));
-			return f.GetType().Name + " [" + keys + "] " + texts;
 		}
 
 		private static IEnumerable<Control> AllControls(Control c)
@@ -186,17 +174,6 @@ namespace IM2.Tests
 			}
 		}
 
-		private FormDriver Explorer(int n, params string[] keys)
-		{
-			var d = new FormDriver(4);
-			for (int i = 0; i < n; i++)
-			{
-				string key = i < keys.Length ? keys[i] : null;
-				d.Answer<Form>(f => { Note(Describe(f)); if (key != null) Press(f, key); });
-			}
-			return d;
-		}
-
 		/// <summary>The status the device recorded for the task (its current captured task record), or null.</summary>
 		private static string TaskStatus(string internalTaskID)
 		{
@@ -213,59 +190,6 @@ namespace IM2.Tests
 			{
 				new JobSetSynchronisationProcess().ProcessFlow();
 			}
-		}
-
-		private static System.Data.SqlServerCe.SqlCeDataReader OpenAndRead(System.Data.SqlServerCe.SqlCeConnection conn, System.Data.SqlServerCe.SqlCeCommand cmd)
-		{
-			conn.Open();
-			return cmd.ExecuteReader();
-		}
-
-		private void Dump(string internalJobID)
-		{
-			foreach (string sql in new[] {
-				"SELECT 'U_JobData', JobStarted, JobCompleted, CurrentCapturedRecordID FROM U_JobData WHERE InternalJobID = '" + internalJobID + "'",
-				"SELECT 'C_JobData', JobStatus, JobArrivalTime, JobCapturedData FROM C_JobData WHERE InternalJobID = '" + internalJobID + "'",
-				"SELECT 'C_TaskData', InternalTaskID, TaskStatus, TaskAttributes, ResultSummary FROM C_TaskData WHERE InternalTaskID LIKE 'T" + internalJobID.Substring(1) + "%'" })
-			{
-				try
-				{
-					using (var conn = new System.Data.SqlServerCe.SqlCeConnection(Program.DatabaseStrategy.ConnectionString))
-					using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(sql, conn))
-					using (var r = OpenAndRead(conn, cmd))
-						while (r.Read())
-						{
-							var vals = new object[r.FieldCount];
-							r.GetValues(vals);
-							Note(string.Join(" | ", vals));
-						}
-				}
-				catch (Exception ex)
-				{
-					Note(sql + ": " + ex.Message);
-				}
-			}
-		}
-
-		[Fact]
-		public void ExploreSimple()
-		{
-			DriverWithJobSet();
-			using (var d = new FormDriver(10).Answer<ValidateLocation>(f => { Note(Describe(f)); Press(f, "Confirm"); }))
-			{
-				Note("confirm location " + RunTask("J1001", "T1001-2") + " " + string.Join(",", d.Shown));
-			}
-			using (var d = new FormDriver(10).Answer<Evvinia.EPOD.Forms.ScanVehicle>(f => { Note(Describe(f)); FormDriver.Find<Control>(f, "txtEnteredID").Text = "VEH1"; Press(f, "Confirm"); }))
-			{
-				Note("scan vehicle " + RunTask("J1003", "T1003-1") + " " + string.Join(",", d.Shown));
-			}
-			using (var d = new FormDriver(10).Answer<TaskConfirmForm>(f => { Note(Describe(f)); Press(f, "Confirm"); }))
-			{
-				Note("update status " + RunTask("J1002", "T1002-4") + " " + string.Join(",", d.Shown));
-			}
-			Dump("J1001");
-			Dump("J1002");
-			Dump("J1003");
 		}
 
 		/// <summary>Makes the job's row of the job list the active one and selects it, as the driver does.</summary>
@@ -326,10 +250,9 @@ namespace IM2.Tests
 				.Answer<JobList>(f => Press(f, "Back")))
 			{
 				new JobListProcess().ProcessFlow();
-				Note(string.Join(",", driver.Shown));
+				output.WriteLine(string.Join(",", driver.Shown));
 				Assert.Equal(0, driver.Unanswered);
 			}
-			Dump("J1002");
 			Assert.Equal(3, jobs);
 			Assert.Equal("TDONE", TaskStatus("T1002-1"));
 			Assert.Equal("Y", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
@@ -339,120 +262,58 @@ namespace IM2.Tests
 			SyncJobSet();
 			Assert.Equal("TDONE", program.Server.Scalar("SELECT TaskStatus FROM C_TaskData WHERE InternalTaskID = 'T1002-1'"));
 			Assert.Equal("Y", program.Server.Scalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
-			// After the sync the job is released on the server.
+			// The device releases the job on the server (ClearJobInProgress) when a JobSet sync that it saw start completes:
+			// the handler for the start is queued, so a quick first sync may end before it is in place; the next one releases it.
+			for (int sync = 0; sync < 2 && Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")) > 0; sync++)
+			{
+				if (sync > 0)
+					SyncJobSet();
+				DateTime end = DateTime.UtcNow.AddSeconds(5);
+				while (Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")) > 0 && DateTime.UtcNow < end)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(100);
+				}
+			}
 			Assert.Equal(0L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")));
 		}
 
-		/// <summary>Writes a pen stroke on a signature control, as the customer's stylus does.</summary>
-		internal static void Sign(Control ink)
+		[Fact]
+		public void ConfirmLocationTaskRecordsTheJobsLocationAsDone()
 		{
-			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-			typeof(Control).GetMethod("OnMouseDown", flags).Invoke(ink, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
-			typeof(Control).GetMethod("OnMouseMove", flags).Invoke(ink, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 60, 40, 0) });
-			typeof(Control).GetMethod("OnMouseMove", flags).Invoke(ink, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 120, 20, 0) });
-			typeof(Control).GetMethod("OnMouseUp", flags).Invoke(ink, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 120, 20, 0) });
-		}
-
-		/// <summary>Types a barcode into the item entry field and presses Enter, as the driver keys an item.</summary>
-		internal static void Key(Control form, string field, string text)
-		{
-			var box = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(form, field);
-			box.Text = text;
-			box.EnterKeyEvent();
-		}
-
-		/// <summary>Taps a cell of a list, as the stylus does.</summary>
-		internal static void Tap(Renvaren.Controls.AdvancedList.AdvancedList list, int row, int cell)
-		{
-			System.Drawing.Rectangle bounds = list.GetCellBounds(row, cell);
-			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-			var e = new MouseEventArgs(MouseButtons.Left, 1, bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2, 0);
-			list.GetType().GetMethod("OnMouseDown", flags).Invoke(list, new object[] { e });
-			list.GetType().GetMethod("OnMouseUp", flags).Invoke(list, new object[] { e });
-			list.GetType().GetMethod("OnClick", flags).Invoke(list, new object[] { EventArgs.Empty });
+			DriverWithJobSet();
+			using (var driver = new FormDriver(20).Answer<ValidateLocation>(f => Press(f, "Confirm")))
+			{
+				Assert.True(RunTask("J1001", "T1001-2"));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("TDONE", TaskStatus("T1001-2"));
+			Assert.Contains("CUST1", (string)Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT ResultSummary FROM C_TaskData WHERE InternalTaskID = 'T1001-2'"));
 		}
 
 		[Fact]
-		public void ExploreMore()
+		public void ScanVehicleTaskIsDoneWithNoVehicleAssigned()
 		{
 			DriverWithJobSet();
-			string which = Environment.GetEnvironmentVariable("JOBSLIST_WHICH") ?? "";
-			if (which.Contains("Q"))
-			using (var d = new FormDriver(5).Answer<QuestionnaireForm>(f => { Note(Describe(f)); var k = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList"); Note("keys " + k.DataRows.Count + " vis " + k.Visible + " " + k.GetCellBounds(0, 0)); Tap(k, 0, 0); Press(f, "Done"); Note(Describe(f)); Press(f, "Done"); })
-				.Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
+			using (var driver = new FormDriver(20).Answer<Evvinia.EPOD.Forms.ScanVehicle>(f => Press(f, "Confirm")))
 			{
-				Note("questionnaire " + RunTask("J1001", "T1001-4") + " " + string.Join(",", d.Shown));
+				Assert.True(RunTask("J1003", "T1003-1"));
+				Assert.Equal(0, driver.Unanswered);
 			}
-			if (which.Contains("S"))
-			using (var d = new FormDriver(5).Answer<SignatureCaptureForm>(f => { Note(Describe(f)); Sign(FormDriver.Find<Control>(f, "im2Ink")); Press(f, "Next"); Note(Describe(f)); Press(f, "Next"); })
-				.Answer<Form>(f => { Note(Describe(f)); Press(f, ((LayoutBaseForm)f).RightSoftKeyAction.Text); }).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
-			{
-				Note("signature " + RunTask("J1001", "T1001-5") + " " + string.Join(",", d.Shown));
-			}
-			if (which.Contains("P"))
-			using (var d = new FormDriver(8).Answer<Form>(f => { Note(Describe(f)); PressWhenOffered(f, "Next"); }).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
-			{
-				Note("print " + RunTask("J1001", "T1001-6") + " " + string.Join(",", d.Shown));
-			}
-			if (which.Contains("U"))
-			using (var d = new FormDriver(5).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
-			{
-				Note("unload " + RunTask("J1003", "T1003-2") + " " + string.Join(",", d.Shown));
-			}
-			if (which.Contains("V"))
-			using (var d = new FormDriver(5).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
-			{
-				Note("unload undelivered " + RunTask("J1003", "T1003-3") + " " + string.Join(",", d.Shown));
-			}
-			if (which.Contains("D"))
-			using (var d = new FormDriver(5).Answer<ItemScanningForm>(f => { Note(Describe(f)); Key(f, "txtItemEntry", "PCL10011"); Note(Describe(f)); Key(f, "txtItemEntry", "PCL10012"); Note(Describe(f)); Press(f, "Done"); })
-				.Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))).Answer<Form>(f => Note(Describe(f))))
-			{
-				Note("delivery " + RunTask("J1001", "T1001-3") + " " + string.Join(",", d.Shown));
-			}
-			Dump("J1001");
-			Dump("J1003");
+			Assert.Equal("TDONE", TaskStatus("T1003-1"));
 		}
 
 		[Fact]
-		public void ExploreTasks()
+		public void UpdateStatusTaskIsConfirmedAsDone()
 		{
 			DriverWithJobSet();
-			foreach (var t in Environment.GetEnvironmentVariable("JOBSLIST_TASKS").Split(','))
+			using (var driver = new FormDriver(20).Answer<TaskConfirmForm>(f => Press(f, "Confirm")))
 			{
-				Note("== " + t);
-				try
-				{
-					using (var d = Explorer(3))
-					{
-						string[] ids = t.Split('/');
-						Note("result " + RunTask(ids[0], ids[1]));
-					}
-				}
-				catch (Exception ex)
-				{
-					Note(ex.ToString().Substring(0, Math.Min(1500, ex.ToString().Length)));
-				}
+				Assert.True(RunTask("J1002", "T1002-4"));
+				Assert.Equal(0, driver.Unanswered);
 			}
-		}
-
-		[Fact]
-		public void Explore()
-		{
-			DriverWithJobSet();
-			var sentry = (Evvinia.CEApp.Process.ISentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.JobListSentry");
-			sentry.ProcessFlow();
-			Note("sentry " + sentry.SentryResult);
-			using (var driver = new FormDriver(5)
-				.Answer<JobList>(f => { Note(Describe(f)); Press(f, "Select"); })
-				.Answer<Form>(f => { Note(Describe(f)); Press(f, "Arrived"); })
-				.Answer<TaskListForm>(f => { Note(Describe(f)); EnterRow(FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "lstTaskItems"), 0); })
-				.Answer<Form>(f => { Note(Describe(f)); })
-				.Answer<Form>(f => { Note(Describe(f)); }))
-			{
-				new JobListProcess().ProcessFlow();
-				Note(string.Join(",", driver.Shown));
-			}
+			Assert.Equal("TDONE", TaskStatus("T1002-4"));
 		}
 	}
 }

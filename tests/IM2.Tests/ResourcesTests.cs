@@ -81,11 +81,17 @@ namespace IM2.Tests
 							var screenForm = form as IProcessControlUI;
 							if (screenForm != null)
 								AppGlobals.PushActiveForm(screenForm);
-							form.Show();
-							Application.DoEvents();
-							form.Close();
-							if (screenForm != null)
-								AppGlobals.PopActiveForm();
+							try
+							{
+								form.Show();
+								Application.DoEvents();
+								form.Close();
+							}
+							finally
+							{
+								if (screenForm != null)
+									AppGlobals.PopActiveForm();
+							}
 						}
 					}
 				}

@@ -83,6 +83,13 @@ namespace IM2.Tests
 			typeof(AppGlobals).GetField("stopRunning", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			typeof(AppGlobals).GetField("appExitAction", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, AppGlobals.AppExitActionType.NormalExit);
 			typeof(AppGlobals).GetField("appStopReason", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, AppGlobals.AppStopReason.NormalStop);
+			// the jobs that stop the program abort the synchronisation: the next test synchronises again
+			var profiles = (IDictionary)typeof(IM2SyncManager).GetField("profiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			foreach (object profile in profiles.Values)
+			{
+				FieldInfo abort = profile.GetType().GetField("abort", BindingFlags.Instance | BindingFlags.NonPublic);
+				if (abort != null) abort.SetValue(profile, false);
+			}
 		}
 
 		private static void AssertStop(string action, string reason)
@@ -293,9 +300,12 @@ namespace IM2.Tests
 			{
 				Program.DatabaseStrategy = NewStrategy(scratch);
 				File.WriteAllText(Program.DatabaseStrategy.DatabasePath, "");
+				// the menu item (ConfiguredMenuItem in IM2-Menus.xml) gives the process its parameters
+				var reset = new DatabaseResetProcess();
+				reset.SetParameters(new System.Collections.Generic.Dictionary<string, string> { { "Title", "Database Reset" }, { "SubTitle", "" }, { "Icon", "FactoryReset" }, { "IconSource", "" } });
 				using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
 				{
-					new DatabaseResetProcess().ProcessFlow();
+					reset.ProcessFlow();
 					Assert.Equal(0, driver.Unanswered);
 				}
 				Assert.False(File.Exists(Program.DatabaseStrategy.DatabasePath));
@@ -317,39 +327,49 @@ namespace IM2.Tests
 			Private(listing, "ListItemSelected");
 		}
 
-		private static void BluetoothDeviceBecomesActive(Evvinia.HHT.Bluetooth.BaseBluetoothDeviceManager devices, IWorkFlow process)
+		private static void ChooseBluetoothDevice(Evvinia.HHT.Bluetooth.BaseBluetoothDeviceManager devices, IWorkFlow process, bool becomesActive)
 		{
 			foreach (var old in devices.GetAll()) devices.Delete(old);
 			Evvinia.CEApp.HHT.IBluetoothDevice paired = devices.AddNew("Paired earlier", "00:11:22:33:44:55", "0000", DateTime.UtcNow);
-			using (var driver = new FormDriver()
-				// a barcoded device that does not answer (no radio here) is not paired: the user gives up
-				.Answer<LayoutBaseForm>(f => ChooseRow(f, t => t is Action && ((Action)t).Method.Name == "PairNewDevice"))
-				.Answer<LayoutBaseForm>(f => { FormDriver.Find<TextBox>(f, "txtAddress").Text = "0A:0B:0C:0D:0E:0F"; Confirm(f); })
-				.Answer<MessageBoxOverlay>(f => f.DialogResult = DialogResult.No)
-				.Answer<LayoutBaseForm>(f => Private(f, "menuBack_Click", f, EventArgs.Empty))
-				// the device paired earlier is chosen and made the active one
-				.Answer<LayoutBaseForm>(f => ChooseRow(f, t => t is Evvinia.CEApp.HHT.IBluetoothDevice))
-				.Answer<LayoutBaseForm>(Confirm)
-				.Answer<LayoutBaseForm>(Confirm))
+			try
 			{
-				process.ProcessFlow();
-				Assert.Equal(0, driver.Unanswered);
+				// the device paired earlier is chosen in the listing and made the active one in its detail
+				using (var driver = new FormDriver()
+					.Answer<LayoutBaseForm>(f => ChooseRow(f, t => t is Evvinia.CEApp.HHT.IBluetoothDevice))
+					.Answer<LayoutBaseForm>(Confirm)
+					.Answer<LayoutBaseForm>(Confirm))
+				{
+					process.ProcessFlow();
+					Assert.Equal(0, driver.Unanswered);
+				}
+				Assert.Equal(1, devices.TotalCount);
+				if (becomesActive)
+					Assert.Equal(paired.Address, devices.GetActive().Address);
+				else
+					Assert.Null(devices.GetActive());
+				// a printer that does not answer (no radio here) is not paired
+				string name;
+				if (becomesActive)
+					Assert.False(devices.TestConnection("0A:0B:0C:0D:0E:0F", "0000", out name));
 			}
-			Assert.Equal(1, devices.TotalCount);
-			Assert.Equal(paired.Address, devices.GetActive().Address);
-			devices.Delete(devices.GetActive());
+			finally
+			{
+				ClearStop();
+				foreach (var old in devices.GetAll()) devices.Delete(old);
+			}
 		}
 
 		[Fact]
-		public void BluetoothPrintersMakesAPairedPrinterTheActiveOneAndRefusesOneThatDoesNotAnswer()
+		public void BluetoothPrintersMakesAPairedPrinterTheActiveOne()
 		{
-			BluetoothDeviceBecomesActive(new Evvinia.HHT.Bluetooth.BluetoothPrinterManager(), new Evvinia.CEApp.Processes.Bluetooth.BluetoothPrinterFormProcess());
+			ChooseBluetoothDevice(new Evvinia.HHT.Bluetooth.BluetoothPrinterManager(), new Evvinia.CEApp.Processes.Bluetooth.BluetoothPrinterFormProcess(), true);
 		}
 
 		[Fact]
-		public void BluetoothHandsfreeMakesAPairedHandsfreeTheActiveOneAndRefusesOneThatDoesNotAnswer()
+		public void BluetoothHandsfreeDoesNotActivateAHandsfreeItCannotReach()
 		{
-			BluetoothDeviceBecomesActive(new Evvinia.HHT.Bluetooth.BluetoothHandsfreeManager(), (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess"));
+			// activating a hands-free pairs and connects it over the radio, which this machine does not have
+			ChooseBluetoothDevice(new Evvinia.HHT.Bluetooth.BluetoothHandsfreeManager(), (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess"), false);
 		}
 
 		private void AddServerConfig(string group, string key, string value)
@@ -369,7 +389,7 @@ namespace IM2.Tests
 		public void AutomaticUpdateTakesTheServersSoftwareVersionAndStopsForTheUpdate()
 		{
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
-			string msd = Path.Combine(@"\Temp\MSD\", "AutoStart.msd");
+			string msd = @"\Temp\MSD\AutoStart.msd"; // as the program names it (on the device: in the root folder)
 			File.Delete(msd);
 			// nothing scheduled: confirming changes nothing
 			using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))

@@ -14,7 +14,6 @@ using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Processes.UserActivities;
 using Evvinia.Controls;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace IM2.Tests
 {
@@ -26,12 +25,10 @@ namespace IM2.Tests
 	public class UserActivitiesTests
 	{
 		private readonly ProgramFixture program;
-		private readonly ITestOutputHelper output;
 
-		public UserActivitiesTests(ProgramFixture program, ITestOutputHelper output)
+		public UserActivitiesTests(ProgramFixture program)
 		{
 			this.program = program;
-			this.output = output;
 		}
 
 		internal static void Right(LayoutBaseForm form)
@@ -148,37 +145,27 @@ namespace IM2.Tests
 		[Fact]
 		public void ChangeDepotSavesTheSiteAndSyncsItsUsers()
 		{
-			var watch = System.Diagnostics.Stopwatch.StartNew();
 			LogOff();
 
 			// DEPOT2 has no users: its Users sync leaves none on the device
 			ChooseDepot(program, "DEPOT2");
-			output.WriteLine("DEPOT2 " + watch.Elapsed);
 			Assert.Equal("DEPOT2", new BaseConfigurationData().ActiveSettings.OperatingSite);
 			WaitForCount("M_User", "SELECT COUNT(*) FROM M_User", 0);
-			output.WriteLine("users " + watch.Elapsed);
 
 			ChooseDepot(program, "DEPOT1");
-			output.WriteLine("DEPOT1 " + watch.Elapsed);
 			Assert.Equal("DEPOT1", new BaseConfigurationData().ActiveSettings.OperatingSite);
 			WaitForCount("M_User", "SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
-			output.WriteLine("users " + watch.Elapsed);
 
 			DeviceSync.Synchronise("Notifications");
-			output.WriteLine("sync " + watch.Elapsed);
 			Assert.Equal(1L, program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'OperatingSiteSelected' AND OperatingSiteID = 'DEPOT2'"));
 		}
 
 		[Fact]
 		public void LogOnRefusesAnEmptyUserAndAWrongPasswordThenLogOffEndsTheSession()
 		{
-			var watch = System.Diagnostics.Stopwatch.StartNew();
 			LogOff();
-			output.WriteLine("logoff " + watch.Elapsed);
 			LogOnDriver(program);
-			output.WriteLine("logon " + watch.Elapsed);
 			LogOff();
-			output.WriteLine("logoff " + watch.Elapsed);
 
 			// the empty user and the wrong password are refused on the form (a message each), which stays until Back
 			bool stayed = false;
@@ -196,21 +183,49 @@ namespace IM2.Tests
 				.Answer<MessageBoxOverlay>(Ok))
 			{
 				new LogOnOffProcess().ProcessFlow();
-				output.WriteLine("refused " + watch.Elapsed + " " + string.Join(",", driver.Shown));
 				Assert.Equal(0, driver.Unanswered);
 			}
 			Assert.True(stayed, "the log on form went on with a wrong password");
 			Assert.Null(UserActivity.UserStrategy.CurrentUserContext.CurrentUser);
 
 			LogOnDriver(program);
-			output.WriteLine("logon " + watch.Elapsed);
 			LogOff();
-			output.WriteLine("logoff " + watch.Elapsed);
 			Assert.Null(UserActivity.UserStrategy.CurrentUserContext.CurrentUser);
 
 			DeviceSync.Synchronise("Notifications");
-			output.WriteLine("sync " + watch.Elapsed);
 			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Logon' AND PrimaryUserID = 'DRV1' AND RelatedStartEvent IS NOT NULL")) >= 2);
+		}
+
+		[Fact]
+		public void LogOnShowsTheDisclaimerFirstWhereConfigured()
+		{
+			LogOff();
+			LogOnDriver(program);
+			LogOff();
+			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
+				"VALUES ((SELECT MAX(AutoID) + 1 FROM S_DeviceAppConfig), 'Config', 'LogOnShowDisclaimer', NULL, NULL, '0.0', '', '', '', '', '', '1')");
+			try
+			{
+				DeviceSync.Synchronise("Reference");
+				ConfigurationCache.ReInitialise();
+				using (var driver = new FormDriver().Answer<DisclaimerTaskForm>(Right).Answer<LogOnForm>(f =>
+				{
+					FormDriver.Find<TextBox>(f, "txtUserID").Text = "DRV1";
+					FormDriver.Find<TextBox>(f, "txtPassword").Text = "1234";
+					Right(f);
+				}))
+				{
+					new LogOnOffProcess().ProcessFlow();
+					Assert.Equal(new[] { "DisclaimerTaskForm", "LogOnForm" }, driver.Shown.Take(2));
+				}
+			}
+			finally
+			{
+				program.Server.Execute("DELETE FROM S_DeviceAppConfig WHERE ConfigKey = 'LogOnShowDisclaimer'");
+				DeviceSync.Synchronise("Reference");
+				ConfigurationCache.ReInitialise();
+			}
+			Assert.Equal("DRV1", UserActivity.UserStrategy.CurrentUserContext.CurrentUser.UserID);
 		}
 
 		[Fact]

@@ -138,7 +138,7 @@ namespace IM2.Tests
 		public void VehicleChecksAreSavedAndReviewed()
 		{
 			LogOnWithVehicle();
-			RunMenuProcess("VehicleActivities.VehicleChecksProcess", new FormDriver().Answer<QuestionnaireForm>(f =>
+			RunMenuProcess("VehicleActivities.VehicleChecksProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				var scan = FormDriver.Find<BarcodeEnabledMaskedTextBox>(f, "scanControl");
 				scan.Text = "120577";
@@ -146,7 +146,7 @@ namespace IM2.Tests
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D2);
 				Done(f);
-			}));
+			})));
 			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Questionnaire WHERE QuestionnaireID = 'VCHK' AND CapturedAnswers LIKE '%\"120577\"%' AND CapturedAnswers LIKE '%key=\"lights\" value=\"no\"%'"));
 			Assert.Equal(1, Events("VehicleCheck", "Additional1 = 'VEH1' AND QuestionnaireID IS NOT NULL AND EventTime >= '" + DateTime.UtcNow.AddMinutes(-5).ToString("yyyy-MM-dd HH:mm") + "'"));
 			Assert.True(VehicleActivity.VehicleStrategy.VehicleAlreadyChecked(VehicleActivity.VehicleAPI.CurrentVehicle));
@@ -158,11 +158,11 @@ namespace IM2.Tests
 			Assert.False(sentry.SentryResult);
 
 			string reviewed = null;
-			RunMenuProcess("VehicleActivities.ReviewVehicleChecksProcess", new FormDriver().Answer<QuestionnaireForm>(f =>
+			RunMenuProcess("VehicleActivities.ReviewVehicleChecksProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				reviewed = Shown(f, "odometer-reading");
 				Done(f);
-			}));
+			})));
 			Assert.Equal("120577", reviewed);
 
 			DeviceSync.Synchronise("Notifications");
@@ -193,12 +193,12 @@ namespace IM2.Tests
 			RunMenuProcess("VehicleActivities.NewTrailerTaskProcess", hookUp);
 			Assert.Equal("TRL2", VehicleActivity.VehicleAPI.CurrentTrailer.TrailerID);
 
-			RunMenuProcess("VehicleActivities.TrailerChecksProcess", new FormDriver().Answer<QuestionnaireForm>(f =>
+			RunMenuProcess("VehicleActivities.TrailerChecksProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
 				Done(f);
-			}));
+			})));
 			Assert.True(VehicleActivity.VehicleStrategy.TrailerAlreadyChecked(VehicleActivity.VehicleAPI.CurrentTrailer));
 			Assert.Equal(1, Events("TrailerCheck", "Additional1 = 'TRL2' AND QuestionnaireID IS NOT NULL"));
 
@@ -230,24 +230,24 @@ namespace IM2.Tests
 		public void FuelTakenAndTheVehicleSpansAreRecorded()
 		{
 			LogOnWithVehicle();
-			RunMenuProcess("VehicleActivities.FuelTakenProcess", new FormDriver().Answer<QuestionnaireForm>(f =>
+			RunMenuProcess("VehicleActivities.FuelTakenProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				var scan = FormDriver.Find<BarcodeEnabledMaskedTextBox>(f, "scanControl");
 				scan.Text = "85";
 				scan.EnterKeyEvent();
-				scan.Text = "120600";
+				scan.Text = "120550";
 				scan.EnterKeyEvent();
 				Done(f);
-			}));
+			})));
 			Assert.NotNull(VehicleActivity.VehicleAPI.CurrentVehicle.LastFueledDate);
 			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Questionnaire WHERE QuestionnaireID = 'REFUEL' AND CapturedAnswers LIKE '%\"85\"%'"));
 
 			// An accident: the start asks the questionnaire its event type names, the end none.
-			RunMenuProcess("VehicleActivities.StartEndAccidentTaskProcess", new FormDriver().Answer<StartAccident>(Right).Answer<QuestionnaireForm>(f =>
+			RunMenuProcess("VehicleActivities.StartEndAccidentTaskProcess", new FormDriver().Answer<StartAccident>(Right).Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D2);
 				Done(f);
-			}));
+			})));
 			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Questionnaire WHERE QuestionnaireID = 'ACCIDENT' AND CapturedAnswers LIKE '%key=\"injuries\" value=\"no\"%'"));
 			RunMenuProcess("VehicleActivities.StartEndAccidentTaskProcess", new FormDriver().Answer<EndAccident>(Right));
 			RunMenuProcess("VehicleActivities.StartEndBreakdownTaskProcess", new FormDriver().Answer<StartBreakdown>(Right));

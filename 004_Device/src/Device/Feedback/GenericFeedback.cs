@@ -18,11 +18,13 @@ namespace Evvinia.DeviceFactory.Feedback
             [DllImport("coredll.dll")]
             public static extern bool NLedSetDevice(uint id, NLED_SETTINGS_INFO output);
 
+            [StructLayout(LayoutKind.Sequential)]
             public class NLED_COUNT_INFO
             {
                 public int Leds;
             }
 
+            [StructLayout(LayoutKind.Sequential)]
             public class NLED_SETTINGS_INFO
             {
                 public uint LedNum;

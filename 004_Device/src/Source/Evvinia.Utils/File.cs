@@ -7,6 +7,7 @@ namespace Evvinia.Utils
     {
         public static void ClearFileAttribute(DirectoryInfo rootDirectory, FileAttributes attribute)
         {
+            if (!rootDirectory.Exists) return; // a device folder this machine lacks (\Program Files): nothing to clear
             foreach (FileInfo file in rootDirectory.GetFiles())
             {
                 file.Attributes = Enum<FileAttributes>.ClearFlag(file.Attributes, attribute);

@@ -265,6 +265,36 @@ namespace Evvinia.CEApp.Language
                 case Base.SCAN_VEHICLE:
                     s.ConfirmText = "Please select your vehicle first.";
                     break;
+                case Base.VEHICLE_CHECKS_NO:
+                    s.ConfirmText = "Vehicle checks are not required for this vehicle.";
+                    break;
+                case Base.VEHICLE_ALREADY_CHECKED:
+                    s.ConfirmText = "This vehicle has already been checked.";
+                    break;
+                case Base.CONFIRM_OUTSTANDING_VEHICLE_CHECKS:
+                    s.ConfirmText = "The vehicle checks are outstanding. Please complete them first.";
+                    break;
+                case Base.SCAN_TRAILER:
+                    s.ConfirmText = "Please hook up your trailer first.";
+                    break;
+                case Base.TRAILER_CHECKS_NO:
+                    s.ConfirmText = "Trailer checks are not required for this trailer.";
+                    break;
+                case Base.TRAILER_ALREADY_CHECKED:
+                    s.ConfirmText = "This trailer has already been checked.";
+                    break;
+                case Base.STARTOFDAY_REQUIRED:
+                    s.ConfirmText = "Please start your day first.";
+                    break;
+                case Base.STRATEGY:
+                    s.ConfirmText = "Vehicles are not used on this device.";
+                    break;
+                case Base.NOMESSAGES:
+                    s.ConfirmText = "There are no messages.";
+                    break;
+                case Base.SATNAV:
+                    s.ConfirmText = "Satellite navigation is not installed on this device.";
+                    break;
                 case Base.JobSetIdRequestFailed:
                     s.ConfirmText = "Failed to request new Run ID\nTry again?";
                     s.ConfirmUIType = MessageBoxIcon.Question;
@@ -309,6 +339,15 @@ namespace Evvinia.CEApp.Language
                     break;
                 case Base.JobAlreadyInprogressOnOtherDevice:
                     s.ConfirmText = "This job has already been started on an other device.";
+                    break;
+                case Base.SchemaAbsent:
+                    s.ConfirmText = "The data for this function has not been synchronised yet.\n\n\nPlease wait or select Full Synchronisation from the Settings menu.";
+                    break;
+                case Base.NoData:
+                    s.ConfirmText = "There is no data available for this function.";
+                    break;
+                case Base.OutOfSequence:
+                    s.ConfirmText = "This function cannot be used while the run is being changed.";
                     break;
                 default:
                     throw new System.ArgumentException("This value needs adding to GetSimpleConfirmFormSettings", message.ToString());

@@ -1,0 +1,176 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Evvinia.CEApp;
+using Evvinia.CEApp.Forms;
+using Evvinia.CEApp.AppWide;
+using Evvinia.CEApp.Processes;
+using Evvinia.CEApp.SatNavHAL;
+using Evvinia.Controls;
+using Evvinia.EPOD.Forms.PhoneDialler;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace IM2.Tests
+{
+	/// <summary>
+	/// Issue 18: messages (synchronised for the user, read, acknowledged), the phone dialler (the depot's and the
+	/// emergency numbers, the urgent emergency event) and the sat-nav, each through its own process or the program's entry
+	/// point, what they record reaching the server.
+	/// </summary>
+	[Collection("Program")]
+	public class MessagesPhoneSatNavTests
+	{
+		private readonly ProgramFixture program;
+		private readonly ITestOutputHelper output;
+
+		public MessagesPhoneSatNavTests(ProgramFixture program, ITestOutputHelper output)
+		{
+			this.program = program;
+			this.output = output;
+		}
+
+		private static void Click(Form form, string handler)
+		{
+			Type type = form.GetType();
+			MethodInfo method = null;
+			for (; method == null && type != null; type = type.BaseType)
+				method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			method.Invoke(form, new object[] { null, EventArgs.Empty });
+		}
+
+		private long ServerCount(string sql)
+		{
+			return Convert.ToInt64(program.Server.Scalar(sql));
+		}
+
+		[Fact]
+		public void MessagesArriveAreReadAndAcknowledged()
+		{
+			UserActivitiesTests.LogOnDriver(program);
+			// the log on asks the Messages profile for the user's messages; the background Messaging moves them to L_Messages
+			UserActivitiesTests.WaitForCount("L_Messages", "SELECT COUNT(*) FROM L_Messages WHERE MessageID IN ('MSG1', 'MSG2')", 2);
+			MessagesHelper.LoadData();
+			Assert.True(MessagesHelper.TotalUnreadMessages >= 1);
+
+			var sentry = (Evvinia.CEApp.Process.SimpleSentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.MessagesSentry");
+			using (new FormDriver(5))
+				sentry.ProcessFlow();
+			Assert.True(sentry.SentryResult);
+
+			int shown = 0;
+			using (var driver = new FormDriver().Answer<MessagingForm>(f =>
+			{
+				shown = f.DataCollection.Count;
+				for (int i = 1; i < shown; i++)
+					Click(f, "imgButtonRight_Click");
+				f.RightSoftKeyAction.Handler(f, EventArgs.Empty);
+			}))
+			{
+				new MessagingProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.True(shown >= 2);
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM L_Messages WHERE MessageID IN ('MSG1', 'MSG2') AND (MessageRead = 0 OR MessageRead IS NULL)"));
+			// only the message that asks for a receipt is acknowledged
+			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_MessageAcknowledgement WHERE MessageID = 'MSG2' AND UserID = 'DRV1'"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM C_MessageAcknowledgement WHERE MessageID = 'MSG1'"));
+			MessagesHelper.LoadData();
+			Assert.Equal(0, MessagesHelper.TotalUnreadMessages);
+
+			DeviceSync.Synchronise("Notifications");
+			Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM C_MessageAcknowledgement WHERE MessageID = 'MSG2' AND UserID = 'DRV1' AND OperatingSiteID = 'DEPOT1'"));
+		}
+
+		[Fact]
+		public void PhoneDiallerDialsAndTheEmergencyButtonRaisesAnUrgentEvent()
+		{
+			UserActivitiesTests.LogOnDriver(program);
+			UserActivitiesTests.WaitForCount("M_PhoneNumbers", "SELECT COUNT(*) FROM M_PhoneNumbers WHERE PhoneNumber IN ('0113 496 0000', '0113 496 0999')", 2);
+
+			// the phone key of a screen: the dialler lists the synchronised numbers; Dial calls the one chosen
+			string[] listed = null;
+			using (var driver = new FormDriver().Answer(RunActivitiesTests.Later<PhoneDiallerForm>(f =>
+			{
+				listed = f.DataCollection.Select(n => n.Number).ToArray();
+				var list = FormDriver.Find<Control>(f, "lstPhoneNumbers") as Renvaren.Controls.AdvancedList.AdvancedList;
+				list.ActiveRowIndex = f.DataCollection.ToList().FindIndex(n => n.Number == "0113 496 0000");
+				f.RightSoftKeyAction.Handler(f, EventArgs.Empty);
+				Click(f, "menuBack_Click");
+			})))
+			{
+				Program.AppEntryPoint.ShowPhoneDialler(Program.BackingForm, false);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Contains("999", listed);
+			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0000'"));
+
+			// the emergency button, on a run: the man-down number is called at once and the server told at once (AddEvent)
+			if (string.IsNullOrEmpty(RunActivity.JobSetStrategy.CurrentInternalJobSetID))
+				using (var run = new FormDriver(60).Answer<Evvinia.CEApp.Forms.RunActivities.EnterRunIDTaskForm>(f =>
+				{
+					FormDriver.Find<Control>(f, "txtRunID").Text = "JS1001";
+					UserActivitiesTests.Right(f);
+				}).Answer<Evvinia.CEApp.Forms.Sync.SynchronisationForm>(RunActivitiesTests.FinishSync))
+					new EnterRunIDProcess().ProcessFlow();
+			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
+			long urgent = ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'");
+			using (var driver = new FormDriver().Answer<MessageBoxOverlay>(m => output.WriteLine("popup " + m.Text + " " + m.DialogResult)).Answer<EmergencyPhoneDiallerForm>(f =>
+			{
+				var close = new Timer { Interval = 4000 };
+				close.Tick += (s, e) => { close.Dispose(); if (!f.IsDisposed) Click(f, "menuBack_Click"); };
+				close.Start();
+			}))
+			{
+				Program.AppEntryPoint.ShowPhoneDialler(Program.BackingForm, true);
+				output.WriteLine("shown: " + string.Join(", ", driver.Shown));
+			}
+			output.WriteLine("numbers: " + string.Join(", ", listed) + "; calls: " + Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT GROUP_CONCAT(EventText) FROM C_Events WHERE EventType = 'PhoneCall'")));
+			Assert.True(DeviceSync.Count("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0999'") >= 1);
+			Assert.Equal(urgent + 1, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'"));
+
+			DeviceSync.Synchronise("Notifications");
+			Assert.True(ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0000'") >= 1);
+		}
+
+		[Fact]
+		public void SatNavHandsTheJobsDestinationToCoPilot()
+		{
+			UserActivitiesTests.LogOnDriver(program);
+			// the registry's SatNav key names CoPilot, installed in the folder it gives
+			Assert.IsType<CoPilotHAL>(SatNav.Instance);
+			Assert.True(SatNav.Instance.IsInstalled);
+			var sentry = new Evvinia.CEApp.MenuScreens.Sentries.SatNavSentry();
+			using (new FormDriver(5))
+				sentry.ProcessFlow();
+			Assert.True(sentry.SentryResult);
+
+			if (!Evvinia.Synchronization.Client.SyncSchema.TableExists("M_JobData") || DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobID = 'J1001'") == 0)
+				using (var sync = new FormDriver(60).Answer<CommsStatusForm>(f => f.RightSoftKeyAction.Handler(f, EventArgs.Empty))
+					.Answer<Evvinia.CEApp.Forms.Sync.SynchronisationForm>(RunActivitiesTests.FinishSync))
+					new FullSynchronisationProcess().ProcessFlow();
+			string postcode = Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT Postcode FROM M_JobData WHERE InternalJobID = 'J1001'"));
+			Assert.Equal("LS6 2AB", postcode);
+			string destination = System.IO.Path.Combine(SatNav.Path, "destination.txt");
+			System.IO.File.Delete(destination);
+
+			// as the job screen's LaunchSatNavProcess does: the job's postcode to SatNavProcess, whose form starts CoPilot
+			var satNav = new SatNavProcess();
+			((ISatNavProcessObserver)satNav).PostCode = postcode;
+			using (var driver = new FormDriver()
+				.Answer<MessageBoxOverlay>(RunActivitiesTests.Later<MessageBoxOverlay>(m =>
+				{
+					// no GPS lock here: go on anyway; CoPilot takes over the screen, and on coming back the form closes
+					var form = Application.OpenForms.OfType<SatNavForm>().First();
+					RunActivitiesTests.Button(m, 1);
+					form.BeginInvoke((MethodInvoker)(() => form.GetType().GetMethod("SatNavForm_Activated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty })));
+				})))
+			{
+				satNav.ProcessFlow();
+				Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+			}
+			Assert.Equal("LS6 2AB", System.IO.File.ReadAllLines(destination)[0]);
+		}
+	}
+}

@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BraneRio;
+using Evvinia.CEApp;
+using Evvinia.CEApp.Forms;
+using Evvinia.CEApp.Forms.Sync;
+using Evvinia.CEApp.HHT;
+using Evvinia.CEApp.ProcessControl;
+using Evvinia.CEApp.Processes;
+using Evvinia.Synchronization.Client;
+using Xunit;
+
+namespace IM2.Tests
+{
+	/// <summary>
+	/// Synchronisation on demand and the background traffic (issue 19), against the fixture's server stand-in.
+	/// </summary>
+	[Collection("Program")]
+	public class SynchronisationTests
+	{
+		private readonly ProgramFixture program;
+
+		public SynchronisationTests(ProgramFixture program)
+		{
+			this.program = program;
+		}
+
+		private static void Confirm(Form form)
+		{
+			((LayoutBaseForm)form).RightSoftKeyAction.Handler(form, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Runs a synchronisation workflow as the user does: "Sync Now" on the communication status, then waits on the
+		/// synchronisation screen for the sync control to finish and leaves it with "Done". Returns the screen's log.
+		/// </summary>
+		private static string[] SyncNow(SynchronisationProcess process)
+		{
+			return SyncNow(process, log => false);
+		}
+
+		/// <summary>As SyncNow, leaving the screen with "Back" as soon as the log shows what the test waits for.</summary>
+		private static string[] SyncNow(SynchronisationProcess process, Func<string[], bool> seen)
+		{
+			string[] log = null;
+			using (var driver = new FormDriver(120)
+				.Answer<CommsStatusForm>(Confirm)
+				.Answer<SynchronisationForm>(f =>
+				{
+					var timer = new System.Windows.Forms.Timer { Interval = 200 };
+					timer.Tick += (s, e) =>
+					{
+						SynchronisationControl control = SynchronisationControl.CurrentSyncControl;
+						string[] now = control.Log.Select(l => l.Display).ToArray();
+						if (seen(now))
+						{
+							timer.Stop();
+							log = now;
+							f.LeftSoftKeyAction.Children.First(k => k.Text == "Back").Handler(f, EventArgs.Empty);
+							return;
+						}
+						if (control.InProgess || control.Completed == null)
+							return;
+						timer.Stop();
+						log = now;
+						Confirm(f);
+					};
+					timer.Start();
+				}))
+			{
+				process.ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			return log;
+		}
+
+		private static int DeviceCount(string sql)
+		{
+			return Convert.ToInt32(SyncSchema.ExecuteScalar(sql));
+		}
+
+		[Fact]
+		public void FullSynchronisationSendsTheDevicesEventsAndBringsTheServersChanges()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			string text = "sync now " + Guid.NewGuid();
+			new CEvents { Id = Guid.NewGuid(), SerialNo = Hardware.Instance.Device.ESN, EventType = "SyncTest", EventTime = DateTime.UtcNow, EventPointType = "I", EventText = text }.Save();
+			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
+				"VALUES ((SELECT MAX(AutoID) + 1 FROM S_DeviceAppConfig), 'SyncTest', @p0, NULL, NULL, '0.0', '', '', '', '', '', 'x')", text);
+
+			string[] log = SyncNow(new FullSynchronisationProcess());
+
+			Assert.Equal(0, SynchronisationControl.CurrentSyncControl.ProfileFailureCount);
+			Assert.Contains(log, l => l.StartsWith("Synchronisation Completed"));
+			Assert.Equal(1, Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventText = @p0", text)));
+			Assert.Equal(1, DeviceCount("SELECT COUNT(*) FROM S_DeviceAppConfig WHERE ConfigKey = '" + text + "'"));
+		}
+
+		[Fact]
+		public void SyncNowWithoutAConnectionReportsTheFailure()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			string[] log;
+			ProfileSettings settings = Program.BaseConfig.ActiveSettings;
+			string internalUrl = settings.InternalBaseURL, externalUrl = settings.ExternalBaseURL;
+			try
+			{
+				// the device looks for its server where nothing listens, as when the server is stopped
+				var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+				listener.Start();
+				string nowhere = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/IM2/";
+				listener.Stop();
+				settings.InternalBaseURL = settings.ExternalBaseURL = nowhere;
+				Evvinia.WindowsCE.RadioManager.RadioManager.ResetNetworkRadios();
+				log = SyncNow(new SynchronisationProcess(), l => l.Any(e => e.StartsWith("No Connection For")));
+			}
+			finally
+			{
+				settings.InternalBaseURL = internalUrl;
+				settings.ExternalBaseURL = externalUrl;
+				Program.BaseConfig.SaveConfigChanges();
+				Evvinia.WindowsCE.RadioManager.RadioManager.ResetNetworkRadios();
+			}
+			Assert.True(SynchronisationControl.CurrentSyncControl.ProfileFailureCount > 0);
+			Assert.Contains(log, l => l.StartsWith("No Connection For"));
+		}
+
+		private void WaitForServer(string what, string sql, params object[] args)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(30);
+			while (Convert.ToInt32(program.Server.Scalar(sql, args)) == 0)
+			{
+				Assert.True(DateTime.UtcNow < end, what);
+				Thread.Sleep(250);
+			}
+		}
+
+		[Fact]
+		public void TheDataQueueSendsAnErrorRecordAndAnswersTheServersCommand()
+		{
+			// a command waiting at the server (a directory listing of the configuration folder) comes back with the exchange
+			program.Server.Execute("INSERT INTO Server_Command (SerialNo, Header, Payload) VALUES (@p0, 'D', 'Configuration')", Hardware.Instance.Device.ESN);
+			string command = Convert.ToString(program.Server.Scalar("SELECT MAX(ID) FROM Server_Command WHERE SerialNo = @p0", Hardware.Instance.Device.ESN));
+			string context = "queue test " + Guid.NewGuid();
+			Type errorTypes = Internal.Type("Evvinia.CEApp.Communications.HHTError+ErrorTypes");
+			var error = (Evvinia.CEApp.Communications.ICommunicable)Internal.New("Evvinia.CEApp.Communications.HHTError", Enum.Parse(errorTypes, "SyncStorageError"), context);
+			Program.DataService.AddUrgentData(error);
+
+			WaitForServer("the error record did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Payload LIKE @p1",
+				Hardware.Instance.Device.ESN, "%" + context + "%");
+			// the DirectoryListingHandler acknowledges the command and sends the listing
+			Program.DataService.AddUrgentData(error);
+			WaitForServer("the listing did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Header = 'R' AND Payload LIKE @p1",
+				Hardware.Instance.Device.ESN, command + ",%IM2-Config.xml%");
+			WaitForServer("the command was not acknowledged", "SELECT COUNT(*) FROM Server_Command WHERE CAST(ID AS TEXT) = @p0 AND AckedAt IS NOT NULL", command);
+		}
+
+		[Fact]
+		public void TheFileManagerUploadsALogFile()
+		{
+			string name = "upload-" + Guid.NewGuid().ToString("N") + ".txt";
+			string path = Path.Combine(AppFolders.LoggingFolder, name);
+			File.WriteAllText(path, "uploaded by the file manager");
+			try
+			{
+				FileManager.QueueUpload(new FileManager.FileUploadRequest { FileName = name, FileType = "Logging" });
+				DateTime end = DateTime.UtcNow.AddSeconds(30);
+				while (Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM Server_File WHERE FileName LIKE @p0 AND Length = @p1", "%" + name, new FileInfo(path).Length)) == 0)
+				{
+					Assert.True(DateTime.UtcNow < end, "the file did not reach the server");
+					Thread.Sleep(250);
+				}
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+	}
+}
