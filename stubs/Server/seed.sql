@@ -158,12 +158,12 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (19, 'TNA', 'CAT_TASK', 'TNA', 4, 'NA', 'NA', 'N', NULL, NULL, NULL),
  (20, 'TFAIL', 'CAT_TASKFAIL', 'TFAIL', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
  (21, 'TNOACC', 'CAT_TASKFAIL', 'TNOACC', 2, 'FAIL', NULL, 'Y', NULL, NULL, NULL),
- (22, 'DLVD', 'CAT_ITEMOK', 'DLVD', 1, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
- (23, 'COLD', 'CAT_ITEMOK', 'COLD', 2, 'DONE', NULL, 'Y', NULL, NULL, NULL),
- (24, 'PRES', 'CAT_ITEMOK', 'PRES', 3, 'DONE', NULL, 'Y', NULL, NULL, NULL),
- (25, 'DMGD', 'CAT_ITEMFAIL', 'DMGD', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
- (26, 'REFD', 'CAT_ITEMFAIL', 'REFD', 2, 'FAIL;REJECT', 'Reject', 'Y', NULL, NULL, NULL),
- (27, 'MISS', 'CAT_ITEMFAIL', 'MISS', 3, 'ABSENT', NULL, 'Y', NULL, NULL, NULL),
+ (22, 'DLVD', 'CAT_ITEMOK', 'DLVD', 1, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
+ (23, 'COLD', 'CAT_ITEMOK', 'COLD', 2, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
+ (24, 'PRES', 'CAT_ITEMOK', 'PRES', 3, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
+ (25, 'DMGD', 'CAT_ITEMFAIL', 'DMGD', 1, 'FAIL', 'Fail', 'Y', 'TFAIL', NULL, NULL),
+ (26, 'REFD', 'CAT_ITEMFAIL', 'REFD', 2, 'FAIL;REJECT', 'Reject', 'Y', 'TFAIL', NULL, NULL),
+ (27, 'MISS', 'CAT_ITEMFAIL', 'MISS', 3, 'ABSENT', NULL, 'Y', 'TFAIL', NULL, NULL),
  (28, 'IPEND', 'CAT_ITEMFAIL', 'IPEND', 4, 'PEND', 'Pend', 'N', NULL, NULL, NULL),
  (29, 'XREQ', 'CAT_XFER', 'XREQ', 1, 'PEND', NULL, 'Y', NULL, NULL, NULL),
  (30, 'XDONE', 'CAT_XFER', 'XDONE', 2, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
@@ -307,7 +307,7 @@ INSERT INTO M_Questionnaire (QuestionnaireID, QuestionnaireVersion, Questions, M
 --      JS2001 (DEPOT2, not scheduled)
 
 INSERT INTO M_JobSetData (InternalJobSetID, OperatingSiteID, CustomerJobSetID, JobSetDate, JobSetDuration, DisplayedJobSetID, ScheduledUser, ScheduledVehicle, ScheduledTrailer, JobSetAttributes) VALUES
- ('JS1001', 'DEPOT1', 'RUN1', datetime('now', 'start of day'), 1, 'RUN1', 'DRV1', 'VEH1', 'TRL1', '<Attributes><AdditionalInformation>Load from bay 3. Call the depot before returning.</AdditionalInformation></Attributes>'),
+ ('JS1001', 'DEPOT1', 'RUN1', datetime('now', 'start of day'), 1, 'RUN1', 'DRV1', 'VEH1', 'TRL1', '<Attributes><AdditionalInformation><Line>Load from bay 3.</Line><Line label="Depot">Call before returning.</Line></AdditionalInformation></Attributes>'),
  ('JS1002', 'DEPOT1', 'RUN2', datetime('now', 'start of day', '+1 day'), 1, 'RUN2', 'DRV2', 'VEH2', NULL, NULL),
  ('JS2001', 'DEPOT2', 'RUN9', datetime('now', 'start of day'), 1, 'RUN9', NULL, NULL, NULL, NULL);
 

@@ -292,8 +292,19 @@ namespace System.Data.SqlServerCe
 			var conn = OpenConnection();
 			Translated tr;
 			var cmd = Prepare(conn, out tr);
-			SqliteDataReader inner = Run(conn, tr, () => cmd.ExecuteReader());
-			return new SqlCeDataReader(inner, tr.ExpressionTypes, (behavior & CommandBehavior.CloseConnection) != 0 ? conn : null);
+			SqliteDataReader inner;
+			try
+			{
+				inner = Run(conn, tr, () => cmd.ExecuteReader());
+			}
+			catch
+			{
+				cmd.Dispose();
+				throw;
+			}
+			// The reader disposes the SQLite command when it closes: left to the finalizer thread, its statements would be
+			// finalized under Mono.Data.Sqlite's process-wide lock while another thread waits in SQLite's busy handler.
+			return new SqlCeDataReader(inner, tr.ExpressionTypes, (behavior & CommandBehavior.CloseConnection) != 0 ? conn : null) { Command = cmd };
 		}
 
 		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)

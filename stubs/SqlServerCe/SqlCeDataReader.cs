@@ -16,6 +16,7 @@ namespace System.Data.SqlServerCe
 		private readonly IDictionary<string, Type> expressionTypes;
 		private readonly SqlCeConnection closeWith;
 		private bool closed;
+		internal SqliteCommand Command;
 
 		internal SqlCeDataReader(SqliteDataReader inner, IDictionary<string, Type> expressionTypes, SqlCeConnection closeWith)
 		{
@@ -117,6 +118,8 @@ namespace System.Data.SqlServerCe
 			closed = true;
 			if (inner != null)
 				inner.Close();
+			if (Command != null)
+				Command.Dispose();
 			if (closeWith != null)
 				closeWith.Close();
 		}

@@ -80,7 +80,7 @@ namespace IM2.Tests
 		/// user sync, LogOnOffProcess; the job set chosen through the run strategy, as EnterRunIDProcess's
 		/// GenerateAndSetInternalJobSetID does, and its JobSet sync), unless an earlier test has reached it.
 		/// </summary>
-		private void DriverWithJobSet()
+		internal static void DriverWithJobSet(ProgramFixture program, ITestOutputHelper output)
 		{
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(90)), "start-up synchronisation not complete");
 			if (UserActivity.UserAPI.PrimaryUser == null || UserActivity.UserAPI.PrimaryUser.UserID != "DRV1")
@@ -161,7 +161,7 @@ namespace IM2.Tests
 		/// Runs a task of a job of the set as StartTask does: the job's controller (JobProcessControllerBase for the job's
 		/// class, set up for the job), the task to run, and the TaskSelected workflow that TaskProvider maps the task's class to.
 		/// </summary>
-		private bool RunTask(string internalJobID, string internalTaskID)
+		internal static bool RunTask(string internalJobID, string internalTaskID)
 		{
 			BraneRio.UJobData row = Evvinia.CEApp.AppWide.JobStatusHelper.JobData.FindByPrimaryKey(internalJobID);
 			using (var job = new JobProcessControllerBase(row.ClassName))
@@ -175,14 +175,14 @@ namespace IM2.Tests
 		}
 
 		/// <summary>The status the device recorded for the task (its current captured task record), or null.</summary>
-		private static string TaskStatus(string internalTaskID)
+		internal static string TaskStatus(string internalTaskID)
 		{
 			return Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
 				"SELECT c.TaskStatus FROM U_TaskData u JOIN C_TaskData c ON c.ID = u.CurrentCapturedRecordID WHERE u.InternalTaskID = '" + internalTaskID + "'") as string;
 		}
 
 		/// <summary>Runs the JobSet sync as the program does after a job (JobSetSynchronisationProcess), to carry the results to the server.</summary>
-		private void SyncJobSet()
+		internal static void SyncJobSet()
 		{
 			using (var driver = new FormDriver(60)
 				.Answer<CommsStatusForm>(f => Press(f, "Sync Now"))
@@ -229,7 +229,7 @@ namespace IM2.Tests
 		[Fact]
 		public void JobListOpensTheSelectedJobWhoseTaskListStartsItAndTheJobSetSyncCarriesItToTheServer()
 		{
-			DriverWithJobSet();
+			DriverWithJobSet(program, output);
 			var sentry = (Evvinia.CEApp.Process.ISentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.JobListSentry");
 			sentry.ProcessFlow();
 			Assert.True(sentry.SentryResult, "JobListSentry refused the job list");
@@ -281,7 +281,7 @@ namespace IM2.Tests
 		[Fact]
 		public void ConfirmLocationTaskRecordsTheJobsLocationAsDone()
 		{
-			DriverWithJobSet();
+			DriverWithJobSet(program, output);
 			using (var driver = new FormDriver(20).Answer<ValidateLocation>(f => Press(f, "Confirm")))
 			{
 				Assert.True(RunTask("J1001", "T1001-2"));
@@ -295,7 +295,7 @@ namespace IM2.Tests
 		[Fact]
 		public void ScanVehicleTaskIsDoneWithNoVehicleAssigned()
 		{
-			DriverWithJobSet();
+			DriverWithJobSet(program, output);
 			using (var driver = new FormDriver(20).Answer<Evvinia.EPOD.Forms.ScanVehicle>(f => Press(f, "Confirm")))
 			{
 				Assert.True(RunTask("J1003", "T1003-1"));
@@ -307,7 +307,7 @@ namespace IM2.Tests
 		[Fact]
 		public void UpdateStatusTaskIsConfirmedAsDone()
 		{
-			DriverWithJobSet();
+			DriverWithJobSet(program, output);
 			using (var driver = new FormDriver(20).Answer<TaskConfirmForm>(f => Press(f, "Confirm")))
 			{
 				Assert.True(RunTask("J1002", "T1002-4"));

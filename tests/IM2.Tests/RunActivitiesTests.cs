@@ -49,38 +49,33 @@ namespace IM2.Tests
 			timer.Start();
 		}
 
-		/// <summary>Syncs the depot's reference data and users, and logs DRV1 on through LogOnOffProcess and its LogOnForm.</summary>
+		/// <summary>
+		/// DRV1 logged on at DEPOT1: the depot chosen through ChangeDepotProcess, its reference data and users synchronised
+		/// (FullSynchronisationProcess, UserSynchronisationProcess) and the log-on made through LogOnOffProcess and its LogOnForm.
+		/// </summary>
 		private void LogOnDriver()
 		{
-			Application.ThreadException += (o, e) => output.WriteLine("THREADEX " + e.Exception);
+			if (UserActivity.UserAPI.PrimaryUser != null && UserActivity.UserAPI.PrimaryUser.UserID == "DRV1")
+				return;
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(90)), "start-up synchronisation not complete");
 			if (Program.BaseConfig.ActiveSettings.OperatingSite != "DEPOT1")
 				new ChangeDepotProcess().UpdateResult("DEPOT1");
-			using (var driver = new FormDriver(60)
-				.Answer<CommsStatusForm>(f => f.RightSoftKeyAction.Handler(f, EventArgs.Empty))
-				.Answer<SynchronisationForm>(FinishSync))
+			if (!Evvinia.Synchronization.Client.SyncSchema.TableExists("M_User"))
 			{
-				new FullSynchronisationProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
-			}
-			using (var driver = new FormDriver(60)
-				.Answer<CommsStatusForm>(f => f.RightSoftKeyAction.Handler(f, EventArgs.Empty))
-				.Answer<SynchronisationForm>(FinishSync))
-			{
-				new UserSynchronisationProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
+				using (var driver = new FormDriver(60).Answer<CommsStatusForm>(Right).Answer<SynchronisationForm>(FinishSync))
+					new FullSynchronisationProcess().ProcessFlow();
+				using (var driver = new FormDriver(60).Answer<CommsStatusForm>(Right).Answer<SynchronisationForm>(FinishSync))
+					new UserSynchronisationProcess().ProcessFlow();
 			}
 			using (var driver = new FormDriver(60)
 				.Answer<LogOnForm>(f =>
 				{
 					FormDriver.Find<TextBox>(f, "txtUserID").Text = "DRV1";
 					FormDriver.Find<TextBox>(f, "txtPassword").Text = "1234";
-					f.RightSoftKeyAction.Handler(f, EventArgs.Empty);
-				}))
-			{
+					Right(f);
+				})
+				.Answer<SynchronisationForm>(FinishSync))
 				new LogOnOffProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
-			}
 			Assert.Equal("DRV1", UserActivity.UserAPI.PrimaryUser.UserID);
 		}
 
@@ -105,9 +100,9 @@ namespace IM2.Tests
 			return new FormDriver(20)
 				.Answer<EnterRunIDTaskForm>(f =>
 				{
-					output.WriteLine("answering");
-					FormDriver.Find<Control>(f, "txtRunID").Text = runID;
-					Right(f);
+					var entry = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(f, "txtRunID");
+					entry.Text = runID;
+					entry.EnterKeyEvent();
 				})
 				.Answer<SynchronisationForm>(FinishSync);
 		}
@@ -130,7 +125,7 @@ namespace IM2.Tests
 			return (string)typeof(Evvinia.Controls.MessageBoxOverlay).GetField("messageBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(message);
 		}
 
-		/// <summary>The DEBRIEF questionnaire: odometer reading typed, "no" incidents (key 1), no notes; then Done.</summary>
+		/// <summary>The DEBRIEF questionnaire: odometer reading typed and entered, "no" incidents (key 1), no notes; then Done.</summary>
 		private static void AnswerDebrief(QuestionnaireForm f, string odometer)
 		{
 			var scan = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(f, "scanControl");
@@ -141,105 +136,165 @@ namespace IM2.Tests
 			Right(f);
 		}
 
-		[Fact]
-		public void Journey()
+		/// <summary>No run on the device: the job set data cleared by the strategy's own NukeJobSet.</summary>
+		private static void NoRun()
+		{
+			if (!string.IsNullOrEmpty(RunActivity.JobSetStrategy.CurrentInternalJobSetID))
+				RunActivity.JobSetStrategy.NukeJobSet();
+		}
+
+		/// <summary>DRV1 logged on with the run JS1001 entered through EnterRunIDProcess.</summary>
+		private void EnsureRun()
 		{
 			LogOnDriver();
+			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID == "JS1001" && DeviceSync.Count("SELECT COUNT(*) FROM M_JobData") == 3)
+				return;
+			NoRun();
 			using (var driver = EnterRunIDDriver("JS1001"))
 				new EnterRunIDProcess().ProcessFlow();
-			var sentry = new Evvinia.CEApp.MenuScreens.Sentries.StartEndJourneySentry();
-			using (var driver = new FormDriver(5))
-			{
-				sentry.ProcessFlow();
-				output.WriteLine("sentry " + sentry.SentryResult + " " + string.Join(",", driver.Shown));
-			}
-			using (var driver = new FormDriver(5).Answer<StartJourneyTaskForm>(Right))
-			{
-				new Evvinia.CEApp.Processes.RunActivities.StartEndJourneyProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
-			}
-			output.WriteLine("on journey " + RunActivity.JobSetStrategy.OnJourney);
-			using (var driver = new FormDriver(5).Answer(Later<EndJourneyTaskForm>(Right))
-				.Answer(Later<QuestionnaireForm>(f => AnswerDebrief(f, "12650"))).Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { output.WriteLine("MSG " + MessageText(f) + Environment.StackTrace); Button(f, 1); })).Answer(Later<DebriefForm>(Right)))
-			{
-				new Evvinia.CEApp.Processes.RunActivities.StartEndJourneyProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
-			}
-			output.WriteLine("on journey " + RunActivity.JobSetStrategy.OnJourney);
-			foreach (string q in new[] { "SELECT COUNT(*) FROM C_Events WHERE EventType = 'Journey'", "SELECT Status FROM U_JobSetData", "SELECT CapturedAnswers FROM C_Questionnaire WHERE QuestionnaireID = 'DEBRIEF'", "SELECT COUNT(*) FROM C_JobSetData" })
-				output.WriteLine(q + " => " + Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(q));
-			DeviceSync.Synchronise("Notifications");
-			DeviceSync.Synchronise("JobSet");
-			foreach (string q in new[] { "SELECT COUNT(*) FROM C_Events WHERE EventType = 'Journey'", "SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'", "SELECT CapturedAnswers FROM C_Questionnaire WHERE QuestionnaireID = 'DEBRIEF'", "SELECT group_concat(Status) FROM C_JobSetData" })
-				output.WriteLine("server " + q + " => " + program.Server.Scalar(q));
+			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
+		}
+
+		private static bool Sentry(Evvinia.CEApp.Process.ISentryProcessController sentry)
+		{
+			sentry.ProcessFlow();
+			return sentry.SentryResult;
 		}
 
 		[Fact]
-		public void Explore()
+		public void EnterRunIDSelectsTheDriversJobSetWhoseJobsTasksAndItemsArriveByTheJobSetSync()
 		{
 			LogOnDriver();
-			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID != "JS1001")
-				using (var driver = EnterRunIDDriver("JS1001"))
-					new EnterRunIDProcess().ProcessFlow();
-			var sentry = new Evvinia.CEApp.MenuScreens.Sentries.LoadCheckSentry();
-			using (var driver = new FormDriver(5).Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { output.WriteLine("MSG " + MessageText(f)); Button(f, 1); })))
-			{
-				sentry.ProcessFlow();
-				output.WriteLine("loadcheck sentry " + sentry.SentryResult + " " + string.Join(",", driver.Shown));
-			}
-			using (var driver = new FormDriver(5).Answer(Later<Evvinia.CEApp.Forms.ItemIdentification.ItemScanningForm>(f =>
-				{
-					var entry = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(f, "txtItemEntry");
-					foreach (string code in new[] { "PCL10011", "PCL10012" })
-					{
-						entry.Text = code;
-						entry.EnterKeyEvent();
-					}
-					output.WriteLine("items entered");
-				}))
-				.Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { output.WriteLine("MSG " + MessageText(f)); Button(f, 1); })))
-			{
-				new Evvinia.CEApp.Processes.LoadCheck.LoadCheckProcess().ProcessFlow();
-				output.WriteLine("loadcheck " + string.Join(",", driver.Shown));
-			}
-			var notesSentry = new Evvinia.CEApp.MenuScreens.Sentries.RunNotesSentry();
-			using (var driver = new FormDriver(5))
-			{
-				notesSentry.ProcessFlow();
-				output.WriteLine("notes sentry " + notesSentry.SentryResult + " " + string.Join(",", driver.Shown));
-			}
-			using (var driver = new FormDriver(5).Answer(Later<AdditionalInformationForm>(f => { output.WriteLine("notes: " + string.Join("|", ((Evvinia.CEApp.ProcessControl.IAdditionalInformationProcessObserver)new RunNotesProcess()).Lines)); Right(f); })))
-			{
-				new RunNotesProcess().ProcessFlow();
-				output.WriteLine("notes " + string.Join(",", driver.Shown));
-			}
-			var clearSentry = (Evvinia.CEApp.Process.ISentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.ClearJobDataSentry");
-			using (var driver = new FormDriver(5).Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { output.WriteLine("MSG " + MessageText(f)); Button(f, 1); })))
-			{
-				clearSentry.ProcessFlow();
-				output.WriteLine("clear sentry " + clearSentry.SentryResult + " " + string.Join(",", driver.Shown));
-			}
-			using (var driver = new FormDriver(5).Answer(Later<TaskConfirmForm>(Right)))
-			{
-				new ClearJobDataProcess().ProcessFlow();
-				output.WriteLine("clear " + string.Join(",", driver.Shown) + " now " + RunActivity.JobSetStrategy.CurrentInternalJobSetID);
-			}
-			foreach (string t in new[] { "M_JobSetData", "M_JobData", "M_TaskData", "M_ItemData", "U_JobSetData", "C_JobSetData", "C_Events" })
-				output.WriteLine(t + " " + DeviceSync.Count("SELECT COUNT(*) FROM " + t));
-		}
+			NoRun();
+			Assert.True(Sentry(new Evvinia.CEApp.MenuScreens.Sentries.EnterRunIDSentry()));
 
-		[Fact]
-		public void EnterRunID()
-		{
-			LogOnDriver();
-			using (var driver = EnterRunIDDriver("JS1001").Answer<AdditionalInformationForm>(Right))
+			using (var driver = EnterRunIDDriver("JS1001"))
 			{
 				new EnterRunIDProcess().ProcessFlow();
-				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(new[] { "EnterRunIDTaskForm", "SynchronisationForm" }, driver.Shown);
 			}
-			output.WriteLine(RunActivity.JobSetStrategy.CurrentInternalJobSetID);
-			foreach (string t in new[] { "M_JobSetData", "M_JobData", "M_TaskData", "M_ItemData", "U_JobSetData", "C_JobSetData" })
-				output.WriteLine(t + " " + DeviceSync.Count("SELECT COUNT(*) FROM " + t));
+
+			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
+			Assert.Equal(3, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(14, DeviceSync.Count("SELECT COUNT(*) FROM M_TaskData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(4, DeviceSync.Count("SELECT COUNT(*) FROM M_ItemData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobSetID <> 'JS1001'"));
+			Assert.Equal("PD", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'"));
+
+			// the next sync takes the selection and the job set's "downloaded" status to the server
+			DeviceSync.Synchronise("Notifications");
+			DeviceSync.Synchronise("JobSet");
+			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'JobSetSelected'")) >= 1);
+			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_JobSetData WHERE InternalJobSetID = 'JS1001' AND Status = 'PD' AND PrimaryUser = 'DRV1'")) >= 1);
+		}
+
+		[Fact]
+		public void AnUnknownRunIDIsRefusedAndBringsNoJobs()
+		{
+			LogOnDriver();
+			NoRun();
+			string message = null;
+			using (var driver = EnterRunIDDriver("RUN404").Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { message = MessageText(f); Button(f, 1); })))
+			{
+				new EnterRunIDProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Contains("cannot be found", message);
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobSetData"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData"));
+			NoRun();
+		}
+
+		[Fact]
+		public void StartAndEndJourneyWithTheDebriefReachTheServer()
+		{
+			EnsureRun();
+			Assert.True(Sentry(new Evvinia.CEApp.MenuScreens.Sentries.StartEndJourneySentry()));
+			if (RunActivity.JobSetStrategy.OnJourney)
+				throw new InvalidOperationException("a journey is already running");
+
+			using (var driver = new FormDriver(10).Answer(Later<StartJourneyTaskForm>(Right)))
+			{
+				new Evvinia.CEApp.Processes.RunActivities.StartEndJourneyProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.True(RunActivity.JobSetStrategy.OnJourney);
+			Assert.Equal("IP", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'"));
+
+			// the run's 3 jobs are still open: ending the journey asks to confirm (RunActivity.EndJourneyWithOpenJobsWarning)
+			Evvinia.CEApp.AppWide.JobStatusHelper.Refresh(true);
+			string warning = null;
+			using (var driver = new FormDriver(10).Answer(Later<EndJourneyTaskForm>(Right))
+				.Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { warning = MessageText(f); Button(f, 1); }))
+				.Answer(Later<QuestionnaireForm>(f => AnswerDebrief(f, "12650"))).Answer(Later<DebriefForm>(Right)))
+			{
+				new Evvinia.CEApp.Processes.RunActivities.StartEndJourneyProcess().ProcessFlow();
+				Assert.Equal(new[] { "EndJourneyTaskForm", "MessageBoxOverlay", "QuestionnaireForm", "DebriefForm" }, driver.Shown);
+			}
+			Assert.Contains("outstanding jobs", warning);
+			Assert.False(RunActivity.JobSetStrategy.OnJourney);
+			Assert.NotNull(RunActivity.JobSetStrategy.JourneyInfo.EndedAt);
+			Assert.Equal("CP", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'"));
+
+			DeviceSync.Synchronise("Notifications");
+			DeviceSync.Synchronise("JobSet");
+			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Journey'")) >= 2);
+			Assert.Contains("value=\"12650\"", (string)program.Server.Scalar("SELECT CapturedAnswers FROM C_Questionnaire WHERE QuestionnaireID = 'DEBRIEF'"));
+			Assert.Equal("CP", program.Server.Scalar("SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.True(Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_JobSetData WHERE InternalJobSetID = 'JS1001' AND Status IN ('IP', 'RB', 'CP')")) >= 3);
+		}
+
+		[Fact]
+		public void LoadCheckIsRefusedWhileNoVehicleIsSet()
+		{
+			EnsureRun();
+			string message = null;
+			using (var driver = new FormDriver(10).Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { message = MessageText(f); Button(f, 1); })))
+			{
+				Assert.False(Sentry(new Evvinia.CEApp.MenuScreens.Sentries.LoadCheckSentry()));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("Please select your vehicle first.", message);
+		}
+
+		[Fact]
+		public void RunNotesShowTheJobSetsNotesAndRecordThemRead()
+		{
+			EnsureRun();
+			RunActivity.JobSetStrategy.CurrentJobSetNotesRead = false;
+			Assert.True(Sentry(new Evvinia.CEApp.MenuScreens.Sentries.RunNotesSentry()));
+			var process = new RunNotesProcess();
+			string[] lines = null;
+			using (var driver = new FormDriver(10).Answer(Later<AdditionalInformationForm>(f =>
+			{
+				lines = ((Evvinia.CEApp.ProcessControl.IAdditionalInformationProcessObserver)process).Lines.ToArray();
+				Right(f);
+			})))
+			{
+				process.ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Contains(lines, l => l.Contains("Load from bay 3"));
+			Assert.True(RunActivity.JobSetStrategy.CurrentJobSetNotesRead);
+		}
+
+		[Fact]
+		public void ClearJobDataTakesTheJobSetOffTheDevice()
+		{
+			EnsureRun();
+			using (var driver = new FormDriver(10).Answer(Later<ConfirmLogOffForm>(Right)))
+				new LogOnOffProcess().ProcessFlow();
+			Assert.True(Sentry((Evvinia.CEApp.Process.ISentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.ClearJobDataSentry")));
+
+			using (var driver = new FormDriver(10).Answer(Later<TaskConfirmForm>(Right)))
+			{
+				new ClearJobDataProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Null(RunActivity.JobSetStrategy.CurrentInternalJobSetID);
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobSetData"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_ItemData"));
 		}
 	}
 }

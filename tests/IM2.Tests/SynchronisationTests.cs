@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BraneRio;
 using Evvinia.CEApp;
+using Evvinia.CEApp.Communications;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Forms.Sync;
 using Evvinia.CEApp.HHT;
@@ -138,23 +139,38 @@ namespace IM2.Tests
 			}
 		}
 
+		/// <summary>What the data queue's transmit timer does when it fires.</summary>
+		private static void Transmit()
+		{
+			typeof(DataQueue).GetMethod("TriggerTransmission", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { null });
+		}
+
 		[Fact]
 		public void TheDataQueueSendsAnErrorRecordAndAnswersTheServersCommand()
 		{
-			// a command waiting at the server (a directory listing of the configuration folder) comes back with the exchange
-			program.Server.Execute("INSERT INTO Server_Command (SerialNo, Header, Payload) VALUES (@p0, 'D', 'Configuration')", Hardware.Instance.Device.ESN);
-			string command = Convert.ToString(program.Server.Scalar("SELECT MAX(ID) FROM Server_Command WHERE SerialNo = @p0", Hardware.Instance.Device.ESN));
+			// urgent data (an HHT error) is written to the data service at once
 			string context = "queue test " + Guid.NewGuid();
 			Type errorTypes = Internal.Type("Evvinia.CEApp.Communications.HHTError+ErrorTypes");
-			var error = (Evvinia.CEApp.Communications.ICommunicable)Internal.New("Evvinia.CEApp.Communications.HHTError", Enum.Parse(errorTypes, "SyncStorageError"), context);
+			var error = (ICommunicable)Internal.New("Evvinia.CEApp.Communications.HHTError", Enum.Parse(errorTypes, "SyncStorageError"), context);
 			Program.DataService.AddUrgentData(error);
-
 			WaitForServer("the error record did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Payload LIKE @p1",
 				Hardware.Instance.Device.ESN, "%" + context + "%");
-			// the DirectoryListingHandler acknowledges the command and sends the listing
-			Program.DataService.AddUrgentData(error);
-			WaitForServer("the listing did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Header = 'R' AND Payload LIKE @p1",
-				Hardware.Instance.Device.ESN, command + ",%IM2-Config.xml%");
+
+			// a command waiting at the server (a directory listing of the configuration folder) comes back with the
+			// queue's next transmission; the DirectoryListingHandler acknowledges it and queues the listing for the one after
+			program.Server.Execute("INSERT INTO Server_Command (SerialNo, Header, Payload) VALUES (@p0, 'D', 'Configuration')", Hardware.Instance.Device.ESN);
+			string command = Convert.ToString(program.Server.Scalar("SELECT MAX(ID) FROM Server_Command WHERE SerialNo = @p0", Hardware.Instance.Device.ESN));
+			DataQueue.AddData(error);
+			Transmit();
+			WaitForServer("the command was not fetched", "SELECT COUNT(*) FROM Server_Command WHERE CAST(ID AS TEXT) = @p0 AND SentAt IS NOT NULL", command);
+			DateTime end = DateTime.UtcNow.AddSeconds(30);
+			while (Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Header = 'R' AND Payload LIKE @p1",
+				Hardware.Instance.Device.ESN, command + ",%IM2-Config.xml%")) == 0)
+			{
+				Assert.True(DateTime.UtcNow < end, "the listing did not reach the server");
+				Transmit();
+				Thread.Sleep(500);
+			}
 			WaitForServer("the command was not acknowledged", "SELECT COUNT(*) FROM Server_Command WHERE CAST(ID AS TEXT) = @p0 AND AckedAt IS NOT NULL", command);
 		}
 

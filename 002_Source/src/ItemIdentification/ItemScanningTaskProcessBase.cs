@@ -51,7 +51,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
 
         protected override void PostProcess()
         {
-            if (WorkFlowResult == ProcessResults.Completed)
+            if (WorkFlowResult == ProcessResults.Done)
             {
                 base.PostProcess();
             }

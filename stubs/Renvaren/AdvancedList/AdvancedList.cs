@@ -247,6 +247,7 @@ namespace Renvaren.Controls.AdvancedList
 		public bool AutoSelectRow { get; set; }
 		public bool AutoBinding { get; set; }
 		public bool DelayLoad { get; set; }
+		/// <summary>When set, a tap gives the list the focus (else the focus stays where it was, e.g. on a list of soft keys).</summary>
 		public bool FocusOnClick { get; set; }
 		public bool TouchScrolling { get; set; }
 		public int TouchSensitivity { get; set; }
@@ -727,7 +728,7 @@ namespace Renvaren.Controls.AdvancedList
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			if (CanFocus) Focus();
+			if (FocusOnClick && CanFocus) Focus();
 			mouseDown = true;
 			dragging = false;
 			mouseDownPoint = new Point(e.X, e.Y);

@@ -147,7 +147,7 @@ namespace Evvinia.CEApp.Processes
 			}
 
 			// Return whether the workflow completed normally (TRUE) or was cancelled (FALSE)
-			return (ihTask.WorkFlowResult == ProcessResults.StandardFlowComplete);
+			return (ihTask.WorkFlowResult == ProcessResults.Done);
 		}
 
 		public static bool CollectionTask(JobProcessControllerBase jobController)

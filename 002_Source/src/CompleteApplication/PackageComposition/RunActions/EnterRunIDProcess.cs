@@ -12,7 +12,7 @@ using Evvinia.CEApp.Forms.Sync;
 
 namespace Evvinia.CEApp.Processes
 {
-	public class EnterRunIDProcess : StandardProcessControllerBaseX, ISyncControlObserver
+	public class EnterRunIDProcess : StandardProcessControllerBaseX, ISyncControlObserver, IMessageProcessObserver
 	{
 	    private static readonly ILog Log = LogManager.GetLogger(typeof(EnterRunIDProcess));
 

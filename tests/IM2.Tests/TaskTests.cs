@@ -1,0 +1,177 @@
+using System;
+using System.Windows.Forms;
+using Evvinia.CEApp.Forms.ItemIdentification;
+using Xunit;
+using Xunit.Abstractions;
+using static IM2.Tests.JobTests;
+
+namespace IM2.Tests
+{
+	/// <summary>
+	/// Issue 15, the task types of job set JS1001 that capture data (items, signatures, answers, labels), each through its
+	/// own process for DRV1 at DEPOT1, asserting what it saved and that the JobSet sync carries it to the server.
+	/// </summary>
+	[Collection("Program")]
+	public class TaskTests
+	{
+		private readonly ProgramFixture program;
+		private readonly ITestOutputHelper output;
+
+		public TaskTests(ProgramFixture program, ITestOutputHelper output)
+		{
+			this.program = program;
+			this.output = output;
+		}
+
+		/// <summary>Keys a barcode into the item scanning screen's entry field and presses Enter, as the driver does.</summary>
+		private static void KeyItem(ItemScanningForm form, string barcode)
+		{
+			var entry = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(form, "txtItemEntry");
+			entry.Text = barcode;
+			entry.EnterKeyEvent();
+		}
+
+		private static long Count(string sql)
+		{
+			return Convert.ToInt64(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(sql));
+		}
+
+		/// <summary>Draws a pen stroke across the control, as the stylus does (down, moves, up).</summary>
+		private static void Stroke(Control pad)
+		{
+			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			Action<string, int, int> mouse = (name, x, y) => typeof(Control).GetMethod(name, flags)
+				.Invoke(pad, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+			mouse("OnMouseDown", 5, 5);
+			for (int x = 10; x <= 60; x += 10)
+				mouse("OnMouseMove", x, 5 + x / 3);
+			mouse("OnMouseUp", 60, 25);
+		}
+
+		/// <summary>
+		/// Syncs the Images profile (as the program's sync queue does), which makes the device's image tables, unless they are there.
+		/// </summary>
+		private static void ImagesProfile()
+		{
+			var images = Evvinia.Synchronization.Client.SyncProfiles.Images;
+			if (!Evvinia.Synchronization.Client.SyncSchema.SchemaExists(images))
+				Evvinia.Synchronization.Client.IM2SyncManager.ActivateProfile(images, Evvinia.CEApp.Synchronisation.SyncPriorityClass.UserBlocking, true);
+			DateTime end = DateTime.UtcNow.AddSeconds(20);
+			while (!Evvinia.Synchronization.Client.SyncSchema.SchemaExists(images) && DateTime.UtcNow < end)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(100);
+			}
+			Assert.True(Evvinia.Synchronization.Client.SyncSchema.SchemaExists(images), "the Images profile was not synchronised");
+		}
+
+		/// <summary>Taps the middle of a cell of the list's first row with the stylus (down, then the click).</summary>
+		private static void Tap(Renvaren.Controls.AdvancedList.AdvancedList list, int cell)
+		{
+			var template = list.Templates[0].CellTemplates[cell];
+			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			int x = template.Location.X + template.Size.Width / 2, y = template.Location.Y + template.Size.Height / 2;
+			typeof(Control).GetMethod("OnMouseDown", flags).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+			typeof(Control).GetMethod("OnClick", flags).Invoke(list, new object[] { EventArgs.Empty });
+			typeof(Control).GetMethod("OnMouseUp", flags).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>Runs the action on the UI thread once the messages now waiting (e.g. posted key presses) are handled.</summary>
+		private static void Then(Action action)
+		{
+			var timer = new Timer { Interval = 300 };
+			timer.Tick += (o, e) => { timer.Dispose(); action(); };
+			timer.Start();
+		}
+
+		/// <summary>Presses the form's right soft key (Confirm, then Next, whatever its text is now).</summary>
+		private static void PressRight(Form form)
+		{
+			Press(form, ((Evvinia.CEApp.ProcessControl.LayoutBaseForm)form).RightSoftKeyAction.Text);
+		}
+
+		[Fact]
+		public void DeliveryTaskSavesTheScannedItemsAndTheTaskAsDone()
+		{
+			DriverWithJobSet(program, output);
+			using (var driver = new FormDriver(20).Answer<ItemScanningForm>(f =>
+			{
+				Press(f, "Manual Entry");
+				KeyItem(f, "PCL10011");
+				KeyItem(f, "PCL10012");
+				Press(f, "Done");
+			}))
+			{
+				bool done = RunTask("J1001", "T1001-3");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("TDONE", TaskStatus("T1001-3"));
+			Assert.Equal(2L, Count("SELECT COUNT(*) FROM C_ItemData i JOIN C_ItemStatusQuantity s ON s.CapturedItemID = i.ID " +
+				"WHERE i.InternalItemID IN ('I1001-1', 'I1001-2') AND s.StatusQuantity = 1"));
+
+			SyncJobSet();
+			Assert.Equal(2L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_ItemData WHERE InternalItemID IN ('I1001-1', 'I1001-2')")));
+		}
+
+		[Fact]
+		public void SignatureTaskSavesTheSignedImageAndTheTaskAsDone()
+		{
+			DriverWithJobSet(program, output);
+			ImagesProfile();
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(f =>
+			{
+				Stroke(FormDriver.Find<Evvinia.CEApp.Forms.IM2Ink>(f, "im2Ink"));
+				PressRight(f);
+				if (f.Visible)
+					PressRight(f);
+			}))
+			{
+				bool done = RunTask("J1001", "T1001-5");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("TDONE", TaskStatus("T1001-5"));
+			string group = Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT SignatureImageGroupID FROM C_TaskData WHERE InternalTaskID = 'T1001-5' AND SignatureImageGroupID IS NOT NULL"));
+			Assert.NotEmpty(group);
+			Assert.Equal(1L, Count("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "' AND length(Image) > 0"));
+
+			// The task's record goes with the JobSet profile, its signature image with the Images profile (the Main sync's).
+			SyncJobSet();
+			Assert.Equal(group, Convert.ToString(program.Server.Scalar("SELECT SignatureImageGroupID FROM C_TaskData WHERE InternalTaskID = 'T1001-5' AND SignatureImageGroupID IS NOT NULL")));
+			Evvinia.Synchronization.Client.IM2SyncManager.ActivateProfile(Evvinia.Synchronization.Client.SyncProfiles.Images, Evvinia.CEApp.Synchronisation.SyncPriorityClass.UserBlocking, true);
+			DateTime end = DateTime.UtcNow.AddSeconds(20);
+			while (Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")) == 0 && DateTime.UtcNow < end)
+				System.Threading.Thread.Sleep(200);
+			Assert.Equal(1L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")));
+		}
+
+		[Fact]
+		public void QuestionnaireTaskSavesTheTappedAnswerAndTheTaskAsDone()
+		{
+			DriverWithJobSet(program, output);
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.Questionnaire.QuestionnaireForm>(f =>
+			{
+				// "Where were the goods left?": the answer key 2, "With the customer"; the comment may stay blank
+				Tap(FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList"), 3);
+				Then(() => { output.WriteLine("DIAG focus " + (f.ActiveControl == null ? "-" : f.ActiveControl.Name) + " active " + (Form.ActiveForm == null ? "-" : Form.ActiveForm.Name) + " keys " + FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList").Templates[0].CellTemplates.Count); Press(f, "Done"); });
+			}))
+			{
+				bool done = RunTask("J1001", "T1001-4");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("TDONE", TaskStatus("T1001-4"));
+			string id = Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT QuestionnaireID FROM C_TaskData WHERE InternalTaskID = 'T1001-4' AND QuestionnaireID IS NOT NULL"));
+			Assert.NotEmpty(id);
+			string answers = (string)Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT CapturedAnswers FROM C_Questionnaire WHERE ID = '" + id + "'");
+			output.WriteLine(answers);
+			Assert.Contains("customer", answers);
+		}
+	}
+}
