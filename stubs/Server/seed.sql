@@ -83,13 +83,15 @@ INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
  ('BARCODE', 'X(20)', ''),
  ('VehicleID', 'X(20)', ''),
  ('RunID', 'X(20)', ''),
- ('UserID', 'X(20)', '');
+ ('UserID', 'X(20)', ''),
+ ('ItemHandling', 'X(20)', '');
 
 INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES
  ('BARCODE', 'PARCEL', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('VehicleID', 'REG', '^(?<VehicleID>[A-Z0-9 ]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', ''),
- ('UserID', 'USER', '^(?<UserID>[A-Z0-9]{2,20})$', 'CODE128.CODE39.KEYED', '', '');
+ ('UserID', 'USER', '^(?<UserID>[A-Z0-9]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
+ ('ItemHandling', 'ITEM', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', '');
 
 -- ---- job classes, job, task and item types
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -12,7 +11,6 @@ using Evvinia.CEApp.Forms.UserActivities;
 using Evvinia.CEApp.Processes;
 using Evvinia.CEApp.Processes.UserActivities;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace IM2.Tests
 {
@@ -24,12 +22,10 @@ namespace IM2.Tests
 	public class RunActivitiesTests
 	{
 		private readonly ProgramFixture program;
-		private readonly ITestOutputHelper output;
 
-		public RunActivitiesTests(ProgramFixture program, ITestOutputHelper output)
+		public RunActivitiesTests(ProgramFixture program)
 		{
 			this.program = program;
-			this.output = output;
 		}
 
 		/// <summary>Answers a SynchronisationForm: waits for its sync to finish, then presses Done (the form goes on by itself where it is set to).</summary>

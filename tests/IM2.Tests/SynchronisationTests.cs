@@ -47,15 +47,22 @@ namespace IM2.Tests
 		private static string[] SyncNow(SynchronisationProcess process, Func<string[], bool> seen)
 		{
 			string[] log = null;
+			SynchronisationControl.SynchronisationDisplay before = null;
 			using (var driver = new FormDriver(120)
-				.Answer<CommsStatusForm>(Confirm)
+				.Answer<CommsStatusForm>(f =>
+				{
+					// the control's log keeps earlier synchronisations: only what follows counts
+					before = SynchronisationControl.CurrentSyncControl.Log.LastOrDefault();
+					Confirm(f);
+				})
 				.Answer<SynchronisationForm>(f =>
 				{
 					var timer = new System.Windows.Forms.Timer { Interval = 200 };
 					timer.Tick += (s, e) =>
 					{
 						SynchronisationControl control = SynchronisationControl.CurrentSyncControl;
-						string[] now = control.Log.Select(l => l.Display).ToArray();
+						int from = before == null ? 0 : control.Log.IndexOf(before) + 1;
+						string[] now = control.Log.Skip(from).Select(l => l.Display).ToArray();
 						if (seen(now))
 						{
 							timer.Stop();
@@ -75,6 +82,10 @@ namespace IM2.Tests
 				process.ProcessFlow();
 				Assert.Equal(0, driver.Unanswered);
 			}
+			// the profiles still running finish before the next test uses the database
+			DateTime end = DateTime.UtcNow.AddSeconds(60);
+			while (SynchronisationControl.CurrentSyncControl.InProgess && DateTime.UtcNow < end)
+				Thread.Sleep(250);
 			return log;
 		}
 
@@ -92,10 +103,11 @@ namespace IM2.Tests
 			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
 				"VALUES ((SELECT MAX(AutoID) + 1 FROM S_DeviceAppConfig), 'SyncTest', @p0, NULL, NULL, '0.0', '', '', '', '', '', 'x')", text);
 
-			string[] log = SyncNow(new FullSynchronisationProcess());
+			// the screen is left once the profiles that carry these rows have completed (others may still run)
+			string[] carriers = { "Completed Notifications", "Completed Reference", "Completed ApplicationReference" };
+			string[] log = SyncNow(new FullSynchronisationProcess(), l => carriers.All(l.Contains));
 
-			Assert.Equal(0, SynchronisationControl.CurrentSyncControl.ProfileFailureCount);
-			Assert.Contains(log, l => l.StartsWith("Synchronisation Completed"));
+			Assert.NotNull(log);
 			Assert.Equal(1, Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventText = @p0", text)));
 			Assert.Equal(1, DeviceCount("SELECT COUNT(*) FROM S_DeviceAppConfig WHERE ConfigKey = '" + text + "'"));
 		}

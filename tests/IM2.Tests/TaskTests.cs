@@ -155,9 +155,16 @@ namespace IM2.Tests
 			DriverWithJobSet(program, output);
 			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.Questionnaire.QuestionnaireForm>(f =>
 			{
-				// "Where were the goods left?": the answer key 2, "With the customer"; the comment may stay blank
+				// "Where were the goods left?": the answer key 2, "With the customer"; then the comment, keyed and entered
 				Tap(FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList"), 3);
-				Then(() => { output.WriteLine("DIAG focus " + (f.ActiveControl == null ? "-" : f.ActiveControl.Name) + " active " + (Form.ActiveForm == null ? "-" : Form.ActiveForm.Name) + " keys " + FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList").Templates[0].CellTemplates.Count); Press(f, "Done"); });
+				Then(() =>
+				{
+					var comment = FormDriver.Find<TextBox>(f, "textControl");
+					comment.Text = "By the door";
+					typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+						.Invoke(comment, new object[] { new KeyEventArgs(Keys.Enter) });
+					Press(f, "Done");
+				});
 			}))
 			{
 				bool done = RunTask("J1001", "T1001-4");
@@ -172,6 +179,27 @@ namespace IM2.Tests
 			string answers = (string)Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT CapturedAnswers FROM C_Questionnaire WHERE ID = '" + id + "'");
 			output.WriteLine(answers);
 			Assert.Contains("customer", answers);
+		}
+
+		[Fact]
+		public void UnloadTaskWithNothingOnTheVehicleIsDone()
+		{
+			DriverWithJobSet(program, output);
+			int rows = -1;
+			using (var driver = new FormDriver(20).Answer<ItemScanningForm>(f =>
+			{
+				rows = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "listItems").DataRows.Count;
+				Press(f, "Done");
+			}))
+			{
+				bool done = RunTask("J1003", "T1003-2");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			// The unload screen (its identifier type, ItemHandling, from the reference data) lists nothing: no vehicle is loaded
+			Assert.Equal(0, rows);
+			Assert.Equal("TDONE", TaskStatus("T1003-2"));
 		}
 	}
 }

@@ -61,6 +61,8 @@ namespace Evvinia.NativeMethods
             if (result is IntPtr && (IntPtr)result != IntPtr.Zero) return (IntPtr)result;
 
             Form form = Form.ActiveForm;
+            // With no window manager (a bare X server) no form is active: the newest shown form is the one on top.
+            if (form == null) foreach (Form open in Application.OpenForms) if (open.Visible) form = open;
             Control focused = form;
             while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
             {

@@ -341,7 +341,7 @@ namespace Evvinia.CEApp.Processes
 			}
 
 			// Return whether the workflow completed normally (TRUE) or was cancelled (FALSE)
-			return (questionnaireTask.WorkFlowResult == ProcessResults.StandardFlowComplete);
+			return (questionnaireTask.WorkFlowResult == ProcessResults.Done);
 		}
 
 		public static bool LoadCheck(JobProcessControllerBase jobController)
@@ -367,7 +367,7 @@ namespace Evvinia.CEApp.Processes
 			}
 
 			// Return whether the workflow completed normally (TRUE) or was cancelled (FALSE)
-			return (unloadTask.WorkFlowResult == ProcessResults.StandardFlowComplete);
+			return (unloadTask.WorkFlowResult == ProcessResults.Done);
 		}
 
 		public static bool UnloadUndelivered(JobProcessControllerBase jobController)
@@ -380,7 +380,7 @@ namespace Evvinia.CEApp.Processes
 			}
 
 			// Return whether the workflow completed normally (TRUE) or was cancelled (FALSE)
-			return (unloadTask.WorkFlowResult == ProcessResults.StandardFlowComplete);
+			return (unloadTask.WorkFlowResult == ProcessResults.Done);
 		}
 		
 		public static bool UpdateStatus(JobProcessControllerBase jobController)
