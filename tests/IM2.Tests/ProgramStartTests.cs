@@ -19,7 +19,13 @@ namespace IM2.Tests
 		public void TheStartOnTheShippedConfigurationReachesTheEpodMenuController()
 		{
 			Assert.Equal("Intermec", AppGlobals.Manufacturer);
-			Assert.Equal("CS40A0000000001", Evvinia.CEApp.HHT.Hardware.Instance.Device.ESN);
+			var device = Evvinia.CEApp.HHT.Hardware.Instance.Device;
+			Assert.Equal("CS40A0000000001", device.ESN);
+			Assert.NotNull(device.Keyboard);
+			Assert.NotNull(device.Battery);
+			Assert.NotNull(device.Feedback);
+			Assert.NotNull(Evvinia.WindowsCE.ScanningCF2.Scanner.getScanner());
+			Assert.IsType<Evvinia.EPOD.EntryPoint>(Program.AppEntryPoint);
 			Assert.IsType<EpodMenuControllerProcess>(Program.MenuController);
 			Assert.IsType<EpodMenuControllerProcess>(Program.StartupController);
 		}

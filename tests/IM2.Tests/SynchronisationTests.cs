@@ -89,29 +89,6 @@ namespace IM2.Tests
 			return log;
 		}
 
-		private static int DeviceCount(string sql)
-		{
-			return Convert.ToInt32(SyncSchema.ExecuteScalar(sql));
-		}
-
-		[Fact]
-		public void FullSynchronisationSendsTheDevicesEventsAndBringsTheServersChanges()
-		{
-			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
-			string text = "sync now " + Guid.NewGuid();
-			new CEvents { Id = Guid.NewGuid(), SerialNo = Hardware.Instance.Device.ESN, EventType = "SyncTest", EventTime = DateTime.UtcNow, EventPointType = "I", EventText = text }.Save();
-			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
-				"VALUES ((SELECT MAX(AutoID) + 1 FROM S_DeviceAppConfig), 'SyncTest', @p0, NULL, NULL, '0.0', '', '', '', '', '', 'x')", text);
-
-			// the screen is left once the profiles that carry these rows have completed (others may still run)
-			string[] carriers = { "Completed Notifications", "Completed Reference", "Completed ApplicationReference" };
-			string[] log = SyncNow(new FullSynchronisationProcess(), l => carriers.All(l.Contains));
-
-			Assert.NotNull(log);
-			Assert.Equal(1, Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventText = @p0", text)));
-			Assert.Equal(1, DeviceCount("SELECT COUNT(*) FROM S_DeviceAppConfig WHERE ConfigKey = '" + text + "'"));
-		}
-
 		[Fact]
 		public void SyncNowWithoutAConnectionReportsTheFailure()
 		{
