@@ -8,7 +8,8 @@ using Xunit;
 
 namespace IM2.Tests
 {
-	/// <summary>The main menu's list (MenuBarList, on the control suite's AdvancedList) as the driver uses it.</summary>
+	/// <summary>The program's own lists on the control suite's AdvancedList (the main menu's MenuBarList, the controls'
+	/// MNAdvancedList) as the driver uses them.</summary>
 	[Collection("Program")]
 	public class MenuListTests
 	{
@@ -21,6 +22,20 @@ namespace IM2.Tests
 				OnKeyDown(new KeyEventArgs(key));
 				OnKeyUp(new KeyEventArgs(key));
 			}
+		}
+
+		private class KeyedList : MNAdvancedList
+		{
+			public void Press(Keys key)
+			{
+				OnKeyDown(new KeyEventArgs(key));
+				OnKeyUp(new KeyEventArgs(key));
+			}
+		}
+
+		public class Question
+		{
+			public string Text { get; set; }
 		}
 
 		public MenuListTests(ProgramFixture program)
@@ -53,6 +68,39 @@ namespace IM2.Tests
 				list.Press(Keys.Enter);
 				Assert.Equal("RunActivitiesMenuItem", selected.MenuItemName);
 				Assert.Equal("RunActivitiesMenu", selected.SubMenu);
+			}
+		}
+
+		[Fact]
+		public void ControlsListShowsBoundRowsRemembersTheRowItCameFromAndRaisesTheSelectionOnEnter()
+		{
+			using (var form = new Form())
+			{
+				var template = new Renvaren.Controls.AdvancedList.RowTemplate { Name = "Question", Height = 20 };
+				var text = new Renvaren.Controls.AdvancedList.TextCell { Name = "Text", Bounds = new System.Drawing.Rectangle(0, 0, -1, 20) };
+				text.CellSource.SourceType = Renvaren.Controls.AdvancedList.CellSourceType.DataBinding;
+				text.CellSource.ColumnName = "Text";
+				template.CellTemplates.Add(text);
+				var list = new KeyedList { Dock = DockStyle.Fill, KeyNavigation = true };
+				list.Templates.Add(template);
+				form.Controls.Add(list);
+				form.Show();
+				var questions = new System.ComponentModel.BindingList<Question> { new Question { Text = "Tyres" }, new Question { Text = "Lights" }, new Question { Text = "Mirrors" } };
+				list.DataSource = questions;
+				int selections = 0;
+				list.OnMNRowSelected += (o, e) => selections++;
+
+				Assert.Equal(new[] { "Tyres", "Lights", "Mirrors" }, list.DataRows.Cast<Renvaren.Controls.AdvancedList.Row>().Select(r => (string)r["Text"]));
+				list.ActiveRowIndex = 0;
+				list.Press(Keys.Down);
+				list.Press(Keys.Down);
+				Assert.Equal(2, list.ActiveRowIndex);
+				Assert.Equal(1, list.PreviousActiveRow);
+				Assert.Equal(0, selections);
+
+				list.Press(Keys.Enter);
+				Assert.Equal(1, selections);
+				Assert.Equal(2, list.ActiveRowIndex);
 			}
 		}
 	}
