@@ -40,7 +40,6 @@ namespace Renvaren.Controls.AdvancedList
 			ActiveTemplateIndex = -1;
 			AlternateTemplateIndex = -1;
 			SelectionMode = SelectionMode.FullRow;
-			KeyNavigation = true;
 			GridLines = true;
 			GridColor = Color.Gray;
 			ScrollbarSmallChange = 16;
@@ -242,6 +241,7 @@ namespace Renvaren.Controls.AdvancedList
 		#region Options (some only change how the list feels on a touch screen)
 
 		public SelectionMode SelectionMode { get; set; }
+		/// <summary>When set, Up and Down move the active row; off by default (lists that move themselves set it, other forms move the row).</summary>
 		public bool KeyNavigation { get; set; }
 		/// <summary>When set, the first row becomes the active row as soon as there are rows and none is active.</summary>
 		public bool AutoSelectRow { get; set; }
