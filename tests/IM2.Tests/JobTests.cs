@@ -153,8 +153,9 @@ namespace IM2.Tests
 		internal static void EnterRow(Renvaren.Controls.AdvancedList.AdvancedList list, int row)
 		{
 			list.ActiveRowIndex = row;
-			typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
+			foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
+				typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
 		}
 
 		/// <summary>

@@ -26,6 +26,53 @@ namespace IM2.Tests
 			DateTime today = Clock.UtcNow;
 			string dailyCode = (10 * (today.Year * (today.Month + 4)) / (today.Day + 8)).ToString();
 			PasswordProtect passwordForm = null;
+			using (var driver = new FormDriver(20)
+				.Answer<MainMenu>(f => Choose(f, "SettingsMenuItem"))
+				.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
+				.Answer<PasswordProtect>(f => { passwordForm = f; Enter(f, "1234"); Right(f); })
+				.Answer<MessageBoxOverlay>(f => { MessageBoxMN.KeySelect(1); Left(passwordForm, "Back"); })
+				.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
+				.Answer<PasswordProtect>(f => { Enter(f, dailyCode); Right(f); })
+				.Answer<ClockSetForm>(f => Left(f, "Back"))
+				.Answer<SettingsMenu>(f => Left(f, "Back"))
+				.Answer<MainMenu>(f => Choose(f, "OtherFunctionsMenuItem"))
+				.Answer<MenuForm>(f => Choose(f, "RebootMenuItem"))
+				.Answer<RebootForm>(f => Right(f)))
+			{
+				RunUntilReboot();
+
+				Assert.Equal(new[] { "MainMenu", "SettingsMenu", "PasswordProtect", "MessageBoxOverlay", "SettingsMenu", "PasswordProtect",
+					"ClockSetForm", "SettingsMenu", "MainMenu", "OtherFunctionsMenu", "RebootForm" }, driver.Shown);
+				Assert.Equal(0, driver.Unanswered);
+				Assert.Equal("Reboot", AppGlobals.AppExitWithAction);
+			}
+		}
+
+		[Fact]
+		public void OneEnterOpensASubmenuWithoutSelectingItsFirstItem()
+		{
+			MenuItemSelected selectedOnRelease = null;
+			// Enter is pressed on a main menu item; the key is released on the submenu that the press opened
+			using (var driver = new FormDriver(20)
+				.Answer<MainMenu>(f => Internal.Call(Highlight(f, "OtherFunctionsMenuItem"), "OnKeyDown", new KeyEventArgs(Keys.Enter)))
+				.Answer<MenuForm>(f =>
+				{
+					Internal.Call(FormDriver.Find<MenuBarList>(f, "menuBarList1"), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+					selectedOnRelease = f.SelectedMenuItem;
+					Choose(f, "RebootMenuItem");
+				})
+				.Answer<RebootForm>(f => Right(f)))
+			{
+				RunUntilReboot();
+
+				Assert.Null(selectedOnRelease);
+				Assert.Equal(new[] { "MainMenu", "OtherFunctionsMenu", "RebootForm" }, driver.Shown);
+			}
+		}
+
+		/// <summary>Runs the menus until their Reboot item ends them.</summary>
+		private static void RunUntilReboot()
+		{
 			// A screen that the answers don't expect stops the program (as a reboot would) instead of leaving the menu loop running.
 			var watchdog = new Timer { Interval = 60000 };
 			watchdog.Tick += (sender, e) =>
@@ -38,26 +85,7 @@ namespace IM2.Tests
 			try
 			{
 				watchdog.Start();
-				using (var driver = new FormDriver(20)
-					.Answer<MainMenu>(f => Choose(f, "SettingsMenuItem"))
-					.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
-					.Answer<PasswordProtect>(f => { passwordForm = f; Enter(f, "1234"); Right(f); })
-					.Answer<MessageBoxOverlay>(f => { MessageBoxMN.KeySelect(1); Left(passwordForm, "Back"); })
-					.Answer<SettingsMenu>(f => Choose(f, "ClockSetMenuItem"))
-					.Answer<PasswordProtect>(f => { Enter(f, dailyCode); Right(f); })
-					.Answer<ClockSetForm>(f => Left(f, "Back"))
-					.Answer<SettingsMenu>(f => Left(f, "Back"))
-					.Answer<MainMenu>(f => Choose(f, "OtherFunctionsMenuItem"))
-					.Answer<MenuForm>(f => Choose(f, "RebootMenuItem"))
-					.Answer<RebootForm>(f => Right(f)))
-				{
-					Program.MenuController.ProcessFlow();
-
-					Assert.Equal(new[] { "MainMenu", "SettingsMenu", "PasswordProtect", "MessageBoxOverlay", "SettingsMenu", "PasswordProtect",
-						"ClockSetForm", "SettingsMenu", "MainMenu", "OtherFunctionsMenu", "RebootForm" }, driver.Shown);
-					Assert.Equal(0, driver.Unanswered);
-					Assert.Equal("Reboot", AppGlobals.AppExitWithAction);
-				}
+				Program.MenuController.ProcessFlow();
 			}
 			finally
 			{
@@ -71,9 +99,16 @@ namespace IM2.Tests
 		/// <summary>Selects the item by its menu item class, as the cursor keys would, and presses Select.</summary>
 		private static void Choose(MenuForm menu, string item)
 		{
+			Highlight(menu, item);
+			Right(menu);
+		}
+
+		/// <summary>Moves the menu's list to the item with the menu item class, as the cursor keys would.</summary>
+		private static MenuBarList Highlight(MenuForm menu, string item)
+		{
 			var list = FormDriver.Find<MenuBarList>(menu, "menuBarList1");
 			list.ActiveRowIndex = ((System.Collections.IEnumerable)list.DataSource).Cast<Evvinia.CEApp.Menu.MenuItem>().ToList().FindIndex(i => i.Name == item);
-			Right(menu);
+			return list;
 		}
 
 		private static void Enter(Form form, string password)

@@ -22,6 +22,7 @@ namespace Renvaren.Controls.AdvancedList
 		int layoutWidth = -1;
 		Point mouseDownPoint;
 		bool mouseDown, dragging, thumbDragging;
+		bool enterDown;
 		int dragStartY, dragStartScroll;
 		bool showScrollbar = true;
 		int scrollbarWidth = 13;
@@ -685,6 +686,7 @@ namespace Renvaren.Controls.AdvancedList
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
+			enterDown = e.KeyCode == Keys.Enter && !e.Handled;
 			if (e.Handled || !KeyNavigation || rows.Count == 0) return;
 			switch (e.KeyCode)
 			{
@@ -714,12 +716,17 @@ namespace Renvaren.Controls.AdvancedList
 			}
 		}
 
-		/// <summary>Enter on the active row enters it.</summary>
+		/// <summary>
+		/// Enter on the active row enters it, when the list got the key's press as well as its release: the release of
+		/// an Enter pressed on another screen (e.g. the menu item that opened this one) is not a press of this list.
+		/// </summary>
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
 			base.OnKeyUp(e);
+			bool pressed = enterDown;
+			enterDown = false;
 			if (e.Handled) return;
-			if (e.KeyCode == Keys.Enter && activeRow >= 0 && activeRow < rows.Count)
+			if (e.KeyCode == Keys.Enter && pressed && activeRow >= 0 && activeRow < rows.Count)
 			{
 				OnRowEntered(new RowEnteredEventArgs(rows[activeRow]));
 			}
