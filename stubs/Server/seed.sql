@@ -79,6 +79,9 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
 -- the lock screen's password mask: ScreenLock reads Logon/PasswordMask
 INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
  (24000, 'Logon', 'PasswordMask', NULL, NULL, '0.0', '', '', '', '', '', '1');
+-- the emergency key's long press on the screens and the lock screen (SetupHotKeys reads Emergency/EmergencyButton/Enabled)
+INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
+ (24001, 'Emergency', 'EmergencyButton', 'Enabled', NULL, '0.0', '', '', '', '', '', '1');
 
 -- ---- identifiers (item barcodes)
 

@@ -135,6 +135,39 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void TheEmergencyKeyHeldOnTheLockScreenOpensTheEmergencyDiallerWhoseUrgentEventReachesTheServer()
+		{
+			JobTests.DriverWithJobSet(program, output);
+			long urgent = ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'");
+			EmergencyPhoneDiallerForm dialler = null;
+			using (var driver = new FormDriver().Answer<Evvinia.CEApp.Forms.ScreenLock.ScreenLock>(f =>
+			{
+				// the key pressed and held: the dialler opens after the hold time; once it is closed the screen is unlocked
+				Internal.Call(f, "ScreenLock_KeyDown", f, new KeyEventArgs(AppKeys.EmergencyKeyValue));
+				var unlock = new Timer { Interval = 250 };
+				unlock.Tick += (s, e) =>
+				{
+					if (dialler == null || !dialler.IsDisposed) return;
+					unlock.Dispose();
+					UserActivitiesTests.Slide(f);
+					UserActivitiesTests.EnterPassword(f, "1234");
+				};
+				unlock.Start();
+			}).Answer<MessageBoxOverlay>(m => { }).Answer<EmergencyPhoneDiallerForm>(f =>
+			{
+				dialler = f;
+				var close = new Timer { Interval = 4000 };
+				close.Tick += (s, e) => { close.Dispose(); Click(f, "menuBack_Click"); };
+				close.Start();
+			}))
+			{
+				new ScreenLockProcess().ProcessFlow();
+				Assert.Equal(new[] { "ScreenLock", "MessageBoxOverlay", "EmergencyPhoneDiallerForm" }, driver.Shown);
+			}
+			Assert.Equal(urgent + 1, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'"));
+		}
+
+		[Fact]
 		public void SatNavHandsTheJobsDestinationToCoPilot()
 		{
 			UserActivitiesTests.LogOnDriver(program);
