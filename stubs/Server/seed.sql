@@ -77,6 +77,12 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0'),
  (160, 'SelectedQuestionnaires', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'REFUEL');
 
+-- the job list's search by address and by item (SearchSelectedProcess, JobSearchController) and a filter of its Filter menu (JobList)
+INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
+ (26000, 'Search', 'AllowAddressSearch', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (26001, 'Search', 'AllowItemSearch', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (26002, 'JobListFilter', 'Filter', 'Deliveries', NULL, '0.0', '', '', '', '', '', 'JobType = ''DEL''');
+
 -- ---- identifiers (item barcodes)
 
 INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
@@ -113,10 +119,14 @@ INSERT INTO S_TaskType (TaskTypeID, TaskTypeCategory, ClassName, ImpliesJobStart
  ('SIGN', 'I', 'SignatureCaptureTask', 'N', 'N', NULL, NULL, 'NA'),
  ('QUEST', 'I', 'QuestionnaireTask', 'N', 'N', '<Attributes><Questionnaire><Type>DELQ</Type><Version>1</Version></Questionnaire></Attributes>', NULL, 'NA'),
  ('PRINT', 'I', 'STDPrintTask', 'N', 'N', NULL, NULL, 'NA'),
- ('STATUS', 'I', 'UpdateStatusTask', 'N', 'N', NULL, NULL, 'NA'),
+ ('STATUS', 'I', 'UpdateStatusTask', 'N', 'N', '<Attributes><UpdateJobStatus From="JPAUSE" To="JFAIL"/><MessageId>UpdateStatus</MessageId></Attributes>', NULL, 'NA'),
  ('UNLOAD', 'I', 'UnloadTask', 'Y', 'N', NULL, NULL, 'OFF'),
  ('UNLOADUND', 'I', 'UnloadUndeliveredTask', 'Y', 'N', NULL, NULL, 'OFF'),
  ('LOADCHK', 'I', 'LoadCheckTask', 'N', 'N', NULL, NULL, 'PRESENT');
+
+-- a task that opens a menu item's job, the run notes (MenuItemShortcutTaskProcess reads its MenuItem)
+INSERT INTO S_TaskType (TaskTypeID, TaskTypeCategory, ClassName, ImpliesJobStarted, AutoStartTaskOnArrival, TaskTypeAttributes, TaskLabelAttributes, Direction) VALUES
+ ('RUNNOTES', 'I', 'MenuItemShortcutTask', 'N', 'N', '<Attributes><MenuItem Name="RunNotesMenuItem" Sentry="RunNotesSentry" Process="RunNotesProcess" /></Attributes>', NULL, 'NA');
 
 INSERT INTO S_ItemType (ItemTypeID, UOM, ItemTypeAttributes) VALUES
  ('PARCEL', 'EA', NULL),
@@ -154,12 +164,12 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (13, 'JFAIL', 'CAT_JOBFAIL', 'JFAIL', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
  (14, 'JNOACC', 'CAT_JOBFAIL', 'JNOACC', 2, 'FAIL', NULL, 'Y', NULL, NULL, NULL),
  (15, 'JREF', 'CAT_JOBFAIL', 'JREF', 3, 'FAIL;PERM', NULL, 'Y', NULL, NULL, NULL),
- (16, 'TDONE', 'CAT_TASK', 'TDONE', 1, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
- (17, 'TPART', 'CAT_TASK', 'TPART', 2, 'PART', 'Part', 'Y', NULL, NULL, NULL),
+ (16, 'TDONE', 'CAT_TASK', 'TDONE', 1, 'DONE', 'Done', 'Y', 'JDONE', NULL, NULL),
+ (17, 'TPART', 'CAT_TASK', 'TPART', 2, 'PART', 'Part', 'Y', 'JPART', NULL, NULL),
  (18, 'TPEND', 'CAT_TASK', 'TPEND', 3, 'PEND', 'Pend', 'N', NULL, NULL, NULL),
  (19, 'TNA', 'CAT_TASK', 'TNA', 4, 'NA', 'NA', 'N', NULL, NULL, NULL),
- (20, 'TFAIL', 'CAT_TASKFAIL', 'TFAIL', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
- (21, 'TNOACC', 'CAT_TASKFAIL', 'TNOACC', 2, 'FAIL', NULL, 'Y', NULL, NULL, NULL),
+ (20, 'TFAIL', 'CAT_TASKFAIL', 'TFAIL', 1, 'FAIL', 'Fail', 'Y', 'JFAIL', NULL, NULL),
+ (21, 'TNOACC', 'CAT_TASKFAIL', 'TNOACC', 2, 'FAIL', NULL, 'Y', 'JNOACC', NULL, NULL),
  (22, 'DLVD', 'CAT_ITEMOK', 'DLVD', 1, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
  (23, 'COLD', 'CAT_ITEMOK', 'COLD', 2, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
  (24, 'PRES', 'CAT_ITEMOK', 'PRES', 3, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
@@ -171,7 +181,7 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (30, 'XDONE', 'CAT_XFER', 'XDONE', 2, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
  (31, 'ETATRAF', 'CAT_ETA', 'ETATRAF', 1, NULL, NULL, 'Y', NULL, NULL, NULL),
  (32, 'ETACUST', 'CAT_ETA', 'ETACUST', 2, NULL, NULL, 'Y', NULL, NULL, NULL),
- (33, 'ACCEPT', 'CAT_ACCEPT', 'ACCEPT', 1, 'DONE', 'Accept', 'Y', NULL, NULL, NULL),
+ (33, 'ACCEPT', 'CAT_ACCEPT', 'ACCEPT', 1, 'DONE', 'Accept', 'N', NULL, NULL, NULL),
  (34, 'REJECT', 'CAT_ACCEPT', 'REJECT', 2, 'REJECT', 'Reject', 'Y', NULL, NULL, NULL),
  (35, 'KILLED', 'CAT_KILLED', 'KILLED', 1, 'CANC', NULL, 'Y', NULL, NULL, NULL),
  (36, 'LCOK', 'CAT_LOAD', 'LCOK', 1, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
@@ -257,6 +267,10 @@ INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText
  (76, 'TRT', 'XREQ', 'en-GB', 'Transfer to another driver', 'Transfer'),
  (77, 'CDE', 'LCPEND', 'en-GB', 'Not checked yet', 'Pending');
 
+-- the menu shortcut task's name (RUNNOTES)
+INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES
+ (26000, 'TSK', 'RUNNOTES', 'en-GB', 'Read run notes', 'Run notes');
+
 -- ---- events
 
 INSERT INTO S_EventType (EventType, RecordGPS, EventGroup, Additional1, Additional2, TimeLog, Attributes) VALUES
@@ -329,6 +343,14 @@ INSERT INTO M_JobData (InternalJobID, InternalJobSetID, DisplayedJobID, JobSeque
  ('J2001', 'JS2001', 'D-901', 1, 'DEL', 'GAMMA', 'Y', NULL, NULL, NULL, 'N', datetime('now', 'start of day'), datetime('now', 'start of day'),
   'Gary Green', 'Gamma Ltd', NULL, '3', 'Mill Lane', NULL, 'Bristol', NULL, NULL, 'UK', 'BS2 0AA', 'CUST9', NULL, NULL, 'CUSTOMER', NULL, 'Y', 'N', 'N', NULL, 'ACC9', NULL);
 
+-- two jobs of JS1001 that the driver must accept or reject first (JobAcceptRequired '?': JobSummaryProcess canRejectJob)
+INSERT INTO M_JobData (InternalJobID, InternalJobSetID, DisplayedJobID, JobSequence, JobType, CompanyID, JobActive, JobWindowStart, JobWindowEnd, JobScheduledETA, JobAcceptRequired, JobCreationTime, JobLastServerUpdate,
+  Addressee, Organisation, FlatNo, BuildingNameNo, StreetAddress, District, Town, County, Region, Country, Postcode, SiteID, FilterGroupValue, SiteAttributes, SiteType, SiteSignatories, SignatureRequired, PhotoRequired, Mergeable, JobAttributes, Account, SubAccount) VALUES
+ ('J26000', 'JS1001', 'D-004', 4, 'DEL', 'DELTA', 'Y', datetime('now', 'start of day', '+13 hours'), datetime('now', 'start of day', '+16 hours'), datetime('now', 'start of day', '+14 hours'), '?', datetime('now', 'start of day'), datetime('now', 'start of day'),
+  'Dan Day', 'Delta Foods', NULL, '7', 'Mill Road', NULL, 'Leeds', 'West Yorkshire', 'North', 'UK', 'LS9 8DD', 'CUST4', NULL, NULL, 'CUSTOMER', NULL, 'N', 'N', 'N', '<Attributes><JobShortDescription>Added job: 1 parcel</JobShortDescription></Attributes>', 'ACC4', NULL),
+ ('J26001', 'JS1001', 'D-005', 5, 'DEL', 'EPSILON', 'Y', datetime('now', 'start of day', '+14 hours'), datetime('now', 'start of day', '+17 hours'), datetime('now', 'start of day', '+15 hours'), '?', datetime('now', 'start of day'), datetime('now', 'start of day'),
+  'Eve Evans', 'Epsilon Ltd', NULL, '21', 'Canal Street', NULL, 'Leeds', 'West Yorkshire', 'North', 'UK', 'LS2 7EE', 'CUST5', NULL, NULL, 'CUSTOMER', NULL, 'N', 'N', 'N', '<Attributes><JobShortDescription>Added job: 1 parcel</JobShortDescription></Attributes>', 'ACC5', NULL);
+
 INSERT INTO M_TaskData (InternalTaskID, InternalJobSetID, InternalJobID, DisplayedTaskID, TaskDisplayOrder, TaskType, TaskSubType, OnceOnlyTask, TaskCreationTime, UserCreated, TaskLastServerUpdate, TaskPreRequisites, SignatureRequired, PhotoRequired, TaskAttributes) VALUES
  ('T1001-1', 'JS1001', 'J1001', '1', 1, 'JOBSTART', NULL, 'Y', datetime('now', 'start of day', '-1 day'), 'N', NULL, NULL, 'N', 'N', NULL),
  ('T1001-2', 'JS1001', 'J1001', '2', 2, 'CONFIRMLOC', NULL, 'Y', datetime('now', 'start of day', '-1 day'), 'N', NULL, NULL, 'N', 'N', NULL),
@@ -347,6 +369,12 @@ INSERT INTO M_TaskData (InternalTaskID, InternalJobSetID, InternalJobID, Display
  ('T1101-1', 'JS1002', 'J1101', '1', 1, 'JOBSTART', NULL, 'Y', datetime('now', 'start of day'), 'N', NULL, NULL, 'N', 'N', NULL),
  ('T1101-2', 'JS1002', 'J1101', '2', 2, 'DELIVER', NULL, 'N', datetime('now', 'start of day'), 'N', NULL, NULL, 'N', 'N', NULL),
  ('T2001-1', 'JS2001', 'J2001', '1', 1, 'DELIVER', NULL, 'N', datetime('now', 'start of day'), 'N', NULL, NULL, 'N', 'N', NULL);
+
+-- the tasks of the jobs to accept, and the run notes opened from a task of the return to depot (menu shortcut task)
+INSERT INTO M_TaskData (InternalTaskID, InternalJobSetID, InternalJobID, DisplayedTaskID, TaskDisplayOrder, TaskType, TaskSubType, OnceOnlyTask, TaskCreationTime, UserCreated, TaskLastServerUpdate, TaskPreRequisites, SignatureRequired, PhotoRequired, TaskAttributes) VALUES
+ ('T26000-1', 'JS1001', 'J26000', '1', 1, 'JOBSTART', NULL, 'Y', datetime('now', 'start of day'), 'N', NULL, NULL, 'N', 'N', NULL),
+ ('T26001-1', 'JS1001', 'J26001', '1', 1, 'JOBSTART', NULL, 'Y', datetime('now', 'start of day'), 'N', NULL, NULL, 'N', 'N', NULL),
+ ('T1003-5', 'JS1001', 'J1003', '5', 5, 'RUNNOTES', NULL, 'N', datetime('now', 'start of day', '-1 day'), 'N', NULL, NULL, 'N', 'N', NULL);
 
 INSERT INTO M_ItemData (InternalItemID, InternalTaskID, InternalJobSetID, ItemID, ItemIDMatchMode, PrimaryIdentifierType, ItemCreationTime, UserCreated, DisplayedItemID, SecondaryItemID, ItemType, SignatureRequired, PhotoRequired, ItemAttributes, ExpectedQuantity, ItemLevelDataCapture, SecondaryIdentifierType, Deleted) VALUES
  ('I1001-1', 'T1001-3', 'JS1001', 'PCL10011', 'S', 'BARCODE', datetime('now', 'start of day', '-1 day'), 'N', 'PCL10011', NULL, 'PARCEL', 'N', 'N', NULL, 1, NULL, NULL, 'N'),
@@ -478,12 +506,12 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (92, 'en-GB', '0.0', 'Text', 'JobList', 'SelectJob', NULL, 'SelectJob', 'Select a job'),
  (93, 'en-GB', '0.0', 'Text', 'JobList', 'UpDownText', NULL, 'UpDownText', 'Up down text'),
  (94, 'en-GB', '0.0', 'Text', 'JobModification', 'ScreenHeader', NULL, 'ScreenHeader', 'Screen header'),
- (95, 'en-GB', '0.0', 'Text', 'JobSearchController', 'AddressSearchLabel', NULL, 'AddressSearchLabel', 'Address search label'),
- (96, 'en-GB', '0.0', 'Text', 'JobSearchController', 'ItemSearchLabel', NULL, 'ItemSearchLabel', 'Item search label'),
- (97, 'en-GB', '0.0', 'Text', 'JobSearchController', 'ScreenHeaderAddressSearch', NULL, 'ScreenHeaderAddressSearch', 'Screen header address search'),
- (98, 'en-GB', '0.0', 'Text', 'JobSearchController', 'ScreenHeaderItemSearch', NULL, 'ScreenHeaderItemSearch', 'Screen header item search'),
- (99, 'en-GB', '0.0', 'Text', 'JobSearchController', 'menuClear', NULL, 'menuClear', 'Clear'),
- (100, 'en-GB', '0.0', 'Text', 'JobSearchController', 'menuSelect', NULL, 'menuSelect', 'Select'),
+ (95, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'AddressSearchLabel', NULL, 'AddressSearchLabel', 'Address search label'),
+ (96, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'ItemSearchLabel', NULL, 'ItemSearchLabel', 'Item search label'),
+ (97, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'ScreenHeaderAddressSearch', NULL, 'ScreenHeaderAddressSearch', 'Screen header address search'),
+ (98, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'ScreenHeaderItemSearch', NULL, 'ScreenHeaderItemSearch', 'Screen header item search'),
+ (99, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'menuClear', NULL, 'menuClear', 'Clear'),
+ (100, 'en-GB', '0.0', 'Text', 'JobListSearchForm', 'menuSelect', NULL, 'menuSelect', 'Select'),
  (101, 'en-GB', '0.0', 'Text', 'JobSetSelectionStrategyBase', 'Today', NULL, 'Today', 'Today'),
  (102, 'en-GB', '0.0', 'Text', 'JobSetSelectionStrategyBase', 'Tomorrow', NULL, 'Tomorrow', 'Tomorrow'),
  (103, 'en-GB', '0.0', 'Text', 'JobSetSelectionStrategyBase', 'Yesterday', NULL, 'Yesterday', 'Yesterday'),
@@ -625,3 +653,7 @@ INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, Co
  (239, 'en-GB', '0.0', 'Text', 'VehicleChecksMenuItem', 'Title', NULL, 'Title', 'Vehicle Checks'),
  (240, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'SubTitle', NULL, 'SubTitle', 'Vehicle {0}'),
  (241, 'en-GB', '0.0', 'Text', 'VehicleDefectsMenuItem', 'Title', NULL, 'Title', 'Vehicle Defects');
+
+-- the update status task's message (UpdateStatusTaskProcess, its MessageId UpdateStatus)
+INSERT INTO S_Language (AutoID, LanguageID, MinAppVer, ControlType, FormName, ControlName, ControlElement, ElementName, Text) VALUES
+ (26000, 'en-GB', '0.0', 'Text', 'UpdateStatus', 'UpdateStatus', NULL, 'UpdateStatus', 'Jobs left paused will be recorded as failed.');

@@ -56,7 +56,7 @@ namespace IM2.Tests
 			query.OrderBy(query.InternalJobID.Descending);
 			var jobs = new UJobDataCollection();
 			Assert.True(jobs.Load(query));
-			Assert.Equal(new[] { "J1003", "J1002", "J1001" }, jobs.Select(j => j.InternalJobID));
+			Assert.Equal(new[] { "J26001", "J26000", "J1003", "J1002", "J1001" }, jobs.Select(j => j.InternalJobID));
 			Assert.All(jobs, j => Assert.Equal("N", j.JobStarted));
 
 			UJobData added = jobs.AddNew();

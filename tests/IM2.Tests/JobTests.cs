@@ -253,7 +253,7 @@ namespace IM2.Tests
 				output.WriteLine(string.Join(",", driver.Shown));
 				Assert.Equal(0, driver.Unanswered);
 			}
-			Assert.Equal(3, jobs);
+			Assert.Equal(5, jobs);
 			Assert.Equal("TDONE", TaskStatus("T1002-1"));
 			Assert.Equal("Y", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
 			// The job's type asks for the job to be marked in progress on the server when its tasks start.

@@ -143,7 +143,7 @@ namespace IM2.Tests
 		private void EnsureRun()
 		{
 			LogOnDriver();
-			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID == "JS1001" && DeviceSync.Count("SELECT COUNT(*) FROM M_JobData") == 3)
+			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID == "JS1001" && DeviceSync.Count("SELECT COUNT(*) FROM M_JobData") == 5)
 				return;
 			NoRun();
 			using (var driver = EnterRunIDDriver("JS1001"))
@@ -171,8 +171,8 @@ namespace IM2.Tests
 			}
 
 			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
-			Assert.Equal(3, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobSetID = 'JS1001'"));
-			Assert.Equal(14, DeviceSync.Count("SELECT COUNT(*) FROM M_TaskData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(5, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(17, DeviceSync.Count("SELECT COUNT(*) FROM M_TaskData WHERE InternalJobSetID = 'JS1001'"));
 			Assert.Equal(4, DeviceSync.Count("SELECT COUNT(*) FROM M_ItemData WHERE InternalJobSetID = 'JS1001'"));
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData WHERE InternalJobSetID <> 'JS1001'"));
 			Assert.Equal("PD", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT Status FROM U_JobSetData WHERE InternalJobSetID = 'JS1001'"));

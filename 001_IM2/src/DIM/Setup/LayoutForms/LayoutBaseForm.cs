@@ -1340,6 +1340,7 @@ namespace Evvinia.CEApp.ProcessControl
                 : base(sourceKey.Text, sourceKey.Handler)
             {
                 Index = index;
+                Checked = sourceKey.Checked;
                 Children = sourceKey.Children;
             }
         }

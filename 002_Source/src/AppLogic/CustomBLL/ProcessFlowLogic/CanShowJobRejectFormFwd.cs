@@ -16,7 +16,7 @@ namespace Evvinia.CEApp.Processes
 			JobProcessControllerBase jobController = Observer as JobProcessControllerBase;
 			UJobData.AcceptanceState jobState = jobController.JobInfo.CalculateAcceptanceState();
 
-			if (jobState == UJobData.AcceptanceState.Pending)
+			if (jobState == UJobData.AcceptanceState.AcceptanceRequired)
 			{
 				this.WorkflowResult = new WorkflowResults(ProcessResults.Active, 11);
 			}

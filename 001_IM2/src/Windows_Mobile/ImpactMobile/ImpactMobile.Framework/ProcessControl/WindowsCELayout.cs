@@ -22,6 +22,7 @@ namespace Evvinia.CEApp.ProcessControl
         private Control focusControl;
         private ContextMenu leftMenu;
         private MNAdvancedList leftMenuList;
+        private List<LayoutBaseForm.IndexedSoftKey> leftMenuKeys;
         private Button leftSoftKey;
         private Button rightSoftKey;
 
@@ -220,6 +221,7 @@ namespace Evvinia.CEApp.ProcessControl
             
             if (this.leftMenuList.Visible)
             {
+                this.leftMenuList.DataSource = this.leftMenuKeys;
                 this.leftMenuList.BringToFront();
                 this.leftMenuList.Focus();
                 // we don't want to preview keypresses as we want the menu to have a chance to
@@ -303,7 +305,7 @@ namespace Evvinia.CEApp.ProcessControl
 
                     this.leftMenuList.KeyNavigation = true;
 
-                    this.leftMenuList.DataSource = leftSoftKey.Children.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
+                    this.leftMenuList.DataSource = this.leftMenuKeys = leftSoftKey.Children.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
 
                     this.leftMenuList.Visible = false;
                     this.leftMenuList.Height = this.leftMenuList.HeaderRow.Template.Height + this.leftMenuList.FooterRow.Template.Height;
@@ -411,7 +413,7 @@ namespace Evvinia.CEApp.ProcessControl
                         Application.DoEvents();
                         e.Handled = true;
                         this.HideContextMenu();
-                        ((this.leftMenuList.DataRows[inputKey - 1] as BoundRow).Data as LayoutBaseForm.SoftKey).Handler(this, e);
+                        this.RunSoftKey((this.leftMenuList.DataRows[inputKey - 1] as BoundRow).Data as LayoutBaseForm.SoftKey);
                     }
                     break;
                 case Keys.Enter:
@@ -419,7 +421,7 @@ namespace Evvinia.CEApp.ProcessControl
                     {
                         e.Handled = true;
                         this.HideContextMenu();
-                        ((this.leftMenuList.SelectedRow as BoundRow).Data as LayoutBaseForm.SoftKey).Handler(this, e);
+                        this.RunSoftKey((this.leftMenuList.SelectedRow as BoundRow).Data as LayoutBaseForm.SoftKey);
                     }
                     break;
             }
@@ -445,9 +447,26 @@ namespace Evvinia.CEApp.ProcessControl
             {
                 Application.DoEvents();   
                 this.HideContextMenu();
-                ((advList.GetCellAtPoint(new Point(e.X, e.Y)).DataRow as BoundRow).Data as LayoutBaseForm.SoftKey).Handler(this, e);
                 this.leftMenuList.Visible = false;
+                this.RunSoftKey((advList.GetCellAtPoint(new Point(e.X, e.Y)).DataRow as BoundRow).Data as LayoutBaseForm.SoftKey);
             }
+        }
+
+        /// <summary>
+        /// Runs the key chosen from the menu list as a menu item runs it (its handler gets the menu item, with the key's
+        /// Checked and OriginalText, as the forms' menu handlers expect); a key with a submenu shows its keys in the list.
+        /// </summary>
+        private void RunSoftKey(LayoutBaseForm.SoftKey softKey)
+        {
+            if (softKey.Children == null)
+            {
+                AdaptedMenuItem menuItem = this.AdaptSoftKey(softKey);
+                menuItem.PerformClick();
+                softKey.Checked = menuItem.Checked; // the key keeps the item's state, as a menu's own item does
+                return;
+            }
+            this.ShowContextMenu(this.leftMenuList.Parent, EventArgs.Empty);
+            this.leftMenuList.DataSource = softKey.Children.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
         }
 
         public override void PositionContent(LayoutBaseForm form)

@@ -31,8 +31,8 @@ namespace Evvinia.EPOD.Processes.MenuItemShortcut
         {
             this.flowControl = new WorkBranches
             {
-                WorkBranch.Inst<SentryCheck>().When(ProcessResults.Done).Go<SecurityCheck>(),
-                WorkBranch.Inst<SecurityCheck>().When(ProcessResults.Done).Go<ActivateMenuItemOutsideMenu>(),
+                WorkBranch.Inst<SentryCheck>().When(SentryCheck.SecurityCheckRequired).Go<SecurityCheck>(),
+                WorkBranch.Inst<SecurityCheck>().When(SecurityCheck.Authorised).Go<ActivateMenuItemOutsideMenu>(),
                 WorkBranch.Inst<ActivateMenuItemOutsideMenu>().When(ProcessResults.Done).Go<WorkflowDone>(),
                 WorkBranch.Inst<WorkflowDone>()
             };

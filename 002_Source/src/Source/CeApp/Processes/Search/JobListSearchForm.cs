@@ -74,6 +74,8 @@ namespace Evvinia.CEApp.Forms.Search
 			if (view == null)
 				return;
 
+			// a new view each time, so that the list's binding starts afresh on the rows it now has
+			view = new esEntityCollectionView<UJobData>(JobDataCollection);
 			string criteria = txtCriteria.Text.Trim();
 			if (searchType == null || criteria.Length == 0)
 			{
