@@ -193,7 +193,7 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Makes the job's row of the job list the active one and selects it, as the driver does.</summary>
-		private static void SelectJob(JobList form, string internalJobID)
+		internal static void SelectJob(JobList form, string internalJobID)
 		{
 			var list = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(form, "evviniaJobList");
 			for (int row = 0; row < list.DataRows.Count; row++)
@@ -253,7 +253,8 @@ namespace IM2.Tests
 				output.WriteLine(string.Join(",", driver.Shown));
 				Assert.Equal(0, driver.Unanswered);
 			}
-			Assert.Equal(5, jobs);
+			// the run's jobs, less one that the driver has rejected (JobListTests)
+			Assert.Equal(5 - Convert.ToInt32(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM U_JobData WHERE JobAcceptAnswer = 'N'")), jobs);
 			Assert.Equal("TDONE", TaskStatus("T1002-1"));
 			Assert.Equal("Y", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
 			// The job's type asks for the job to be marked in progress on the server when its tasks start.
@@ -304,16 +305,62 @@ namespace IM2.Tests
 			Assert.Equal("TDONE", TaskStatus("T1003-1"));
 		}
 
+		/// <summary>Pauses or resumes the job as the job process does when the driver leaves it (PostProcess) or comes back.</summary>
+		private static void Pause(string internalJobID, bool pause)
+		{
+			BraneRio.UJobData row = Evvinia.CEApp.AppWide.JobStatusHelper.JobData.FindByPrimaryKey(internalJobID);
+			using (var job = new JobProcessControllerBase(row.ClassName))
+			{
+				Assert.True(job.SetupJobData(row));
+				if (pause)
+					job.JobAPI.SetJobAsPaused();
+				else
+					job.JobAPI.SetJobAsResumed();
+				job.JobAPI.SaveJob();
+			}
+		}
+
 		[Fact]
 		public void UpdateStatusTaskIsConfirmedAsDone()
 		{
 			DriverWithJobSet(program, output);
-			using (var driver = new FormDriver(20).Answer<TaskConfirmForm>(f => Press(f, "Confirm")))
+			// the task type's map: the jobs left paused are recorded as failed
+			Pause("J1003", true);
+			string message = null;
+			using (var driver = new FormDriver(20).Answer<TaskConfirmForm>(f =>
+			{
+				message = f.ConfirmText;
+				Press(f, "Confirm");
+			}))
 			{
 				Assert.True(RunTask("J1002", "T1002-4"));
 				Assert.Equal(0, driver.Unanswered);
 			}
 			Assert.Equal("TDONE", TaskStatus("T1002-4"));
+			Assert.Equal("Jobs left paused will be recorded as failed.", message);
+			Assert.Equal("JFAIL", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT c.JobStatus FROM U_JobData u JOIN C_JobData c ON c.ID = u.CurrentCapturedRecordID WHERE u.InternalJobID = 'J1003'"));
+			Pause("J1003", false);
+		}
+
+		[Fact]
+		public void MenuShortcutTaskOpensItsMenuItemsJobAndIsDone()
+		{
+			DriverWithJobSet(program, output);
+			int lines = 0;
+			// the run notes (the RunNotesMenuItem's process), their lines shown
+			using (var driver = new FormDriver(20).Answer<AdditionalInformationForm>(f =>
+			{
+				lines = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "lstAdditionalJobItems").DataRows.Count;
+				RunActivitiesTests.Right(f);
+			}))
+			{
+				Assert.True(RunTask("J1003", "T1003-5"));
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(2, lines);
+			Assert.Equal("TDONE", TaskStatus("T1003-5"));
 		}
 	}
 }
