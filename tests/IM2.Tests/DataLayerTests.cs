@@ -77,7 +77,7 @@ namespace IM2.Tests
 			mine.MarkAllAsDeleted();
 			mine.Save();
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JSTEST'"));
-			Assert.Equal(3, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(5, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JS1001'"));
 		}
 
 		private static int CountUsers(string site)
