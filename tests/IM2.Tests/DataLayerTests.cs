@@ -56,7 +56,7 @@ namespace IM2.Tests
 			query.OrderBy(query.InternalJobID.Descending);
 			var jobs = new UJobDataCollection();
 			Assert.True(jobs.Load(query));
-			Assert.Equal(new[] { "J1003", "J1002", "J1001" }, jobs.Select(j => j.InternalJobID));
+			Assert.Equal(new[] { "J26001", "J26000", "J1003", "J1002", "J1001" }, jobs.Select(j => j.InternalJobID));
 			Assert.All(jobs, j => Assert.Equal("N", j.JobStarted));
 
 			UJobData added = jobs.AddNew();
@@ -77,7 +77,7 @@ namespace IM2.Tests
 			mine.MarkAllAsDeleted();
 			mine.Save();
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JSTEST'"));
-			Assert.Equal(3, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JS1001'"));
+			Assert.Equal(5, DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobSetID = 'JS1001'"));
 		}
 
 		private static int CountUsers(string site)
