@@ -53,6 +53,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
             if (uivehicle != null && !string.IsNullOrEmpty(uivehicle.VehicleID))
             {
                 VehicleActivity.VehicleStrategy.CurrentVehicleContext.ConfirmVehicle(uivehicle.VehicleID);
+                VehicleActivity.VehicleStrategy.RecoverContext();
                 RunActivity.JobSetStrategy.CreateCapturedJobsetRecord(null, CreationType.CopyPrevious);
 
                 RecordedEvent recordedEvent = EventRecording.Instant(Instant.VehicleChange, new EventData(uivehicle.VehicleID, string.Empty), Context.Inferred);

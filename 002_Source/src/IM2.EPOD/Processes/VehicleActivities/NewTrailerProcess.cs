@@ -48,6 +48,7 @@ namespace Evvinia.CEApp.Processes.VehicleActivities
                 if (uitrailer != null && !string.IsNullOrEmpty(uitrailer.VehicleID))
                 {
                     VehicleActivity.VehicleStrategy.CurrentVehicleContext.ConfirmTrailer(uitrailer.VehicleID);
+                    VehicleActivity.VehicleStrategy.RecoverContext();
                     RunActivity.JobSetStrategy.CreateCapturedJobsetRecord(null, CreationType.CopyPrevious);
                 }
             }
