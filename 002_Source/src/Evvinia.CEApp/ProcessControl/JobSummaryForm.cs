@@ -150,7 +150,7 @@ namespace Evvinia.CEApp.Forms
         {
             if ( SatNavHAL.SatNav.Instance.IsInstalled)
             {
-                Next(ProcessResults.Navigate);
+                Next(Processes.WorkflowResult_IDs.SATNAV_LAUNCH);
             }
         }
 
