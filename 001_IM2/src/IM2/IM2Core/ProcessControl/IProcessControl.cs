@@ -172,9 +172,10 @@ namespace Evvinia.CEApp.ProcessControl
         ScreenLock = 14,
         RefreshData = 15,
 
-        // Deferred results of the item scanning state machine (index into the deferred state's next states)
+        // Deferred results of the item scanning state machine (index into the deferred state's next states:
+        // FINISHED carries on, a capture not finished goes back as the state machine's StAbort)
         FINISHED = 0,
-        CAPTUREPHOTOS = 0,
+        CAPTUREPHOTOS = 1,
         NEW_2ND_STATUS_RECOMMENDED = 1
     }
     #endregion
