@@ -468,7 +468,7 @@ namespace Renvaren.Controls.AdvancedList
 			if (row == null) return 0;
 			RowTemplate t = TemplateFor(row, -1);
 			if (t == null) return 0;
-			if (t.Height >= 0) return t.Height;
+			if (t.FixedHeight) return t.Height;
 			using (Graphics g = MeasureGraphics()) return t.MeasureHeight(g, this, row, ClientSize.Width);
 		}
 
@@ -483,7 +483,7 @@ namespace Renvaren.Controls.AdvancedList
 			}
 			RowTemplate t = TemplateFor(row, index);
 			if (t == null) return 0;
-			if (t.Height >= 0) return t.Height;
+			if (t.FixedHeight) return t.Height;
 			// automatic heights are measured once per width and content
 			if (row.LaidOutHeight >= 0) return row.LaidOutHeight;
 			int h;

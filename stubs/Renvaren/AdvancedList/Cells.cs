@@ -107,7 +107,7 @@ namespace Renvaren.Controls.AdvancedList
 		public string DesignName { get; set; }
 		public Alignment Alignment { get; set; }
 		public AnchorStyles Anchor { get; set; }
-		/// <summary>When the template height is automatic (-1), the cell grows to fit its content.</summary>
+		/// <summary>The cell grows to fit its content, and its row with it.</summary>
 		public bool AutoHeight { get; set; }
 		/// <summary>When set, the list raises CustomizeCell before the cell is drawn.</summary>
 		public bool CustomizeCell { get; set; }

@@ -132,23 +132,59 @@ namespace Renvaren.Controls.AdvancedList
 			}
 		}
 
-		/// <summary>Height of a row drawn with this template at the given width.</summary>
+		/// <summary>True when every row of this template has the template's height (no automatic height, no AutoHeight cell).</summary>
+		internal bool FixedHeight
+		{
+			get
+			{
+				if (Height < 0) return false;
+				foreach (Cell c in cells) if (c.Visible && c.AutoHeight) return false;
+				return true;
+			}
+		}
+
+		/// <summary>Height of a row drawn with this template at the given width: the template's height grown by its
+		/// AutoHeight cells (or, when the template height is automatic, the bottom of its lowest cell).</summary>
 		internal int MeasureHeight(Graphics g, AdvancedList list, Row row, int width)
 		{
-			if (Height >= 0) return Height;
-			int h = 0;
-			for (int i = 0; i < cells.Count; i++)
+			if (FixedHeight) return Height;
+			return Layout(g, list, row, width, new int[cells.Count]);
+		}
+
+		/// <summary>Lays out the cells of a row: an AutoHeight cell takes the height its content needs, and the cells that
+		/// start below it move down by what it grew. Fills each cell's move down and returns the row's height.</summary>
+		int Layout(Graphics g, AdvancedList list, Row row, int width, int[] shifts)
+		{
+			int n = cells.Count;
+			int[] had = new int[n], grown = new int[n];
+			List<int> order = new List<int>();
+			for (int i = 0; i < n; i++) if (cells[i].Visible) order.Add(i);
+			order.Sort((x, y) => cells[x].Bounds.Y != cells[y].Bounds.Y ? cells[x].Bounds.Y.CompareTo(cells[y].Bounds.Y) : x.CompareTo(y));
+			int bottom = 0, growth = 0;
+			for (int k = 0; k < order.Count; k++)
 			{
+				int i = order[k];
 				Cell c = cells[i];
-				if (!c.Visible) continue;
 				Rectangle b = c.Bounds;
-				int w = b.Width < 0 ? width - b.X : b.Width;
-				c.SetContext(list, this, row, null);
-				object data = c.CellSource.GetValue(row, i);
-				int ch = c.MeasureHeight(g, data, w);
-				h = Math.Max(h, b.Y + ch);
+				for (int j = 0; j < k; j++)
+				{
+					int above = order[j];
+					if (grown[above] > 0 && cells[above].Bounds.Y + had[above] <= b.Y)
+						shifts[i] = Math.Max(shifts[i], shifts[above] + grown[above]);
+				}
+				had[i] = b.Height >= 0 ? b.Height : Math.Max(0, Height - b.Y);
+				int need = had[i];
+				if (c.AutoHeight || Height < 0)
+				{
+					int w = b.Width < 0 ? width - b.X : b.Width;
+					c.SetContext(list, this, row, null);
+					need = c.MeasureHeight(g, c.CellSource.GetValue(row, i), w);
+					if (c.AutoHeight) grown[i] = Math.Max(0, need - had[i]);
+				}
+				bottom = Math.Max(bottom, b.Y + shifts[i] + need);
+				growth = Math.Max(growth, shifts[i] + grown[i]);
 			}
-			return Math.Max(h, 1);
+			return Height >= 0 ? Height + growth : Math.Max(bottom, 1);
 		}
 
 		internal AdvancedList DrawingList;
@@ -175,6 +211,8 @@ namespace Renvaren.Controls.AdvancedList
 				using (SolidBrush b = new SolidBrush(BackColor)) gr.FillRectangle(b, r);
 
 			AdvancedList list = DrawingList;
+			int[] shifts = new int[cells.Count];
+			if (!FixedHeight) Layout(gr, list, row, width, shifts);
 			Region oldClip = gr.Clip;
 			try
 			{
@@ -191,9 +229,11 @@ namespace Renvaren.Controls.AdvancedList
 						raw = cell.CellSource.GetValue(row, i);
 					}
 					Rectangle cr = cell.Resolve(xOffset, yOffset, width, height);
+					cr.Y += shifts[i];
+					if (cell.Bounds.Height < 0) cr.Height -= shifts[i];
 					if (cr.Width <= 0) continue;
 					cell.SetContext(list, this, row, raw);
-					if (Height < 0 && cell.AutoHeight)
+					if (cell.AutoHeight)
 						cr.Height = Math.Max(cr.Height, cell.MeasureHeight(gr, raw, cr.Width));
 					if (cr.Height <= 0) continue;
 					object data = cell.PrepareData(raw);
