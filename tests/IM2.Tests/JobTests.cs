@@ -193,7 +193,7 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Makes the job's row of the job list the active one and selects it, as the driver does.</summary>
-		private static void SelectJob(JobList form, string internalJobID)
+		internal static void SelectJob(JobList form, string internalJobID)
 		{
 			var list = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(form, "evviniaJobList");
 			for (int row = 0; row < list.DataRows.Count; row++)

@@ -45,6 +45,51 @@ namespace IM2.Tests
 			return Convert.ToInt64(program.Server.Scalar(sql));
 		}
 
+		/// <summary>Presses and releases a key on a screen, as the handheld's keypad does.</summary>
+		private static void PressKey(Form form, Keys key)
+		{
+			foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
+				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(key) });
+		}
+
+		/// <summary>
+		/// No GPS lock here: the sat-nav's question is answered "go on anyway"; CoPilot takes over the screen, and when the
+		/// form is active again once CoPilot has started, it closes (as it does when the driver leaves CoPilot).
+		/// </summary>
+		private static void GoOnAndComeBackFromCoPilot(MessageBoxOverlay message)
+		{
+			var form = Application.OpenForms.OfType<SatNavForm>().First();
+			RunActivitiesTests.Button(message, 1);
+			var back = new Timer { Interval = 100 };
+			back.Tick += (s, e) =>
+			{
+				if (!form.IsDisposed && !(bool)typeof(SatNavForm).GetField("waiting", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form))
+					return;
+				back.Dispose();
+				if (!form.IsDisposed)
+					typeof(SatNavForm).GetMethod("SatNavForm_Activated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+			};
+			back.Start();
+		}
+
+		/// <summary>
+		/// Opens the job from the job list (JobListProcess), answers its summary with the answers given (which end by the
+		/// summary's Back), then leaves the job list; a started job's "pause?" question is answered No, as JobTests does.
+		/// </summary>
+		private void OnJobSummary(string internalJobID, Func<FormDriver, FormDriver> onSummary)
+		{
+			JobTests.DriverWithJobSet(program, output);
+			bool started = DeviceSync.Count("SELECT COUNT(*) FROM U_JobData WHERE InternalJobID = '" + internalJobID + "' AND JobStarted = 'Y' AND (JobCompleted IS NULL OR JobCompleted <> 'Y')") > 0;
+			var driver = onSummary(new FormDriver().Answer<JobList>(f => JobTests.SelectJob(f, internalJobID)));
+			if (started)
+				driver.Answer<MessageBoxOverlay>(f => JobTests.Choose(f, DialogResult.No));
+			using (driver.Answer<JobList>(f => JobTests.Press(f, "Back")))
+			{
+				new JobListProcess().ProcessFlow();
+				Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+			}
+		}
+
 		[Fact]
 		public void MessagesArriveAreReadAndAcknowledged()
 		{
@@ -59,12 +104,20 @@ namespace IM2.Tests
 				sentry.ProcessFlow();
 			Assert.True(sentry.SentryResult);
 
-			int shown = 0;
+			int shown = 0, tallest = 0;
+			float line = 0;
 			using (var driver = new FormDriver().Answer<MessagingForm>(f =>
 			{
 				shown = f.DataCollection.Count;
-				for (int i = 1; i < shown; i++)
-					Click(f, "imgButtonRight_Click");
+				// the message's text shows whole: its row grows to the lines the text takes
+				var body = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "lstMessage");
+				line = ((Renvaren.Controls.AdvancedList.TextCell)body.Templates[0].CellTemplates[0]).TextFont.GetHeight();
+				for (int i = 0; i < shown; i++)
+				{
+					tallest = Math.Max(tallest, body.DataRows[0].Height);
+					if (i + 1 < shown)
+						Click(f, "imgButtonRight_Click");
+				}
 				f.RightSoftKeyAction.Handler(f, EventArgs.Empty);
 			}))
 			{
@@ -72,6 +125,7 @@ namespace IM2.Tests
 				Assert.Equal(0, driver.Unanswered);
 			}
 			Assert.True(shown >= 2);
+			Assert.True(tallest >= 2 * line, "a message's text shows on one line of " + tallest + " pixels");
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM L_Messages WHERE MessageID IN ('MSG1', 'MSG2') AND (MessageRead = 0 OR MessageRead IS NULL)"));
 			// only the message that asks for a receipt is acknowledged
 			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_MessageAcknowledgement WHERE MessageID = 'MSG2' AND UserID = 'DRV1'"));
@@ -135,6 +189,37 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void JobsDiallerListsTheJobsContactsAndDialsOne()
+		{
+			PhoneNumber[] contacts = null;
+			OnJobSummary("J1001", driver => driver.Answer<JobSummaryForm>(f =>
+			{
+				PressKey(f, Keys.F2);
+				JobTests.Press(f, "Back");
+			}).Answer(RunActivitiesTests.Later<PhoneDiallerForm>(f =>
+			{
+				contacts = f.DataCollection.Where(n => n.NumberType == PhoneNumber.PhoneNumberType.Job).ToArray();
+				var list = FormDriver.Find<Control>(f, "lstPhoneNumbers") as Renvaren.Controls.AdvancedList.AdvancedList;
+				list.ActiveRowIndex = f.DataCollection.ToList().FindIndex(n => n.Number == "07700 900123");
+				f.RightSoftKeyAction.Handler(f, EventArgs.Empty);
+				Click(f, "menuBack_Click");
+			})));
+			Assert.Equal(new[] { "Jane Smith/0113 496 0123", "Jane Smith/07700 900123" }, contacts.Select(n => n.ContactName + "/" + n.Number).OrderBy(n => n));
+			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '07700 900123'"));
+		}
+
+		[Fact]
+		public void JobSummaryF1NavigatesToTheJobsPostcode()
+		{
+			string destination = System.IO.Path.Combine(SatNav.Path, "destination.txt");
+			System.IO.File.Delete(destination);
+			OnJobSummary("J1001", driver => driver.Answer<JobSummaryForm>(f => PressKey(f, Keys.F1))
+				.Answer(RunActivitiesTests.Later<MessageBoxOverlay>(GoOnAndComeBackFromCoPilot))
+				.Answer<JobSummaryForm>(f => JobTests.Press(f, "Back")));
+			Assert.Equal("LS6 2AB", System.IO.File.ReadAllLines(destination)[0]);
+		}
+
+		[Fact]
 		public void SatNavHandsTheJobsDestinationToCoPilot()
 		{
 			UserActivitiesTests.LogOnDriver(program);
@@ -159,13 +244,7 @@ namespace IM2.Tests
 			var satNav = new SatNavProcess();
 			((ISatNavProcessObserver)satNav).PostCode = postcode;
 			using (var driver = new FormDriver()
-				.Answer<MessageBoxOverlay>(RunActivitiesTests.Later<MessageBoxOverlay>(m =>
-				{
-					// no GPS lock here: go on anyway; CoPilot takes over the screen, and on coming back the form closes
-					var form = Application.OpenForms.OfType<SatNavForm>().First();
-					RunActivitiesTests.Button(m, 1);
-					form.BeginInvoke((MethodInvoker)(() => form.GetType().GetMethod("SatNavForm_Activated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty })));
-				})))
+				.Answer<MessageBoxOverlay>(RunActivitiesTests.Later<MessageBoxOverlay>(GoOnAndComeBackFromCoPilot)))
 			{
 				satNav.ProcessFlow();
 				Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));

@@ -170,6 +170,33 @@ namespace IM2.Tests
 			Assert.True(ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'VehicleCheck' AND Additional1 = 'VEH1'") >= 1);
 		}
 
+		/// <summary>Issue 27: after New Vehicle the vehicle taken on has its own checks, not those of the one before.</summary>
+		[Fact]
+		public void ChangedVehicleHasItsOwnChecks()
+		{
+			LogOnWithVehicle();
+			ChooseVehicle("VEH2");
+			// VEH2 is never checked elsewhere: the menu's sentry lets its checks start
+			var sentry = new Evvinia.CEApp.MenuScreens.Sentries.VehicleActivitiesSentry();
+			using (new FormDriver(5).Answer<MessageBoxOverlay>(f => RunActivitiesTests.Button(f, 1)))
+				sentry.ProcessFlow();
+			Assert.True(sentry.SentryResult, "the checks of VEH2 were refused");
+			RunMenuProcess("VehicleActivities.VehicleChecksProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
+			{
+				var scan = FormDriver.Find<BarcodeEnabledMaskedTextBox>(f, "scanControl");
+				scan.Text = "40300";
+				scan.EnterKeyEvent();
+				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
+				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
+				Done(f);
+			})));
+			DateTime? veh2Check = VehicleActivity.VehicleAPI.LatestVehicleCheck;
+			Assert.True(veh2Check != null && VehicleActivity.VehicleStrategy.VehicleAlreadyChecked(VehicleActivity.VehicleAPI.CurrentVehicle));
+
+			ChooseVehicle("VEH1");
+			Assert.NotEqual(veh2Check, VehicleActivity.VehicleAPI.LatestVehicleCheck);
+		}
+
 		[Fact]
 		public void TrailerIsHookedUpCheckedAndDropped()
 		{
