@@ -86,12 +86,18 @@ INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
  ('UserID', 'X(20)', ''),
  ('ItemHandling', 'X(20)', '');
 
+-- the signatory's name on the signature task's name screen (NameEntryForm reads identifier type SignatoryName)
+INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES ('SignatoryName', 'X(50)', '');
+
 INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES
  ('BARCODE', 'PARCEL', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('VehicleID', 'REG', '^(?<VehicleID>[A-Z0-9 ]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('UserID', 'USER', '^(?<UserID>[A-Z0-9]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('ItemHandling', 'ITEM', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', '');
+
+-- the signatory's name: keyed letters, spaces, dots, apostrophes and hyphens
+INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES ('SignatoryName', 'NAME', '^(?<SignatoryName>[A-Za-z][A-Za-z .''-]{0,49})$', 'KEYED', '', '');
 
 -- ---- job classes, job, task and item types
 

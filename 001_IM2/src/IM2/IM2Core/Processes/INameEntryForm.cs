@@ -27,7 +27,7 @@ namespace Evvinia.CEApp.Processes
         OptionalName = O,
         Optional = O,
         StaffId = S,
-        Prompt = S
+        Prompt = O
     }
 
 }
