@@ -1,5 +1,6 @@
 // Stand-in for InTheHand.Net (32feet.NET): Bluetooth addresses, device information, client connections and pairing.
-// This machine has no Bluetooth radio: addresses parse, nothing is discovered, connections fail with a SocketException.
+// Addresses parse and nothing is discovered; the one device in reach is the label printer (ZebraPrinter.cs) on its serial
+// port service: a connection to it is a link to that printer, other connections fail with a SocketException.
 using System;
 using System.Globalization;
 using System.Net.Sockets;
@@ -155,9 +156,12 @@ namespace InTheHand.Net.Sockets
 
     public class BluetoothClient : IDisposable
     {
+        private Socket link;
+        private NetworkStream stream;
+
         public bool Connected
         {
-            get { return false; }
+            get { return link != null && link.Connected; }
         }
 
         public BluetoothDeviceInfo[] DiscoverDevices()
@@ -168,16 +172,23 @@ namespace InTheHand.Net.Sockets
         public void Connect(BluetoothAddress address, Guid service)
         {
             if (address == null) throw new ArgumentNullException("address");
-            throw new SocketException((int)SocketError.HostUnreachable);
+            if (!address.Equals(ZebraPrinter.Address) || service != BluetoothService.SerialPort)
+                throw new SocketException((int)SocketError.HostUnreachable);
+            link = ZebraPrinter.Connect();
         }
 
         public NetworkStream GetStream()
         {
-            throw new InvalidOperationException("The client is not connected");
+            if (!Connected) throw new InvalidOperationException("The client is not connected");
+            return stream ?? (stream = new NetworkStream(link, true));
         }
 
         public void Dispose()
         {
+            if (stream != null) stream.Dispose();
+            else if (link != null) link.Close();
+            link = null;
+            stream = null;
         }
     }
 }

@@ -128,7 +128,7 @@ namespace Evvinia.CEApp.Forms
 
         private void lstTaskItems_ActiveRowChanged(object sender, EventArgs e)
         {
-            EnableMenuItem("menuFailWholeTask", taskFailEnable[lstTaskItems.ActiveRowIndex]);
+            EnableMenuItem("menuFailWholeTask", taskFailEnable[lstTaskItems.ActiveRowIndex > 0 ? lstTaskItems.ActiveRowIndex : 0]);
         }
 
         private void TaskFailAllowed()

@@ -143,10 +143,13 @@ namespace Evvinia.CEApp.Processes
                         .When(StandardPrintProcessWF.BranchPrintOK)
                         .Go<StandardPrintSucceeded>()
                         .When(StandardPrintProcessWF.BranchPrintFailed)
-                        .Go<StandardPrintFailed>(),
+                        .Go<StandardPrintFailed>()
+                        .When(StandardPrintProcessWF.BranchBack)
+                        .Go<Failed>(),
                     WorkBranch.Inst<SetActivePrinter>().Next<GenericPrintForm>(),
                     WorkBranch.Inst<StandardPrintSucceeded>(),
-                    WorkBranch.Inst<StandardPrintFailed>()
+                    WorkBranch.Inst<StandardPrintFailed>(),
+                    WorkBranch.Inst<Failed>()
                 };
         }
 
