@@ -144,6 +144,9 @@ INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJo
  (11, 'CAT_KILLED', 'JobKilled', 'Killed', '', NULL, 11, NULL),
  (12, 'CAT_LOAD', 'LoadCheck', 'LoadCheck', '', NULL, 12, NULL);
 
+-- the item statuses of collection tasks (task type COLLECT), ahead of Handled: their default Done status is Collected
+INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJobType, ApplicableTaskType, DisplaySequence, CategoryAttributes) VALUES (26000, 'CAT_ITEMCOL', 'ItemStatus', 'Collected', '', 'COLLECT', 5, NULL);
+
 INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behaviour, Def, ShowInList, ParentStatus, ApplicableItemTypes, CodeAttributes) VALUES
  (1, 'PD', 'CAT_JSET', 'PD', 1, 'PEND', 'PD', 'Y', NULL, NULL, NULL),
  (2, 'IP', 'CAT_JSET', 'IP', 2, 'PEND', 'IP', 'Y', NULL, NULL, NULL),
@@ -167,7 +170,7 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (20, 'TFAIL', 'CAT_TASKFAIL', 'TFAIL', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
  (21, 'TNOACC', 'CAT_TASKFAIL', 'TNOACC', 2, 'FAIL', NULL, 'Y', NULL, NULL, NULL),
  (22, 'DLVD', 'CAT_ITEMOK', 'DLVD', 1, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
- (23, 'COLD', 'CAT_ITEMOK', 'COLD', 2, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
+ (23, 'COLD', 'CAT_ITEMCOL', 'COLD', 2, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
  (24, 'PRES', 'CAT_ITEMOK', 'PRES', 3, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
  (25, 'DMGD', 'CAT_ITEMFAIL', 'DMGD', 1, 'FAIL', 'Fail', 'Y', 'TFAIL', NULL, NULL),
  (26, 'REFD', 'CAT_ITEMFAIL', 'REFD', 2, 'FAIL;REJECT', 'Reject', 'Y', 'TFAIL', NULL, NULL),
@@ -262,6 +265,9 @@ INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText
  (75, 'EVT', 'DrivingShift', 'en-GB', 'Driving shift', 'Driving'),
  (76, 'TRT', 'XREQ', 'en-GB', 'Transfer to another driver', 'Transfer'),
  (77, 'CDE', 'LCPEND', 'en-GB', 'Not checked yet', 'Pending');
+
+-- the text of the collection tasks' item status category
+INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES (26000, 'CAT', 'CAT_ITEMCOL', 'en-GB', 'Collected', 'Collected');
 
 -- ---- events
 
