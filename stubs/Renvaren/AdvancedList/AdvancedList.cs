@@ -725,6 +725,16 @@ namespace Renvaren.Controls.AdvancedList
 			}
 		}
 
+		/// <summary>The window system here gives a selectable control the focus on a stylus down; the list takes it only with FocusOnClick.</summary>
+		protected override void WndProc(ref Message m)
+		{
+			const int WM_LBUTTONDOWN = 0x0201;
+			bool keepFocus = m.Msg == WM_LBUTTONDOWN && !FocusOnClick;
+			if (keepFocus) SetStyle(ControlStyles.Selectable, false);
+			base.WndProc(ref m);
+			if (keepFocus) SetStyle(ControlStyles.Selectable, true);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
