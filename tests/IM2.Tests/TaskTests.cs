@@ -65,15 +65,18 @@ namespace IM2.Tests
 			Assert.True(Evvinia.Synchronization.Client.SyncSchema.SchemaExists(images), "the Images profile was not synchronised");
 		}
 
-		/// <summary>Taps the middle of a cell of the list's first row with the stylus (down, then the click).</summary>
+		/// <summary>
+		/// Taps the middle of a cell of the list's first row with the stylus, as the window system delivers it: the button's
+		/// down and up messages to the list's window.
+		/// </summary>
 		private static void Tap(Renvaren.Controls.AdvancedList.AdvancedList list, int cell)
 		{
 			var template = list.Templates[0].CellTemplates[cell];
-			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 			int x = template.Location.X + template.Size.Width / 2, y = template.Location.Y + template.Size.Height / 2;
-			typeof(Control).GetMethod("OnMouseDown", flags).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-			typeof(Control).GetMethod("OnClick", flags).Invoke(list, new object[] { EventArgs.Empty });
-			typeof(Control).GetMethod("OnMouseUp", flags).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+			var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			const int WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, MK_LBUTTON = 1;
+			wndProc.Invoke(list, new object[] { Message.Create(list.Handle, WM_LBUTTONDOWN, (IntPtr)MK_LBUTTON, (IntPtr)((y << 16) | x)) });
+			wndProc.Invoke(list, new object[] { Message.Create(list.Handle, WM_LBUTTONUP, IntPtr.Zero, (IntPtr)((y << 16) | x)) });
 		}
 
 		/// <summary>Runs the action on the UI thread once the messages now waiting (e.g. posted key presses) are handled.</summary>
@@ -126,7 +129,10 @@ namespace IM2.Tests
 				PressRight(f);
 				if (f.Visible)
 					PressRight(f);
-			}))
+			})
+				// the job asks for a signature, so the name is optional: no name, and "skip the name?" Yes
+				.Answer<Evvinia.CEApp.Forms.SignatureCapture.NameEntryForm>(f => Press(f, "Next"))
+				.Answer<Evvinia.Controls.MessageBoxOverlay>(f => Choose(f, DialogResult.Yes)))
 			{
 				bool done = RunTask("J1001", "T1001-5");
 				output.WriteLine(string.Join(",", driver.Shown));
@@ -147,6 +153,69 @@ namespace IM2.Tests
 			while (Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")) == 0 && DateTime.UtcNow < end)
 				System.Threading.Thread.Sleep(200);
 			Assert.Equal(1L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")));
+		}
+
+		[Fact]
+		public void SignatureTaskAsksForTheSignatorysNameAndSavesSignedByIt()
+		{
+			DriverWithJobSet(program, output);
+			ImagesProfile();
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(f =>
+			{
+				Stroke(FormDriver.Find<Evvinia.CEApp.Forms.IM2Ink>(f, "im2Ink"));
+				PressRight(f);
+				if (f.Visible)
+					PressRight(f);
+			})
+				.Answer<Evvinia.CEApp.Forms.SignatureCapture.NameEntryForm>(f =>
+				{
+					FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(f, "txtName").Text = "Bob Brown";
+					Press(f, "Next");
+				}))
+			{
+				bool done = RunTask("J1002", "T1002-3");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("TDONE", TaskStatus("T1002-3"));
+			Assert.Contains("Signed by Bob Brown", (string)Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT c.ResultSummary FROM U_TaskData u JOIN C_TaskData c ON c.ID = u.CurrentCapturedRecordID WHERE u.InternalTaskID = 'T1002-3'"));
+		}
+
+		[Fact]
+		public void CollectionTaskCollectsTheItemsAsCollectedByDefault()
+		{
+			DriverWithJobSet(program, output);
+			using (var driver = new FormDriver(20).Answer<ItemScanningForm>(f =>
+			{
+				Press(f, "Manual Entry");
+				KeyItem(f, "PCL10021");
+				Press(f, "Done");
+			}))
+			{
+				bool done = RunTask("J1002", "T1002-2");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.True(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			const string statuses = "SELECT COUNT(*) FROM C_ItemData i JOIN C_ItemStatusQuantity s ON s.CapturedItemID = i.ID WHERE i.InternalItemID = 'I1002-1' AND s.ItemStatus = ";
+			Assert.NotEqual(0L, Count(statuses + "'COLD'"));
+			Assert.Equal(0L, Count(statuses + "'DLVD'"));
+		}
+
+		[Fact]
+		public void PrintTaskLeftWithBackIsNotEnded()
+		{
+			DriverWithJobSet(program, output);
+			using (var driver = new FormDriver(30).Answer<Evvinia.CEApp.Forms.GenericPrintForm>(f => PressWhenOffered(f, "Back")))
+			{
+				bool done = RunTask("J1001", "T1001-6");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.False(done);
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(0L, Count("SELECT COUNT(*) FROM C_TaskData WHERE InternalTaskID = 'T1001-6' AND TaskActualEnd IS NOT NULL AND TaskStatus IS NULL"));
 		}
 
 		[Fact]
