@@ -145,7 +145,7 @@ INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJo
  (12, 'CAT_LOAD', 'LoadCheck', 'LoadCheck', '', NULL, 12, NULL);
 
 -- the item statuses of collection tasks (task type COLLECT), ahead of Handled: their default Done status is Collected
-INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJobType, ApplicableTaskType, DisplaySequence, CategoryAttributes) VALUES (26000, 'CAT_ITEMCOL', 'ItemStatus', 'Collected', '', 'COLLECT', 5, NULL);
+INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJobType, ApplicableTaskType, DisplaySequence, CategoryAttributes) VALUES (26500, 'CAT_ITEMCOL', 'ItemStatus', 'Collected', '', 'COLLECT', 5, NULL);
 
 INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behaviour, Def, ShowInList, ParentStatus, ApplicableItemTypes, CodeAttributes) VALUES
  (1, 'PD', 'CAT_JSET', 'PD', 1, 'PEND', 'PD', 'Y', NULL, NULL, NULL),
@@ -267,7 +267,7 @@ INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText
  (77, 'CDE', 'LCPEND', 'en-GB', 'Not checked yet', 'Pending');
 
 -- the text of the collection tasks' item status category
-INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES (26000, 'CAT', 'CAT_ITEMCOL', 'en-GB', 'Collected', 'Collected');
+INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES (26500, 'CAT', 'CAT_ITEMCOL', 'en-GB', 'Collected', 'Collected');
 
 -- ---- events
 
