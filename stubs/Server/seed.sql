@@ -98,12 +98,18 @@ INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES
  ('UserID', 'X(20)', ''),
  ('ItemHandling', 'X(20)', '');
 
+-- the signatory's name on the signature task's name screen (NameEntryForm reads identifier type SignatoryName)
+INSERT INTO S_IdentifierTypes (IdentifierType, InputMask, Attributes) VALUES ('SignatoryName', 'X(50)', '');
+
 INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES
  ('BARCODE', 'PARCEL', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('VehicleID', 'REG', '^(?<VehicleID>[A-Z0-9 ]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('RunID', 'RUN', '^(?<RunID>[A-Z0-9]{1,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('UserID', 'USER', '^(?<UserID>[A-Z0-9]{2,20})$', 'CODE128.CODE39.KEYED', '', ''),
  ('ItemHandling', 'ITEM', '^(?<ItemID>[A-Z0-9]{4,20})$', 'CODE128.CODE39.KEYED', '', '');
+
+-- the signatory's name: keyed letters, spaces, dots, apostrophes and hyphens
+INSERT INTO S_IdentifierSubTypes (IdentifierType, IdentifierSubType, Regex, Symbologies, Substitutions, CheckDigitAlgo) VALUES ('SignatoryName', 'NAME', '^(?<SignatoryName>[A-Za-z][A-Za-z .''-]{0,49})$', 'KEYED', '', '');
 
 -- ---- job classes, job, task and item types
 
@@ -154,6 +160,9 @@ INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJo
  (11, 'CAT_KILLED', 'JobKilled', 'Killed', '', NULL, 11, NULL),
  (12, 'CAT_LOAD', 'LoadCheck', 'LoadCheck', '', NULL, 12, NULL);
 
+-- the item statuses of collection tasks (task type COLLECT), ahead of Handled: their default Done status is Collected
+INSERT INTO S_Categories (AutoID, ID, ApplicableFunction, Category, ApplicableJobType, ApplicableTaskType, DisplaySequence, CategoryAttributes) VALUES (26500, 'CAT_ITEMCOL', 'ItemStatus', 'Collected', '', 'COLLECT', 5, NULL);
+
 INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behaviour, Def, ShowInList, ParentStatus, ApplicableItemTypes, CodeAttributes) VALUES
  (1, 'PD', 'CAT_JSET', 'PD', 1, 'PEND', 'PD', 'Y', NULL, NULL, NULL),
  (2, 'IP', 'CAT_JSET', 'IP', 2, 'PEND', 'IP', 'Y', NULL, NULL, NULL),
@@ -177,7 +186,7 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (20, 'TFAIL', 'CAT_TASKFAIL', 'TFAIL', 1, 'FAIL', 'Fail', 'Y', 'JFAIL', NULL, NULL),
  (21, 'TNOACC', 'CAT_TASKFAIL', 'TNOACC', 2, 'FAIL', NULL, 'Y', 'JNOACC', NULL, NULL),
  (22, 'DLVD', 'CAT_ITEMOK', 'DLVD', 1, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
- (23, 'COLD', 'CAT_ITEMOK', 'COLD', 2, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
+ (23, 'COLD', 'CAT_ITEMCOL', 'COLD', 2, 'DONE', 'Done', 'Y', 'TDONE', NULL, NULL),
  (24, 'PRES', 'CAT_ITEMOK', 'PRES', 3, 'DONE', NULL, 'Y', 'TDONE', NULL, NULL),
  (25, 'DMGD', 'CAT_ITEMFAIL', 'DMGD', 1, 'FAIL', 'Fail', 'Y', 'TFAIL', NULL, NULL),
  (26, 'REFD', 'CAT_ITEMFAIL', 'REFD', 2, 'FAIL;REJECT', 'Reject', 'Y', 'TFAIL', NULL, NULL),
@@ -276,6 +285,8 @@ INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText
 -- the menu shortcut task's name (RUNNOTES)
 INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES
  (26000, 'TSK', 'RUNNOTES', 'en-GB', 'Read run notes', 'Run notes');
+-- the text of the collection tasks' item status category
+INSERT INTO S_TypeDescription (AutoID, ParentTable, CodeID, LanguageID, LongText, ShortText) VALUES (26500, 'CAT', 'CAT_ITEMCOL', 'en-GB', 'Collected', 'Collected');
 
 -- ---- events
 
