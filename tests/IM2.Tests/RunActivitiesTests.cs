@@ -254,6 +254,20 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void RunActivitiesWhileLoggedOffShowItsMessageAndTheMenuCarriesOn()
+		{
+			LogOnDriver();
+			UserActivitiesTests.LogOff();
+			string message = null;
+			using (var driver = new FormDriver(10).Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => { message = MessageText(f); Button(f, 1); })))
+			{
+				Assert.False(Sentry(new Evvinia.CEApp.MenuScreens.Sentries.RunActivitiesSentry()));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("You must log on before using the run schedule.", message);
+		}
+
+		[Fact]
 		public void RunNotesShowTheJobSetsNotesAndRecordThemRead()
 		{
 			EnsureRun();

@@ -349,6 +349,98 @@ namespace Evvinia.CEApp.Language
                 case Base.OutOfSequence:
                     s.ConfirmText = "This function cannot be used while the run is being changed.";
                     break;
+                case Base.VehicleCheckNoResults:
+                    s.ConfirmText = "There are no vehicle check results for this vehicle.";
+                    break;
+                case Base.WarnRepeatingDelivery:
+                    s.ConfirmText = "This delivery has already been completed.";
+                    break;
+                case Base.WarnRepeatingCollection:
+                    s.ConfirmText = "This collection has already been completed.";
+                    break;
+                case Base.UseSchedule:
+                    s.ConfirmText = "You must log on before using the run schedule.";
+                    break;
+                case Base.UnableToValidateJob:
+                    s.ConfirmText = "Unable to check this job with the server.\nTry again?";
+                    s.ConfirmUIType = MessageBoxIcon.Question;
+                    s.MenuItems = YesNo;
+                    s.DefaultResult = DialogResult.Yes;
+                    break;
+                case Base.TaskStartsEarly:
+                    s.ConfirmText =
+                        "This job is not due to start until {0:g}. Please confirm you wish to start this job now.";
+                    s.ConfirmUIType = MessageBoxIcon.Question;
+                    s.MenuItems = YesNo;
+                    s.DefaultResult = DialogResult.No;
+                    break;
+                case Base.TaskNotAllowedWhenNotArrived:
+                    s.ConfirmText = "This task cannot be performed until you have arrived at the job.";
+                    break;
+                case Base.TaskFailPrerequisites:
+                    // Value will be set later
+                    s.ConfirmText = "Cannot fail this task because {0} has not been completed";
+                    break;
+                case Base.SynchroniseRequiredNotification:
+                    s.ConfirmText = "This job has been changed on the server.\nThe device will now synchronise.";
+                    break;
+                case Base.PerformingTaskPrerequisitesNotMet:
+                    // Value will be set later
+                    s.ConfirmText = "Cannot start this task because {0} has not been completed";
+                    break;
+                case Base.NoStartOrEndJourney:
+                    s.ConfirmText = "The journey has not been started.\nPlease start the journey first.";
+                    break;
+                case Base.NoAmendableTaskOnceJobComplete:
+                    s.ConfirmText = "This task cannot be changed once the job is complete.";
+                    break;
+                case Base.JobsAreListedBeforeThisJob:
+                    s.ConfirmText =
+                        "There are jobs listed before this job that are not complete. Please confirm that you wish to start this job now";
+                    s.ConfirmUIType = MessageBoxIcon.Question;
+                    s.MenuItems = YesNo;
+                    s.DefaultResult = DialogResult.No;
+                    break;
+                case Base.JobStartPrerequisites:
+                    // Value will be set later
+                    s.ConfirmText = "Cannot start this job because {0} has not been completed";
+                    break;
+                case Base.JobInProgressOnOtherDevice:
+                    s.ConfirmText = "This job is in progress on another device.";
+                    break;
+                case Base.JobArrivedPrerequisites:
+                    // Value will be set later
+                    s.ConfirmText = "Cannot arrive at this job because {0} has not been completed";
+                    break;
+                case Base.EvviNia_IM_EPOD_IM2EPODScreens_MenuScreens_HasExistingJobSetForOperatingSite:
+                    s.ConfirmText =
+                        "A run for the current depot is on the device.\nClear the job data before changing depot.";
+                    break;
+                case Base.EvtJmDependencyNotMet:
+                    s.ConfirmText =
+                        "The item statuses for this task are not set up, so it cannot be started.\nPlease contact your supervisor.";
+                    break;
+                case Base.ErrorRecordingChanges:
+                    s.ConfirmText = "An error occurred while recording the changes to this job.";
+                    break;
+                case Base.EndTheJourneyFirst:
+                    s.ConfirmText = "You must end the journey first";
+                    break;
+                case Base.ConfirmJobReject:
+                    s.ConfirmText = "Please confirm that you wish to reject this job";
+                    s.ConfirmUIType = MessageBoxIcon.Question;
+                    s.MenuItems = YesNo;
+                    s.DefaultResult = DialogResult.Yes;
+                    break;
+                case Base.ConfirmJobComplete:
+                    s.ConfirmText = "Is this job complete";
+                    s.ConfirmUIType = MessageBoxIcon.Question;
+                    s.MenuItems = YesNo;
+                    s.DefaultResult = DialogResult.Yes;
+                    break;
+                case Base.ArrivedAtJob:
+                    s.ConfirmText = "You have not yet arrived at this job.";
+                    break;
                 default:
                     throw new System.ArgumentException("This value needs adding to GetSimpleConfirmFormSettings", message.ToString());
             }
