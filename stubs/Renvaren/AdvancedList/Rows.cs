@@ -212,8 +212,22 @@ namespace Renvaren.Controls.AdvancedList
 			if (d is string || d.GetType().IsPrimitive) return index == 0 ? d : null;
 			IList l = d as IList;
 			if (l != null) return index < l.Count ? l[index] : null;
-			PropertyDescriptorCollection props = TypeDescriptor.GetProperties(d);
+			PropertyDescriptorCollection props = TypeDescriptor.GetProperties(ColumnType(d));
 			return index < props.Count ? props[index].GetValue(d) : null;
+		}
+
+		/// <summary>
+		/// The type whose properties are the columns: as a bound list takes them, the item type of a list typed by a class
+		/// (List&lt;T&gt;, BindingList&lt;T&gt;), else the item's own type.
+		/// </summary>
+		Type ColumnType(object d)
+		{
+			object source = Owner == null ? null : Owner.DataSource;
+			IListSource ls = source as IListSource;
+			IList list = ls != null ? ls.GetList() : source as IList;
+			System.Reflection.PropertyInfo indexer = list == null ? null : list.GetType().GetProperty("Item", new[] { typeof(int) });
+			Type t = indexer == null ? null : indexer.PropertyType;
+			return t != null && t.IsClass && t != typeof(object) && t.IsInstanceOfType(d) ? t : d.GetType();
 		}
 
 		internal override void SetValue(int index, object value)
