@@ -85,7 +85,7 @@ namespace IM2.Tests
 				.Answer<JobSummaryForm>(f =>
 				{
 					offered = ((Evvinia.CEApp.ProcessControl.LayoutBaseForm)f).RightSoftKeyAction.Text;
-					Press(f, "menuRejectJob");
+					Press(f, "Reject Job");
 				})
 				.Answer<RejectJobForm>(f => Press(f, "Reject"))
 				.Answer<StatusSelectionForm>(f => Press(f, "Select"))

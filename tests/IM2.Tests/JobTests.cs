@@ -224,7 +224,7 @@ namespace IM2.Tests
 			if (SoftKeys(layout.RightSoftKeyAction).Any(k => k.Text == "Arrived" && k.Enabled))
 				Press(form, "Arrived");
 			else
-				Press(form, "menuTaskList");
+				Press(form, "Task List");
 		}
 
 		[Fact]
