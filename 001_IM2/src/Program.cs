@@ -333,6 +333,8 @@ namespace Evvinia.CEApp
 			}
 
 			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionFilter);
+			// Mono closes every form (Application.Exit) after an exception in an event handler that nothing takes
+			Application.ThreadException += (sender, e) => Log.Error("Unhandled exception in the main thread", e.Exception);
 			PreLoadEnums();
 			NativeMethods.Input.AllKeys(false);
 

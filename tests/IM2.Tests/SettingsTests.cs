@@ -372,6 +372,95 @@ namespace IM2.Tests
 			ChooseBluetoothDevice(new Evvinia.HHT.Bluetooth.BluetoothHandsfreeManager(), (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess"), false);
 		}
 
+		/// <summary>
+		/// Hands-free discovery as the user starts it: ENT on "Discover new devices", as the keypad gives it (a key message
+		/// through the listing's window procedure), and OK on the instructions; then Done on the listing, once discovery has
+		/// come back to it.
+		/// </summary>
+		private static FormDriver DiscoverHandsfree()
+		{
+			Form listing = null;
+			return new FormDriver()
+				.Answer<LayoutBaseForm>(f =>
+				{
+					listing = f;
+					var list = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "advListDevices");
+					list.ActiveRowIndex = list.DataRows.Cast<Renvaren.Controls.AdvancedList.Row>().ToList().FindIndex(r => r.Tag is Action);
+					Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+					MethodInfo send = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+					foreach (int keyMessage in new[] { 0x0100, 0x0101 }) // WM_KEYDOWN, WM_KEYUP
+						send.Invoke(null, new object[] { f.Handle, Enum.ToObject(msg, keyMessage), (IntPtr)(int)Keys.Enter, IntPtr.Zero });
+				})
+				.Answer<MessageBoxOverlay>(m =>
+				{
+					RunActivitiesTests.Button(m, 1);
+					listing.BeginInvoke((Action)(() => Confirm(listing)));
+				});
+		}
+
+		private static IWorkFlow HandsfreeProcess()
+		{
+			return (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess");
+		}
+
+		[Fact]
+		public void HandsfreeDiscoveryRunsTheControlPanelAndComesBackToTheListing()
+		{
+			var errors = new System.Collections.Generic.List<Exception>();
+			System.Threading.ThreadExceptionEventHandler onError = (sender, e) => errors.Add(e.Exception);
+			Application.ThreadException += onError;
+			try
+			{
+				using (var driver = DiscoverHandsfree())
+				{
+					HandsfreeProcess().ProcessFlow();
+					Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= onError;
+			}
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void TheRunLoopEndsAfterAnExitThatFollowsAFailedStep()
+		{
+			// the control panel is missing (as it was here before its stand-in): hands-free discovery fails
+			string panel = Program.BaseConfig.Bluetooth_Headsets_DiscoverCommand.Replace('\\', Path.DirectorySeparatorChar);
+			File.Move(panel, panel + ".missing");
+			// the run loop as Program.RunAppLoop runs it, the session inside it as BackingForm.OnActivated runs it
+			var backing = new Form();
+			var session = new Timer { Interval = 1 };
+			var limit = new Timer { Interval = 60000 };
+			session.Tick += (sender, e) =>
+			{
+				session.Stop();
+				using (DiscoverHandsfree())
+					HandsfreeProcess().ProcessFlow();
+				using (new FormDriver().Answer<TaskConfirmForm>(Confirm))
+					new ExitProcess().ProcessFlow();
+				backing.Close();
+			};
+			// a loop that waits on after the exit: the time-out leaves it (and every loop around it) with the exception
+			limit.Tick += (sender, e) => { limit.Stop(); throw new TimeoutException("the run loop went on after the exit"); };
+			try
+			{
+				session.Start();
+				limit.Start();
+				Application.Run(backing);
+				AssertStop("NormalExit", "UserSelected");
+			}
+			finally
+			{
+				limit.Dispose();
+				session.Dispose();
+				File.Move(panel + ".missing", panel);
+				ClearStop();
+			}
+		}
+
 		private void AddServerConfig(string group, string key, string value)
 		{
 			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
