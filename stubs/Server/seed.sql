@@ -76,6 +76,11 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (27, 'Security', 'UnlockPasswordEntryRequired', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0'),
  (160, 'SelectedQuestionnaires', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'REFUEL');
+-- Advanced Settings > Maintenance (Maintenance.RunMaintenance): the tasks EntryPoint registers, OrphanedJobSetData and Messages
+INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
+ (28000, 'Maintenance', 'Enabled', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (28001, 'Maintenance', 'OrphanedData.JobSet', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (28002, 'Maintenance', 'Messages', NULL, NULL, '0.0', '', '', '', '', '', '1');
 
 -- ---- identifiers (item barcodes)
 

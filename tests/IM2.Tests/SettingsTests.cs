@@ -512,26 +512,34 @@ namespace IM2.Tests
 		public void MaintenanceRunsTheConfiguredTasks()
 		{
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
-			AddServerConfig("Maintenance", "Enabled", "true");
-			AddServerConfig("Maintenance", "Messages", "true");
+			// the seed enables the tasks EntryPoint registers: messages the driver deleted that are old, and job set data
+			// whose job set is gone (here a row as the sync applies it, in a system transaction, of a job set never sent)
 			DeviceSync.Synchronise("Messages");
-			SynchroniseConfiguration();
+			DeviceSync.Synchronise("JobSet");
 			string old = "maintenance " + Guid.NewGuid();
 			SyncSchema.ExecuteNonQuery("INSERT INTO M_Messages (MessageID, Sender, MessageDate, MessageTitle, MessageText, Deleted, ReceiptRequired) VALUES ('" + Guid.NewGuid() + "', 'OPS', '2020-01-01 00:00:00', 'Old', '" + old + "', 'Y', 'N')");
-			try
+			using (var connection = new System.Data.SqlServerCe.SqlCeConnection(Program.DatabaseStrategy.ConnectionString))
 			{
-				using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
+				connection.Open();
+				using (var transaction = connection.BeginTransaction())
+				using (var command = connection.CreateCommand())
 				{
-					new MaintenanceProcess().ProcessFlow();
-					Assert.Equal(0, driver.Unanswered);
+					var system = new Evvinia.CEApp.Synchronisation.CeSyncProvider.SystemTransaction(transaction);
+					system.Enter();
+					command.Transaction = transaction;
+					command.CommandText = "INSERT INTO U_JobSetData (InternalJobSetID, Status, Updated) VALUES ('JS28000', 'CP', 'N')";
+					command.ExecuteNonQuery();
+					system.Leave();
+					transaction.Commit();
 				}
-				Assert.Equal(0, Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM M_Messages WHERE MessageText = '" + old + "'")));
 			}
-			finally
+			using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
 			{
-				program.Server.Execute("DELETE FROM S_DeviceAppConfig WHERE ConfigGroup = 'Maintenance'");
-				SynchroniseConfiguration();
+				new MaintenanceProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
 			}
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_Messages WHERE MessageText = '" + old + "'"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM U_JobSetData WHERE InternalJobSetID = 'JS28000'"));
 		}
 
 		private static Evvinia.CEApp.Database.DatabaseStorageStrategy NewStrategy(string folder)
