@@ -19,6 +19,22 @@ namespace System.Data.SqlServerCe
 
 		internal SqlCeTransaction ActiveTransaction;
 
+		/// <summary>The database files opened in this process (and the lock of their removal and creation).</summary>
+		internal static readonly HashSet<string> Opened = new HashSet<string>();
+
+		static SqlCeConnection()
+		{
+			// the end of the process closes the connections it left open
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+			{
+				lock (Opened)
+				{
+					foreach (string path in Opened)
+						RemoveSideFiles(path);
+				}
+			};
+		}
+
 		public SqlCeConnection()
 		{
 		}
@@ -117,9 +133,26 @@ namespace System.Data.SqlServerCe
 				throw SqlCeException.From(e);
 			}
 			inner = c;
+			lock (Opened)
+				Opened.Add(dataSource);
 			ForgetInformationSchema();
 			state = ConnectionState.Open;
 			OnStateChange(new StateChangeEventArgs(ConnectionState.Closed, ConnectionState.Open));
+		}
+
+		/// <summary>
+		/// A SQL CE database is one file: once it is deleted, the SQLite write-ahead log and its index beside it go too (SQLite
+		/// leaves them behind for a database deleted while open; for one still there, it removes them itself at the last close).
+		/// </summary>
+		private static void RemoveSideFiles(string path)
+		{
+			lock (Opened)
+			{
+				if (File.Exists(path))
+					return;
+				File.Delete(path + "-wal");
+				File.Delete(path + "-shm");
+			}
 		}
 
 		private static void Exec(SqliteConnection c, string sql)
@@ -152,6 +185,7 @@ namespace System.Data.SqlServerCe
 			}
 			inner.Dispose();
 			inner = null;
+			RemoveSideFiles(dataSource);
 			state = ConnectionState.Closed;
 			OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
 		}

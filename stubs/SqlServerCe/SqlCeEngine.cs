@@ -41,19 +41,22 @@ namespace System.Data.SqlServerCe
 				throw new SqlCeException(SqlCeException.DatabaseNotFound, unchecked((int)0x80004005),
 					"The path is not valid. Check the directory for the database. [ Path = " + path + " ]");
 			// A write-ahead log left by a deleted database of the same name would be replayed into the new one.
-			foreach (string suffix in new[] { "-wal", "-shm", "-journal" })
+			lock (SqlCeConnection.Opened)
 			{
-				if (File.Exists(path + suffix))
-					File.Delete(path + suffix);
-			}
-			SqlCeFunctions.Register();
-			using (var c = new SqliteConnection(SqlCeConnection.SqliteConnectionString(path)))
-			{
-				c.Open();
-				using (var cmd = c.CreateCommand())
+				foreach (string suffix in new[] { "-wal", "-shm", "-journal" })
 				{
-					cmd.CommandText = "PRAGMA user_version = 35;";
-					cmd.ExecuteNonQuery();
+					if (File.Exists(path + suffix))
+						File.Delete(path + suffix);
+				}
+				SqlCeFunctions.Register();
+				using (var c = new SqliteConnection(SqlCeConnection.SqliteConnectionString(path)))
+				{
+					c.Open();
+					using (var cmd = c.CreateCommand())
+					{
+						cmd.CommandText = "PRAGMA user_version = 35;";
+						cmd.ExecuteNonQuery();
+					}
 				}
 			}
 		}

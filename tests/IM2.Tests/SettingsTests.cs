@@ -299,7 +299,11 @@ namespace IM2.Tests
 			try
 			{
 				Program.DatabaseStrategy = NewStrategy(scratch);
-				File.WriteAllText(Program.DatabaseStrategy.DatabasePath, "");
+				using (var engine = new System.Data.SqlServerCe.SqlCeEngine(Program.DatabaseStrategy.ConnectionString))
+					engine.CreateDatabase();
+				// a connection open during the reset, as the program's are
+				var open = new System.Data.SqlServerCe.SqlCeConnection(Program.DatabaseStrategy.ConnectionString);
+				open.Open();
 				// the menu item (ConfiguredMenuItem in IM2-Menus.xml) gives the process its parameters
 				var reset = new DatabaseResetProcess();
 				reset.SetParameters(new System.Collections.Generic.Dictionary<string, string> { { "Title", "Database Reset" }, { "SubTitle", "" }, { "Icon", "FactoryReset" }, { "IconSource", "" } });
@@ -310,6 +314,9 @@ namespace IM2.Tests
 				}
 				Assert.False(File.Exists(Program.DatabaseStrategy.DatabasePath));
 				AssertStop("Reboot", "DatabaseReset");
+				// a SQL CE database is one file: once the connection is closed nothing of it is left
+				open.Close();
+				Assert.Empty(Directory.GetFiles(scratch));
 			}
 			finally
 			{
