@@ -88,6 +88,11 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (26000, 'Search', 'AllowAddressSearch', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (26001, 'Search', 'AllowItemSearch', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (26002, 'JobListFilter', 'Filter', 'Deliveries', NULL, '0.0', '', '', '', '', '', 'JobType = ''DEL''');
+-- Advanced Settings > Maintenance (Maintenance.RunMaintenance): the tasks EntryPoint registers, OrphanedJobSetData and Messages
+INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
+ (28000, 'Maintenance', 'Enabled', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (28001, 'Maintenance', 'OrphanedData.JobSet', NULL, NULL, '0.0', '', '', '', '', '', '1'),
+ (28002, 'Maintenance', 'Messages', NULL, NULL, '0.0', '', '', '', '', '', '1');
 
 -- ---- identifiers (item barcodes)
 

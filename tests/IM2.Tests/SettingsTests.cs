@@ -299,7 +299,11 @@ namespace IM2.Tests
 			try
 			{
 				Program.DatabaseStrategy = NewStrategy(scratch);
-				File.WriteAllText(Program.DatabaseStrategy.DatabasePath, "");
+				using (var engine = new System.Data.SqlServerCe.SqlCeEngine(Program.DatabaseStrategy.ConnectionString))
+					engine.CreateDatabase();
+				// a connection open during the reset, as the program's are
+				var open = new System.Data.SqlServerCe.SqlCeConnection(Program.DatabaseStrategy.ConnectionString);
+				open.Open();
 				// the menu item (ConfiguredMenuItem in IM2-Menus.xml) gives the process its parameters
 				var reset = new DatabaseResetProcess();
 				reset.SetParameters(new System.Collections.Generic.Dictionary<string, string> { { "Title", "Database Reset" }, { "SubTitle", "" }, { "Icon", "FactoryReset" }, { "IconSource", "" } });
@@ -310,6 +314,9 @@ namespace IM2.Tests
 				}
 				Assert.False(File.Exists(Program.DatabaseStrategy.DatabasePath));
 				AssertStop("Reboot", "DatabaseReset");
+				// a SQL CE database is one file: once the connection is closed nothing of it is left
+				open.Close();
+				Assert.Empty(Directory.GetFiles(scratch));
 			}
 			finally
 			{
@@ -372,6 +379,95 @@ namespace IM2.Tests
 			ChooseBluetoothDevice(new Evvinia.HHT.Bluetooth.BluetoothHandsfreeManager(), (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess"), false);
 		}
 
+		/// <summary>
+		/// Hands-free discovery as the user starts it: ENT on "Discover new devices", as the keypad gives it (a key message
+		/// through the listing's window procedure), and OK on the instructions; then Done on the listing, once discovery has
+		/// come back to it.
+		/// </summary>
+		private static FormDriver DiscoverHandsfree()
+		{
+			Form listing = null;
+			return new FormDriver()
+				.Answer<LayoutBaseForm>(f =>
+				{
+					listing = f;
+					var list = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "advListDevices");
+					list.ActiveRowIndex = list.DataRows.Cast<Renvaren.Controls.AdvancedList.Row>().ToList().FindIndex(r => r.Tag is Action);
+					Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+					MethodInfo send = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+					foreach (int keyMessage in new[] { 0x0100, 0x0101 }) // WM_KEYDOWN, WM_KEYUP
+						send.Invoke(null, new object[] { f.Handle, Enum.ToObject(msg, keyMessage), (IntPtr)(int)Keys.Enter, IntPtr.Zero });
+				})
+				.Answer<MessageBoxOverlay>(m =>
+				{
+					RunActivitiesTests.Button(m, 1);
+					listing.BeginInvoke((Action)(() => Confirm(listing)));
+				});
+		}
+
+		private static IWorkFlow HandsfreeProcess()
+		{
+			return (IWorkFlow)Internal.New("Evvinia.CEApp.Processes.Bluetooth.BluetoothHandsfreeFormProcess");
+		}
+
+		[Fact]
+		public void HandsfreeDiscoveryRunsTheControlPanelAndComesBackToTheListing()
+		{
+			var errors = new System.Collections.Generic.List<Exception>();
+			System.Threading.ThreadExceptionEventHandler onError = (sender, e) => errors.Add(e.Exception);
+			Application.ThreadException += onError;
+			try
+			{
+				using (var driver = DiscoverHandsfree())
+				{
+					HandsfreeProcess().ProcessFlow();
+					Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= onError;
+			}
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void TheRunLoopEndsAfterAnExitThatFollowsAFailedStep()
+		{
+			// the control panel is missing (as it was here before its stand-in): hands-free discovery fails
+			string panel = Program.BaseConfig.Bluetooth_Headsets_DiscoverCommand.Replace('\\', Path.DirectorySeparatorChar);
+			File.Move(panel, panel + ".missing");
+			// the run loop as Program.RunAppLoop runs it, the session inside it as BackingForm.OnActivated runs it
+			var backing = new Form();
+			var session = new Timer { Interval = 1 };
+			var limit = new Timer { Interval = 60000 };
+			session.Tick += (sender, e) =>
+			{
+				session.Stop();
+				using (DiscoverHandsfree())
+					HandsfreeProcess().ProcessFlow();
+				using (new FormDriver().Answer<TaskConfirmForm>(Confirm))
+					new ExitProcess().ProcessFlow();
+				backing.Close();
+			};
+			// a loop that waits on after the exit: the time-out leaves it (and every loop around it) with the exception
+			limit.Tick += (sender, e) => { limit.Stop(); throw new TimeoutException("the run loop went on after the exit"); };
+			try
+			{
+				session.Start();
+				limit.Start();
+				Application.Run(backing);
+				AssertStop("NormalExit", "UserSelected");
+			}
+			finally
+			{
+				limit.Dispose();
+				session.Dispose();
+				File.Move(panel + ".missing", panel);
+				ClearStop();
+			}
+		}
+
 		private void AddServerConfig(string group, string key, string value)
 		{
 			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
@@ -423,26 +519,34 @@ namespace IM2.Tests
 		public void MaintenanceRunsTheConfiguredTasks()
 		{
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
-			AddServerConfig("Maintenance", "Enabled", "true");
-			AddServerConfig("Maintenance", "Messages", "true");
+			// the seed enables the tasks EntryPoint registers: messages the driver deleted that are old, and job set data
+			// whose job set is gone (here a row as the sync applies it, in a system transaction, of a job set never sent)
 			DeviceSync.Synchronise("Messages");
-			SynchroniseConfiguration();
+			DeviceSync.Synchronise("JobSet");
 			string old = "maintenance " + Guid.NewGuid();
 			SyncSchema.ExecuteNonQuery("INSERT INTO M_Messages (MessageID, Sender, MessageDate, MessageTitle, MessageText, Deleted, ReceiptRequired) VALUES ('" + Guid.NewGuid() + "', 'OPS', '2020-01-01 00:00:00', 'Old', '" + old + "', 'Y', 'N')");
-			try
+			using (var connection = new System.Data.SqlServerCe.SqlCeConnection(Program.DatabaseStrategy.ConnectionString))
 			{
-				using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
+				connection.Open();
+				using (var transaction = connection.BeginTransaction())
+				using (var command = connection.CreateCommand())
 				{
-					new MaintenanceProcess().ProcessFlow();
-					Assert.Equal(0, driver.Unanswered);
+					var system = new Evvinia.CEApp.Synchronisation.CeSyncProvider.SystemTransaction(transaction);
+					system.Enter();
+					command.Transaction = transaction;
+					command.CommandText = "INSERT INTO U_JobSetData (InternalJobSetID, Status, Updated) VALUES ('JS28000', 'CP', 'N')";
+					command.ExecuteNonQuery();
+					system.Leave();
+					transaction.Commit();
 				}
-				Assert.Equal(0, Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM M_Messages WHERE MessageText = '" + old + "'")));
 			}
-			finally
+			using (var driver = new FormDriver().Answer<TaskConfirmForm>(Confirm))
 			{
-				program.Server.Execute("DELETE FROM S_DeviceAppConfig WHERE ConfigGroup = 'Maintenance'");
-				SynchroniseConfiguration();
+				new MaintenanceProcess().ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
 			}
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_Messages WHERE MessageText = '" + old + "'"));
+			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM U_JobSetData WHERE InternalJobSetID = 'JS28000'"));
 		}
 
 		private static Evvinia.CEApp.Database.DatabaseStorageStrategy NewStrategy(string folder)
