@@ -64,7 +64,12 @@ namespace IM2.Tests
 			var session = new SyncSession { ClientId = Guid.NewGuid() };
 			session.SyncParameters.Add("@ProjectCode_Filter", Program.BaseConfig.ProjectCode);
 			session.SyncParameters.Add("@OperatingSiteID_Filter", site);
-			return (SyncContext)Internal.Call(service, "GetChanges", group, session);
+			// the service call itself (GetChanges2), as DataSyncService.GetChanges makes it: GetChanges would also raise the
+			// program's Sync.GotChanges event, and the sync controls would wait for a Users sync that never started
+			object[] args = { group, session, null };
+			var context = (SyncContext)Internal.Call(service, "GetChanges2", args);
+			context.DataSet = (DataSet)new CompactFormatter.CompactFormatterPlus().Deserialize(new System.IO.MemoryStream((byte[])args[2]));
+			return context;
 		}
 
 		private static System.Collections.Generic.IEnumerable<DataRow> Rows(SyncContext context)

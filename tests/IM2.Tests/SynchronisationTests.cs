@@ -52,7 +52,7 @@ namespace IM2.Tests
 				.Answer<CommsStatusForm>(f =>
 				{
 					// the control's log keeps earlier synchronisations: only what follows counts
-					before = SynchronisationControl.CurrentSyncControl.Log.LastOrDefault();
+					before = SynchronisationControl.CurrentSyncControl == null ? null : SynchronisationControl.CurrentSyncControl.Log.LastOrDefault();
 					Confirm(f);
 				})
 				.Answer<SynchronisationForm>(f =>
@@ -87,6 +87,26 @@ namespace IM2.Tests
 			while (SynchronisationControl.CurrentSyncControl.InProgess && DateTime.UtcNow < end)
 				Thread.Sleep(250);
 			return log;
+		}
+
+		[Fact]
+		public void FullSynchronisationSendsTheDevicesEventsAndBringsTheServersChanges()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			string text = "sync now " + Guid.NewGuid();
+			new CEvents { Id = Guid.NewGuid(), SerialNo = Hardware.Instance.Device.ESN, EventType = "SyncTest", EventTime = DateTime.UtcNow, EventPointType = "I", EventText = text }.Save();
+			program.Server.Execute("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
+				"VALUES (19000, 'SyncTest', @p0, NULL, NULL, '0.0', '', '', '', '', '', 'x')", text);
+			// a background sync of one of its profiles running now would be shown instead of a new synchronisation
+			DateTime end = DateTime.UtcNow.AddSeconds(60);
+			while (SynchronisationControl.Lookup("Full").InProgess && DateTime.UtcNow < end)
+				Thread.Sleep(250);
+
+			string[] log = SyncNow(new FullSynchronisationProcess());
+
+			Assert.Contains("Synchronisation Completed with 0 Errors", log);
+			Assert.Equal(1, Convert.ToInt32(program.Server.Scalar("SELECT COUNT(*) FROM C_Events WHERE EventText = @p0", text)));
+			Assert.Equal(1, Convert.ToInt32(SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM S_DeviceAppConfig WHERE ConfigKey = '" + text + "'")));
 		}
 
 		[Fact]
