@@ -50,7 +50,8 @@ namespace IM2.Server
 		/// <summary>
 		/// The data queue's batch (D items: T header, P payload): every item is stored; acknowledgements (A) mark the
 		/// server command they answer; the answer holds the server time for a clock request (C) and the commands queued
-		/// for the device in Server_Command, each as its header with payload "correlation id,arguments".
+		/// for the device in Server_Command, each as its header with payload "correlation id,arguments", offered again in
+		/// every answer until the device acknowledges it (the urgent data call reads no answer).
 		/// </summary>
 		XElement Record(SoapRequest request)
 		{
@@ -75,13 +76,13 @@ namespace IM2.Server
 				if (clock)
 					replies.Add(D("C", now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)));
 				foreach (Dictionary<string, object> c in ServerDatabase.Query(conn, tx,
-					"SELECT ID, Header, Payload FROM Server_Command WHERE SerialNo = @p0 AND SentAt IS NULL ORDER BY ID", serialNo))
+					"SELECT ID, Header, Payload FROM Server_Command WHERE SerialNo = @p0 AND AckedAt IS NULL ORDER BY ID", serialNo))
 				{
 					string payload = Convert.ToString(c["ID"], CultureInfo.InvariantCulture);
 					if (!string.IsNullOrEmpty(c["Payload"] as string))
 						payload += "," + c["Payload"];
 					replies.Add(D((string)c["Header"], payload));
-					ServerDatabase.Execute(conn, tx, "UPDATE Server_Command SET SentAt = @p0 WHERE ID = @p1", now, c["ID"]);
+					ServerDatabase.Execute(conn, tx, "UPDATE Server_Command SET SentAt = @p0 WHERE ID = @p1 AND SentAt IS NULL", now, c["ID"]);
 				}
 				return replies;
 			});

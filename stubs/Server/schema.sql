@@ -763,7 +763,7 @@ CREATE TABLE Server_Project (ProjectCode TEXT NOT NULL PRIMARY KEY, Description 
 CREATE TABLE Server_UploadOnlyTable (TableName TEXT NOT NULL PRIMARY KEY);
 -- Every item the data queues sent (Record).
 CREATE TABLE Server_DataRecord (ID INTEGER PRIMARY KEY AUTOINCREMENT, SerialNo TEXT, Header TEXT, Payload TEXT, ReceivedAt TEXT);
--- Commands for a device, sent with the answer to its next Record as "<Header>" with payload "<ID>,<Payload>":
+-- Commands for a device, sent with every answer to its Record as "<Header>" with payload "<ID>,<Payload>" until acknowledged (A <ID>):
 -- D folder listing, F file request (FileType,FileName), S sync (Profile), Z table sizes, L log level, N phone number, Q ack only.
 CREATE TABLE Server_Command (ID INTEGER PRIMARY KEY AUTOINCREMENT, SerialNo TEXT NOT NULL, Header TEXT NOT NULL, Payload TEXT, SentAt TEXT, AckedAt TEXT);
 -- Jobs in progress on a device (SetJobInProgress / ClearJobInProgress).

@@ -157,7 +157,11 @@ namespace IM2.Tests
 		[Fact]
 		public void TheDataQueueSendsAnErrorRecordAndAnswersTheServersCommand()
 		{
-			// urgent data (an HHT error) is written to the data service at once
+			// a command waiting at the server (a directory listing of the configuration folder)
+			program.Server.Execute("INSERT INTO Server_Command (SerialNo, Header, Payload) VALUES (@p0, 'D', 'Configuration')", Hardware.Instance.Device.ESN);
+			string command = Convert.ToString(program.Server.Scalar("SELECT MAX(ID) FROM Server_Command WHERE SerialNo = @p0", Hardware.Instance.Device.ESN));
+
+			// urgent data (an HHT error) is written to the data service at once; its answer is not read
 			string context = "queue test " + Guid.NewGuid();
 			Type errorTypes = Internal.Type("Evvinia.CEApp.Communications.HHTError+ErrorTypes");
 			var error = (ICommunicable)Internal.New("Evvinia.CEApp.Communications.HHTError", Enum.Parse(errorTypes, "SyncStorageError"), context);
@@ -165,10 +169,8 @@ namespace IM2.Tests
 			WaitForServer("the error record did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE SerialNo = @p0 AND Payload LIKE @p1",
 				Hardware.Instance.Device.ESN, "%" + context + "%");
 
-			// a command waiting at the server (a directory listing of the configuration folder) comes back with the
-			// queue's next transmission; the DirectoryListingHandler acknowledges it and queues the listing for the one after
-			program.Server.Execute("INSERT INTO Server_Command (SerialNo, Header, Payload) VALUES (@p0, 'D', 'Configuration')", Hardware.Instance.Device.ESN);
-			string command = Convert.ToString(program.Server.Scalar("SELECT MAX(ID) FROM Server_Command WHERE SerialNo = @p0", Hardware.Instance.Device.ESN));
+			// so the command comes back with the queue's next transmission; the DirectoryListingHandler acknowledges it
+			// and queues the listing for the one after
 			DataQueue.AddData(error);
 			Transmit();
 			WaitForServer("the command was not fetched", "SELECT COUNT(*) FROM Server_Command WHERE CAST(ID AS TEXT) = @p0 AND SentAt IS NOT NULL", command);
