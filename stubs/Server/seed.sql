@@ -280,7 +280,7 @@ INSERT INTO S_EventType (EventType, RecordGPS, EventGroup, Additional1, Addition
  ('JobSetCleared', 'N', 'JobSet', '', '', 'N', NULL),
  ('LoadChecked', 'Y', 'JobSet', '', '', 'N', NULL),
  ('Unloaded', 'Y', 'JobSet', '', '', 'N', NULL),
- ('VehicleCheck', 'Y', 'Vehicle', '', '', 'N', NULL),
+ ('VehicleCheck', 'Y', 'Vehicle', '', '', 'N', '<attributes><sync><instant id="Notifications" priority="30"/></sync></attributes>'),
  ('TrailerCheck', 'Y', 'Vehicle', '', '', 'N', NULL),
  ('VehicleChange', 'Y', 'Vehicle', '', '', 'N', NULL),
  ('FuelTaken', 'Y', 'Vehicle', '', '', 'N', NULL),

@@ -1,16 +1,23 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BraneRio;
 using Evvinia.CEApp;
+using Evvinia.CEApp.AppWide;
+using Evvinia.CEApp.AppWide.LoadCheck;
 using Evvinia.CEApp.Communications;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Forms.Sync;
 using Evvinia.CEApp.HHT;
 using Evvinia.CEApp.ProcessControl;
 using Evvinia.CEApp.Processes;
+using Evvinia.CEApp.Synchronisation;
+using Evvinia.Controls;
+using Evvinia.Resources;
 using Evvinia.Synchronization.Client;
 using Xunit;
 
@@ -205,6 +212,96 @@ namespace IM2.Tests
 			{
 				File.Delete(path);
 			}
+		}
+
+		/// <summary>What a data queue source's capture timer does when it fires.</summary>
+		private static void Capture(string source)
+		{
+			var hosts = (Dictionary<string, DataQueueSourceHost>)typeof(DataQueue).GetField("dataQueueSources", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+			typeof(DataQueueSourceHost).GetMethod("Callback", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(hosts[source], new object[] { null });
+		}
+
+		[Fact]
+		public void TheBatterySourceOfTheDataQueueSendsTheBatteryLevel()
+		{
+			string esn = Hardware.Instance.Device.ESN;
+			int before = Convert.ToInt32(program.Server.Scalar("SELECT IFNULL(MAX(ID), 0) FROM Server_DataRecord"));
+			Capture("Battery Level");
+			Transmit();
+			var battery = Hardware.Instance.Device.Battery;
+			WaitForServer("the battery level did not reach the server", "SELECT COUNT(*) FROM Server_DataRecord WHERE ID > @p0 AND SerialNo = @p1 AND Header = 'H' AND Payload LIKE @p2",
+				before, esn, "%," + battery.BatteryLevel * 10 + "," + battery.BatteryStatus);
+		}
+
+		[Fact]
+		public void TheFooterSyncIconTurnsActiveWhileAProfileSyncsThenShowsTheMonitoredProfilesState()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			Icon active = (Icon)FooterPanelIcons.NormalSize.SyncStatus_Active;
+			var shown = new List<Icon>();
+			IconStrip.IconChangeEvent changed = () =>
+			{
+				lock (shown)
+					shown.Add(FooterPanel.FooterIcons.Icons.First(i => i.Name == "SyncState").Icon);
+			};
+			FooterPanel.FooterIcons.IconsChanged += changed;
+			try
+			{
+				DeviceSync.Synchronise("Messages");
+				// the sync monitor hears of it on the program's event thread
+				DateTime end = DateTime.UtcNow.AddSeconds(30);
+				while (DateTime.UtcNow < end)
+				{
+					lock (shown)
+						if (shown.Contains(active) && shown.Last() != active)
+							break;
+					Thread.Sleep(100);
+				}
+			}
+			finally
+			{
+				FooterPanel.FooterIcons.IconsChanged -= changed;
+			}
+			SyncMonitor.SyncState idle = Program.SyncMonitor.LatestSyncState;
+			Assert.Contains(active, shown);
+			Assert.Same((Icon)FooterPanelIcons.NormalSize.Get(idle.Volume == 0 ? "SyncStatus_XX" : "SyncStatus_" + "ABC"[(int)idle.Time] + idle.Volume), shown.Last());
+		}
+
+		[Fact]
+		public void AVehicleCheckBringsTheNotificationsSyncItsEventTypeAsksFor()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			string text = "triggered " + Guid.NewGuid();
+			// as SaveQuestionnaireSummary records a vehicle check: recorded on the device, uploaded by the sync it triggers
+			EventRecording.Instant(InstantEvent.ForName("VehicleCheck"), new Evvinia.CEApp.EventData(text), Context.Inferred);
+			WaitForServer("the vehicle check was not uploaded", "SELECT COUNT(*) FROM C_Events WHERE EventText = @p0 AND EventType = 'VehicleCheck'", text);
+		}
+
+		[Fact]
+		public void TheLoadCheckMonitorPassesOnARecordedLoadCheckAtItsTimersTick()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			LoadCheckMonitor monitor = Evvinia.EPOD.EntryPoint.LoadCheckMonitor;
+			DateTime? reported = null;
+			EventHandler<LoadCheckStatusChangedEventArgs> changed = (s, e) => reported = e.LatestLoadCheck;
+			monitor.StatusChanged += changed;
+			try
+			{
+				// as LoadCheckPersister records a load check; the screens poll the background timers
+				EventRecording.Instant(InstantEvent.ForName("LoadChecked"), Evvinia.CEApp.EventData.Empty, Context.Inferred);
+				DateTime end = DateTime.UtcNow.AddSeconds(30);
+				while (reported == null && DateTime.UtcNow < end)
+				{
+					BackgroundProcess.PollTimers();
+					Thread.Sleep(100);
+				}
+			}
+			finally
+			{
+				monitor.StatusChanged -= changed;
+			}
+			Assert.NotNull(reported);
+			Assert.Equal(reported, monitor.LatestLoadCheckTime);
 		}
 	}
 }
