@@ -33,6 +33,13 @@ namespace IM2.Server
 			{ "V_AvailableJobSet.DisplayedJobSetID", "\"InternalJobSetID\" IN (SELECT \"InternalJobSetID\" FROM \"M_JobSetData\" WHERE \"DisplayedJobSetID\" = {0})" },
 		};
 
+		/// <summary>Groups served by their filter only (the client's required filter): without it their tables send no rows.</summary>
+		static readonly Dictionary<string, string> RequiredFilters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+		{
+			{ "JobSet", "InternalJobSetID" },
+			{ "Inventory", "InternalJobSetID" },
+		};
+
 		public SyncService(ServerDatabase db)
 		{
 			this.db = db;
@@ -208,7 +215,7 @@ namespace IM2.Server
 						continue;
 					ServedTable t = Table(tr.TableName);
 					long? anchor = reset ? null : AnchorVersion(tr.LastReceivedAnchor);
-					DataTable table = ChangesOf(conn, tx, t, anchor, session);
+					DataTable table = ChangesOf(conn, tx, t, anchor, session, GroupName(request.Operation));
 					changes.Tables.Add(table);
 					progress.Add(new XElement(Ns + "SyncTableProgress",
 						new XElement(Ns + "TableName", t.Name),
@@ -238,7 +245,7 @@ namespace IM2.Server
 		/// rows changed after its anchor (except its own uploads), as Added when created after the anchor by someone else,
 		/// else Modified; and the rows deleted after the anchor, as Deleted with their values.
 		/// </summary>
-		DataTable ChangesOf(SqliteConnection conn, SqliteTransaction tx, ServedTable t, long? anchor, Session session)
+		DataTable ChangesOf(SqliteConnection conn, SqliteTransaction tx, ServedTable t, long? anchor, Session session, string group)
 		{
 			DataTable table = SchemaTable(t);
 			foreach (DataColumn col in table.Columns)
@@ -248,7 +255,7 @@ namespace IM2.Server
 					col.MaxLength = -1;
 			}
 			List<object> args = new List<object>();
-			string filter = FilterClause(t, session, args);
+			string filter = FilterClause(t, session, group, args);
 			string cols = string.Join(", ", t.Columns.Select(c => "+" + ServerDatabase.Q(c.Name) + " AS " + ServerDatabase.Q(c.Name)));
 			string sql = "SELECT " + cols + ", __created_ver, __creator FROM " + ServerDatabase.Q(t.Name) + " WHERE " + filter;
 			if (anchor.HasValue)
@@ -310,11 +317,15 @@ namespace IM2.Server
 
 		/// <summary>
 		/// For every @X_Filter parameter with a value: rows whose column X (or the table's column for X) equals the
-		/// value or is empty (a row for everyone); a table without such a column is not filtered by it.
+		/// value or is empty (a row for everyone); a table without such a column is not filtered by it. A group's table
+		/// whose required filter has no value sends nothing.
 		/// </summary>
-		static string FilterClause(ServedTable t, Session session, List<object> args)
+		static string FilterClause(ServedTable t, Session session, string group, List<object> args)
 		{
 			List<string> clauses = new List<string> { "1 = 1" };
+			string required;
+			if (group != null && RequiredFilters.TryGetValue(group, out required) && string.IsNullOrEmpty(session.Parameter("@" + required + "_Filter")))
+				clauses.Add("1 = 0");
 			foreach (KeyValuePair<string, string> p in session.Parameters)
 			{
 				if (!p.Key.StartsWith("@") || !p.Key.EndsWith("_Filter") || string.IsNullOrEmpty(p.Value))
