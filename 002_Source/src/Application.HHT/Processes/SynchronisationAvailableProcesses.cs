@@ -110,6 +110,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
         public override void Run()
         {
             MessageObserver.UserErrorMessage = UserErrorMessages.JobSetCannotBeFound;
+            RunActivity.JobSetStrategy.ClearCurrentRun();
             WorkflowResult = ProcessResults.GO; 
         }
     }
