@@ -76,6 +76,9 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (27, 'Security', 'UnlockPasswordEntryRequired', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (28, 'Security', 'UnlockPasswordIfNoUserLogged', NULL, NULL, '0.0', '', '', '', '', '', '0'),
  (160, 'SelectedQuestionnaires', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'REFUEL');
+-- the load check's extra items (AdditionalItemOptions(ConfigurationLoader) reads DefaultItemType: a type of S_ItemType)
+INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, ConfigElement, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) VALUES
+ (25000, 'LoadCheck', 'DefaultItemType', NULL, NULL, '0.0', '', '', '', '', '', 'PARCEL');
 
 -- ---- identifiers (item barcodes)
 

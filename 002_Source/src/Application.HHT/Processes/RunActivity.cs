@@ -146,6 +146,7 @@ namespace Evvinia.CEApp.Processes
 				var syncFilter = new SyncFilter();
 				syncFilter.Add("InternalJobSetID", JobSetStrategy.CurrentInternalJobSetID);
                 IM2SyncManager.ActivateProfile(SyncProfiles.Lookup("JobSet"), SyncPriorityClass.HIGH, true, syncFilter);
+                IM2SyncManager.ActivateProfile(SyncProfiles.Lookup("Inventory"), SyncPriorityClass.LOW, false, syncFilter);
 			}
 		}
 		

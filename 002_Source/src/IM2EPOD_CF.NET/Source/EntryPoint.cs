@@ -121,6 +121,7 @@ namespace Evvinia.EPOD
 
             LoadCheckMonitor = new LoadCheckMonitor();
             LoadCheckMonitor.Init();
+            processes.Add(new TimerHandler(LoadCheckMonitor.Name, (30 * 1000)/* 30 seconds*/, true, LoadCheckMonitor.ProcessDataCheckTimer));
 
             return processes;
         }

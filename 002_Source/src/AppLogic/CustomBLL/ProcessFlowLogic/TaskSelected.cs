@@ -354,7 +354,7 @@ namespace Evvinia.CEApp.Processes
 			}
 
 			// Return whether the workflow completed normally (TRUE) or was cancelled (FALSE)
-			return (loadCheckTask.WorkFlowResult == ProcessResults.StandardFlowComplete);
+			return (loadCheckTask.WorkFlowResult == ProcessResults.Done);
 		}
 
 		public static bool Unload(JobProcessControllerBase jobController)
