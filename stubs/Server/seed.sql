@@ -65,7 +65,7 @@ INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, ConfigSubKey, Con
  (15, 'TrailerChecks', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'TCHK'),
  (16, 'Debrief', 'ShowScreen', 'EOJ', NULL, '0.0', '', '', '', '', '', '1'),
  (17, 'Debrief', 'StartOdometerQuestionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'VCHK'),
- (18, 'Debrief', 'EndOdometerQuestionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'VCHK'),
+ (18, 'Debrief', 'EndOdometerQuestionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'DEBRIEF'),
  (19, 'Refuel', 'Questionnaire', NULL, NULL, '0.0', '', '', '', '', '', 'REFUEL'),
  (21, 'Signature', 'AllowDisputed', NULL, NULL, '0.0', '', '', '', '', '', '1'),
  (22, 'Signature', 'PresentUpsideDown', NULL, NULL, '0.0', '', '', '', '', '', '0'),
@@ -312,7 +312,7 @@ INSERT INTO M_Questionnaire (QuestionnaireID, QuestionnaireVersion, Questions, M
 --      JS2001 (DEPOT2, not scheduled)
 
 INSERT INTO M_JobSetData (InternalJobSetID, OperatingSiteID, CustomerJobSetID, JobSetDate, JobSetDuration, DisplayedJobSetID, ScheduledUser, ScheduledVehicle, ScheduledTrailer, JobSetAttributes) VALUES
- ('JS1001', 'DEPOT1', 'RUN1', datetime('now', 'start of day'), 1, 'RUN1', 'DRV1', 'VEH1', 'TRL1', '<Attributes><AdditionalInformation><Line>Load from bay 3.</Line><Line label="Depot">Call before returning.</Line></AdditionalInformation></Attributes>'),
+ ('JS1001', 'DEPOT1', 'RUN1', datetime('now', 'start of day'), 1, 'RUN1', 'DRV1', 'VEH1', 'TRL1', '<Attributes><AdditionalInformation><Line>Load from bay 3.</Line><Line label="Depot">Call before returning.</Line></AdditionalInformation><Debrief><Display type="info">User</Display><Display type="info">Vehicle</Display><Display type="task">DELIVER</Display><Display type="taskdetails">DELIVER</Display></Debrief></Attributes>'),
  ('JS1002', 'DEPOT1', 'RUN2', datetime('now', 'start of day', '+1 day'), 1, 'RUN2', 'DRV2', 'VEH2', NULL, NULL),
  ('JS2001', 'DEPOT2', 'RUN9', datetime('now', 'start of day'), 1, 'RUN9', NULL, NULL, NULL, NULL);
 
