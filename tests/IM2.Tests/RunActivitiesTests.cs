@@ -6,6 +6,7 @@ using Evvinia.CEApp;
 using Evvinia.CEApp.Forms;
 using Evvinia.CEApp.Forms.Sync;
 using Evvinia.CEApp.Forms.Questionnaire;
+using Evvinia.CEApp.Forms.ItemIdentification;
 using Evvinia.CEApp.Forms.RunActivities;
 using Evvinia.CEApp.Forms.UserActivities;
 using Evvinia.CEApp.Processes;
@@ -198,6 +199,8 @@ namespace IM2.Tests
 			Assert.Contains("cannot be found", message);
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobSetData"));
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData"));
+			// the refused run is not kept, so the next run ID is taken (EnterRunIDTaskForm refuses one while a run is set)
+			Assert.Null(RunActivity.JobSetStrategy.CurrentInternalJobSetID);
 			NoRun();
 		}
 
@@ -254,6 +257,68 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void LoadCheckListsTheItemsOnBoardAddsAnUnknownOneAndTheInventorySyncCarriesTheChecks()
+		{
+			EnsureRun();
+			if (!Evvinia.CEApp.AppWide.JobStatusHelper.Loaded)
+				Evvinia.CEApp.AppWide.JobStatusHelper.Reload(true);
+			try
+			{
+				// PCL10021 collected at job 002 is on the vehicle
+				using (var driver = new FormDriver(20).Answer<ItemScanningForm>(f =>
+				{
+					JobTests.Press(f, "Manual Entry");
+					TaskTests.KeyItem(f, "PCL10021");
+					JobTests.Press(f, "Done");
+				}))
+					Assert.True(JobTests.RunTask("J1002", "T1002-2"));
+
+				string[] listed = null;
+				using (var driver = new FormDriver(20)
+					.Answer<ItemScanningForm>(f =>
+					{
+						listed = FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "listItems").DataRows.Cast<Renvaren.Controls.AdvancedList.Row>()
+							.Select(r => (string)r["ItemID"]).ToArray();
+						JobTests.Press(f, "Manual Entry");
+						TaskTests.KeyItem(f, "PCL10021");
+						TaskTests.KeyItem(f, "XYZ123456");
+					})
+					.Answer(Later<Evvinia.Controls.MessageBoxOverlay>(f => Button(f, 1)))
+					.Answer<EnterCommentForm>(f => { FormDriver.Find<TextBox>(f, "txtComment").Text = "found in the cab"; Right(f); })
+					.Answer<ItemScanningForm>(f => JobTests.Press(f, "Done")))
+				{
+					new Evvinia.CEApp.Processes.LoadCheck.LoadCheckProcess().ProcessFlow();
+					Assert.Equal(0, driver.Unanswered);
+				}
+				Assert.Equal(new[] { "PCL10021" }, listed);
+				Assert.Equal(2, DeviceSync.Count("SELECT COUNT(*) FROM C_InventoryItemData i JOIN C_InventoryItemStatusQuantity s ON s.CInventoryItemDataID = i.ID " +
+					"WHERE s.ItemStatus = 'LCOK' AND (i.ItemID = 'PCL10021' OR i.ItemID = 'XYZ123456' AND i.ItemType = 'PARCEL')"));
+
+				DeviceSync.Synchronise("Inventory");
+				Assert.Equal(2L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_InventoryItemData WHERE ItemID IN ('PCL10021', 'XYZ123456') AND InternalJobSetID = 'JS1001'")));
+			}
+			finally
+			{
+				// the collection stays off the server (no JobSet sync): the other tests find the vehicle empty again
+				NoRun();
+			}
+		}
+
+		[Fact]
+		public void DebriefReviewShowsWhatTheJobSetNames()
+		{
+			EnsureRun();
+			var process = new DebriefProcess();
+			string[] lines = null;
+			using (var driver = new FormDriver(10).Answer(Later<DebriefForm>(f => { lines = process.DetailedSummary.Select(i => i.Text).ToArray(); Right(f); })))
+			{
+				process.ProcessFlow();
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(UserActivity.UserAPI.PrimaryUser.UserName, lines.First());
+		}
+
+		[Fact]
 		public void RunNotesShowTheJobSetsNotesAndRecordThemRead()
 		{
 			EnsureRun();
@@ -281,6 +346,12 @@ namespace IM2.Tests
 			using (var driver = new FormDriver(10).Answer(Later<ConfirmLogOffForm>(Right)))
 				new LogOnOffProcess().ProcessFlow();
 			Assert.True(Sentry((Evvinia.CEApp.Process.ISentryProcessController)Internal.New("Evvinia.CEApp.MenuScreens.Sentries.ClearJobDataSentry")));
+			// the logged-off device reaches it under Other Functions, a menu with no sentry of its own
+			using (var menu = new Evvinia.CEApp.Menu.MenuBarList())
+			{
+				menu.Load(System.IO.Path.Combine(AppFolders.ConfigurationFileFolder, "IM2-Menus.xml"), "OtherFunctionsMenu");
+				Assert.Contains(((System.Collections.IEnumerable)menu.DataSource).Cast<Evvinia.CEApp.Menu.MenuItem>(), i => i.Name == "ClearJobMenuItem");
+			}
 
 			using (var driver = new FormDriver(10).Answer(Later<TaskConfirmForm>(Right)))
 			{

@@ -24,7 +24,7 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Keys a barcode into the item scanning screen's entry field and presses Enter, as the driver does.</summary>
-		private static void KeyItem(ItemScanningForm form, string barcode)
+		internal static void KeyItem(ItemScanningForm form, string barcode)
 		{
 			var entry = FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(form, "txtItemEntry");
 			entry.Text = barcode;
