@@ -38,6 +38,7 @@ namespace IM2.Server
 		{
 			{ "JobSet", "InternalJobSetID" },
 			{ "Inventory", "InternalJobSetID" },
+			{ "Users", "OperatingSiteID" },
 		};
 
 		public SyncService(ServerDatabase db)
