@@ -138,15 +138,21 @@ namespace IM2.Tests
 		public void VehicleChecksAreSavedAndReviewed()
 		{
 			LogOnWithVehicle();
+			int cellWidth = -1, boxWidth = 0;
 			RunMenuProcess("VehicleActivities.VehicleChecksProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
 			{
 				var scan = FormDriver.Find<BarcodeEnabledMaskedTextBox>(f, "scanControl");
+				// The shell shows the form at the screen's size: the first field's box keeps its cell's width.
+				f.Size = Screen.PrimaryScreen.Bounds.Size;
+				cellWidth = f.GetControlCellBounds().Width;
+				boxWidth = scan.Width;
 				scan.Text = "120577";
 				scan.EnterKeyEvent();
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D1);
 				RunActivitiesTests.Key(FormDriver.Find<Control>(f, "questionList"), Keys.D2);
 				Done(f);
 			})));
+			Assert.Equal(cellWidth, boxWidth);
 			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Questionnaire WHERE QuestionnaireID = 'VCHK' AND CapturedAnswers LIKE '%\"120577\"%' AND CapturedAnswers LIKE '%key=\"lights\" value=\"no\"%'"));
 			Assert.Equal(1, Events("VehicleCheck", "Additional1 = 'VEH1' AND QuestionnaireID IS NOT NULL AND EventTime >= '" + DateTime.UtcNow.AddMinutes(-5).ToString("yyyy-MM-dd HH:mm") + "'"));
 			Assert.True(VehicleActivity.VehicleStrategy.VehicleAlreadyChecked(VehicleActivity.VehicleAPI.CurrentVehicle));

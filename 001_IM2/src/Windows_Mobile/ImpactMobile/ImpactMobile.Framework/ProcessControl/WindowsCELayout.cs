@@ -47,7 +47,7 @@ namespace Evvinia.CEApp.ProcessControl
         public override void SizeForm(LayoutBaseForm form)
         {
             form.BackColor = Program.ThemeColours.BaseFormBackColor;
-            form.Size = new Size(Screen.PrimaryScreen.Bounds.Height, Screen.PrimaryScreen.Bounds.Height);
+            form.Size = new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
             form.Location = new Point(0, 0);
         }
 
