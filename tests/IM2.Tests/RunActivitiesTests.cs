@@ -373,6 +373,9 @@ namespace IM2.Tests
 				Assert.Equal(0, driver.Unanswered);
 			}
 			Assert.Null(RunActivity.JobSetStrategy.CurrentInternalJobSetID);
+			// and the next Full Synchronisation does not bring the cleared run back
+			using (var driver = new FormDriver(60).Answer<CommsStatusForm>(Right).Answer<SynchronisationForm>(FinishSync))
+				new FullSynchronisationProcess().ProcessFlow();
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobSetData"));
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_JobData"));
 			Assert.Equal(0, DeviceSync.Count("SELECT COUNT(*) FROM M_ItemData"));

@@ -306,6 +306,9 @@ namespace Evvinia.Synchronization.Client
         {
             var downloaded = 0;
             var uploaded = 0;
+            if (nextFilterClearOut)
+                syncAgent.Configuration.SyncParameters.Clear();
+
             do
             {
                 if (filterChangedDuringSync)
@@ -326,9 +329,6 @@ namespace Evvinia.Synchronization.Client
                 downloaded += syncStats.TotalChangesDownloaded;
                 uploaded += syncStats.TotalChangesUploaded;
             } while (filterChangedDuringSync);
-
-            if (nextFilterClearOut)
-                syncAgent.Configuration.SyncParameters.Clear();
 
             return new SyncResult(downloaded, uploaded);
         }
