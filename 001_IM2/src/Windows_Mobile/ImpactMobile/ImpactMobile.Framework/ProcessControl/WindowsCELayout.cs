@@ -305,7 +305,7 @@ namespace Evvinia.CEApp.ProcessControl
 
                     this.leftMenuList.KeyNavigation = true;
 
-                    this.leftMenuList.DataSource = this.leftMenuKeys = leftSoftKey.Children.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
+                    this.leftMenuList.DataSource = this.leftMenuKeys = IndexedSoftKeys(leftSoftKey.Children);
 
                     this.leftMenuList.Visible = false;
                     this.leftMenuList.Height = this.leftMenuList.HeaderRow.Template.Height + this.leftMenuList.FooterRow.Template.Height;
@@ -466,7 +466,13 @@ namespace Evvinia.CEApp.ProcessControl
                 return;
             }
             this.ShowContextMenu(this.leftMenuList.Parent, EventArgs.Empty);
-            this.leftMenuList.DataSource = softKey.Children.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
+            this.leftMenuList.DataSource = IndexedSoftKeys(softKey.Children);
+        }
+
+        /// <summary>The keys as the menu list shows them, numbered from 1.</summary>
+        private static List<LayoutBaseForm.IndexedSoftKey> IndexedSoftKeys(IEnumerable<LayoutBaseForm.SoftKey> keys)
+        {
+            return keys.Select<LayoutBaseForm.SoftKey, LayoutBaseForm.IndexedSoftKey>((item, count) => new LayoutBaseForm.IndexedSoftKey(item, count + 1)).ToList<LayoutBaseForm.IndexedSoftKey>();
         }
 
         public override void PositionContent(LayoutBaseForm form)
