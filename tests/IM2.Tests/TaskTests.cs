@@ -36,9 +36,10 @@ namespace IM2.Tests
 			return Convert.ToInt64(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(sql));
 		}
 
-		/// <summary>Draws a pen stroke across the control, as the stylus does (down, moves, up).</summary>
-		private static void Stroke(Control pad)
+		/// <summary>Draws a pen stroke across the signature pad, as the stylus does (down, moves, up), and accepts it.</summary>
+		private static void Sign(Evvinia.CEApp.Forms.SignatureCaptureForm f)
 		{
+			Control pad = FormDriver.Find<Evvinia.CEApp.Forms.IM2Ink>(f, "im2Ink");
 			var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 			Action<string, int, int> mouse = (name, x, y) => typeof(Control).GetMethod(name, flags)
 				.Invoke(pad, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
@@ -46,6 +47,9 @@ namespace IM2.Tests
 			for (int x = 10; x <= 60; x += 10)
 				mouse("OnMouseMove", x, 5 + x / 3);
 			mouse("OnMouseUp", 60, 25);
+			PressRight(f);
+			if (f.Visible)
+				PressRight(f);
 		}
 
 		/// <summary>
@@ -123,13 +127,7 @@ namespace IM2.Tests
 		{
 			DriverWithJobSet(program, output);
 			ImagesProfile();
-			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(f =>
-			{
-				Stroke(FormDriver.Find<Evvinia.CEApp.Forms.IM2Ink>(f, "im2Ink"));
-				PressRight(f);
-				if (f.Visible)
-					PressRight(f);
-			})
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(Sign)
 				// the job asks for a signature, so the name is optional: no name, and "skip the name?" Yes
 				.Answer<Evvinia.CEApp.Forms.SignatureCapture.NameEntryForm>(f => Press(f, "Next"))
 				.Answer<Evvinia.Controls.MessageBoxOverlay>(f => Choose(f, DialogResult.Yes)))
@@ -160,13 +158,7 @@ namespace IM2.Tests
 		{
 			DriverWithJobSet(program, output);
 			ImagesProfile();
-			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(f =>
-			{
-				Stroke(FormDriver.Find<Evvinia.CEApp.Forms.IM2Ink>(f, "im2Ink"));
-				PressRight(f);
-				if (f.Visible)
-					PressRight(f);
-			})
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.SignatureCaptureForm>(Sign)
 				.Answer<Evvinia.CEApp.Forms.SignatureCapture.NameEntryForm>(f =>
 				{
 					FormDriver.Find<Evvinia.Controls.BarcodeEnabledMaskedTextBox>(f, "txtName").Text = "Bob Brown";
