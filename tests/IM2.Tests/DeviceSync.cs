@@ -25,6 +25,25 @@ namespace IM2.Tests
 			return profile;
 		}
 
+		/// <summary>
+		/// Waits until the sync queue has run every profile queued (a driver goes on once the screens show the syncs done):
+		/// a run entered while the clear-out of the last one still syncs would race it.
+		/// </summary>
+		public static void WaitForQueue()
+		{
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+			object queue = typeof(IM2SyncManager).GetField("queue", flags).GetValue(null);
+			object queued = queue.GetType().GetField("internalQueue", flags).GetValue(queue);
+			System.Reflection.PropertyInfo isEmpty = queued.GetType().GetProperty("IsEmpty");
+			DateTime deadline = DateTime.UtcNow.AddSeconds(60);
+			bool empty = false;
+			while (!IM2SyncManager.TryWhileNotSynchronising(() => { lock (queued) empty = (bool)isEmpty.GetValue(queued); }) || !empty)
+			{
+				Assert.True(DateTime.UtcNow < deadline, "the sync queue stayed busy");
+				Thread.Sleep(100);
+			}
+		}
+
 		public static int Count(string sql)
 		{
 			return Convert.ToInt32(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(sql));

@@ -147,6 +147,7 @@ namespace IM2.Tests
 			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID == "JS1001" && DeviceSync.Count("SELECT COUNT(*) FROM M_JobData") == 5)
 				return;
 			NoRun();
+			DeviceSync.WaitForQueue();
 			using (var driver = EnterRunIDDriver("JS1001"))
 				new EnterRunIDProcess().ProcessFlow();
 			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
