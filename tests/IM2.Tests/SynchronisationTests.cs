@@ -303,5 +303,28 @@ namespace IM2.Tests
 			Assert.NotNull(reported);
 			Assert.Equal(reported, monitor.LatestLoadCheckTime);
 		}
+
+		[Fact]
+		public void TheLoadCheckMonitorKeepsTheLoadChecksTimeAfterASynchronisation()
+		{
+			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
+			LoadCheckMonitor monitor = Evvinia.EPOD.EntryPoint.LoadCheckMonitor;
+			// the monitor's handlers have run once what is queued after them runs; then its timer ticks
+			Action handledThenTick = () =>
+			{
+				var handled = new ManualResetEvent(false);
+				Evvinia.ThreadQueue.Queue(new Evvinia.ThreadItem(() => handled.Set(), "handled", Evvinia.ThreadType.Processing));
+				Assert.True(handled.WaitOne(TimeSpan.FromSeconds(30)));
+				BackgroundProcess.PollTimers();
+			};
+			EventRecording.Instant(InstantEvent.ForName("LoadChecked"), Evvinia.CEApp.EventData.Empty, Context.Inferred);
+			handledThenTick();
+			DateTime? checkedAt = monitor.LatestLoadCheckTime;
+			Assert.NotNull(checkedAt);
+
+			SyncNow(new SynchronisationProcess());
+			handledThenTick();
+			Assert.Equal(checkedAt, monitor.LatestLoadCheckTime);
+		}
 	}
 }

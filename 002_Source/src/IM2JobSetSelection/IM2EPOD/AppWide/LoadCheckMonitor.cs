@@ -16,10 +16,10 @@ namespace Evvinia.CEApp.AppWide.LoadCheck
         private DateTime? latestLoadCheckTime;
 
         /// <summary>
-        /// Watches load checks being recorded, the run changing and synchronisation bringing new data.
+        /// Watches load checks being recorded and the run changing.
         /// </summary>
         public LoadCheckMonitor()
-            : base(new[] { IM2.MAIN.Events.Sync.Completed },
+            : base(new SyncEvent[0],
                    new SpanEvent[0],
                    new[] { Evvinia.EPOD.Events.Instant.LoadChecked, Evvinia.EPOD.Events.Instant.JobSetSelected, Evvinia.EPOD.Events.Instant.JobSetCleared })
         {
