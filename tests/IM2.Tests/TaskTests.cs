@@ -151,6 +151,10 @@ namespace IM2.Tests
 			while (Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")) == 0 && DateTime.UtcNow < end)
 				System.Threading.Thread.Sleep(200);
 			Assert.Equal(1L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_Image WHERE ImageGroupID = '" + group + "'")));
+			// the attributes sent with the image give its height and width as drawn
+			using (var drawn = new System.Drawing.Bitmap(new System.IO.MemoryStream((byte[])program.Server.Scalar("SELECT Image FROM C_Image WHERE ImageGroupID = '" + group + "'"))))
+				Assert.Equal(string.Format("<imageattributes height='{0}' width='{1}' />", drawn.Height, drawn.Width),
+					Convert.ToString(program.Server.Scalar("SELECT ImageAttributes FROM C_Image WHERE ImageGroupID = '" + group + "'")));
 		}
 
 		[Fact]

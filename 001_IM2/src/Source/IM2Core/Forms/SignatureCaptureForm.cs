@@ -445,7 +445,7 @@ namespace Evvinia.CEApp.Forms
             int width;
             int height;
             byte[] imageBytes = im2Ink.Save(out width, out height);
-            processResults.SignatureImage = new Evvinia.CEApp.Forms.ImageCapture.CapturedImage(imageBytes, ImageFormat.Png, width, height);
+            processResults.SignatureImage = new Evvinia.CEApp.Forms.ImageCapture.CapturedImage(imageBytes, ImageFormat.Png, height, width);
             processResults.Disputed = Disputed;
             Next(NormalExitRC);
         }
