@@ -664,10 +664,12 @@ namespace EntitySpaces.Interfaces
 						continue;
 					}
 					string expr = item.ToSql(builder);
-					if (!string.IsNullOrEmpty(item.Alias))
+					// a function's result is named by its alias, else by its column
+					string alias = !string.IsNullOrEmpty(item.Alias) ? item.Alias : item.Functions.Count > 0 ? item.Column : null;
+					if (alias != null)
 					{
-						expr += " AS [" + item.Alias + "]";
-						types[item.Alias] = item.ResultType;
+						expr += " AS [" + alias + "]";
+						types[alias] = item.ResultType;
 					}
 					else if (!types.ContainsKey(item.Column))
 						types[item.Column] = item.ResultType;

@@ -311,6 +311,10 @@ namespace IM2.Tests
 
 				DeviceSync.Synchronise("Inventory");
 				Assert.Equal(2L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_InventoryItemData WHERE ItemID IN ('PCL10021', 'XYZ123456') AND InternalJobSetID = 'JS1001'")));
+				// as at a restart: a new monitor reads the run's latest load check from the database
+				var restarted = new Evvinia.CEApp.AppWide.LoadCheck.LoadCheckMonitor();
+				restarted.Reload(true);
+				Assert.NotNull(restarted.LatestLoadCheckTime);
 			}
 			finally
 			{

@@ -278,34 +278,7 @@ namespace IM2.Tests
 		}
 
 		[Fact]
-		public void TheLoadCheckMonitorPassesOnARecordedLoadCheckAtItsTimersTick()
-		{
-			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
-			LoadCheckMonitor monitor = Evvinia.EPOD.EntryPoint.LoadCheckMonitor;
-			DateTime? reported = null;
-			EventHandler<LoadCheckStatusChangedEventArgs> changed = (s, e) => reported = e.LatestLoadCheck;
-			monitor.StatusChanged += changed;
-			try
-			{
-				// as LoadCheckPersister records a load check; the screens poll the background timers
-				EventRecording.Instant(InstantEvent.ForName("LoadChecked"), Evvinia.CEApp.EventData.Empty, Context.Inferred);
-				DateTime end = DateTime.UtcNow.AddSeconds(30);
-				while (reported == null && DateTime.UtcNow < end)
-				{
-					BackgroundProcess.PollTimers();
-					Thread.Sleep(100);
-				}
-			}
-			finally
-			{
-				monitor.StatusChanged -= changed;
-			}
-			Assert.NotNull(reported);
-			Assert.Equal(reported, monitor.LatestLoadCheckTime);
-		}
-
-		[Fact]
-		public void TheLoadCheckMonitorKeepsTheLoadChecksTimeAfterASynchronisation()
+		public void TheLoadCheckMonitorPassesOnARecordedLoadCheckAndKeepsItsTimeAfterASynchronisation()
 		{
 			Assert.True(program.WaitForStartupSync(TimeSpan.FromSeconds(60)));
 			LoadCheckMonitor monitor = Evvinia.EPOD.EntryPoint.LoadCheckMonitor;
@@ -317,10 +290,16 @@ namespace IM2.Tests
 				Assert.True(handled.WaitOne(TimeSpan.FromSeconds(30)));
 				BackgroundProcess.PollTimers();
 			};
+			DateTime? reported = null;
+			EventHandler<LoadCheckStatusChangedEventArgs> changed = (s, e) => reported = e.LatestLoadCheck;
+			monitor.StatusChanged += changed;
+			// as LoadCheckPersister records a load check; the screens poll the background timers
 			EventRecording.Instant(InstantEvent.ForName("LoadChecked"), Evvinia.CEApp.EventData.Empty, Context.Inferred);
 			handledThenTick();
+			monitor.StatusChanged -= changed;
 			DateTime? checkedAt = monitor.LatestLoadCheckTime;
 			Assert.NotNull(checkedAt);
+			Assert.Equal(checkedAt, reported);
 
 			SyncNow(new SynchronisationProcess());
 			handledThenTick();
