@@ -258,12 +258,15 @@ namespace IM2.Tests
 			Assert.Equal(5 - Convert.ToInt32(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT COUNT(*) FROM U_JobData WHERE JobAcceptAnswer = 'N'")), jobs);
 			Assert.Equal("TDONE", TaskStatus("T1002-1"));
 			Assert.Equal("Y", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
+			Assert.Equal("JPAUSE", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT c.JobStatus FROM U_JobData u JOIN C_JobData c ON c.ID = u.CurrentCapturedRecordID WHERE u.InternalJobID = 'J1002'"));
 			// The job's type asks for the job to be marked in progress on the server when its tasks start.
 			Assert.Equal(1L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")));
 
 			SyncJobSet();
 			Assert.Equal("TDONE", program.Server.Scalar("SELECT TaskStatus FROM C_TaskData WHERE InternalTaskID = 'T1002-1'"));
 			Assert.Equal("Y", program.Server.Scalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
+			Assert.Equal("JPAUSE", program.Server.Scalar("SELECT JobStatus FROM C_JobData WHERE InternalJobID = 'J1002' AND JobStatus IS NOT NULL"));
 			// The device releases the job on the server (ClearJobInProgress) when a JobSet sync that it saw start completes:
 			// the handler for the start is queued, so a quick first sync may end before it is in place; the next one releases it.
 			for (int sync = 0; sync < 2 && Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")) > 0; sync++)

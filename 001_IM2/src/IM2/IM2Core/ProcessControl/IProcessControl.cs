@@ -158,8 +158,8 @@ namespace Evvinia.CEApp.ProcessControl
         CompletedSuccessfully = Next,
         ProcessComplete = Next,
 
-        // Other names of Back and AbortTask
-        Cancel = Back,
+        // Other names of Done, Back and AbortTask
+        Cancel = Done,
         EvCancel = Back,
         Abort = AbortTask,
         EvAbort = AbortTask,
