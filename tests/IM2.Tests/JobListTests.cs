@@ -15,7 +15,8 @@ namespace IM2.Tests
 {
 	/// <summary>
 	/// Issue 26, the job list of run RUN1 for DRV1: its search, the jobs that the driver must accept or reject first,
-	/// its Filter and Condensed View menu (the Windows CE menu list), and a job done in full ending as Done.
+	/// its Filter and Condensed View menu (the Windows CE menu list), a job failed with a reason, and a job done in full
+	/// ending as Done.
 	/// </summary>
 	[Collection("Program")]
 	public class JobListTests
@@ -102,6 +103,33 @@ namespace IM2.Tests
 			SyncJobSet();
 			Assert.Equal("N", program.Server.Scalar("SELECT JobAcceptAnswer FROM U_JobData WHERE InternalJobID = 'J26000'"));
 			Assert.Equal("REJECT", program.Server.Scalar("SELECT JobAcceptReason FROM U_JobData WHERE InternalJobID = 'J26000'"));
+		}
+
+		[Fact]
+		public void JobFailedWithAReasonSavesItsStatusThatReachesTheServer()
+		{
+			DriverWithJobSet(program, output);
+			using (var driver = new FormDriver(20)
+				.Answer<JobList>(f => SelectJob(f, "J1003"))
+				.Answer<JobSummaryForm>(f => Press(f, "Fail Job"))
+				// the categories "Job completed" and "Job failed", then the reasons, "Failed" first
+				.Answer<StatusSelectionForm>(f =>
+				{
+					FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "listCodes").ActiveRowIndex = 1;
+					Press(f, "Select");
+				})
+				.Answer<StatusSelectionForm>(f => Press(f, "Select"))
+				.Answer<JobList>(f => Press(f, "Back")))
+			{
+				new JobListProcess().ProcessFlow();
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("JFAIL", SyncSchema.ExecuteScalar(
+				"SELECT c.JobStatus FROM U_JobData u JOIN C_JobData c ON c.ID = u.CurrentCapturedRecordID WHERE u.InternalJobID = 'J1003'"));
+
+			SyncJobSet();
+			Assert.Equal("JFAIL", program.Server.Scalar("SELECT JobStatus FROM C_JobData WHERE InternalJobID = 'J1003' AND JobStatus IS NOT NULL"));
 		}
 
 		[Fact]

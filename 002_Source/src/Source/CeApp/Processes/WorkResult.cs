@@ -24,7 +24,7 @@ namespace Evvinia.CEApp.Processes
 		public static readonly WorkResult NoNextItemToStart = new WorkResult(WorkflowResult_IDs.TASK_LIST);
 		public static readonly WorkResult StartTask = new WorkResult(WorkflowResult_IDs.TASK_SELECTED);
 		public static readonly WorkResult TaskCompleted = new WorkResult(WorkflowResult_IDs.JOB_SUMMARY);
-		public static readonly WorkResult JobFailed = new WorkResult(WorkflowResult_IDs.SAVE_JOB);
+		public static readonly WorkResult JobFailed = new WorkResult(WorkflowResult_IDs.SYNC);
 		public static readonly WorkResult TransferReasonRequired = new WorkResult(WorkflowResult_IDs.TRANSFER_SELECT);
 		public static readonly WorkResult ETAChangeReasonRequired = new WorkResult(WorkflowResult_IDs.ETA_UPDATE_STATUS);
 
