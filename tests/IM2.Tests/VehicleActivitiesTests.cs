@@ -294,5 +294,22 @@ namespace IM2.Tests
 			Assert.Equal(2L, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Breakdown'"));
 			Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Maintenance'"));
 		}
+
+		/// <summary>Issue 32: litres typed and left with Down, the odometer typed and left with Done (no Enter), are kept.</summary>
+		[Fact]
+		public void FuelTypedAndLeftWithoutEnterIsKept()
+		{
+			LogOnWithVehicle();
+			RunMenuProcess("VehicleActivities.FuelTakenProcess", new FormDriver().Answer(RunActivitiesTests.Later<QuestionnaireForm>(f =>
+			{
+				var scan = FormDriver.Find<BarcodeEnabledMaskedTextBox>(f, "scanControl");
+				scan.Text = "47";
+				RunActivitiesTests.Key(scan, Keys.Down);
+				scan.Text = "120590";
+				RunActivitiesTests.Key(scan, Keys.D0);     // the last digit's release
+				Done(f);
+			})));
+			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM C_Questionnaire WHERE QuestionnaireID = 'REFUEL' AND CapturedAnswers LIKE '%\"47\"%' AND CapturedAnswers LIKE '%\"120590\"%'"));
+		}
 	}
 }

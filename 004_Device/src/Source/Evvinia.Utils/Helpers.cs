@@ -40,12 +40,12 @@ namespace Evvinia.Utils
         {
             None, Scanned, Keyed,
             Dictated,
-            // typed but not yet entered (QuestionnaireForm saves it when the question is left); an entered one is Manual
-            Keyboard,
+            // typed and entered; one typed and not yet entered is Keyboard (QuestionnaireForm saves it when the question is left)
+            Manual,
             // other names of the same ways in
             NONE = None, NotDefined = None, Unknown = None,
             SCANNED = Scanned, SCANNING = Scanned, Scanner = Scanned, Barcode = Scanned,
-            KEYED = Keyed, KEYPRESS = Keyed, Manual = Keyed
+            KEYED = Keyed, KEYPRESS = Keyed, Keyboard = Keyed
         }
 
         //This is a simplified version that just removes the first open brace and last ending brace
