@@ -242,6 +242,47 @@ namespace IM2.Tests
 			Assert.Contains("customer", answers);
 		}
 
+		/// <summary>
+		/// Issue 32: after Done's "Please answer all the questions", a tap on an answer button answers the question. The
+		/// window system's messages as a driver gives them: Done tapped until refused, the release of key 1 that closed the
+		/// message, the form activated again; the task is then left with Back.
+		/// </summary>
+		[Fact]
+		public void QuestionnaireAnswerTappedAfterTheAnswerAllRefusalIsRecorded()
+		{
+			DriverWithJobSet(program, output);
+			string answer = null;
+			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.Questionnaire.QuestionnaireForm>(f =>
+			{
+				var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+				Action<Control, int, int> send = (c, msg, wParam) => wndProc.Invoke(c, new object[] { Message.Create(c.Handle, msg, (IntPtr)wParam, IntPtr.Zero) });
+				const int WM_ACTIVATE = 0x0006, WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, MK_LBUTTON = 1, WA_ACTIVE = 1;
+				Control done = f.softKeyPanel.Controls[f.softKeyPanel.Controls.Count - 1];     // the right soft key, Done
+				for (int i = 0; i < 3; i++)     // to the comment, to the end of the questions, then refused
+				{
+					send(done, WM_LBUTTONDOWN, MK_LBUTTON);
+					send(done, WM_LBUTTONUP, 0);
+				}
+				Evvinia.NativeMethods.Input.SendKeyUp(Keys.D1);
+				send(f, WM_ACTIVATE, WA_ACTIVE);
+				Then(() =>
+				{
+					Tap(FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList"), 3);
+					Then(() =>
+					{
+						answer = f.GetQuestionnaire()["left-where"].RecordedDisplay;
+						Press(f, "Back");
+					});
+				});
+			}).Answer<Evvinia.Controls.MessageBoxOverlay>(m => RunActivitiesTests.Button(m, 1)))
+			{
+				RunTask("J1001", "T1001-4");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal("With the customer", answer);
+		}
+
 		[Fact]
 		public void UnloadTaskWithNothingOnTheVehicleIsDone()
 		{

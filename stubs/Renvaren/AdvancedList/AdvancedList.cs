@@ -33,6 +33,9 @@ namespace Renvaren.Controls.AdvancedList
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.SupportsTransparentBackColor, true);
 			// every tap is a click, also the second of two quick ones
 			SetStyle(ControlStyles.StandardDoubleClick, false);
+			// not a container of controls: a list that takes the focus becomes its form's active control, the one the form's
+			// next activation gives the focus back to (not a soft key tapped before)
+			SetStyle(ControlStyles.ContainerControl, false);
 			rows.Owner = this;
 			rows.Changed = OnRowsChanged;
 			templates.Changed = OnTemplatesChanged;
