@@ -46,10 +46,10 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Presses and releases a key on a screen, as the handheld's keypad does.</summary>
-		private static void PressKey(Form form, Keys key)
+		private static void PressKey(Control control, Keys key)
 		{
 			foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
-				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(key) });
+				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
 		}
 
 		/// <summary>
@@ -86,7 +86,7 @@ namespace IM2.Tests
 			using (driver.Answer<JobList>(f => JobTests.Press(f, "Back")))
 			{
 				new JobListProcess().ProcessFlow();
-				Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+				Assert.True(driver.Unanswered == 0 && !driver.Shown.Any(s => s.StartsWith("unanswered")), string.Join(", ", driver.Shown));
 			}
 		}
 
@@ -228,7 +228,9 @@ namespace IM2.Tests
 			OnJobSummary("J1001", driver => driver.Answer<JobSummaryForm>(f =>
 			{
 				PressKey(f, Keys.F2);
-				JobTests.Press(f, "Back");
+				// once the dialler is closed, the summary's Menu soft key opens its menu, whose 1 is Back
+				f.LeftSoftKey(f, EventArgs.Empty);
+				PressKey(f.Controls.OfType<MNAdvancedList>().First(), Keys.D1);
 			}).Answer(RunActivitiesTests.Later<PhoneDiallerForm>(f =>
 			{
 				contacts = f.DataCollection.Where(n => n.NumberType == PhoneNumber.PhoneNumberType.Job).ToArray();

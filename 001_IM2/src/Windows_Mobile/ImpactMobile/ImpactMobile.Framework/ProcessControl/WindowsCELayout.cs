@@ -204,6 +204,12 @@ namespace Evvinia.CEApp.ProcessControl
         private void ShowContextMenu(object sender, EventArgs e)
         {
             Control parentForm = this.FindSuitableBaseForm(sender as Control);
+            if (this.leftMenuList.IsDisposed)
+            {
+                // disposed with a form shown over this one (the phone dialler): this form's soft keys make a new list
+                ((LayoutBaseForm)parentForm).LeftSoftKey -= this.ShowContextMenu; // PositionSoftKeys adds it again
+                this.PositionSoftKeys((LayoutBaseForm)parentForm);
+            }
             
             // Find the currently focussed control to enable us to put
             // focus back there once we hide the menu.
