@@ -1,6 +1,8 @@
 // Stand-in for Microsoft.WindowsMobile (the namespace) and Microsoft.WindowsMobile.Status: the system state
-// (battery, cradle, connections, phone radio) as this machine has it: mains powered, no cradle, no phone radio.
+// (battery, cradle, connections, phone radio, calls) as this machine has it: mains powered, no cradle, no phone radio;
+// the calls are those Microsoft.WindowsMobile.Telephony.Phone places.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Microsoft.WindowsMobile
@@ -52,12 +54,19 @@ namespace Microsoft.WindowsMobile.Status
 
     public class SystemState : IDisposable
     {
+        private static readonly List<SystemState> watching = new List<SystemState>();
+        private static int activeCalls;
+
         public SystemState(SystemProperty property)
         {
             Property = property;
+            watching.Add(this);
         }
 
-        /// <summary>Raised when the value of the property changes; the properties watched here do not change.</summary>
+        /// <summary>
+        /// Raised when the value of the property changes, until disposed. The properties watched here are the phone
+        /// dialler's call states, which change as a call is placed and ends.
+        /// </summary>
         public event ChangeEventHandler Changed;
 
         public SystemProperty Property { get; private set; }
@@ -114,13 +123,21 @@ namespace Microsoft.WindowsMobile.Status
             get { return true; }
         }
 
+        /// <summary>The calls in progress; each change is told to those watching.</summary>
         public static int PhoneActiveCallCount
         {
-            get { return 0; }
+            get { return activeCalls; }
+            internal set
+            {
+                activeCalls = value;
+                foreach (SystemState state in watching.ToArray())
+                    if (state.Changed != null) state.Changed(state, new ChangeEventArgs(value));
+            }
         }
 
         public void Dispose()
         {
+            watching.Remove(this);
             Changed = null;
         }
     }

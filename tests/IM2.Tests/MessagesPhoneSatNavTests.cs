@@ -170,9 +170,12 @@ namespace IM2.Tests
 					new EnterRunIDProcess().ProcessFlow();
 			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
 			long urgent = ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'");
+			const string emergencyCalls = "SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0999'";
+			int calls = DeviceSync.Count(emergencyCalls);
 			using (var driver = new FormDriver().Answer<MessageBoxOverlay>(m => output.WriteLine("popup " + m.Text + " " + m.DialogResult)).Answer<EmergencyPhoneDiallerForm>(f =>
 			{
-				var close = new Timer { Interval = 4000 };
+				// left open past its 5 s redial: the call placed is in progress, so it is not dialled again
+				var close = new Timer { Interval = 10000 };
 				close.Tick += (s, e) => { close.Dispose(); if (!f.IsDisposed) Click(f, "menuBack_Click"); };
 				close.Start();
 			}))
@@ -181,7 +184,7 @@ namespace IM2.Tests
 				output.WriteLine("shown: " + string.Join(", ", driver.Shown));
 			}
 			output.WriteLine("numbers: " + string.Join(", ", listed) + "; calls: " + Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT GROUP_CONCAT(EventText) FROM C_Events WHERE EventType = 'PhoneCall'")));
-			Assert.True(DeviceSync.Count("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0999'") >= 1);
+			Assert.Equal(calls + 1, DeviceSync.Count(emergencyCalls));
 			Assert.Equal(urgent + 1, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'"));
 
 			DeviceSync.Synchronise("Notifications");
