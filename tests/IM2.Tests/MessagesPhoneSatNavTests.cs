@@ -46,10 +46,10 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Presses and releases a key on a screen, as the handheld's keypad does.</summary>
-		private static void PressKey(Form form, Keys key)
+		private static void PressKey(Control control, Keys key)
 		{
 			foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
-				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(key) });
+				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
 		}
 
 		/// <summary>
@@ -86,7 +86,7 @@ namespace IM2.Tests
 			using (driver.Answer<JobList>(f => JobTests.Press(f, "Back")))
 			{
 				new JobListProcess().ProcessFlow();
-				Assert.True(driver.Unanswered == 0, string.Join(", ", driver.Shown));
+				Assert.True(driver.Unanswered == 0 && !driver.Shown.Any(s => s.StartsWith("unanswered")), string.Join(", ", driver.Shown));
 			}
 		}
 
@@ -170,9 +170,12 @@ namespace IM2.Tests
 					new EnterRunIDProcess().ProcessFlow();
 			Assert.Equal("JS1001", RunActivity.JobSetStrategy.CurrentInternalJobSetID);
 			long urgent = ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'");
+			const string emergencyCalls = "SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0999'";
+			int calls = DeviceSync.Count(emergencyCalls);
 			using (var driver = new FormDriver().Answer<MessageBoxOverlay>(m => output.WriteLine("popup " + m.Text + " " + m.DialogResult)).Answer<EmergencyPhoneDiallerForm>(f =>
 			{
-				var close = new Timer { Interval = 4000 };
+				// left open past its 5 s redial: the call placed is in progress, so it is not dialled again
+				var close = new Timer { Interval = 10000 };
 				close.Tick += (s, e) => { close.Dispose(); if (!f.IsDisposed) Click(f, "menuBack_Click"); };
 				close.Start();
 			}))
@@ -181,7 +184,7 @@ namespace IM2.Tests
 				output.WriteLine("shown: " + string.Join(", ", driver.Shown));
 			}
 			output.WriteLine("numbers: " + string.Join(", ", listed) + "; calls: " + Convert.ToString(Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar("SELECT GROUP_CONCAT(EventText) FROM C_Events WHERE EventType = 'PhoneCall'")));
-			Assert.True(DeviceSync.Count("SELECT COUNT(*) FROM C_Events WHERE EventType = 'PhoneCall' AND EventText = '0113 496 0999'") >= 1);
+			Assert.Equal(calls + 1, DeviceSync.Count(emergencyCalls));
 			Assert.Equal(urgent + 1, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Emergency' AND Additional1 = 'EmergencyButton'"));
 
 			DeviceSync.Synchronise("Notifications");
@@ -228,7 +231,9 @@ namespace IM2.Tests
 			OnJobSummary("J1001", driver => driver.Answer<JobSummaryForm>(f =>
 			{
 				PressKey(f, Keys.F2);
-				JobTests.Press(f, "Back");
+				// once the dialler is closed, the summary's Menu soft key opens its menu, whose 1 is Back
+				f.LeftSoftKey(f, EventArgs.Empty);
+				PressKey(f.Controls.OfType<MNAdvancedList>().First(), Keys.D1);
 			}).Answer(RunActivitiesTests.Later<PhoneDiallerForm>(f =>
 			{
 				contacts = f.DataCollection.Where(n => n.NumberType == PhoneNumber.PhoneNumberType.Job).ToArray();
