@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Evvinia.CEApp.Forms.ItemIdentification;
 using Xunit;
@@ -120,6 +121,55 @@ namespace IM2.Tests
 
 			SyncJobSet();
 			Assert.Equal(2L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM C_ItemData WHERE InternalItemID IN ('I1001-1', 'I1001-2')")));
+		}
+
+		[Fact]
+		public void DeliveryItemMarkedDamagedTakesTwoPhotosForIt()
+		{
+			DriverWithJobSet(program, output);
+			int photos = -1;
+			var driver = new FormDriver(20).Answer<ItemScanningForm>(f =>
+			{
+				FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "listItems").ActiveRowIndex = 0;
+				Press(f, "Set Status");
+			})
+				// "Not handled", then its first status, Damaged (behaviour PHTO: it asks for photos)
+				.Answer<Evvinia.CEApp.Forms.StatusSelectionForm>(f =>
+				{
+					FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "listCodes").ActiveRowIndex = 1;
+					Press(f, "Select");
+				})
+				.Answer<Evvinia.CEApp.Forms.StatusSelectionForm>(f => Press(f, "Select"))
+				.Answer<ItemScanningForm>(f =>
+				{
+					Press(f, "Manual Entry");
+					KeyItem(f, "PCL10011");
+				});
+			// an item the delivery test has delivered: "change its status to Damaged?" Yes
+			if (TaskStatus("T1001-3") != null)
+				driver.Answer<Evvinia.Controls.MessageBoxOverlay>(m => Choose(m, DialogResult.Yes));
+			// the capture screen takes a photo as it opens and previews it (the imaging factory), ENT takes another
+			driver.Answer<Evvinia.CEApp.Forms.ImageCapture.ImageCaptureForm>(f => Then(() =>
+			{
+				foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
+					typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+						.Invoke(f, new object[] { new KeyEventArgs(Keys.Enter) });
+				PressRight(f);
+			}))
+				// back on the list with the photos, left without saving (the delivery test's items stay as they are)
+				.Answer<ItemScanningForm>(f =>
+				{
+					photos = ((Evvinia.CEApp.Processes.ItemIdentification.IItemScanningProcessObserver)f.ProcessObserver).ImageTable.Values.Sum(l => l.Count);
+					Press(f, "Back");
+				})
+				.Answer<Evvinia.Controls.MessageBoxOverlay>(m => Choose(m, DialogResult.Yes));
+			using (driver)
+			{
+				RunTask("J1001", "T1001-3");
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(2, photos);
 		}
 
 		[Fact]
