@@ -46,7 +46,7 @@ namespace IM2.Tests
 		}
 
 		/// <summary>Presses and releases a key on a screen, as the handheld's keypad does.</summary>
-		private static void PressKey(Control control, Keys key)
+		internal static void PressKey(Control control, Keys key)
 		{
 			foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
 				typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });

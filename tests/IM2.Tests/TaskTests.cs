@@ -78,10 +78,17 @@ namespace IM2.Tests
 		{
 			var template = list.Templates[0].CellTemplates[cell];
 			int x = template.Location.X + template.Size.Width / 2, y = template.Location.Y + template.Size.Height / 2;
-			var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			const int WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, MK_LBUTTON = 1;
-			wndProc.Invoke(list, new object[] { Message.Create(list.Handle, WM_LBUTTONDOWN, (IntPtr)MK_LBUTTON, (IntPtr)((y << 16) | x)) });
-			wndProc.Invoke(list, new object[] { Message.Create(list.Handle, WM_LBUTTONUP, IntPtr.Zero, (IntPtr)((y << 16) | x)) });
+			Send(list, WM_LBUTTONDOWN, MK_LBUTTON, (y << 16) | x);
+			Send(list, WM_LBUTTONUP, 0, (y << 16) | x);
+		}
+
+		private const int WM_ACTIVATE = 0x0006, WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, MK_LBUTTON = 1, WA_ACTIVE = 1;
+
+		/// <summary>Hands a message to the control's window procedure, as the window system delivers it.</summary>
+		private static void Send(Control control, int msg, int wParam, int lParam)
+		{
+			typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)wParam, (IntPtr)lParam) });
 		}
 
 		/// <summary>Runs the action on the UI thread once the messages now waiting (e.g. posted key presses) are handled.</summary>
@@ -151,9 +158,7 @@ namespace IM2.Tests
 			// the capture screen takes a photo as it opens and previews it (the imaging factory), ENT takes another
 			driver.Answer<Evvinia.CEApp.Forms.ImageCapture.ImageCaptureForm>(f => Then(() =>
 			{
-				foreach (string handler in new[] { "OnKeyDown", "OnKeyUp" })
-					typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-						.Invoke(f, new object[] { new KeyEventArgs(Keys.Enter) });
+				MessagesPhoneSatNavTests.PressKey(f, Keys.Enter);
 				PressRight(f);
 			}))
 				// back on the list with the photos, left without saving (the delivery test's items stay as they are)
@@ -308,17 +313,14 @@ namespace IM2.Tests
 			string answer = null;
 			using (var driver = new FormDriver(20).Answer<Evvinia.CEApp.Forms.Questionnaire.QuestionnaireForm>(f =>
 			{
-				var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-				Action<Control, int, int> send = (c, msg, wParam) => wndProc.Invoke(c, new object[] { Message.Create(c.Handle, msg, (IntPtr)wParam, IntPtr.Zero) });
-				const int WM_ACTIVATE = 0x0006, WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, MK_LBUTTON = 1, WA_ACTIVE = 1;
 				Control done = f.softKeyPanel.Controls[f.softKeyPanel.Controls.Count - 1];     // the right soft key, Done
 				for (int i = 0; i < 3; i++)     // to the comment, to the end of the questions, then refused
 				{
-					send(done, WM_LBUTTONDOWN, MK_LBUTTON);
-					send(done, WM_LBUTTONUP, 0);
+					Send(done, WM_LBUTTONDOWN, MK_LBUTTON, 0);
+					Send(done, WM_LBUTTONUP, 0, 0);
 				}
 				Evvinia.NativeMethods.Input.SendKeyUp(Keys.D1);
-				send(f, WM_ACTIVATE, WA_ACTIVE);
+				Send(f, WM_ACTIVATE, WA_ACTIVE, 0);
 				Then(() =>
 				{
 					Tap(FormDriver.Find<Renvaren.Controls.AdvancedList.AdvancedList>(f, "keyEntryList"), 3);
