@@ -182,7 +182,7 @@ INSERT INTO S_Codes (AutoID, ID, CategoryID, StatusCode, DisplaySequence, Behavi
  (8, 'JDONE', 'CAT_JOB', 'JDONE', 1, 'DONE', 'Done', 'Y', NULL, NULL, NULL),
  (9, 'JPART', 'CAT_JOB', 'JPART', 2, 'PART', 'Part', 'Y', NULL, NULL, NULL),
  (10, 'JPEND', 'CAT_JOB', 'JPEND', 3, 'PEND', 'Pend', 'N', NULL, NULL, NULL),
- (11, 'JPAUSE', 'CAT_JOB', 'JPAUSE', 4, 'PEND', 'Paused', 'N', NULL, NULL, NULL),
+ (11, 'JPAUSE', 'CAT_JOB', 'JPAUSE', 4, 'PAUSED', 'Paused', 'N', NULL, NULL, NULL),
  (12, 'JNA', 'CAT_JOB', 'JNA', 5, 'NA', 'NA', 'N', NULL, NULL, NULL),
  (13, 'JFAIL', 'CAT_JOBFAIL', 'JFAIL', 1, 'FAIL', 'Fail', 'Y', NULL, NULL, NULL),
  (14, 'JNOACC', 'CAT_JOBFAIL', 'JNOACC', 2, 'FAIL', NULL, 'Y', NULL, NULL, NULL),

@@ -263,6 +263,27 @@ namespace IM2.Tests
 			// The job's type asks for the job to be marked in progress on the server when its tasks start.
 			Assert.Equal(1L, Convert.ToInt64(program.Server.Scalar("SELECT COUNT(*) FROM Server_JobInProgress WHERE InternalJobID = 'J1002'")));
 
+			// Opened again, the paused job is resumed on the same captured record, its done task stays done and its pause ends.
+			const string record = "SELECT CurrentCapturedRecordID FROM U_JobData WHERE InternalJobID = 'J1002'";
+			const string pauseEnds = "SELECT COUNT(*) FROM C_Events WHERE EventType = 'JobPause' AND EventPointType = 'E' AND InternalJobID = 'J1002'";
+			object paused = Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(record);
+			int ended = DeviceSync.Count(pauseEnds);
+			using (var driver = new FormDriver(20)
+				.Answer<JobList>(f => SelectJob(f, "J1002"))
+				.Answer<JobSummaryForm>(f => Press(f, "Resume"))
+				.Answer<TaskListForm>(f => Press(f, "Back"))
+				.Answer<Evvinia.Controls.MessageBoxOverlay>(f => Choose(f, DialogResult.No))
+				.Answer<JobList>(f => Press(f, "Back")))
+			{
+				new JobListProcess().ProcessFlow();
+				output.WriteLine(string.Join(",", driver.Shown));
+				Assert.Equal(0, driver.Unanswered);
+			}
+			Assert.Equal(paused, Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(record));
+			Assert.Equal("TDONE", Evvinia.Synchronization.Client.SyncSchema.ExecuteScalar(
+				"SELECT TaskStatus FROM C_TaskData WHERE InternalTaskID = 'T1002-1' AND JobCapturedID = (" + record + ")"));
+			Assert.Equal(ended + 1, DeviceSync.Count(pauseEnds));
+
 			SyncJobSet();
 			Assert.Equal("TDONE", program.Server.Scalar("SELECT TaskStatus FROM C_TaskData WHERE InternalTaskID = 'T1002-1'"));
 			Assert.Equal("Y", program.Server.Scalar("SELECT JobStarted FROM U_JobData WHERE InternalJobID = 'J1002'"));
