@@ -58,7 +58,7 @@ namespace BraneRio
                 }
                 return users;
             }
-			finally { if(users != null) users.Dispose();}
+			catch { if(users != null) users.Dispose(); throw; }
         }
         
 		/// <summary>
