@@ -102,8 +102,9 @@ namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases {
 				};
 
 				foreach (var method in SpecificMethods) {
+					PrequesiteMethodGenerator generator = method.Value;
 					methods[method.Key] = delegate(FluentParseParameter[] parameters) {
-						FunctionCommand<bool?, TPrerequisiteData> command = method.Value(parameters);
+						FunctionCommand<bool?, TPrerequisiteData> command = generator(parameters);
 						currentCaseFor.AddCommand(command);
 					};
 				}
