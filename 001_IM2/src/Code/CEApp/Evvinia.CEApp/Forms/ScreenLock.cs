@@ -264,7 +264,7 @@ namespace Evvinia.CEApp.Forms.ScreenLock {
                 this.tbPassword.Focus();
                 this.Menu = this.keyboard;
             } else {
-                this.Menu.Dispose();
+                this.Menu = null;
                 this.Size = origScreenSize;
                 this.bottomPanel.Size = origBotPanelSize;
             }
