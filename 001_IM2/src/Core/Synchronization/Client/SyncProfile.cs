@@ -173,7 +173,7 @@ namespace Evvinia.Synchronization.Client
                     }
                     else
                     {
-                        syncResult = PerformSync(remoteProvider, SynchroniseWithChangedFilter);
+                        syncResult = PerformSync(remoteProvider, SynchroniseWithNewFilter);
                     }
                 }
                 else
