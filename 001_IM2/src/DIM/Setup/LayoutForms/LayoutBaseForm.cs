@@ -1341,6 +1341,7 @@ namespace Evvinia.CEApp.ProcessControl
             {
                 Index = index;
                 Checked = sourceKey.Checked;
+                Enabled = sourceKey.Enabled;
                 Children = sourceKey.Children;
             }
         }

@@ -464,6 +464,10 @@ namespace Evvinia.CEApp.ProcessControl
         /// </summary>
         private void RunSoftKey(LayoutBaseForm.SoftKey softKey)
         {
+            if (!softKey.Enabled)
+            {
+                return;
+            }
             if (softKey.Children == null)
             {
                 AdaptedMenuItem menuItem = this.AdaptSoftKey(softKey);
