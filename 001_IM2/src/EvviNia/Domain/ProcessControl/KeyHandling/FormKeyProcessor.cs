@@ -196,6 +196,7 @@ namespace Evvinia.CEApp.ProcessControl.KeyHandling
           this.EndSilentNotification();
           this.activeHoldHandler.InvokeAction(sender, args);
           this.CancelActiveHoldHandler();
+          this.hasKeyDownEventOccured = false;
         }
         else
         {
