@@ -746,6 +746,10 @@ namespace Evvinia.CEApp.Forms.Questionnaire
 
         private void selectControl_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (!(selectControl.SelectedItem is QuestionnaireOption))
+            {
+                return;
+            }
             IQuestionKeyResponse iqkr = CurrentQuestion as IQuestionKeyResponse;
             HandlerResult response = (iqkr == null) ? HandlerResult.UnexplainedProblem : iqkr.HandleResponse(this, CurrentKeyboard, (Keys)(selectControl.SelectedItem as QuestionnaireOption).KeyPress[0]);
             switch (response)
