@@ -36,7 +36,7 @@ namespace Evvinia.CEApp
 			{
 				Time.SYSTEMTIME systemTime;
 				Time.GetLocalTime(out systemTime);
-				DateTime result= systemTime.ToDateTime(DateTimeKind.Utc).ToUniversalTime();
+				DateTime result= systemTime.ToDateTime(DateTimeKind.Local).ToUniversalTime();
 				return result;
 			}
 		}
@@ -56,7 +56,7 @@ namespace Evvinia.CEApp
                 Time.SYSTEMTIME systemTime;
                 Time.GetLocalTime(out systemTime);
                 systemTime.wMilliseconds = (UInt16)(Math.Abs(Environment.TickCount) % 1000);
-                DateTime result = systemTime.ToDateTime(DateTimeKind.Utc).ToUniversalTime();
+                DateTime result = systemTime.ToDateTime(DateTimeKind.Local).ToUniversalTime();
                 return result;
             }
         }
