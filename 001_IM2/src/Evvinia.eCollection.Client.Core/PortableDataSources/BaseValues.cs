@@ -44,7 +44,7 @@ namespace Evvinia.CEApp.DataSources
 
 				if (pi != null)
 				{
-					value = pi.GetValue(dataObject, null).ToString();
+					value = pi.GetValue(dataObject, null)?.ToString() ?? string.Empty;
 				}
 
 				if (!string.IsNullOrEmpty(path) && !string.IsNullOrEmpty(value))
