@@ -135,6 +135,11 @@ namespace Evvinia.Synchronization.Client
         {
             // Start the background Sync Processes (Uploading Messages)
             TimeSpan startIn = DelayPeriod;
+            if (startIn == IM2SyncManager.Never)
+            {
+                // a zero delay is stored as Never: start at the first ordering step so each profile still gets its timer
+                startIn = TimeSpan.FromMilliseconds(100);
+            }
             foreach (SyncProfiles profile in startup)
             {
                 // Timers due at the same time fire in any order on Mono's thread pool: 100 ms apart keeps the listed order
@@ -180,7 +185,7 @@ namespace Evvinia.Synchronization.Client
             {
                 string id = node.Name;
                 TimeSpan schedule = node.ReadTimeSpan();
-                if (schedule.Hours == 0 && schedule.Minutes == 0 && schedule.Seconds == 0)
+                if (schedule.Days == 0 && schedule.Hours == 0 && schedule.Minutes == 0 && schedule.Seconds == 0)
                 {
                     schedules.Add(id, IM2SyncManager.Never);
                 }
