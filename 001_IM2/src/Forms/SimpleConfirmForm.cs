@@ -54,8 +54,8 @@ namespace Evvinia.CEApp.Forms
             }
         }
 
-        private string menuCancelText;
-        private bool menuCancelEnabled;
+        private string menuCancelText = "Cancel";
+        private bool menuCancelEnabled = true;
 
         public override LayoutBaseForm.SoftKey LeftSoftKeyAction
         {
