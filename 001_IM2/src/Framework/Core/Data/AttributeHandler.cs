@@ -66,8 +66,13 @@ namespace BraneRio
                     }
                     else if (node.NextSibling == null && nodeLevel > 0)
                     {
-                        node = node.ParentNode.NextSibling;
-                        nodeLevel--;
+                        do
+                        {
+                            node = node.ParentNode;
+                            nodeLevel--;
+                        }
+                        while (node.NextSibling == null && nodeLevel > 0);
+                        node = node.NextSibling;
                     }
                     else
                     {
