@@ -26,11 +26,11 @@ namespace SDK
 		public const int MSG_ACTION_NONE = 0;
 		public const int MSG_ACTION_INSERT = 1;
 		public const int MSG_ACTION_REPLACE = 2;
-		public const int MSG_ACTION_APPEND = 3 + 6;
+		public const int MSG_ACTION_APPEND = 3;
 		public const int MSG_ACTION_MASK = 0xFF;
 		// options
 		public const int MSG_ACTOPT_NOCONFIRM = 1 << 8;
-		public const int MSG_ACTOPT_EXACTMATCHONLY = 1 << 9 | 1 << 8;
+		public const int MSG_ACTOPT_EXACTMATCHONLY = 1 << 9;
 		public const int MSG_ACTOPT_RETMULTIMATCH = 1 << 10;
 		public const int MSG_ACTOPT_MASK = 0xF00;
 		public const int MSG_ACTOPT_OPTIMIZE = 1 << 12;
