@@ -296,7 +296,8 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
 				// Set the parameters
 
 				foreach (SyncColumn column in this.columnDetails) {
-					if (dataRow.Table.Columns.Contains (column.Name) && column.SqlType != SqlType.RowVersion) {
+					if (dataRow.Table.Columns.Contains (column.Name) && column.SqlType != SqlType.RowVersion
+					    && !(column.IsAutoId && !column.IsPrimaryKey)) {
 						var rawValue = dataRow[column.Name];
 						var value = column.SqlType.MapSqlValueToSqlCe(rawValue);
 						command.Parameters [column.ParamName].Value = value;
