@@ -63,7 +63,7 @@ namespace Evvinia.Controls
         {
             foreach (var dso in dataSources)
             {
-                var r = new Regex(@"\{" + dso.TypeName.Replace(".", "\\.") + @"(\|.*?)(\|.*)?\}");
+                var r = new Regex(@"\{" + dso.TypeName.Replace(".", "\\.") + @"(\|.*?)(\|.*?)?\}");
                 var matches = r.Matches(sourceText);
                 foreach (Match m in matches)
                 {
