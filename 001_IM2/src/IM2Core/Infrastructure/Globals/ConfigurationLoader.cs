@@ -196,7 +196,11 @@ namespace Evvinia.CEApp
             {
                 case null: //Value not present in config 
                     return defaultValue;
+                case "":
+                    return defaultValue;
                 case "0":
+                case "N":
+                case "No":
                     return false;
                 case "1":
                 case "-1":
