@@ -237,8 +237,8 @@ namespace Evvinia.CEApp
                     //If a date is the same as 'Now'
                     if (localStart.Date == now.Date)
                     {
-                        if( (localStart.Hour == 0 && localStart.Minute == 0) || 
-                            (localStart.Hour == 23 && localStart.Minute == 59 && localStart.Second == 59))
+                        if( (localStart.Hour == 0 && localStart.Minute == 0) && 
+                            (localEnd.Hour == 23 && localEnd.Minute == 59 && localEnd.Second == 59))
                         {
                             value = todayFormat;
                         }
