@@ -88,7 +88,7 @@ namespace Evvinia.CEApp
 				int synced_items = System.Convert.ToInt32(cevent.Additional1);
 				if (synced_items > 0)
                 {
-					if (!ApplicationReferenceDataLoaded && !ReferenceDataLoaded)
+					if (!ReferenceDataLoaded)
                     {
 						appRefLoadPending = true;
 					}
@@ -96,7 +96,7 @@ namespace Evvinia.CEApp
 					InitialiseApplicationReferenceData(true, ReferenceDataLoaded);
 					ReloadStrategies(true);
 
-					if (ApplicationReferenceDataLoaded)
+					if (ApplicationReferenceDataLoaded && ReferenceDataLoaded)
                     {
 						appRefLoadPending = false;
 					}
