@@ -262,7 +262,7 @@ namespace Evvinia.CEApp.Communications
 			                                                                                 brandCode, divisionCode,
 			                                                                                 departmentCode,
 			                                                                                 shared, userID, cutOff,
-			                                                                                 stockAvailable, null, null ) );
+			                                                                                 stockAvailable, callback, asyncState ) );
 		}
 
 
