@@ -147,9 +147,9 @@ namespace Evvinia.CEApp.Forms.Questionnaire
         {
             if (keyPressed == Keys.Return || keyboardUsed.ExpectedKeys.Contains(keyPressed))
             {
-                TakePhoto();
+                var result = TakePhoto();
 
-                return DataSources.HandlerResult.OK;
+                return result;
             }
 
             return DataSources.HandlerResult.UnexplainedProblem;
