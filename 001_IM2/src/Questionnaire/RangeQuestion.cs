@@ -70,7 +70,7 @@ namespace Evvinia.CEApp.Forms.Questionnaire
         {
             HandlerResult result = base.HandleResponse(form, scanEvent, q, Handler);
 
-            if (result == HandlerResult.OK && this.MinValue!=0 && this.MaxValue!=0)
+            if (result == HandlerResult.OK && (this.MinValue!=0 || this.MaxValue!=0) && this.MaxValue >= this.MinValue)
             {
                 double value;
                 try
