@@ -72,6 +72,9 @@ namespace Evvinia.CEApp.DebugSupport
 
         public DebugSerializer(string nodeName, string nodeText)
         {
+            XmlElement rootNode = debugRootDoc.CreateElement(nodeName);
+            rootNode.AppendChild(debugRootDoc.CreateTextNode(nodeText));
+            debugRootDoc.AppendChild(rootNode);
         }
 
         public void AddElement(int element, string name)
@@ -90,6 +93,7 @@ namespace Evvinia.CEApp.DebugSupport
             {        // Only add elements if they are non empty
                 XmlElement elementNode = debugRootDoc.CreateElement(element);
                 elementNode.AppendChild(debugRootDoc.CreateTextNode(name));
+                debugRootDoc.DocumentElement.AppendChild(elementNode);
             }
         }
 
