@@ -75,6 +75,7 @@ namespace Evvinia.CEApp.FormatProviders
             new Dictionary<string, string>()
         {
             {"gps", "[0:slatdec], [0:slngdec]"},
+            {"rgps", "[0:slatdec], [0:slngdec]"},
             {"main", "dd/MM"},
             {"rel", "dd/MM"}
         };
