@@ -675,18 +675,19 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
         /// <param name="syncSession">Sync session metadata.</param>
         public override void BeginTransaction(SyncSession syncSession)
         {
+            // Is another sync active?  It may be using the same connection object, so wait.
+            if (!Monitor.TryEnter(syncLock))
+            {
+                throw new Im2SyncException("Another sync is already in progress");
+            }
+
             activeTransactionCount += 1;
 
             // we nest transactions so only construct one SqlCeTransaction
             if (1 != activeTransactionCount)
             {
+                Monitor.Exit(syncLock);
                 return;
-            }
-
-            // Is another sync active?  It may be using the same connection object, so wait.
-            if (!Monitor.TryEnter(syncLock))
-            {
-                throw new Im2SyncException("Another sync is already in progress");
             }
             syncUtils.BeginTransaction();
             if (null == sqlCeChangeTracking)
@@ -703,6 +704,16 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
         /// <param name="syncSession">Sync session.</param>
         public override void EndTransaction(bool commit, SyncSession syncSession)
         {
+            if (!Monitor.TryEnter(syncLock))
+            {
+                return;
+            }
+            if (0 == activeTransactionCount)
+            {
+                Monitor.Exit(syncLock);
+                return;
+            }
+            Monitor.Exit(syncLock);
             activeTransactionCount -= 1;
 
             // we nest transactions so only commit or rollback when we've finished our final nested transaction
