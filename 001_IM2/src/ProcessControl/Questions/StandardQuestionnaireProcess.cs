@@ -106,8 +106,23 @@ namespace Evvinia.CEApp.Processes
       questionnaireQuery.Select("Questions");
       if (string.IsNullOrEmpty(questionnaireVersion))
       {
+        questionnaireQuery.Select("QuestionnaireVersion");
         questionnaireQuery.Where(questionnaireQuery.QuestionnaireID == questionnaireType);
-        questionnaireQuery.OrderBy(questionnaireQuery.QuestionnaireVersion.Descending);
+        var questionnaires = new MQuestionnaireCollection();
+        questionnaires.Load(questionnaireQuery);
+        var latest = new MQuestionnaire();
+        foreach (MQuestionnaire candidate in questionnaires)
+        {
+          int latestNumber, candidateNumber;
+          if (latest.QuestionnaireVersion == null
+              || (int.TryParse(latest.QuestionnaireVersion, out latestNumber) && int.TryParse(candidate.QuestionnaireVersion, out candidateNumber)
+                  ? latestNumber < candidateNumber
+                  : string.Compare(latest.QuestionnaireVersion, candidate.QuestionnaireVersion) < 0))
+          {
+            latest = candidate;
+          }
+        }
+        return latest;
       }
       else
       {

@@ -32,7 +32,7 @@ namespace Evvinia.CEApp.Menu
     			{
     				if (selectedQuestionnaires.ContainsKey(currentQuestionnaire.QuestionnaireID))
     				{
-    					if (string.Compare(selectedQuestionnaires[currentQuestionnaire.QuestionnaireID].QuestionnaireVersion, currentQuestionnaire.QuestionnaireVersion) < 0)
+    					if (CompareVersions(selectedQuestionnaires[currentQuestionnaire.QuestionnaireID].QuestionnaireVersion, currentQuestionnaire.QuestionnaireVersion) < 0)
     					{
     						selectedQuestionnaires[currentQuestionnaire.QuestionnaireID] = currentQuestionnaire;
     					}
@@ -52,6 +52,16 @@ namespace Evvinia.CEApp.Menu
     				menuItems.Add(new QuestionnaireMenuItem(form.Title, selectedQuestionnaire));
     			}
 			}
+        }
+
+        private static int CompareVersions(string first, string second)
+        {
+            int firstNumber, secondNumber;
+            if (int.TryParse(first, out firstNumber) && int.TryParse(second, out secondNumber))
+            {
+                return firstNumber.CompareTo(secondNumber);
+            }
+            return string.Compare(first, second);
         }
 	}
 }
