@@ -37,8 +37,8 @@ namespace Evvinia.CEApp.Maintenance
                 // Delete any events that are very old
                 DeleteEvents(unsyncedExpiryDays);
 
-                // With sync checking enabled, only delete old events if the table is dirty
-                if (!checkSync || checkSync && SyncSchema.TableIsDirty("C_Events"))
+                // With sync checking enabled, only delete old events if the table is not dirty
+                if (!checkSync || checkSync && !SyncSchema.TableIsDirty("C_Events"))
                 {
                     DeleteEvents(expiryDays);
                 }
