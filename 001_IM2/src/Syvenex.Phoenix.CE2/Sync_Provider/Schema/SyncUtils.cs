@@ -112,15 +112,14 @@ namespace Evvinia.CEApp.Synchronisation.CeSyncProvider
                     + " FROM INFORMATION_SCHEMA.COLUMNS "
                     + " col "
                     + " LEFT JOIN "
-                    + " INFORMATION_SCHEMA.KEY_COLUMN_USAGE coluse"
-                    + " ON coluse.COLUMN_NAME = col.COLUMN_NAME"
-                    + " and coluse.TABLE_NAME = col.TABLE_NAME"
-                    + " LEFT JOIN "
-                    + " INFORMATION_SCHEMA.TABLE_CONSTRAINTS cons"
-                    + " ON cons.CONSTRAINT_NAME = coluse.CONSTRAINT_NAME"
+                    + " (SELECT coluse.COLUMN_NAME, coluse.TABLE_NAME, coluse.CONSTRAINT_NAME"
+                    + " FROM INFORMATION_SCHEMA.KEY_COLUMN_USAGE coluse"
+                    + " INNER JOIN INFORMATION_SCHEMA.TABLE_CONSTRAINTS tc"
+                    + " ON tc.CONSTRAINT_NAME = coluse.CONSTRAINT_NAME"
+                    + " WHERE tc.CONSTRAINT_TYPE = 'PRIMARY KEY') cons"
+                    + " ON cons.COLUMN_NAME = col.COLUMN_NAME"
+                    + " and cons.TABLE_NAME = col.TABLE_NAME"
                     + " WHERE col.COLUMN_NAME NOT LIKE '__sys%' AND col.TABLE_NAME = @tableName"
-                    + "    AND (cons.Constraint_type IS NULL OR cons.Constraint_type "
-                    + " = 'PRIMARY KEY')"
                     + " ORDER BY col.ORDINAL_POSITION ASC";
 
                 cmd.Transaction = this.SqlCeTransaction;
