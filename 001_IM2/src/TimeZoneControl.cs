@@ -21,7 +21,9 @@ namespace Evvinia.CEApp.AppWide
             string TimeZoneDescription = Program.BaseConfig.ActiveSettings.SiteTimeZone ?? TimeZoneControl.gmtLondonDublin;
             if (String.IsNullOrEmpty(TimeZoneDescription))
                 TimeZoneDescription = TimeZoneControl.gmtLondonDublin;
-            TimeZoneSettings targetSetting = timeZones[TimeZoneDescription];
+            TimeZoneSettings targetSetting;
+            if (!timeZones.TryGetValue(TimeZoneDescription, out targetSetting))
+                return false;
             var currentZone = Evvinia.NativeMethods.Time.GetTimeZone();
             if (currentZone.standardName != targetSetting.StandardName || currentZone.bias != targetSetting.Bias)
             {
