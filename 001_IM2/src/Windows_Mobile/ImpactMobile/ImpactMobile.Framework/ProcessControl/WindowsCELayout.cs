@@ -56,12 +56,12 @@ namespace Evvinia.CEApp.ProcessControl
             ScreenHeader screenHeader = new ScreenHeader();
             int headHeight = (Screen.PrimaryScreen.Bounds.Height - Evvinia.Utils.Scale.Height(240)) / 2;
 
-            form.headerPanel.Size = new Size(Screen.PrimaryScreen.Bounds.Width, Evvinia.Utils.Scale.Height(headHeight));
+            form.headerPanel.Size = new Size(Screen.PrimaryScreen.Bounds.Width, headHeight);
             form.headerPanel.Location = new Point(0, 0);
             screenHeader.ShowBottomBorder = false;
             screenHeader.AllowMixedCase = false;
 
-            screenHeader.HeaderHeight = headHeight - 2;
+            screenHeader.HeaderHeight = (int)(headHeight / Evvinia.Utils.Scale.Factor.Height) - 2;
             screenHeader.BorderWidth = 2;
             screenHeader.HeaderWidth = form.headerPanel.Size.Width;
 
