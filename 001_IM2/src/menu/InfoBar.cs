@@ -116,7 +116,14 @@ namespace Evvinia.CEApp.Menu
             {
                 // Build the menu images
                 var icon = (Bitmap)MenuItems[menuNumber].Icon;
-                IconImageList.Images[menuNumber] = icon;
+                if (menuNumber < IconImageList.Images.Count)
+                {
+                    IconImageList.Images[menuNumber] = icon;
+                }
+                else
+                {
+                    IconImageList.Images.Add(icon);
+                }
                 iconList[menuNumber] = MenuItems[menuNumber].Icon;
             }
             MenuItems.ResetItem(menuNumber);
