@@ -122,7 +122,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
             string displayedExpQty = string.Format("{0} {1}", expQty, uomDesc.ShortText);
 
             IList<string> identities = loadedItems.Select(i => i.Identity).Distinct().ToList();
-            string internalItemID = identities.Count == 1 ? identities.First() : Guid.NewGuid().ToString("D");
+            string internalItemID = identities.Count == 1 ? identities.First() : PersistentItemId(string.Empty, string.Join("|", identities.OrderBy(s => s, StringComparer.Ordinal).ToArray()));
             string persistedInternalItemID = taskObserver == null ? internalItemID : PersistentItemId(taskObserver.SelectedTask.InternalTaskID, internalItemID);
 
             IdentifiableItem newItem =
