@@ -311,7 +311,7 @@ namespace Evvinia.CEApp.Processes
 
 					if (summaryQty > 0) 
 					{
-                        string group = summaryElement.Attributes["group"].Value;
+                        string group = summaryElement.GetAttribute("group");
                         string subsection = string.Format("{0} {1}", summaryElement.Attributes["type"].Value, description);
 
 						mapGroupToSubsectionActionTotals[group][subsection] += summaryQty;
