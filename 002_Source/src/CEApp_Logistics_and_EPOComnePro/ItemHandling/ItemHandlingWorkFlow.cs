@@ -42,7 +42,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
                 {
                     DisplayText = it.GetValue<string>("LongText"),
                     StatusCode = it.ItemTypeID
-                });
+                }).ToList();
             }
         }
     }
