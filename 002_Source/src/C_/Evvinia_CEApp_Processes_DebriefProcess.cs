@@ -199,6 +199,7 @@ namespace Evvinia.CEApp.Processes
                         foreach (CQuestionnaire refuel in col)
                         {
                             hasFuelLiters = true;
+                            if (string.IsNullOrEmpty(refuel.CapturedAnswers)) continue;
                             doc.LoadXml(refuel.CapturedAnswers);
                             foreach (XmlElement node in doc.SelectNodes("/answers/add[@key = 'refuel-amount' and @value]"))
                             {
@@ -321,7 +322,7 @@ namespace Evvinia.CEApp.Processes
 
                         if (qty > 0)
                         {
-                            groupDescription = element.Attributes["group"].Value;
+                            groupDescription = element.GetAttribute("group");
 
                             num += qty;
                             Code code = codeCategory.Code(element.Attributes["status"].Value);
