@@ -48,7 +48,8 @@ namespace Evvinia.CEApp.Processes.RunActivities
             switch (ConfiguredLookupMethod)
             {
                 case "FixedDate":
-                    requestDate = DateTime.ParseExact(Config.Get(ConfigurationName, "FixedDate"), "yyyy/MM/dd", CultureInfo.InvariantCulture);
+                    DateTime fixedDate;
+                    requestDate = DateTime.TryParseExact(Config.Get(ConfigurationName, "FixedDate"), "yyyy/MM/dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out fixedDate) ? fixedDate : DateTime.UtcNow.Date;
                     matchType = JobSetDateMatchType.OnDate;
                     break;
 
