@@ -168,7 +168,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
         }
 
         /// <summary>
-        /// look up the first job set whose job set day is on or after the specified date,
+        /// look up the first job set whose job set period covers the specified date,
         /// otherwise fall back to the job set closest to that date.
         /// </summary>
         /// <param name="coll">dataset of available job sets</param>
@@ -179,7 +179,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
             {
                 foreach (VAvailableJobSet availableJobSet in coll)
                 {
-                    if (availableJobSet.JobSetDate.Value.Date >= preferredDate)
+                    if (availableJobSet.JobSetDate.Value.Date <= preferredDate)
                     {
                         if ( preferredDate < availableJobSet.JobSetDate.Value.Date.AddDays((double)availableJobSet.JobSetDuration.Value) )
                             return availableJobSet.InternalJobSetID;
