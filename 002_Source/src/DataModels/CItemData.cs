@@ -85,30 +85,30 @@ namespace BraneRio
 			c.CharacterMaxLength = 50;
             _columns.Add(c);
 
-			c = new EntitySpaces.Interfaces.esColumnMetadata("InternalJobSetID", 1, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
+			c = new EntitySpaces.Interfaces.esColumnMetadata("InternalJobSetID", 2, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
 			c.PropertyName = "InternalJobSetID";
 			c.CharacterMaxLength = 50;
             _columns.Add(c);
 
-			c = new EntitySpaces.Interfaces.esColumnMetadata("TaskCapturedID", 2, typeof(System.Guid), EntitySpaces.DynamicQuery.esSystemType.Guid);
+			c = new EntitySpaces.Interfaces.esColumnMetadata("TaskCapturedID", 3, typeof(System.Guid), EntitySpaces.DynamicQuery.esSystemType.Guid);
 			c.PropertyName = "TaskCapturedID";
 			c.IsNullable = true;
             _columns.Add(c);
 
-			c = new EntitySpaces.Interfaces.esColumnMetadata("RecordCreateTime", 3, typeof(System.DateTime), EntitySpaces.DynamicQuery.esSystemType.DateTime);
+			c = new EntitySpaces.Interfaces.esColumnMetadata("RecordCreateTime", 4, typeof(System.DateTime), EntitySpaces.DynamicQuery.esSystemType.DateTime);
 			c.PropertyName = "RecordCreateTime";
 			c.NumericPrecision = 23;
 			c.NumericScale = 3;
 			c.IsNullable = true;
             _columns.Add(c);
 
-			c = new EntitySpaces.Interfaces.esColumnMetadata("DataEntryMechanism", 4, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
+			c = new EntitySpaces.Interfaces.esColumnMetadata("DataEntryMechanism", 5, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
 			c.PropertyName = "DataEntryMechanism";
 			c.CharacterMaxLength = 1;
 			c.IsNullable = true;
             _columns.Add(c);
 
-			c = new EntitySpaces.Interfaces.esColumnMetadata("ItemAttributes", 5, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
+			c = new EntitySpaces.Interfaces.esColumnMetadata("ItemAttributes", 6, typeof(System.String), EntitySpaces.DynamicQuery.esSystemType.String);
 			c.PropertyName = "ItemAttributes";
 			c.CharacterMaxLength = 536870911;
 			c.IsNullable = true;
