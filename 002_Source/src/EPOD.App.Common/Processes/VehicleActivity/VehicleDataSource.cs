@@ -33,7 +33,9 @@ namespace Evvinia.CEApp.DataSources
             switch (checkType)
             {
                 case "LastOdometer":
-                    int odometerReading = int.Parse(value);
+                    int odometerReading;
+                    if (!int.TryParse(value, out odometerReading))
+                        return new ValidatorResult(HandlerResult.Warn, Translator.Translate("InvalidOdometer", "The odometer reading you have entered is not a valid number."));
                     if (VehicleAPI.CurrentVehicle != null)
                     {
                         int? lastReading = VehicleAPI.CurrentVehicle.LastOdometer;
@@ -99,7 +101,7 @@ namespace Evvinia.CEApp.DataSources
 
                     case "TrailerDefectSheetNo":
                         string defectNoTrailer = ValueAsString(value);
-                        if (!string.IsNullOrEmpty(defectNoTrailer))
+                        if (!string.IsNullOrEmpty(defectNoTrailer) && VehicleAPI.CurrentTrailer != null)
                         {
                             VehicleAPI.CurrentTrailer.LastDefectSheetNumber = defectNoTrailer;
                             VehicleAPI.CurrentTrailer.Save();
