@@ -121,6 +121,8 @@ namespace Evvinia.CEApp.Processes
 					{
 						if (srv.Deleted == "Y")
 							dataLocal.MarkAsDeleted();
+						else
+							dataLocal.UpdateFromMMessage(srv);
 					
 						dataLocal.Save();
 					}
