@@ -19,6 +19,7 @@ namespace Evvinia.EPOD.Forms.PhoneDialler
     private readonly string emergencyRetryMessage;
     private string emergencyNumber;
     private readonly Timer emergencyRedialTimer = new Timer { Interval = 5000 };
+    private bool emergencyCallStarted;
 
     /// <summary>
     /// Constructs an instance of <see cref="EmergencyPhoneDiallerForm"/>.
@@ -27,7 +28,7 @@ namespace Evvinia.EPOD.Forms.PhoneDialler
     {
       components.Add(emergencyRedialTimer);
       ReadyToDial += OnReadyToDial;
-      emergencyRedialTimer.Tick += (s, e) => StartEmergencyCall(false);
+      emergencyRedialTimer.Tick += (s, e) => StartEmergencyCall(!emergencyCallStarted);
       emergencyMessage = Translator.Translate("EmergencyAbortMessage", "INITIATING EMERGENCY CALL");
       emergencyRetryMessage = Translator.Translate("EmergencyRetryAbortMessage", "REDIALING EMERGENCY NUMBER");
     }
@@ -70,6 +71,7 @@ namespace Evvinia.EPOD.Forms.PhoneDialler
         {
           if (firstCall)
           {
+            emergencyCallStarted = true;
             RecordEmergencyEvent();
             StartEmergencyRedials();
           }
@@ -78,6 +80,8 @@ namespace Evvinia.EPOD.Forms.PhoneDialler
         else
           Close();
       }
+      else if (firstCall)
+        StartEmergencyRedials();
     }
 
     private void StartEmergencyRedials()
