@@ -20,7 +20,7 @@ namespace Evvinia.CEApp.Forms.ItemIdentification
 
     public int TemplateIndex(AdvancedList taskList, ItemTemplate templateName)
     {
-      RowTemplate template = itemList.Templates[templateName.ToString()];
+      RowTemplate template = taskList.Templates[templateName.ToString()];
       if (template == null)
       {
         template = taskList.Templates[taskList.Templates.Add(CreateRowTemplate(templateName))];
