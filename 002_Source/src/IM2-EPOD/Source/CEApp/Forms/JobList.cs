@@ -444,7 +444,7 @@ namespace Evvinia.CEApp.Forms
                 }
 
                 // check we're not at the bottom of the list
-                if (this.evviniaJobList.ActiveRowIndex < JobStatusHelper.JobData.Count)
+                if (this.evviniaJobList.ActiveRowIndex < View.Count - 1)
                     this.evviniaJobList.ActiveRowIndex++;
             }
         }
