@@ -230,7 +230,7 @@ namespace Evvinia.CEApp.Forms
             DateTime dtDateSelected = (DateTime)lstETADates.SelectedValue;
             string ddmmyyyy;
 
-            ddmmyyyy = dtDateSelected.Day.ToString("00") + dtDateSelected.Month.ToString("00") + dtDateSelected.Year.ToString();
+            ddmmyyyy = dtDateSelected.ToString(DateFormat);
 
             try
             {

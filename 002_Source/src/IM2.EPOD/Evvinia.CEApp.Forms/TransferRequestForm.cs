@@ -238,7 +238,7 @@ namespace Evvinia.CEApp.Forms
             string clockSetTime = ReformatControlText(txtTime.Mask, txtTime.Text);
             DateTime dt = (DateTime)lstRunDates.SelectedValue;
             string clockSetDate;
-            clockSetDate = dt.Day.ToString("00") + dt.Month.ToString("00") + dt.Year.ToString();
+            clockSetDate = dt.ToString(DateFormat);
 
             try
             {
