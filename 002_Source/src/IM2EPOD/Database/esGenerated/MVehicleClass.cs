@@ -263,7 +263,7 @@ namespace BraneRio {
                 }
                 else
                 {
-                    behaviours = BehaviourXml.DocumentElement.GetElementsByTagName("Behaviour").Cast<XmlElement>().Select(xe => xe.Value).ToList();
+                    behaviours = BehaviourXml.DocumentElement.GetElementsByTagName("Behaviour").Cast<XmlElement>().Select(xe => xe.InnerText).ToList();
                 }
             }
             return behaviours.Contains(behaviour);
