@@ -334,7 +334,8 @@ WHERE ((ui.CurrentCapturedRecordID is not null
 					sb.Append(excludedItem.Replace("'", "''"));
 					sb.Append("',");
 				}
-				sb.Append("null)");
+				sb.Length--;
+				sb.Append(")");
 			}
 			sb.Append(
 				@" GROUP BY MI.DisplayedItemID
