@@ -40,14 +40,13 @@ namespace BraneRio
             t.LeftJoin(i)
                 .On(td.InternalTaskID == i.InternalTaskID);
             t.LeftJoin(id)
-                .On(id.CodeID == i.ItemType);
+                .On(id.CodeID == i.ItemType & id.ParentTable.Equal("TYP") & id.LanguageID.Equal(languageID));
 
             t.Where(
                 j.InternalJobID.Equal(jobInfo.InternalJobID),
                 tt.ParentTable.Equal("TSK"),
                 tt.LanguageID.Equal(languageID),
-                id.ParentTable.Equal("TYP"),
-                id.LanguageID.Equal(languageID)
+                i.ItemType.IsNotNull()
                 );
 
             t.GroupBy(t.Direction, td.TaskDisplayOrder, tt.ShortText, i.ItemType, id.ShortText.Coalesce(i.ItemType));
