@@ -65,7 +65,6 @@ namespace Evvinia.CEApp.AppWide.LoadCheck
                 if (LatestLoadCheckTime != newLoadCheckTime)
                 {
                     LatestLoadCheckTime = newLoadCheckTime;
-                    newLoadCheckTime = null;
                     isNewLoadCheck = true;
                 }
                 recordedJobSetId = currentJobSetId;
