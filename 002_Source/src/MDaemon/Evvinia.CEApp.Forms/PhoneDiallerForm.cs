@@ -415,7 +415,7 @@ namespace Evvinia.CEApp.Forms
             if (toSelect < 0)
                 toSelect = 0;
             else if (toSelect > lstPhoneNumbers.DataRows.Count - 1)
-                toSelect = lstPhoneNumbers.DataRows.Count;
+                toSelect = lstPhoneNumbers.DataRows.Count - 1;
 
             lstPhoneNumbers.ActiveRowIndex = toSelect;
         }
