@@ -479,6 +479,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
             clone.AdditionalData = source.AdditionalData;
             clone.DisplayedExpQty = source.DisplayedExpQty;
             clone.DisplayedItemID = source.DisplayedItemID;
+            clone.DisplayOrder = source.DisplayOrder;
             clone.DisplayedItemType = source.DisplayedItemType;
             clone.DisplayedLongItemType = source.DisplayedLongItemType;
             clone.ExpectedQty = source.ExpectedQty;
