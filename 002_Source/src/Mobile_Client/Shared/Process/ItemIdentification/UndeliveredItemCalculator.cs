@@ -291,6 +291,10 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
             STypeDescription uomDescription = GetUomDescription(uom);
 
             int quantity = undeliveredItem.ExpectedQuantity;
+            if (quantity <= 0)
+            {
+                yield break;
+            }
             
             MatchMode matchMode = (MatchMode)undeliveredItem.ItemIDMatchMode;
 
