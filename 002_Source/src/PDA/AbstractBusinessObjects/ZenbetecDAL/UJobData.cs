@@ -472,7 +472,7 @@ namespace BraneRio
 
         public string FullLongJobType { get { return (GetColumn("LongText") ?? string.Empty) as string; } }
 
-        public string CapturedJobStatus { get { return (GetColumn("JobStatus")).ToString() ?? string.Empty; } }
+        public string CapturedJobStatus { get { return (GetColumn("JobStatus") ?? string.Empty).ToString(); } }
 
         public string CapturedJobStatusDisplay { get { return GetColumn("CapturedJobStatusDisplay") as string ?? string.Empty; } }
 
