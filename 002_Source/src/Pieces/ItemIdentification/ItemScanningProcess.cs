@@ -243,7 +243,11 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
 			get
 			{
 				XmlNode versionNode = null;
-				if (itemTypeQuestion)
+				if (StateMachine.StateContext.ItemRecord.Questionnaire != null)
+				{
+					versionNode = ((XmlNode)StateMachine.StateContext.ItemRecord.Questionnaire).SelectSingleNode("Version");
+				}
+				else if (itemTypeQuestion)
 				{
 					SItemType itemType = new SItemType();
 					itemType.LoadByPrimaryKey(StateMachine.StateContext.ItemRecord.ItemType);
