@@ -267,7 +267,7 @@ namespace Evvinia.CEApp.ProcessControl.ProcessControllerBases
 
             public MTaskData PreviousTaskOfType(string taskType)
             {
-                return Collection.FirstOrDefault(t => t.TaskType == taskType);
+                return Collection.TakeWhile(t => t.InternalTaskID != Task.InternalTaskID).FirstOrDefault(t => t.TaskType == taskType);
             }
         }
     }
