@@ -1693,7 +1693,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
 				}
 				else
 				{
-					if( itemStatusLine.ItemQty == 0 )
+					if( itemStatusLine.ItemQty <= 0 )
 						ClearItemStatus( line, f.ItemRecord );
 				}
 				++line;
@@ -2812,8 +2812,10 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
 						{
 							var cuId = idfItem.ItemStatusLines[item.Line].Status.SignatureImageGroupID;
 							if(cuId != null && observer.SignatureImageTable.ContainsKey((Guid)cuId) && (observer.SignatureImageTable[(Guid)cuId].Images != null))
-							{   foreach (var cuSigItem in signatureItem.Images)
-								{	observer.SignatureImageTable[(Guid)cuId].Images.Add(cuSigItem);
+							{   if(signatureItem.Images != null)
+								{	foreach (var cuSigItem in signatureItem.Images)
+									{	observer.SignatureImageTable[(Guid)cuId].Images.Add(cuSigItem);
+									}
 								}
 							}
 							else
