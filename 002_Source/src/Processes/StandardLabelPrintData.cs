@@ -96,7 +96,7 @@ namespace Evvinia.CEApp.Processes
         [XmlAttribute]
         public int? EnteredLineID { get; set; }
 
-        private RawString ItemStatusQuantityAttributes { get; set; }
+        public RawString ItemStatusQuantityAttributes { get; set; }
 
         [XmlAttribute]
         public string StatusLongText { get; set; }
@@ -145,7 +145,7 @@ namespace Evvinia.CEApp.Processes
         [XmlAttribute]
         public string SecondaryItemID { get; set; }
 
-        private RawString IndividualItemAttributes { get; set; }
+        public RawString IndividualItemAttributes { get; set; }
 
         public StandardLabelIndividualData(CIndividualItem data)
         {
