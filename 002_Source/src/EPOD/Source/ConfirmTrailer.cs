@@ -271,7 +271,7 @@ namespace Evvinia.CEApp.Forms.VehicleActivities
 			this.txtTrailerID.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular);
 			this.txtTrailerID.HandleEnter = true;
 			this.txtTrailerID.IdentifierTypes = new string[] {
-        "UserID"};
+        "VehicleID"};
 			this.txtTrailerID.LastInputMethod = Evvinia.Utils.HelperUtils.InputMethod.Barcode;
 			this.txtTrailerID.LastScannedSymbology = "";
 			this.txtTrailerID.Location = new System.Drawing.Point(217, 51);

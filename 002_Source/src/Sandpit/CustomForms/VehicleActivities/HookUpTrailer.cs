@@ -190,7 +190,7 @@ namespace Evvinia.CEApp.Forms.VehicleActivities
 			this.txtTrailerID.ErrorColour = System.Drawing.Color.Empty;
 			this.txtTrailerID.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular);
 			this.txtTrailerID.HandleEnter = true;
-			this.txtTrailerID.IdentifierTypes = new string[] { "UserID" };
+			this.txtTrailerID.IdentifierTypes = new string[] { "VehicleID" };
 			this.txtTrailerID.LastInputMethod = Evvinia.Utils.HelperUtils.InputMethod.None;
 			this.txtTrailerID.LastScannedSymbology = "";
 			this.txtTrailerID.Location = new System.Drawing.Point(13, 24);
