@@ -57,7 +57,7 @@ namespace BraneRio
 			new esPropertyDescriptor(this, "TaskTypeCategory", typeof(string)),
 			new esPropertyDescriptor(this, "ClassName", typeof(string)),
 			new esPropertyDescriptor(this, "ReadableSummary", typeof(string)),
-			new esPropertyDescriptor(this, "TaskActualEndDisplay", typeof(System.DateTime)),
+			new esPropertyDescriptor(this, "TaskActualEndDisplay", typeof(string)),
 			new esPropertyDescriptor(this, "TaskSize", typeof(string)),
 			new esPropertyDescriptor(this, "TaskSizeDisplay", typeof(string)),
 			new esPropertyDescriptor(this, "HouseNumber", typeof(string))
