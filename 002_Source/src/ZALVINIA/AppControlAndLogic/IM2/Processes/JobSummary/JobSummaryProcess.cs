@@ -949,7 +949,9 @@ namespace Evvinia.CEApp.Processes {
             // Kill Radios if needed. 
             bool diableRadios = this.configurationLoader.BoolConfigValue("FlightModeDuringJob", false);
             if (diableRadios) {
-                this.profileToRestore = RadioManager.GetCurrentProfile();
+                if (this.profileToRestore == null) {
+                    this.profileToRestore = RadioManager.GetCurrentProfile();
+                }
                 RadioManager.SetCurrentProfile(RadioManager.RadioProfile.FlightMode);
             } else {
                 this.profileToRestore = null;
