@@ -16,6 +16,7 @@ namespace Evvinia.CEApp.ProcessControl
         }
 
         private SoftKey.KeyHandler keyHandler;
+        private System.Action customBackAction;
         private System.ComponentModel.IContainer components;
     	public override SoftKey LeftSoftKeyAction { get { return new SoftKey("Menu", LeftSoftKeyMenu, true);} }
 
@@ -94,6 +95,7 @@ namespace Evvinia.CEApp.ProcessControl
 
         protected void RegisterCustomBack(System.Action actionOnBack)
         {
+            customBackAction = actionOnBack;
             BackKey += DefaultBack;
             BackEvent = BackAction.Default;
 
@@ -168,6 +170,11 @@ namespace Evvinia.CEApp.ProcessControl
 
         private void DefaultBack(object sender, System.EventArgs e)
         {
+            if (customBackAction != null)
+            {
+                customBackAction();
+                return;
+            }
             Back();
         }
 
