@@ -163,12 +163,14 @@ namespace Evvinia.Controls
                 _OnPaint(e);
                 return;
             }
-            if (surface == null)
+            if (surface == null || surface.Width != Width || surface.Height != Height)
             {
+                if (surface != null) surface.Dispose();
                 surface = new Bitmap(Width, Height);
             }
-            if (rotate == null)
+            if (rotate == null || rotate.Width != Width || rotate.Height != Height)
             {
+                if (rotate != null) rotate.Dispose();
                 rotate = new Bitmap(Width, Height);
             }
             Graphics gfx = Graphics.FromImage(surface);
@@ -240,14 +242,15 @@ namespace Evvinia.Controls
                 {
                     int gap = Evvinia.Utils.Scale.Width(4) + borderWidth;
                     SizeF sizeSmall;
-                    bool fit = SecondaryTextFits(secondaryText, size, e.Graphics, out sizeSmall);
+                    string shownText = secondaryText;
+                    bool fit = SecondaryTextFits(shownText, size, e.Graphics, out sizeSmall);
                     if (!fit && ForceSecondaryText)
                     {
-                        secondaryText = ShortenText(secondaryText);
-                        while (!fit && secondaryText.Length > 0)
+                        shownText = ShortenText(shownText);
+                        while (!fit && shownText.Length > 0)
                         {
-                            secondaryText = secondaryText.Substring(0, secondaryText.Length - 1);
-                            fit = SecondaryTextFits(secondaryText, size, e.Graphics, out sizeSmall);
+                            shownText = shownText.Substring(0, shownText.Length - 1);
+                            fit = SecondaryTextFits(shownText, size, e.Graphics, out sizeSmall);
                         }
                     }
                     if (fit)
@@ -256,7 +259,7 @@ namespace Evvinia.Controls
 
                         int x = Convert.ToInt32(HeaderWidth - (sizeSmall.Width + gap));
                         int y = Convert.ToInt16(newHeight / 2 - (sizeSmall.Height / 2));
-                        e.Graphics.DrawString(SecondaryText, secondaryTextFont, textBrush, x, y);
+                        e.Graphics.DrawString(shownText, secondaryTextFont, textBrush, x, y);
                         secondaryTextRec = new Rectangle(x, 0, (int)sizeSmall.Width, newHeight);
                     }
                     else
@@ -279,7 +282,7 @@ namespace Evvinia.Controls
         {
             int gap = Evvinia.Utils.Scale.Width(4) + borderWidth;
 
-            secondaryTextSize = gfx.MeasureString(SecondaryText, secondaryTextFont);
+            secondaryTextSize = gfx.MeasureString(secondaryText, secondaryTextFont);
             return secondaryTextSize.Width + mainTextSize.Width < HeaderWidth - 2 * gap;
         }
 
@@ -314,7 +317,8 @@ namespace Evvinia.Controls
                 return;
             }
             this.Size = new Size(headerWidth, Evvinia.Utils.Scale.Height(HeaderHeight + TopBorder + BottomBorder));
-            this.Location = new Point(0, Parent.Height - Evvinia.Utils.Scale.Height(HeaderHeight + TopBorder + BottomBorder));
+            if (Parent != null)
+                this.Location = new Point(0, Parent.Height - Evvinia.Utils.Scale.Height(HeaderHeight + TopBorder + BottomBorder));
         }
 
         private void OnMouseDown(object sender, MouseEventArgs e)
@@ -324,8 +328,10 @@ namespace Evvinia.Controls
 
         private void OnMouseUp(object sender, MouseEventArgs e)
         {
+            int hitX = UpSideDown ? Width - 1 - e.X : e.X;
+            int hitY = UpSideDown ? Height - 1 - e.Y : e.Y;
 
-            if (textRec.Contains(e.X, e.Y))
+            if (textRec.Contains(hitX, hitY))
             {
                 if (OnTextClicked != null)
                 {
@@ -334,7 +340,7 @@ namespace Evvinia.Controls
             }
             else
             {
-                if (secondaryTextRec.Contains(e.X, e.Y))
+                if (secondaryTextRec.Contains(hitX, hitY))
                 {
                     if (OnSecondaryTextClicked != null)
                     {
