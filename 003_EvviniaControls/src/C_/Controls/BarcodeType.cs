@@ -151,6 +151,15 @@ namespace Evvinia.Controls
         /// <returns>The merged type</returns>
         private BarcodeType MergeTwoLengths(BarcodeType length, BarcodeType length2)
         {
+            if (length.Length == length2.Length)
+            {
+                return new BarcodeType()
+                {
+                    Enabled = true,
+                    Length = length.Length
+                };
+            }
+
             return new BarcodeType()
             {
                 Enabled = true,
