@@ -448,7 +448,7 @@ namespace Evvinia.Controls
         {
             float startX = FindStartDrawOffsetX(true);
             float posX = 0;
-            for (int i = 0; i < XPos.Count; i++)
+            for (int i = 0; i < XPos.Count && i < Trails.Count; i++)
             {
                 posX += XPos[i].Width + Evvinia.Utils.Scale.Width(11);
 
