@@ -56,6 +56,8 @@ namespace Evvinia.Controls
     {
         public bool Validate(String validationElement)
         {
+            if (validationElement.Length == 0)
+                return false;
             String lastDigit = validationElement.Substring(validationElement.Length - 1);
 
             bool isOdd = false;
