@@ -230,7 +230,7 @@ namespace Evvinia.Controls
                     int newLength = (int)(fullLength * ratio);
                     if (fullLength - newLength > MNEllipsis.Length)
                     {
-                        newLength = Math.Max(MNPrefixCharLimit, newLength);
+                        newLength = Math.Min(fullLength, Math.Max(MNPrefixCharLimit, newLength));
                         str = str.Substring(fullLength - newLength, newLength);
                         data = string.Format("{0}{1}", MNEllipsis, str);
                     }
