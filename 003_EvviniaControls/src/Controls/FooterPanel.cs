@@ -562,6 +562,8 @@ namespace Evvinia.Controls
 
 
             int tickCount = ((progressWidth - (2 * Utils.Scale.Width(progressBorder))) / (Utils.Scale.Width(progressMargin) + 1)) - 1;
+            if (tickCount < 1)
+                tickCount = 1;
             if (maxValue > tickCount)
             {
                 maxedProgressInterval = maxValue / tickCount;
@@ -645,6 +647,18 @@ namespace Evvinia.Controls
                 return;
             }
 
+            if (surface != null && (surface.Width != Width || surface.Height != Height))
+            {
+                surface.Dispose();
+                surface = null;
+            }
+
+            if (rotate != null && (rotate.Width != Width || rotate.Height != Height))
+            {
+                rotate.Dispose();
+                rotate = null;
+            }
+
             if (surface == null)
                 surface = new Bitmap(Width, Height);
 
@@ -694,7 +708,7 @@ namespace Evvinia.Controls
                 if (!String.IsNullOrEmpty(progressHeading))
                 {
                     startDraw += (float)Utils.Scale.Width(iconMargin);
-                    if (lastHeading != progressHeading)
+                    if (lastHeading != progressHeading || upSideDown)
                     {
 
                         using (Brush b = new SolidBrush(ForeColor))
