@@ -353,7 +353,23 @@ namespace Evvinia.Controls
         }
 
         private int maxLength = 32767;
-        public BarcodeEnabledMaskedTextBox(MaskedTextProvider mtp) : base(mtp) {}
+        public BarcodeEnabledMaskedTextBox(MaskedTextProvider mtp) : base(mtp)
+        {
+            InitializeComponent();
+            textBoxScanner = ((NativeMethods.Environment.DesignTime) || (NativeMethods.Environment.IsEmulator))
+                                 ? (BarcodeBase)new DesignTimeScanHal()
+                                 : new RunTimeScanHal();
+            LastScannedSymbology = "";
+            ScannerInvoke = null;
+
+            LostFocus += OnLostFocus;
+            GotFocus += OnGotFocus;
+            TextChanged += OnTextChanged;
+            KeyUp += OnKeyUp;
+            KeyPress += OnKeyPress;
+            KeyDown += OnKeyDown;
+            Resize += OnResize;
+        }
 
         public BarcodeEnabledMaskedTextBox()
         {
@@ -611,7 +627,8 @@ namespace Evvinia.Controls
                 {
                     textBoxScanner.Enabled = false;
                     ScannerInvoke(this, textBoxEvent);
-                    textBoxScanner.Enabled = true;
+                    if (EnabledBarcode)
+                        textBoxScanner.Enabled = true;
                 }
             }
             else
