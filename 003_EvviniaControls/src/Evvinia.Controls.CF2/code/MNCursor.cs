@@ -161,8 +161,12 @@ namespace Evvinia.WindowsCE.Controls
         {
             if (shown)
             {
-                screen.Invoke(new EventHandler(screen.KillForm));
-                screen.Dispose();
+                Overlay current = screen;
+                if (current != null)
+                {
+                    current.Invoke(new EventHandler(current.KillForm));
+                    current.Dispose();
+                }
                 screen = null;
                 if (!noThread)
                 {
