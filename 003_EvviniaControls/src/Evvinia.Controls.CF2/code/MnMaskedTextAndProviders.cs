@@ -383,14 +383,21 @@ namespace Evvinia.Controls
 
             TextControl.Width = InnerControl.Width - PaddingLeft - PaddingRight;
             TextControl.Font = this.Font;
-            TextControl.Text = this.Text;
+            bool textReplaced = TextControl.Text != this.Text;
+            if (textReplaced)
+            {
+                TextControl.Text = this.Text;
+            }
             TextControl.BorderStyle = System.Windows.Forms.BorderStyle.None;
             TextControl.BackColor = InnerControl.BackColor;
             TextControl.ForeColor = this.ForeColor;
             TextControl.TextAlign = this.TextAlign;
             TextControl.Location = new System.Drawing.Point(PaddingLeft, PaddingTop);
 
-            TextControl.SelectAll();
+            if (textReplaced)
+            {
+                TextControl.SelectAll();
+            }
         }
     }
 
