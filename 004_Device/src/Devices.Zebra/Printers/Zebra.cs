@@ -163,7 +163,15 @@ namespace Evvinia.Bluetooth.Printing.Printers
                 switch (ConnectionMode)
                 {
                     case PrinterConnectionMode.Bluetooth:
-                        string appVersion = BluetoothApplicationVersion();
+                        string appVersion;
+                        try
+                        {
+                            appVersion = BluetoothApplicationVersion();
+                        }
+                        catch (PrinterException)
+                        {
+                            return false;
+                        }
                         if (String.IsNullOrEmpty(appVersion))
                         {
                             return false;
@@ -328,7 +336,9 @@ namespace Evvinia.Bluetooth.Printing.Printers
             try
             {
                 string battStatusByte = BluetoothRemotePrinterCommand("! U1 getvar \"power.percent_full\"\r\n");
-                return Int32.Parse(battStatusByte.Substring(1, 3).Trim());
+                int firstQuote = battStatusByte.IndexOf('"');
+                int lastQuote = battStatusByte.LastIndexOf('"');
+                return Int32.Parse(battStatusByte.Substring(firstQuote + 1, lastQuote - firstQuote - 1).Trim());
             }
             catch (Exception e)
             {
