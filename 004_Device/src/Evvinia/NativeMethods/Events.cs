@@ -63,7 +63,7 @@ namespace Evvinia.NativeMethods
             claimedElsewhere = false;
             try
             {
-                string device = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '_');
+                string device = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '_').Replace(Path.VolumeSeparatorChar, '_');
                 string folder = Path.Combine(Path.Combine(Path.GetTempPath(), "im2-events"), device);
                 Directory.CreateDirectory(folder);
                 foreach (char c in Path.GetInvalidFileNameChars())
