@@ -44,6 +44,7 @@ namespace Evvinia.NativeMethods
             public bool IsWindow;
             public IntPtr Window;
             public IntPtr SelectedBitmap;
+            public bool WholeWindow;
         }
 
         private static readonly Dictionary<IntPtr, DeviceContext> contexts = new Dictionary<IntPtr, DeviceContext>();
@@ -87,7 +88,7 @@ namespace Evvinia.NativeMethods
 
         public static IntPtr GetWindowDC(IntPtr hWnd)
         {
-            return GetDC(hWnd);
+            return AddContext(new DeviceContext { IsWindow = true, Window = hWnd, WholeWindow = true });
         }
 
         public static int ReleaseDC(IntPtr hWnd, IntPtr hdc)
@@ -184,7 +185,11 @@ namespace Evvinia.NativeMethods
                     if (window != null)
                     {
                         Point screenOrigin = Point.Empty;
-                        Host.OnThreadOf(window, delegate { screenOrigin = window.PointToScreen(Point.Empty); });
+                        Host.OnThreadOf(window, delegate
+                        {
+                            screenOrigin = !context.WholeWindow ? window.PointToScreen(Point.Empty)
+                                : window.Parent == null ? window.Location : window.Parent.PointToScreen(window.Location);
+                        });
                         origin = screenOrigin;
                     }
                     // Only the part on the screen can be read (X refuses a region that leaves the screen).
