@@ -77,9 +77,14 @@ namespace Evvinia.NativeMethods
 
                 int key = (int)m.WParam & 0xFF;
                 bool keyUp = m.Msg == WM_KEYUP;
+                Keys held = System.Windows.Forms.Control.ModifierKeys;
+                KeyModifiers heldModifiers = ((held & Keys.Alt) != 0 ? KeyModifiers.Alt : KeyModifiers.None)
+                    | ((held & Keys.Control) != 0 ? KeyModifiers.Control : KeyModifiers.None)
+                    | ((held & Keys.Shift) != 0 ? KeyModifiers.Shift : KeyModifiers.None);
                 foreach (HotKey hotKey in hotKeys.ToArray())
                 {
-                    if (hotKey.VirtualKey == key && (!keyUp || (hotKey.Modifiers & KeyModifiers.KEYUP) != 0))
+                    if (hotKey.VirtualKey == key && (!keyUp || (hotKey.Modifiers & KeyModifiers.KEYUP) != 0)
+                        && (hotKey.Modifiers & (KeyModifiers.Alt | KeyModifiers.Control | KeyModifiers.Shift)) == heldModifiers)
                     {
                         int modifiers = (int)(hotKey.Modifiers & ~KeyModifiers.KEYUP) | (keyUp ? (int)KeyModifiers.KEYUP : 0);
                         Host.PostMessage(hotKey.Window, WM_HOTKEY, new IntPtr(hotKey.Id), new IntPtr(modifiers | (key << 16)));
