@@ -117,7 +117,8 @@ namespace Evvinia.Utils
 
         public static Bitmap BytesToImage(byte[] bytes)
         {
-            using (var ms = new MemoryStream(bytes, 0, bytes.Length, false, /*Publically viewable*/ true))
+            // The stream must stay open for the lifetime of the bitmap
+            var ms = new MemoryStream(bytes, 0, bytes.Length, false, /*Publically viewable*/ true);
             {
                 return new Bitmap(ms);
             }
@@ -145,7 +146,7 @@ namespace Evvinia.Utils
         {
             foreach (int size in sizes)
             {
-                using (Font f = new Font("Tahoma", size, FontStyle.Regular))  //Development at 96DPI Font will be scaled for 92DPI runtime
+                using (Font f = new Font(fontName, size, fontStyle))  //Development at 96DPI Font will be scaled for 92DPI runtime
                 {
                     SizeF textSize = gr.MeasureString(text, f);
                     if (textSize.Width < bounds.Width)
