@@ -42,7 +42,7 @@ namespace Evvinia.Bluetooth.Handsfree
             RegistryKey theKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Bluetooth\Device", true);
 
             BluetoothDeviceInfo deviceInfo;
-            foreach (string deviceAddress in theKey.GetSubKeyNames())
+            foreach (string deviceAddress in (theKey == null ? new string[0] : theKey.GetSubKeyNames()))
             {
                 deviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(deviceAddress));
                 deviceInfo.Update();
@@ -50,12 +50,20 @@ namespace Evvinia.Bluetooth.Handsfree
 
                 
                 var services = deviceInfo.InstalledServices;
+                if (System.Array.IndexOf(services, BluetoothService.Handsfree) < 0
+                    && System.Array.IndexOf(services, BluetoothService.Headset) < 0)
+                {
+                    continue;
+                }
 
                 // Revoke pairings from handsfree devices, also Remove devices from paired devices list
                 BluetoothSecurity.RevokePin(BluetoothAddress.Parse(deviceAddress));
                 BluetoothSecurity.RemoveDevice(BluetoothAddress.Parse(deviceAddress));
             }
-            theKey.Close();
+            if (theKey != null)
+            {
+                theKey.Close();
+            }
 
 
             RegistryKey theRegistryKey;
@@ -96,7 +104,10 @@ namespace Evvinia.Bluetooth.Handsfree
                 EnsureMicrosoftStackEnabled();
             }
 
-            System.Diagnostics.Debugger.Break();
+            if (System.Diagnostics.Debugger.IsAttached)
+            {
+                System.Diagnostics.Debugger.Break();
+            }
             List<IHandsFree> theList = new List<IHandsFree>();
 
             BluetoothClient theClient = new BluetoothClient();
