@@ -61,7 +61,14 @@ namespace Evvinia.WindowsCE.ScanningCF2
                 {
                     ScanHAL.SCN_InitialiseDevice();
                     ScanHAL.SCN_DisableAllDecoders();
-                    theScanWindow = new ScanWindow();
+                    if (theScanWindow == null)
+                    {
+                        theScanWindow = new ScanWindow();
+                    }
+                    else
+                    {
+                        ScanHAL.SCN_SetTargetWnd(theScanWindow.Hwnd);
+                    }
                     initialised=true;
                 }
                 catch(Exception e)
@@ -102,7 +109,10 @@ namespace Evvinia.WindowsCE.ScanningCF2
             try
             {
                 // keep a list of the pending settings
-                thePendingSettings.Add(e);
+                lock (thePendingSettings)
+                {
+                    thePendingSettings.Add(e);
+                }
 
                 // synchronise the scanner
                 SyncScanner(ScannerUpdateType.UpdateSynchronously);
@@ -191,12 +201,21 @@ namespace Evvinia.WindowsCE.ScanningCF2
             try
             {
                 theMutex.WaitOne();
-                foreach (ScannerCommand updateCommand in thePendingSettings)
+                try
                 {
-                    updateCommand.UpdateScanner();
+                    lock (thePendingSettings)
+                    {
+                        foreach (ScannerCommand updateCommand in thePendingSettings)
+                        {
+                            updateCommand.UpdateScanner();
+                        }
+                        thePendingSettings.Clear();
+                    }
                 }
-                thePendingSettings.Clear();
-                theMutex.ReleaseMutex();
+                finally
+                {
+                    theMutex.ReleaseMutex();
+                }
             }
             catch(Exception ex)
             {
