@@ -94,7 +94,7 @@ namespace Evvinia.Utils
                 doc.LoadXml(xmldoc);
 
                 if (doc.DocumentElement.SelectSingleNode(nodepath) != null)
-                    result = doc.DocumentElement.SelectSingleNode(nodepath).Attributes[attributename].Value;
+                    result = ReadAttribute(doc.DocumentElement.SelectSingleNode(nodepath), attributename);
             }
 
             return result;
@@ -113,7 +113,8 @@ namespace Evvinia.Utils
                 {
                     XmlNode node = doc.DocumentElement.SelectSingleNode(nodePath);
 
-                    result = ExtractSubnodeData(node);
+                    if (node != null)
+                        result = ExtractSubnodeData(node);
                 }
             }
 
