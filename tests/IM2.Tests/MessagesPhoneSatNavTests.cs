@@ -135,6 +135,12 @@ namespace IM2.Tests
 
 			DeviceSync.Synchronise("Notifications");
 			Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM C_MessageAcknowledgement WHERE MessageID = 'MSG2' AND UserID = 'DRV1' AND OperatingSiteID = 'DEPOT1'"));
+
+			// a message the office edits after it was read: the next Messages sync brings the new text, and it stays read
+			program.Server.Execute("UPDATE M_Messages SET MessageText = 'The North Depot gate closes at 17:00 today.' WHERE MessageID = 'MSG1'");
+			DeviceSync.Synchronise("Messages");
+			UserActivitiesTests.WaitForCount("L_Messages", "SELECT COUNT(*) FROM L_Messages WHERE MessageID = 'MSG1' AND MessageText LIKE '%17:00%'", 1);
+			Assert.Equal(1, DeviceSync.Count("SELECT COUNT(*) FROM L_Messages WHERE MessageID = 'MSG1' AND MessageRead = 1"));
 		}
 
 		[Fact]
