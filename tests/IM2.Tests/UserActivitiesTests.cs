@@ -161,6 +161,30 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void ChangeDepotToASiteInATimeZoneTheDeviceDoesNotKnowKeepsTheDeviceZone()
+		{
+			LogOff();
+			program.Server.Execute("INSERT INTO V_Sites (SiteID, SiteTypeID, SiteName, BuildingNameNo, StreetAddress, Town, County, Country, Postcode, SiteAttributes, Region, Area) " +
+				"SELECT 'DEPOT3', SiteTypeID, 'East Depot', BuildingNameNo, StreetAddress, Town, County, Country, Postcode, " +
+				"REPLACE(SiteAttributes, 'GMT London,Dublin', 'GMT+2 Athens'), Region, Area FROM V_Sites WHERE SiteID = 'DEPOT1'");
+			try
+			{
+				DeviceSync.Synchronise("Reference");
+				ChooseDepot(program, "DEPOT3");
+				Assert.Equal("DEPOT3", new BaseConfigurationData().ActiveSettings.OperatingSite);
+				Assert.Equal("GMT+2 Athens", new BaseConfigurationData().ActiveSettings.SiteTimeZone);
+			}
+			finally
+			{
+				ChooseDepot(program, "DEPOT1");
+				program.Server.Execute("DELETE FROM V_Sites WHERE SiteID = 'DEPOT3'");
+				DeviceSync.Synchronise("Reference");
+			}
+			Assert.Equal("GMT London,Dublin", new BaseConfigurationData().ActiveSettings.SiteTimeZone);
+			WaitForCount("M_User", "SELECT COUNT(*) FROM M_User WHERE OperatingSiteID = 'DEPOT1'", 3);
+		}
+
+		[Fact]
 		public void LogOnRefusesAnEmptyUserAndAWrongPasswordThenLogOffEndsTheSession()
 		{
 			LogOff();
