@@ -14,7 +14,7 @@ using static IM2.Tests.JobTests;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 26, the job list of run RUN1 for DRV1: its search, the jobs that the driver must accept or reject first,
+	/// The job list of run RUN1 for DRV1: its search, the jobs that the driver must accept or reject first,
 	/// its Filter and Condensed View menu (the Windows CE menu list), a job failed with a reason, and a job done in full
 	/// ending as Done.
 	/// </summary>

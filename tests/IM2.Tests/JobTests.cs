@@ -19,7 +19,7 @@ using Xunit.Abstractions;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 15, the jobs of a job set: the job list, the job summary and its task list, and every task type, for DRV1 at
+	/// The jobs of a job set: the job list, the job summary and its task list, and every task type, for DRV1 at
 	/// DEPOT1 with job set JS1001 (run RUN1) selected; each through its own process, its results reaching the server.
 	/// </summary>
 	[Collection("Program")]
@@ -114,7 +114,7 @@ namespace IM2.Tests
 			}
 			if (RunActivity.JobSetStrategy.CurrentInternalJobSetID != "JS1001")
 			{
-				// EnterRunIDProcess does not yet get this far (issue 14); its GenerateAndSetInternalJobSetID step does this.
+				// EnterRunIDProcess does not yet get this far; its GenerateAndSetInternalJobSetID step does this.
 				RunActivity.JobSetStrategy.SetInternalJobSetID("JS1001");
 				using (var driver = new FormDriver(60)
 					.Answer<CommsStatusForm>(f => Press(f, "Sync Now"))

@@ -15,7 +15,7 @@ using Xunit.Abstractions;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 18: messages (synchronised for the user, read, acknowledged), the phone dialler (the depot's and the
+	/// Messages (synchronised for the user, read, acknowledged), the phone dialler (the depot's and the
 	/// emergency numbers, the urgent emergency event) and the sat-nav, each through its own process or the program's entry
 	/// point, what they record reaching the server.
 	/// </summary>

@@ -16,7 +16,7 @@ using Xunit;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 14, the run activities of a logged-on driver (DRV1 at DEPOT1): enter run ID, start and end journey with its
+	/// The run activities of a logged-on driver (DRV1 at DEPOT1): enter run ID, start and end journey with its
 	/// debrief, load check, run notes, clear job data; each through its own process, its results reaching the server.
 	/// </summary>
 	[Collection("Program")]

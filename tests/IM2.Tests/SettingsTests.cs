@@ -16,7 +16,7 @@ using Xunit;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Settings and administration (issue 20): each job through its own process, its screens answered through their
+	/// Settings and administration: each job through its own process, its screens answered through their
 	/// controls. Jobs that end the program (reboot, exit, upgrade, resets) are checked on what they ask of Program.Main
 	/// (AppGlobals' exit action and stop reason, the stop reason file), which is then put back.
 	/// </summary>

@@ -24,7 +24,7 @@ using Xunit;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Synchronisation on demand and the background traffic (issue 19), against the fixture's server stand-in.
+	/// Synchronisation on demand and the background traffic, against the fixture's server stand-in.
 	/// </summary>
 	[Collection("Program")]
 	public class SynchronisationTests

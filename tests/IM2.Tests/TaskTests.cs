@@ -9,7 +9,7 @@ using static IM2.Tests.JobTests;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 15, the task types of job set JS1001 that capture data (items, signatures, answers, labels), each through its
+	/// The task types of job set JS1001 that capture data (items, signatures, answers, labels), each through its
 	/// own process for DRV1 at DEPOT1, asserting what it saved and that the JobSet sync carries it to the server.
 	/// </summary>
 	[Collection("Program")]
@@ -302,7 +302,7 @@ namespace IM2.Tests
 		}
 
 		/// <summary>
-		/// Issue 32: after Done's "Please answer all the questions", a tap on an answer button answers the question. The
+		/// After Done's "Please answer all the questions", a tap on an answer button answers the question. The
 		/// window system's messages as a driver gives them: Done tapped until refused, the release of key 1 that closed the
 		/// message, the form activated again; the task is then left with Back.
 		/// </summary>

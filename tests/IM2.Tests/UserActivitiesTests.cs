@@ -18,7 +18,7 @@ using Xunit;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 13: choosing the depot, logging on and off, locking and unlocking the screen; each through its own process
+	/// Choosing the depot, logging on and off, locking and unlocking the screen; each through its own process
 	/// and forms, the events they record reaching the server with the next Notifications sync.
 	/// </summary>
 	[Collection("Program")]

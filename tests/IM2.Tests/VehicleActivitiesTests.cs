@@ -16,7 +16,7 @@ using Xunit.Abstractions;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 16: the vehicle activities menu's jobs (new vehicle, vehicle checks and their review, trailer hook-up, checks
+	/// The vehicle activities menu's jobs (new vehicle, vehicle checks and their review, trailer hook-up, checks
 	/// and drop, fuel taken and the vehicle spans), each through its own process and forms as the menu starts them, the
 	/// events and answers they record reaching the server with the next Notifications sync.
 	/// </summary>
@@ -176,7 +176,7 @@ namespace IM2.Tests
 			Assert.True(ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'VehicleCheck' AND Additional1 = 'VEH1'") >= 1);
 		}
 
-		/// <summary>Issue 27: after New Vehicle the vehicle taken on has its own checks, not those of the one before.</summary>
+		/// <summary>After New Vehicle the vehicle taken on has its own checks, not those of the one before.</summary>
 		[Fact]
 		public void ChangedVehicleHasItsOwnChecks()
 		{
@@ -295,7 +295,7 @@ namespace IM2.Tests
 			Assert.Equal(1L, ServerCount("SELECT COUNT(*) FROM C_Events WHERE EventType = 'Maintenance'"));
 		}
 
-		/// <summary>Issue 32: litres typed and left with Down, the odometer typed and left with Done (no Enter), are kept.</summary>
+		/// <summary>Litres typed and left with Down, the odometer typed and left with Done (no Enter), are kept.</summary>
 		[Fact]
 		public void FuelTypedAndLeftWithoutEnterIsKept()
 		{

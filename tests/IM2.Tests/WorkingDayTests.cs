@@ -13,7 +13,7 @@ using Span = IM2.MAIN.Events.Span;
 namespace IM2.Tests
 {
 	/// <summary>
-	/// Issue 17, the working day of a logged-on driver: start and end of day, breaks and lunch, periods of availability and
+	/// The working day of a logged-on driver: start and end of day, breaks and lunch, periods of availability and
 	/// the time log; each through its own process and forms, the spans recorded in C_Events and reaching the server with the
 	/// next Notifications sync.
 	/// </summary>
