@@ -1,17 +1,6 @@
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Evvinia
 {
-    public class EvviNiaKeyHandler : Dictionary<Keys, EvviNiaKeyEvent>
-    {
-        public void InvokeHandler(object sender, Keys trigger, KeyEventArgs ke)
-        {
-            EvviNiaKeyEvent handler;
-            if (this.TryGetValue(trigger, out handler))
-            {
-                handler(sender, ke); 
-            }
-        }
-    }
+    public delegate void EvviNiaKeyEvent(object sender, KeyEventArgs ke);
 }

@@ -1,6 +1,0 @@
-using System.Windows.Forms;
-
-namespace Evvinia
-{
-    public delegate void EvviNiaKeyEvent(object sender, KeyEventArgs ke);
-}
