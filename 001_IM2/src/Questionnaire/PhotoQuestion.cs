@@ -103,7 +103,7 @@ namespace Evvinia.CEApp.Forms.Questionnaire
             {
                 captureScreen.Attach(imageCaptureObserver);
 
-                captureScreen.Owner = (Form)Program.BackingForm;
+                captureScreen.Owner = Program.BackingForm;
                 captureScreen.TopMost = true;
 
                 AppGlobals.PushActiveForm(captureScreen);

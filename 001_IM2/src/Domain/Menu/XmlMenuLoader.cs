@@ -62,10 +62,10 @@ namespace Evvinia.CEApp.Menu
             MenuItem mItem = FactoryX.Create<MenuItem>(type);
 
             #region Read Generic Attributes
-            mItem.SubMenu = (string)reader["SubMenu"];
-            mItem.PasswordScheme = (string)reader["PasswordScheme"] ?? "None";
-            mItem.ProcessController = (string)reader["Process"];
-            mItem.Sentry = (string)reader["Sentry"];
+            mItem.SubMenu = reader["SubMenu"];
+            mItem.PasswordScheme = reader["PasswordScheme"] ?? "None";
+            mItem.ProcessController = reader["Process"];
+            mItem.Sentry = reader["Sentry"];
             #endregion
 
             var configuringMenuItem = mItem as IMenuConfigReader;

@@ -50,7 +50,7 @@ namespace Evvinia.CEApp.Forms.Job_Summary
 
             this.EnterKey += EnterPressed;
  
-            if (((IProcessObserver)ProcessObserver).IsReadOnly)
+            if (ProcessObserver.IsReadOnly)
             {
                 screenFooter.ReadOnly = true;
                 menuYesEnabled = false;

@@ -76,7 +76,7 @@ namespace Evvinia.CEApp.Processes
       }
       else
       {
-        throw new NullReferenceException(String.Format("{0} is not a JobProcessForm", ((IProcessControl)f).Owner.Name));
+        throw new NullReferenceException(String.Format("{0} is not a JobProcessForm", f.Owner.Name));
       }
     }
     public override Menu.MenuItem PreferredMenuItem()

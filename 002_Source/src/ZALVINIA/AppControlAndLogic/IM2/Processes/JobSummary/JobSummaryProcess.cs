@@ -803,7 +803,7 @@ namespace Evvinia.CEApp.Processes {
         /// </summary>
         private MenuAction JobRejectProcess() {
             StatusCodeSelectionProcess selectProcess = new StatusCodeSelectionProcess();
-            IStatusSelectionProcessObserver observe = (IStatusSelectionProcessObserver)selectProcess;
+            IStatusSelectionProcessObserver observe = selectProcess;
             int workflow_id = WorkflowResult_IDs.REJECT_JOB_BAD;
             ITranslator tr = TranslatorFactory.ForName("JobReject");
 
