@@ -327,7 +327,7 @@ namespace Evvinia.CEApp.Forms.ScreenLock {
                 BackgroundProcess.PollTimers();
 
                 if (AppGlobals.StopRunning) {
-                    this.CloseScreen(256);
+                    this.CloseScreen((int)MenuScreens.ScreenLock.ScreenLockResults.StopApplication);
                     WorkflowResult = new ProcessControl.WorkflowResults(ProcessResults.AbortTask);
                 } else {
                     batteryMeter.Refresh();
