@@ -68,7 +68,7 @@ namespace Evvinia.CEApp.Processes.RunActivities
 				WorkBranch.Inst<IsStartOfEvent>().When(0).Go<StartJourneyTaskForm>().When(1).Go<EndJourneyTaskForm>(),
 				WorkBranch.Inst<StartJourneyTaskForm>().Next<CheckIfNeedToShowEventQuestionaire>(),
 				WorkBranch.Inst<EndJourneyTaskForm>().Next<CheckIfNeedToShowEventQuestionaire>(),
-				WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(0).Go<EmbedStandardQuestionnaireProcess>().When(1).Go<CheckIfNeedToShowEOJDebrief>(),
+				WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(Constants.WorkFlowResultNext).Go<EmbedStandardQuestionnaireProcess>().When(Constants.WorkFlowResultQuestionNotPresent).Go<CheckIfNeedToShowEOJDebrief>(),
 				WorkBranch.Inst<CheckIfNeedToShowEOJDebrief>().Next<RecordStartEndJourneyEvent>(),
 				WorkBranch.Inst<EmbedStandardQuestionnaireProcess>().Next<SaveStandardQuestionnaireProcess>(),
 				WorkBranch.Inst<SaveStandardQuestionnaireProcess>().Next<CheckIfNeedToShowEOJDebrief>(),

@@ -118,7 +118,7 @@ namespace Evvinia.CEApp.Processes
         WorkBranch.Inst<DisclaimerTaskForm>().Next<TStartForm>(),
         WorkBranch.Inst<TStartForm>().Next<CheckIfNeedToShowEventQuestionaire>(),
         WorkBranch.Inst<TEndForm>().Next<CheckIfNeedToShowEventQuestionaire>(),
-        WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(0).Go<EmbedStandardQuestionnaireProcess>().When(1).Go<RecordStartEndSpanEvent>(),
+        WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(Constants.WorkFlowResultNext).Go<EmbedStandardQuestionnaireProcess>().When(Constants.WorkFlowResultQuestionNotPresent).Go<RecordStartEndSpanEvent>(),
         WorkBranch.Inst<EmbedStandardQuestionnaireProcess>().Next<SaveStandardQuestionnaireProcess>(),
         WorkBranch.Inst<SaveStandardQuestionnaireProcess>().Next<RecordStartEndSpanEvent>(),
         WorkBranch.Inst<RecordStartEndSpanEvent>()

@@ -130,7 +130,7 @@ namespace Evvinia.CEApp.Processes.UserActivities
                 WorkBranch.Inst<ConfigureEndBreak>().Next<StartEndBreakTaskForm>(),
                 WorkBranch.Inst<ConfigureStayOnBreak>().Next<StartEndBreakTaskForm>(),
                 WorkBranch.Inst<StartEndBreakTaskForm>().When(0).Go<CheckIfNeedToShowEventQuestionaire>(),
-                WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(0).Go<EmbedStandardQuestionnaireProcess>().When(1).Go<RecordStartEndSpanEvent>(),
+                WorkBranch.Inst<CheckIfNeedToShowEventQuestionaire>().When(Constants.WorkFlowResultNext).Go<EmbedStandardQuestionnaireProcess>().When(Constants.WorkFlowResultQuestionNotPresent).Go<RecordStartEndSpanEvent>(),
                 WorkBranch.Inst<EmbedStandardQuestionnaireProcess>().Next<SaveStandardQuestionnaireProcess>(),
                 WorkBranch.Inst<SaveStandardQuestionnaireProcess>().Next<RecordStartEndSpanEvent>(),
                 WorkBranch.Inst<RecordStartEndSpanEvent>().When(0).Go<ShouldStayOnBreak>(),
