@@ -488,13 +488,13 @@ namespace Evvinia.Synchronization.Client
             var profile = GetProfile(profileToCheck);
             var tableNames = profile.GetTableNames();
 
-            string sArpanetTables = tableNames.Aggregate(new StringBuilder(), (builder, s) =>
+            string quotedTableNames = tableNames.Aggregate(new StringBuilder(), (builder, s) =>
                 builder.Length <= 0
                 ? builder.AppendFormat("'{0}'", s)
                 : builder.AppendFormat(", '{0}'", s)
             ).ToString();
 
-            var receivedAnchors = SyncSchema.ExecuteSingleColumn(string.Format("SELECT ReceivedAnchor FROM __sysSyncArticles WHERE TableName in ({0})", sArpanetTables));
+            var receivedAnchors = SyncSchema.ExecuteSingleColumn(string.Format("SELECT ReceivedAnchor FROM __sysSyncArticles WHERE TableName in ({0})", quotedTableNames));
             return receivedAnchors.Min(anchor => ExtractdateTimeFromAnchor(anchor as byte[]));           
         }
 
