@@ -113,11 +113,8 @@ namespace Evvinia.CEApp.Processes
         var latest = new MQuestionnaire();
         foreach (MQuestionnaire candidate in questionnaires)
         {
-          int latestNumber, candidateNumber;
           if (latest.QuestionnaireVersion == null
-              || (int.TryParse(latest.QuestionnaireVersion, out latestNumber) && int.TryParse(candidate.QuestionnaireVersion, out candidateNumber)
-                  ? latestNumber < candidateNumber
-                  : string.Compare(latest.QuestionnaireVersion, candidate.QuestionnaireVersion) < 0))
+              || Evvinia.CEApp.Menu.QuestionnaireMenuLoader.CompareVersions(latest.QuestionnaireVersion, candidate.QuestionnaireVersion) < 0)
           {
             latest = candidate;
           }

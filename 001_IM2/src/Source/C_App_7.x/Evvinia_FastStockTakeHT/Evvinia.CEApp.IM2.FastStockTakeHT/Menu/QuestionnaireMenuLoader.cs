@@ -54,7 +54,7 @@ namespace Evvinia.CEApp.Menu
 			}
         }
 
-        private static int CompareVersions(string first, string second)
+        internal static int CompareVersions(string first, string second)
         {
             int firstNumber, secondNumber;
             if (int.TryParse(first, out firstNumber) && int.TryParse(second, out secondNumber))
