@@ -288,6 +288,22 @@ namespace IM2.Tests
 			{
 				ClearStop();
 			}
+
+			// the reboot's reset (Program.Main) takes back a device's first saved change, made while it had no patch file
+			string patch = File.ReadAllText(PatchFile), url = Program.BaseConfig.ActiveSettings.ExternalBaseURL;
+			try
+			{
+				File.Delete(PatchFile);
+				Program.BaseConfig.ActiveSettings.ExternalBaseURL = "http://changed.invalid/IM2/";
+				Program.BaseConfig.SaveConfigChanges();
+				Program.BaseConfig.FactoryReset();
+				Assert.NotEqual("http://changed.invalid/IM2/", new BaseConfigurationData().ActiveSettings.ExternalBaseURL);
+			}
+			finally
+			{
+				File.WriteAllText(PatchFile, patch);
+				Program.BaseConfig.ActiveSettings.ExternalBaseURL = url;
+			}
 		}
 
 		[Fact]

@@ -350,8 +350,8 @@ namespace Evvinia.CEApp
                }
 
                File.Delete(PatchFile);
-               File.Move(TemporaryFile, PatchFile);
             }
+            File.Move(TemporaryFile, PatchFile);
          }
       }
 
