@@ -12,13 +12,13 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
         public override void Run()
         {
             EndSignatureDataCapture pendingData = ItemScanningObserver.EndSignatureList.Find(esdc => esdc.DataPending);
+            pendingData.EnteredName = ItemSignatureObserver.EnteredName;
             if (ItemSignatureObserver.SignatureImage != null)
             {
-                pendingData.EnteredName = ItemSignatureObserver.EnteredName;
                 pendingData.Images = new List<CapturedImage>(1) { ItemSignatureObserver.SignatureImage };
-                pendingData.Disputed = ItemSignatureObserver.Disputed;
-                pendingData.DisputedStatus = ItemSignatureObserver.DisputedStatus;
             }
+            pendingData.Disputed = ItemSignatureObserver.Disputed;
+            pendingData.DisputedStatus = ItemSignatureObserver.DisputedStatus;
 
             ItemScanningObserver.StateMachine.DeferredResult = 0;
             WorkflowResult = new WorkflowResults((int)ProcessResults.Completed, (int)SUB_PROCESS_RESULTS.DATA_CAPTURED);
