@@ -172,7 +172,7 @@ namespace Evvinia.CEApp.ProcessControl
             }
             CapturedTaskRecord.TaskStatus = doneStatusCode.StatusCodeID;
             CapturedTaskRecord.TaskStatusTime = Clock.UtcNow;
-            CapturedTaskRecord.TaskStatusGPS = CapturedTaskRecord.TaskActualEndGPS;
+            CapturedTaskRecord.TaskStatusGPS = AppGlobals.RecordLatestGPS();
         }
     }
 
