@@ -387,5 +387,36 @@ namespace IM2.Tests
 			Assert.Equal(2, lines);
 			Assert.Equal("TDONE", TaskStatus("T1003-5"));
 		}
+
+		[Fact]
+		public void BackOnTheETAChangeReasonsLeavesTheETAAndGoesBackToTheJobSummary()
+		{
+			DriverWithJobSet(program, output);
+			// the ETA change asks for a reason (ETA ChangeReasonCodeRequired) from the seed's ETA reason codes
+			Evvinia.Synchronization.Client.SyncSchema.ExecuteNonQuery("INSERT INTO S_DeviceAppConfig (AutoID, ConfigGroup, ConfigKey, MinAppVer, DeviceType, UserSiteID, UserID, CustomerDeviceID, DeviceESN, Value) " +
+				"VALUES (19100, 'ETA', 'ChangeReasonCodeRequired', '0.0', '', '', '', '', '', '1')");
+			ConfigurationCache.ReInitialise();
+			BraneRio.UJobData row = Evvinia.CEApp.AppWide.JobStatusHelper.JobData.FindByPrimaryKey("J1001");
+			try
+			{
+				using (var job = new JobProcessControllerBase(row.ClassName))
+				using (var driver = new FormDriver(10).Answer<StatusSelectionForm>(f => Press(f, "Back")))
+				{
+					Assert.True(job.SetupJobData(row));
+					job.ETAChangeDateTime = DateTime.Now.AddHours(1);
+					var etaChange = (Evvinia.CEApp.ProcessControl.SimpleProcessControlLogic)Internal.New("Evvinia.CEApp.Processes.ETAChangeProcess");
+					etaChange.Attach(job);
+					etaChange.Run();
+					output.WriteLine(string.Join(",", driver.Shown));
+					Assert.Equal(0, driver.Unanswered);
+					Assert.Equal((int)WorkResult.Back, etaChange.WorkflowResult.Second);
+				}
+			}
+			finally
+			{
+				Evvinia.Synchronization.Client.SyncSchema.ExecuteNonQuery("DELETE FROM S_DeviceAppConfig WHERE AutoID = 19100");
+				ConfigurationCache.ReInitialise();
+			}
+		}
 	}
 }

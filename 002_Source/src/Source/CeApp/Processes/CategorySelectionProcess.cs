@@ -46,7 +46,7 @@ namespace Evvinia.CEApp.Processes
 					EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobTransferRequest, EventData.Empty, controller.JobAPI.GetContext());
 					wr = WorkResult.TaskCompleted;
 				}
-				else if (pr == ProcessResults.Back)
+				else if (pr == ProcessResults.Back || pr == ProcessResults.Abort)
 				{
 					wr = WorkResult.Back;
 				}

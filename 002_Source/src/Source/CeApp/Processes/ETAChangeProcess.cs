@@ -58,6 +58,10 @@ namespace Evvinia.CEApp.Processes
 				EventRecording.Instant(Evvinia.EPOD.Events.Instant.JobETARequest, EventData.Empty, Context.Inferred);
 				wr = WorkResult.Back; // Go back to the job summary screen.
 			}
+			else if (pr == ProcessResults.Abort)
+			{
+				wr = WorkResult.Back;
+			}
 			else
 			{
 				string errorMessage = Translator.Translate("NoReason", "You must provide a reason for the ETA Change");
