@@ -688,6 +688,7 @@ namespace Evvinia.Controls
                 }
                 else
                 {
+                    Valid = formatPassed;
                     return new[]
                                {
                                    new ValidationResult()
