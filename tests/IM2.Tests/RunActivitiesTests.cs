@@ -187,6 +187,22 @@ namespace IM2.Tests
 		}
 
 		[Fact]
+		public void WithoutARunTheJobSetSyncDoesNothingAndKeepsItsLastSyncTime()
+		{
+			LogOnDriver();
+			NoRun();
+			DeviceSync.WaitForQueue();
+			// no run: the job set profile has no filter once the run's clear-out has synchronised, so a sync of it does
+			// nothing, and the footer's sync state must not take it for a sync
+			DeviceSync.Synchronise("JobSet");
+			DateTime? last = Evvinia.Synchronization.Client.SyncProfiles.Lookup("JobSet").LastSuccessfulSyncTime;
+			System.Threading.Thread.Sleep(50);
+			Assert.False(DeviceSync.Synchronise("JobSet").CurrentFilterConfigured);
+			Assert.Equal(last, Evvinia.Synchronization.Client.SyncProfiles.Lookup("JobSet").LastSuccessfulSyncTime);
+			EnsureRun();
+		}
+
+		[Fact]
 		public void AnUnknownRunIDIsRefusedAndBringsNoJobs()
 		{
 			LogOnDriver();

@@ -203,8 +203,8 @@ namespace Evvinia.Synchronization.Client
             if (syncResult != null)
             {
                 LogSyncMetrics(Profile.Name, DateTime.UtcNow - syncStartTime, syncResult.Downloaded, syncResult.Uploaded, networkRoute);
+                Profile.LastSuccessfulSyncTime = DateTime.UtcNow;
             }
-            Profile.LastSuccessfulSyncTime = DateTime.UtcNow;            
         }
 
         private SyncResult PerformSync(SyncProvider syncProxy, Func<SyncProvider, SyncResult> synchFunction)
