@@ -82,7 +82,7 @@ namespace Evvinia.CEApp.Processes.ItemIdentification
             ItemTypes = globalAdditionalItemTypes.Count > 0 ? taskData.AdditionalItemTypes : taskType.AdditionalItemTypes;
             MatchMode = (MatchMode)PreferredOption(taskData.AdditionalItemMatchMode, taskType.AdditionalItemMatchMode, "S");
             bool donePrompt = taskData.AdditionalItemDonePrompt || taskType.AdditionalItemDonePrompt;
-            bool donePromptIfNone = taskData.AdditionalItemDonePromptIfNone || taskType.AdditionalItemDonePrompt;
+            bool donePromptIfNone = taskData.AdditionalItemDonePromptIfNone || taskType.AdditionalItemDonePromptIfNone;
             DonePrompt = donePrompt ? (donePromptIfNone ? AdditionalItemPromptType.Optionally : AdditionalItemPromptType.Always) : AdditionalItemPromptType.Never;
             DonePromptMessage = PreferredOption(taskData.AdditionalItemDonePromptMessage, taskType.AdditionalItemDonePromptMessage);
         }
