@@ -139,12 +139,9 @@ namespace Evvinia.CEApp.Menu
                                     }
                                     i.MenuNumber = number;
                                     var icon = (Bitmap)i.Icon;
-                                    if (icon != null)
-                                    {
-                                        //not generally ideal, but menus are processed here -> ok
-                                        iconsList.Add(i.Icon);
-                                        IconImageList.Images.Add(icon);
-                                    }
+                                    //not generally ideal, but menus are processed here -> ok
+                                    iconsList.Add(i.Icon);
+                                    IconImageList.Images.Add(icon);
                                     //Update the menu cache
                                     MenuCache[menuName].Add(new MenuItemSelected(i));
 
@@ -180,11 +177,8 @@ namespace Evvinia.CEApp.Menu
 					
                     mi.Activate();
                     var icon = (Bitmap)mi.Icon;
-                    if (icon != null)
-                    {
-                        iconsList.Add(mi.Icon);
-                        IconImageList.Images.Add(icon);
-                    }
+                    iconsList.Add(mi.Icon);
+                    IconImageList.Images.Add(icon);
 
                     mi.Changed += new MenuItem.ItemChangedDelegate(MenuBarList_Changed);
                     MenuItems.Add(mi);
