@@ -992,7 +992,7 @@ namespace SDK
 		public extern static int Msg_SendGenericTextData(int lIdentifier, int lPayload, byte[] strPayload, int stringLen, int lRequestID, int lDestID, int lSrcID, bool bAck);
 
 		[DllImport("Alksdk.dll")]
-		public extern static byte[] Msg_GenericTextDataGet(uint pBuffer, uint nBytes, out int lIdentifier, out int lPayload, out int lRequestID, out int lStrlen);
+		public extern static IntPtr Msg_GenericTextDataGet(uint pBuffer, uint nBytes, out int lIdentifier, out int lPayload, out int lRequestID, out int lStrlen);
 		#endregion 
 		#region Generic Information
 		[DllImport("Alksdk.dll")]
